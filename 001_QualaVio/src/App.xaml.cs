@@ -1,0 +1,50 @@
+using QualaVio.Helper;
+using QualaVio.Views;
+using QualaVio.ViewModels;
+using Microsoft.AppCenter;
+
+using Xamarin.Forms;
+using Microsoft.AppCenter.Analytics;
+using System.Net.Http;
+using Microsoft.WindowsAzure.MobileServices;
+using QualaVio.WebService;
+using QualaVio.Helper.MultilingualResources;
+using Xamarin.Forms.Internals;
+using QualaVio.Helper.PortableHelpers;
+
+namespace QualaVio
+{
+    public partial class App : Xamarin.Forms.Application
+    {
+        public App()
+        {
+            // Loads the App.xaml styles that every control created afterwards picks up.
+            InitializeComponent();
+
+            // Set before any page is built; CarouselView and IndicatorView need these flags when
+            // created.
+            Xamarin.Forms.Device.SetFlags(new[] { "CarouselView_Experimental", "IndicatorView_Experimental" });
+            var navPage = new NavigationPage(new SplashPage()) { BarBackgroundColor = Color.FromHex("#FF5A09"), BarTextColor = Color.White };
+            MainPage = navPage;
+        }
+        public static string DefaultImageId = "default_image";
+        public static string ImageIdToSave = null;
+        public static int bagdgeNo = 0;
+        protected override void OnStart()
+        {
+            // Only the Analytics service is started, with one key per platform.
+            AppCenter.Start("ios={ios-app-secret};android={android-app-secret}",
+                   typeof(Analytics));
+        }
+
+        protected override void OnSleep()
+        {
+            // Handle when your app sleeps
+        }
+
+        protected override void OnResume()
+        {
+            // Handle when your app resumes
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace QualaVio.Views.Controls
+{
+    /// <summary>
+    /// Adds no members. Here it behaves exactly as DatePicker, and its only effect is a distinct
+    /// type.
+    /// </summary>
+    public class CustomPicker : DatePicker
+    {
+    }
+}

@@ -1,0 +1,2622 @@
+using QualaVio.Models;
+using QualaVio.Models.Authentication;
+using QualaVio.Services;
+using QualaVio.ViewModels.Home;
+using QualaVio.Views;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace QualaVio.Views.Home
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Add_New_Prospects : ContentPage
+    {
+        /// <summary>
+        /// PModel is reused for every submit from this page instance.
+        /// </summary>
+        Prospects PModel = new Prospects();
+        /// <summary>
+        /// YesActive starts as "Y", so the Medicaid-phone flag counts as answered until NullCheck
+        /// or a button press changes it.
+        /// </summary>
+        string YesActive = "Y";
+        string NoActive = "N";
+        string HospitalActive = "N";
+        string Personal_CareActive = "N";
+        string AloneActive = "N";
+        string NursingHomeActive = "N";
+        string RelativesActive = "N";
+        string OtherActive = "N";
+        string RFR_ClientActive = "N";
+        string RFR_CaregiverActive = "N";
+        string RFR_SourceActive = "N";
+        public Add_New_Prospects()
+        {
+            InitializeComponent();
+
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_yes.TextColor = Color.FromRgb(33, 25, 76);
+                btn_no.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+
+                others_image.Source = "prospect_other_info_disable";
+                medicaid_image.Source = "prospect_medicaid_disable";
+                address_image.Source = "prospect_address_disable";
+        }
+
+        /// <summary>
+        /// Handles the NEXT button as a four-step wizard. The visible layout decides the step:
+        /// personal, then address, then medicaid, then other. Only the last step submits. Each
+        /// failing check hides the overlay again so the page does not stay blocked.
+        /// </summary>
+        private async void Handle_Clicked(object sender, EventArgs e)
+        {
+            overlay.IsVisible = true;
+            if (layout_personal.IsVisible == true)
+            {
+                // Null and empty are both rejected, because an Entry that has never been touched
+                // has null Text rather than "".
+                if (entry_first_name.Text == null || entry_first_name.Text == "" || entry_last_name.Text == null || entry_last_name.Text == "" || entry_dob.Text == null || entry_dob.Text == "" ||
+                    entry_home_phone.Text == null || entry_home_phone.Text == "" || entry_email.Text == null || entry_email.Text == "")
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.all_fields_must_be_filled_message, Notify.ToastNotifyColor.Danger);
+                }
+                else
+                {
+                    // Accepts only MM-DD-YYYY, exactly 10 characters with dashes. For example
+                    // "07-04-1950" splits into "07", "04" and "1950". Each part must have exact
+                    // width, month must be at most 12, day at most 31, and year at most the
+                    // current year.
+                    if (entry_dob.Text.Contains("-") && entry_dob.Text.Length == 10)
+                    {
+                        string[] dob_parsed = entry_dob.Text.Split('-');
+
+                        // int.Parse throws on non-digit parts such as "ab-cd-efgh", and that
+                        // exception is not caught inside this handler.
+                        if (dob_parsed[0].Length > 2 || dob_parsed[0].Length < 2 || int.Parse(dob_parsed[0]) > 12)
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (dob_parsed[1].Length > 2 || dob_parsed[1].Length < 2 || int.Parse(dob_parsed[1]) > 31)
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (dob_parsed[2].Length > 4 || dob_parsed[2].Length < 4 || int.Parse(dob_parsed[2]) > DateTime.Now.Year)
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (entry_home_phone.Text.Length < 10)
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.entry_phone_numeric_10, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (!entry_email.Text.Contains("@"))
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.email_not_valid, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (entry_email.Text.Contains(","))
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.email_with_commas_not_valid, Notify.ToastNotifyColor.Danger);
+                        }
+                        else if (StaticCache.CachedClientData.Where(m => m.email == entry_email.Text).ToList().Count > 0)
+                        {
+                            overlay.IsVisible = false;
+                            Services.Notify.ToastNotify("A client with this email address already exists in your system, please use a different email address", Notify.ToastNotifyColor.Warning);
+                        }
+                        else
+                        {
+                            // Lights up the later step icons before moving on. The BACK handler
+                            // reads these image sources to decide which step to return to.
+                            medicaid_image.Source = "prospect_medicaid";
+                            address_image.Source = "prospect_address";
+                            // NullCheck turns the colour state of the choice buttons into the Y/N
+                            // flags and resets the buttons to white, so it must run before the
+                            // layout switches.
+                            NullCheck();
+                            layout_address.IsVisible = true;
+                            layout_personal.IsVisible = false;
+                            layout_personal.IsEnabled = false;
+                            layout_personal.IsVisible = false;
+                            btn_back.IsVisible = true;
+                            overlay.IsVisible = false;
+                        }
+                    }
+                    else
+                    {
+                        overlay.IsVisible = false;
+                        Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                    }
+                }
+            }
+            else if (layout_address.IsVisible == true)
+            {
+                if (entry_address_line1.Text == null || entry_address_line1.Text == "" || entry_city.Text == null || entry_city.Text == "" ||
+                    entry_state.Text == null || entry_state.Text == "" || entry_zip_code.Text == null || entry_zip_code.Text == "")
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.all_fields_must_be_filled_message, Notify.ToastNotifyColor.Danger);
+                }
+                else
+                {
+                    medicaid_image.Source = "prospect_medicaid";
+                    address_image.Source = "prospect_address";
+                    NullCheck();
+
+                        // Fills defaults into any blank later-step fields before the medicaid step
+                        // is shown. Those defaults are what let the required-field check on the
+                        // next step pass when the user leaves entries blank.
+                        Storezero();
+                        // This null guard is overwritten right away by the queued block below,
+                        // which always sets the first-contact date to today.
+                        if (date_first_contact.NullableDate == null)
+                        {
+                            date_first_contact.NullableDate = DateTime.Now.Date;
+                        }
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                        DateTime? or = DateTime.Now.Date;
+                        date_first_contact.NullableDate = or;
+                            layout_medicaid.IsVisible = true;
+                            layout_address.IsVisible = false;
+                            layout_address.IsEnabled = false;
+                            btn_back.IsVisible = true;
+                            overlay.IsVisible = false;
+                        });
+                          
+                }
+                }
+                else if (layout_medicaid.IsVisible == true)
+                {
+
+                // Both YesActive and NoActive being "N" means no Medicaid-phone choice was made.
+                // YesActive starts as "Y", so this only triggers after NullCheck or the buttons
+                // have changed the flags.
+                if (entry_ssn.Text == null || entry_ssn.Text == "" ||
+                    entry_medicaid_hash.Text == null || entry_medicaid_hash.Text == "" ||
+                    entry_diagnosis.Text == null || entry_diagnosis.Text == "" ||
+                    (YesActive == "N" && NoActive == "N") || entry_monthly_income.Text == null || entry_monthly_income.Text == "" ||
+                    entry_physician_name.Text == null || entry_physician_name.Text == "" ||
+                    entry_physician_hash.Text == null || entry_physician_hash.Text == "" || entry_last_visit.Text == null || entry_last_visit.Text == "")
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.all_fields_must_be_filled_message, Notify.ToastNotifyColor.Danger);
+                }
+                else
+                {
+                    medicaid_image.Source = "prospect_medicaid";
+                    address_image.Source = "prospect_address";
+                    others_image.Source = "prospect_other_info";
+                    NullCheck();
+                    // button_activation enables BACK and NEXT only when monthly income is empty.
+                    // Otherwise both are disabled on the last step.
+                    Device.BeginInvokeOnMainThread(() => {
+                        button_activation();
+                        layout_other.IsVisible = true;
+                        layout_medicaid.IsVisible = false;
+                        layout_medicaid.IsEnabled = false;
+                        btn_back.IsVisible = true;
+                        overlay.IsVisible = false;
+                    });
+                }
+            }
+            else if (layout_other.IsVisible == true)
+            {
+                // The last step has no required-field check here; SubmitPost only requires a
+                // referral picker selection.
+                SubmitPost();
+            }
+        }
+
+        /// <summary>
+        /// Submits the prospect. Every input is locked first so nothing changes while StoreData
+        /// copies the fields into PModel and the request is sent. On success the prospect cache is
+        /// cleared and the app returns to the main page; an exception restores the inputs.
+        /// </summary>
+        async void SubmitPost()
+        {
+            try
+            {
+                // With no referral selection the method returns silently after dropping the
+                // overlay. Storezero normally selects index 0 earlier, so this path is reached
+                // only when that step was skipped.
+                if (referred_by_picker.SelectedIndex == -1)
+                {
+                    overlay.IsVisible = false;
+                    indicator2.IsRunning = false;
+                }
+                else
+                {
+                    overlay.IsVisible = true;
+                    entry_last_name.IsEnabled = false;
+                    entry_first_name.IsEnabled = false;
+                    entry_county_name.IsVisible = false;
+                    entry_dob.IsEnabled = false;
+                    entry_home_phone.IsEnabled = false;
+                    entry_email.IsEnabled = false;
+                    entry_address_line1.IsEnabled = false;
+                    entry_address_line2.IsEnabled = false;
+                    entry_city.IsEnabled = false;
+                    entry_state.IsEnabled = false;
+                    entry_zip_code.IsEnabled = false;
+                    entry_county_name.IsEnabled = false;
+                    entry_ssn.IsEnabled = false;
+                    entry_medicaid_hash.IsEnabled = false;
+                    entry_diagnosis.IsEnabled = false;
+                    entry_monthly_income.IsEnabled = false;
+                    entry_physician_name.IsEnabled = false;
+                    entry_physician_hash.IsEnabled = false;
+                    entry_last_visit.IsEnabled = false;
+                    entry_referrar.IsEnabled = false;
+                    entry_hours_week.IsEnabled = false;
+                    entry_dollar_value.IsEnabled = false;
+                    btn_alone.IsEnabled = false;
+                    btn_personal_care.IsEnabled = false;
+                    btn_hospital.IsEnabled = false;
+                    btn_yes.IsEnabled = false;
+                    btn_no.IsEnabled = false;
+                    btn_other.IsEnabled = false;
+                    btn_relatives.IsEnabled = false;
+                    btn_nursing_home.IsEnabled = false;
+                    btn_rfr_source.IsEnabled = false;
+                    btn_rfr_caregiver.IsEnabled = false;
+                    btn_rfr_client.IsEnabled = false;
+                    btn_back.IsEnabled = false;
+                    btn_next.IsEnabled = false;
+
+                    // StoreData must run after the inputs are locked and before the request,
+                    // because it reads the entry texts directly.
+                    StoreData();
+
+                    var postdata = PModel;
+
+                    var prospectRoute = new EffectAlerts.Routing.Routes();
+                    var posts = await prospectRoute.SubmitProspect(postdata);
+                    if (posts == true)
+                    {
+                        // The cached prospect list is dropped so that later screens fetch a list
+                        // that includes the new record.
+                        HttpApiService.ClearDataCacheProspects();
+                        overlay.IsVisible = false;
+                        Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.prospect_added, Notify.ToastNotifyColor.Success);
+
+                        Application.Current.MainPage = new NavigationPage(new MainPage());
+                    }
+                    else
+                    {
+                        // A false result keeps every input disabled, because only the catch block
+                        // below re-enables them.
+                        overlay.IsVisible = false;
+
+                        string Message = QualaVio.Resources.Languages.Resource.post_error_occurred;
+                        Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                        {
+                            Services.Notify.ToastNotify(Message, Notify.ToastNotifyColor.Danger);
+                        });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MarkedPosts.PostAnalytics("Add_New_Prospects.xaml.cs - SubmitPost", ex.Message);
+                string message = QualaVio.Resources.Languages.Resource.post_error_occurred;
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                {
+                    Services.Notify.ToastNotify(message, Notify.ToastNotifyColor.Danger);
+                    overlay.IsVisible = false;
+
+                    entry_last_name.IsEnabled = true;
+                    entry_first_name.IsEnabled = true;
+                    entry_county_name.IsVisible = true;
+                    entry_dob.IsEnabled = true;
+                    entry_home_phone.IsEnabled = true;
+                    entry_email.IsEnabled = true;
+                    entry_address_line1.IsEnabled = true;
+                    entry_address_line2.IsEnabled = true;
+                    entry_city.IsEnabled = true;
+                    entry_state.IsEnabled = true;
+                    entry_zip_code.IsEnabled = true;
+                    entry_county_name.IsEnabled = true;
+                    entry_ssn.IsEnabled = true;
+                    entry_medicaid_hash.IsEnabled = true;
+                    entry_diagnosis.IsEnabled = true;
+                    entry_monthly_income.IsEnabled = true;
+                    entry_physician_name.IsEnabled = true;
+                    entry_physician_hash.IsEnabled = true;
+                    entry_last_visit.IsEnabled = true;
+                    entry_referrar.IsEnabled = true;
+                    entry_hours_week.IsEnabled = true;
+                    entry_dollar_value.IsEnabled = true;
+                    btn_alone.IsEnabled = true;
+                    btn_personal_care.IsEnabled = true;
+                    btn_hospital.IsEnabled = true;
+                    btn_yes.IsEnabled = true;
+                    btn_no.IsEnabled = true;
+                    btn_other.IsEnabled = true;
+                    btn_relatives.IsEnabled = true;
+                    btn_nursing_home.IsEnabled = true;
+                    btn_rfr_source.IsEnabled = true;
+                    btn_rfr_caregiver.IsEnabled = true;
+                    btn_rfr_client.IsEnabled = true;
+                    btn_back.IsEnabled = true;
+                    btn_next.IsEnabled = true;
+                    return;
+                });
+            }
+        }
+
+        /// <summary>
+        /// Maps the form onto PModel. Several fields are fixed defaults such as "0", "-1", "0.00"
+        /// and null, and Y/N flags become "Yes"/"No". PModel is a single field, so a second submit
+        /// overwrites the earlier values.
+        /// </summary>
+        void StoreData()
+        {
+            PModel.agency_cd = Resources.Static_Data.GetPartnerId();
+            PModel.agency_client_status = "Active";
+            PModel.agency_type = "PA";
+            PModel.agency_worker_id = Resources.Static_Data.GetUserSilent().worker_id;
+            PModel.agency_balance = "0.00";
+            PModel.balance = "0.00";
+            PModel.am_location_cd = "-1";
+            PModel.approps_amt_used = "0";
+            PModel.attached_communities = false;
+            PModel.balance_limit = "0";
+            PModel.broker_commission = "0.00";
+            PModel.cancellation_date = null;
+            PModel.cancellation_reason = "";
+            PModel.address1 = entry_address_line1.Text;
+            PModel.address2 = entry_address_line2.Text;
+            PModel.city = entry_city.Text;
+            PModel.state = entry_state.Text;
+            PModel.zip = entry_zip_code.Text;
+            PModel.dob = entry_dob.Text;
+            // Trim throws if email is null. That cannot happen here after the personal step,
+            // because that step requires a value.
+            PModel.email = entry_email.Text.Trim();
+            PModel.first_name = entry_first_name.Text;
+            PModel.last_name = entry_last_name.Text;
+            PModel.phone1 = entry_home_phone.Text;
+            PModel.phone2 = null;
+            // GetValueOrDefault turns an unset picker into DateTime.MinValue, which formats as
+            // "0001-01-01". The address step normally sets the date to today first.
+            PModel.contacted_date = date_first_contact.NullableDate.GetValueOrDefault().ToString("yyyy-MM-dd");
+            PModel.system_id = "0";
+            // The last visit must parse exactly as MM-dd-yyyy, otherwise ParseExact throws. For
+            // example "12-12-2012" becomes "2012-12-12". ToUniversalTime can move the date a day
+            // when the local offset is positive, because the parsed value is local midnight.
+            PModel.created_date = entry_last_visit.Text == null || entry_last_visit.Text == "" ? "" : DateTime.ParseExact(entry_last_visit.Text, "MM-dd-yyyy", null).ToUniversalTime().ToString("yyyy-MM-dd");
+            PModel.diagnosis = entry_diagnosis.Text;
+            PModel.gender = "";
+            PModel.health_insurance_num = "";
+            // The Yes/No Medicaid-phone choice is stored in housing_arrangement,
+            // medicaid_bene_overview and medicaid_phone_available. The last two take the inverted
+            // NoActive flag.
+            PModel.housing_arrangement = YesActive == "Y" ? "Yes" : "No";
+            PModel.medicaid_bene_overview = NoActive == "Y" ? "Yes" : "No";
+            PModel.medicaid_case_cd = entry_medicaid_hash.Text;
+            PModel.medicaid_id = entry_medicaid_hash.Text;
+            PModel.medicaid_phone_available = NoActive == "Y" ? "Yes" : "No";
+            PModel.monthly_income = entry_monthly_income.Text;
+            PModel.physcian_id_cd = entry_physician_hash.Text;
+            PModel.physician_name = entry_physician_name.Text;
+            PModel.ssn = entry_ssn.Text;
+            PModel.bill_override = false;
+            PModel.biller_id = "0";
+            PModel.created_time = date_first_contact.NullableDate.GetValueOrDefault().ToString("yyyy-MM-dd");
+            PModel.effect_id = "0";
+            PModel.effect_update_date = null;
+            PModel.enddate = null;
+            PModel.external_id = "0";
+            PModel.funder_id = "0";
+            PModel.modified = "0";
+            PModel.modified_date = null;
+            PModel.modified_time = null;
+            PModel.paper_bill_override = false;
+            // The county is looked up by its description under "MA_COUNTY"; an empty category code
+            // becomes "-1". The result is dereferenced directly, so a null lookup result would
+            // throw.
+            var replyCntry = CategoryHandler.filterByDescReturnOne(entry_county_name.Text, "MA_COUNTY");
+            PModel.medicaid_county_cd = replyCntry.category_cd == null || replyCntry.category_cd == "" ? "-1" : replyCntry.category_cd;
+            PModel.walkin_date = null;
+            PModel.living_alone = AloneActive == "Y" ? "Yes" : "No";
+            PModel.with_others = RelativesActive == "Y" ? "Yes" : "No";
+            PModel.hospital = HospitalActive == "Y" ? "Yes" : "No";
+            PModel.personal_care_home = Personal_CareActive == "Y" ? "Yes" : "No";
+            PModel.nursing_home = NursingHomeActive == "Y" ? "Yes" : "No";
+            PModel.other = OtherActive == "Y" ? "Yes" : "No";
+            // SelectedItem is used directly, so the picker must have a selection, which SubmitPost
+            // checks first.
+            var repliCateg = CategoryHandler.filterByDescReturnOne(referred_by_picker.SelectedItem.ToString(), "REFERRING_SOURCE");
+            PModel.referred_by = repliCateg.category_cd == null || repliCateg.category_cd == "" ? "" : repliCateg.category_cd;
+
+            // If more than one referrer flag were "Y", the order source, caregiver, client
+            // decides. The click handlers keep only one set at a time.
+            if (RFR_SourceActive == "Y")
+            {
+                PModel.referred_by_type = "RI";
+            }
+            else if (RFR_CaregiverActive == "Y")
+            {
+                PModel.referred_by_type = "CG";
+            }
+            else if (RFR_ClientActive == "Y")
+            {
+                PModel.referred_by_type = "CL";
+            }
+            else
+            {
+                PModel.referred_by_type = "";
+            }
+
+            PModel.referred_contact_id = entry_referrar.Text;
+            PModel.hours_per_week = entry_hours_week.Text;
+            PModel.exp_monthly_value = entry_dollar_value.Text;
+            PModel.medicaid_phone_num = entry_home_phone.Text;
+            // Only the member-connection backend sends a real member_id, taken from the cached
+            // client whose agency_client_id matches RId. That lookup throws if the cached client
+            // is absent. Other backends send "0".
+            if (Preferences.Get(Resources.Static_Data.CurrentBackendTypeValue, "") == Resources.Static_Data.CurrentBackendTypeValues.MemberConnection)
+            {
+                var results = StaticCache.CachedClientData.Where(m => m.agency_client_id == RId).FirstOrDefault();
+                PModel.member_id = results.member_id != null && results.member_id != "" ? results.member_id : "";
+            }
+            else
+            {
+                PModel.member_id = "0";
+            }
+            PModel.finder_code = "";
+            PModel.seed_str = "";
+        }
+
+        /// <summary>
+        /// Reads which choice buttons are currently filled dark blue, sets the matching flags, then
+        /// repaints every button white. After this call the colours no longer reflect the choice;
+        /// only the flags do.
+        /// </summary>
+        void NullCheck()
+        {
+            indicator2.IsRunning = true;
+
+            // If neither button is dark, the Yes/No flags keep their previous values.
+            if (btn_yes.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                YesActive = "Y";
+                NoActive = "N";
+                btn_yes.BackgroundColor = Color.White;
+                btn_yes.TextColor = Color.FromRgb(33, 25, 76);
+                btn_no.BackgroundColor = Color.White;
+                btn_no.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_no.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                NoActive = "Y";
+                YesActive = "N";
+                btn_no.BackgroundColor = Color.White;
+                btn_no.TextColor = Color.FromRgb(33, 25, 76);
+                btn_yes.BackgroundColor = Color.White;
+                btn_yes.TextColor = Color.FromRgb(33, 25, 76);
+            }
+
+            // The housing choices are mutually exclusive: the first dark button in the order
+            // alone, relatives, hospital, personal care, nursing home, other is taken. If none is
+            // dark, the flags are left unchanged.
+            if (btn_alone.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                AloneActive = "Y";
+                RelativesActive = "N";
+                HospitalActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                OtherActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_relatives.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                RelativesActive = "Y";
+                AloneActive = "N";
+                HospitalActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                OtherActive = "N";
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_hospital.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                HospitalActive = "Y";
+                OtherActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_personal_care.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                Personal_CareActive = "Y";
+                HospitalActive = "N";
+                OtherActive = "N";
+                NursingHomeActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_nursing_home.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                NursingHomeActive = "Y";
+                Personal_CareActive = "N";
+                HospitalActive = "N";
+                OtherActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_other.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                OtherActive = "Y";
+                NursingHomeActive = "N";
+                Personal_CareActive = "N";
+                HospitalActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+
+            if (btn_rfr_source.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                RFR_SourceActive = "Y";
+                RFR_CaregiverActive = "N";
+                RFR_ClientActive = "N";
+                btn_rfr_source.BackgroundColor = Color.White;
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_caregiver.BackgroundColor = Color.White;
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.BackgroundColor = Color.White;
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_rfr_caregiver.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                RFR_CaregiverActive = "Y";
+                RFR_SourceActive = "N";
+                RFR_ClientActive = "N";
+                btn_rfr_caregiver.BackgroundColor = Color.White;
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.BackgroundColor = Color.White;
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.BackgroundColor = Color.White;
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_rfr_client.BackgroundColor == Color.FromRgb(33, 25, 76))
+            {
+                RFR_ClientActive = "Y";
+                RFR_CaregiverActive = "N";
+                RFR_SourceActive = "N";
+                btn_rfr_client.BackgroundColor = Color.White;
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_caregiver.BackgroundColor = Color.White;
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.BackgroundColor = Color.White;
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            indicator2.IsRunning = false;
+        }
+
+        /// <summary>
+        /// Supplies defaults for every optional field that is still blank, so later required checks
+        /// and StoreData see values. A field that was typed in is never overwritten.
+        /// </summary>
+        void Storezero()
+        {
+            indicator2.IsRunning = true;
+
+            // Index 0 is forced so that SubmitPost and StoreData always have a referral item.
+            if (referred_by_picker.SelectedIndex == -1)
+                referred_by_picker.SelectedIndex = 0;
+
+            // This default only matters before the personal step is validated; after that step the
+            // phone is already required.
+            if (entry_home_phone.Text == "" || entry_home_phone.Text == null)
+                entry_home_phone.Text = "111-111-1111";
+
+            if (entry_address_line2.Text == "" || entry_address_line2.Text == null)
+                entry_address_line2.Text = "";
+
+            if (entry_hours_week.Text == "" || entry_hours_week.Text == null)
+                entry_hours_week.Text = "0";
+
+            if (entry_ssn.Text == "" || entry_ssn.Text == null)
+                entry_ssn.Text = "000-00-0000";
+
+            if (entry_medicaid_hash.Text == "" || entry_medicaid_hash.Text == null)
+                entry_medicaid_hash.Text = "000000";
+
+            if (entry_diagnosis.Text == "" || entry_diagnosis.Text == null)
+                entry_diagnosis.Text = "";
+
+            if (entry_monthly_income.Text == "" || entry_monthly_income.Text == null)
+                entry_monthly_income.Text = "0";
+
+            if (entry_physician_hash.Text == "" || entry_physician_hash.Text == null)
+                entry_physician_hash.Text = "000000000";
+
+            if (entry_physician_name.Text == "" || entry_physician_name.Text == null)
+                entry_physician_name.Text = "Pospect physician";
+
+            if (entry_last_visit.Text == "" || entry_last_visit.Text == null)
+                entry_last_visit.Text = "12-12-2012";
+
+            if (entry_dollar_value.Text == "" || entry_dollar_value.Text == null)
+                entry_dollar_value.Text = "0";
+
+            if (entry_email.Text == "" || entry_email.Text == null)
+                entry_email.Text = "noemail@none.example";
+
+            if (entry_referrar.Text == "" || entry_referrar.Text == null)
+                entry_referrar.Text = "-1";
+
+            if (editor_notes.Text == "" || editor_notes.Text == null)
+                editor_notes.Text = "New Prospect client.";
+
+            // Living alone is the fallback housing choice only when hospital, other, personal care
+            // and nursing home are all unset; relatives is not part of this check.
+            if (HospitalActive == "N" && OtherActive == "N" && Personal_CareActive == "N" && NursingHomeActive == "N")
+                AloneActive = "Y";
+
+            // Caregiver becomes the referrer type when neither source nor client was picked.
+            if (RFR_SourceActive == "N" && RFR_ClientActive == "N")
+                RFR_CaregiverActive = "Y";
+
+            indicator2.IsRunning = false;
+        }
+
+        private void ClickNotifications(object sender, EventArgs e)
+        {
+            Application.Current.MainPage = new NavigationPage(new MarkedPosts());
+        }
+
+        private void OnClick(object sender, EventArgs e)
+        {
+            Application.Current.MainPage = new NavigationPage(new MainPage());
+        }
+
+        /// <summary>
+        /// Shared TextChanged handler. It re-checks the date of birth when it reaches 10 characters
+        /// and looks up the county once the zip code reaches 5 digits. It reads both entries every
+        /// time, so both must have non-null text when it fires.
+        /// </summary>
+        private async void Handle_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (entry_dob.Text.Length == 10)
+            {
+                // Unlike the NEXT check, this does not require dashes first, so a 10-character
+                // value with fewer than two dashes would index past the split array.
+                string[] dob_parsed = entry_dob.Text.Split('-');
+
+                if (dob_parsed[0].Length > 2 || dob_parsed[0].Length < 2 || int.Parse(dob_parsed[0]) > 12)
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                }
+                else if (dob_parsed[1].Length > 2 || dob_parsed[1].Length < 2 || int.Parse(dob_parsed[1]) > 31)
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                }
+                else if (dob_parsed[2].Length > 4 || dob_parsed[2].Length < 4 || int.Parse(dob_parsed[2]) > DateTime.Now.Year)
+                {
+                    overlay.IsVisible = false;
+                    Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.date_of_birth_invalid, Notify.ToastNotifyColor.Danger);
+                }
+            }
+
+            // Any zip length other than 5 clears the county selection and hides the county picker.
+            if (entry_zip_code.Text.Length == 5)
+            {
+                // int.Parse drops leading zeros, so "02134" is sent to the lookup as "2134".
+                string query = "https://parseapi.back4app.com/classes/Data_Zip_City_State_County?limit=1&order=-objectId&where={\"Zipcode\":\"" + int.Parse(entry_zip_code.Text) + "\"}";
+                // The call is blocked on through .Result, so the UI thread waits for the zip
+                // lookup to finish.
+                var d = ApiServices.ApiServices.GetCall(query);
+
+                var callService = Newtonsoft.Json.JsonConvert.DeserializeObject<ApiServices.Responses.ZipCodeList>(d.Result);
+
+
+                // The first result supplies the state and county. The county is matched against
+                // the picker items by its lower-case description.
+                if (callService.results.Count() != 0)
+                {
+                    var areaID = ComboBoxHandler.FindByItemId(entry_county_name, callService.results[0].County);
+                    entry_state.Text = callService.results[0].State;
+
+                    if (areaID != null)
+                    {
+                        entry_county_name.SelectedItem = entry_county_name.Items.FirstOrDefault(s => s.ToString() == areaID.category_desc.ToString().ToLower());
+                        Counties_Layout.IsVisible = true;
+                        lbl_county.IsVisible = true;
+                    }
+                    else
+                    {
+                        entry_county_name.SelectedIndex = -1;
+                        Counties_Layout.IsVisible = true;
+                        lbl_county.IsVisible = true;
+                    }
+                }
+                else
+                {
+                    // An unknown zip clears the city and state that an earlier lookup or the user
+                    // may have filled.
+                    entry_city.Text = "";
+                    entry_state.Text = "";
+                    entry_county_name.SelectedIndex = -1;
+                    Counties_Layout.IsVisible = false;
+                }
+            }
+            else
+            {
+                entry_county_name.SelectedIndex = -1;
+                Counties_Layout.IsVisible = false;
+            }
+        }
+
+        /// <summary>
+        /// BACK and NEXT are both enabled only when monthly income is empty; otherwise both are
+        /// disabled and drawn dark blue.
+        /// </summary>
+        void button_activation()
+        {
+            if (entry_monthly_income.Text == "" || entry_monthly_income.Text == null)
+            {
+                btn_back.IsEnabled = true;
+                btn_back.BackgroundColor = Color.White;
+                btn_back.Text = "BACK";
+                btn_back.BorderColor = Color.FromRgba(255, 90, 9, 255);
+                btn_back.BorderWidth = 1;
+                btn_back.TextColor = Color.FromRgba(255, 90, 9, 255);
+
+                btn_next.IsEnabled = true;
+                btn_next.BackgroundColor = Color.FromRgba(255, 90, 9, 255);
+                btn_next.Text = "NEXT";
+                btn_next.BorderColor = Color.FromRgb(57, 57, 57);
+                btn_next.BorderWidth = 1;
+                btn_next.TextColor = Color.White;
+            }
+            else
+            {
+                btn_back.IsEnabled = false;
+                btn_back.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_back.Text = "BACK";
+                btn_back.BorderColor = Color.FromRgb(35, 35, 35);
+                btn_back.BorderWidth = 1;
+                btn_back.TextColor = Color.White;
+
+                btn_next.IsEnabled = false;
+                btn_next.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_next.Text = "NEXT";
+                btn_next.BorderColor = Color.FromRgb(35, 35, 35);
+                btn_next.BorderWidth = 1;
+                btn_next.TextColor = Color.White;
+            }
+        }
+
+        /// <summary>
+        /// BACK works out the current step from the step icons, not from the visible layout. Each
+        /// branch turns off one icon and shows the previous layout.
+        /// </summary>
+        private async void Handle_Clicked_1(object sender, EventArgs e)
+        {
+            // The comparison is between ImageSource objects, and FromFile creates a new instance
+            // on each call, so these branches depend on ImageSource equality behaviour.
+            if (medicaid_image.Source == Xamarin.Forms.ImageSource.FromFile("prospect_medicaid.png"))
+            {
+                medicaid_image.Source = "prospect_medicaid_disable";
+                layout_personal.IsVisible = true;
+                layout_medicaid.IsVisible = false;
+                layout_medicaid.IsEnabled = false;
+                layout_personal.IsVisible = true;
+            }
+
+            else if (others_image.Source == Xamarin.Forms.ImageSource.FromFile("prospect_other_info.png"))
+            {
+                others_image.Source = "prospect_other_info_disable";
+                layout_address.IsVisible = true;
+                layout_other.IsVisible = false;
+                layout_other.IsEnabled = false;
+                layout_address.IsVisible = true;
+                medicaid_image.Source = "prospect_medicaid_disable";
+            }
+
+            else if (address_image.Source == Xamarin.Forms.ImageSource.FromFile("prospect_address.png"))
+            {
+                address_image.Source = "prospect_address_disable";
+                layout_address.IsVisible = false;
+                layout_personal.IsVisible = true;
+                layout_address.IsEnabled = false;
+                layout_personal.IsVisible = true;
+                btn_back.IsVisible = false;
+                btn_back.IsEnabled = false;
+                btn_back.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_back.Text = "BACK";
+                btn_back.BorderColor = Color.FromRgb(35, 35, 35);
+                btn_back.BorderWidth = 1;
+                btn_back.TextColor = Color.White;
+            }
+        }
+
+        /*********** Set Default Btn colors *********/
+        private void Handle_Clicked_2(object sender, EventArgs e)
+        {
+            if (btn_no == sender)
+            {
+                YesActive = "N";
+                NoActive = "Y";
+                btn_yes.BackgroundColor = Color.White;
+                btn_yes.TextColor = Color.FromRgb(33, 25, 76);
+                btn_no.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_no.TextColor = Color.White;
+            }
+            else if (btn_yes == sender)
+            {
+                YesActive = "Y";
+                NoActive = "N";
+                btn_yes.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_yes.TextColor = Color.White;
+                btn_no.BackgroundColor = Color.White;
+                btn_no.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        /// <summary>
+        /// Each housing handler sets its own flag to "Y", clears the other five, and paints only
+        /// its own button dark. NullCheck relies on the dark colour to find the selection.
+        /// </summary>
+        private void Handle_Clicked_Nursing_Home(object sender, EventArgs e)
+        {
+            if (btn_nursing_home == sender)
+            {
+                NursingHomeActive = "Y";
+                Personal_CareActive = "N";
+                HospitalActive = "N";
+                OtherActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.TextColor = Color.White;
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        private void Handle_Clicked_Other(object sender, EventArgs e)
+        {
+            if (btn_other == sender)
+            {
+                OtherActive = "Y";
+                NursingHomeActive = "N";
+                Personal_CareActive = "N";
+                HospitalActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_other.TextColor = Color.White;
+            }
+        }
+
+        private void Handle_Clicked_Personal_Care(object sender, EventArgs e)
+        {
+            if (btn_personal_care == sender)
+            {
+                Personal_CareActive = "Y";
+                HospitalActive = "N";
+                OtherActive = "N";
+                NursingHomeActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.TextColor = Color.White;
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        private void Handle_Clicked_Hospital(object sender, EventArgs e)
+        {
+            if (btn_hospital == sender)
+            {
+                HospitalActive = "Y";
+                OtherActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                AloneActive = "N";
+                RelativesActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.TextColor = Color.White;
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        private void Handle_Clicked_Relatives(object sender, EventArgs e)
+        {
+            if (btn_relatives == sender)
+            {
+                RelativesActive = "Y";
+                AloneActive = "N";
+                HospitalActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                OtherActive = "N";
+                btn_alone.BackgroundColor = Color.White;
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.TextColor = Color.White;
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        private void Handle_Clicked_Alone(object sender, EventArgs e)
+        {
+            if (btn_alone == sender)
+            {
+                AloneActive = "Y";
+                RelativesActive = "N";
+                HospitalActive = "N";
+                Personal_CareActive = "N";
+                NursingHomeActive = "N";
+                OtherActive = "N";
+                btn_alone.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_alone.TextColor = Color.White;
+                btn_relatives.BackgroundColor = Color.White;
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.BackgroundColor = Color.White;
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.BackgroundColor = Color.White;
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.BackgroundColor = Color.White;
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.BackgroundColor = Color.White;
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        /// <summary>
+        /// The referrer buttons are exclusive in the same way. Only the pressed one is dark and its
+        /// flag is "Y".
+        /// </summary>
+        private void Handle_Referrer_Clicked(object sender, EventArgs e)
+        {
+            if (btn_rfr_source == sender)
+            {
+                RFR_SourceActive = "Y";
+                RFR_CaregiverActive = "N";
+                RFR_ClientActive = "N";
+                btn_rfr_source.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.TextColor = Color.White;
+                btn_rfr_caregiver.BackgroundColor = Color.White;
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.BackgroundColor = Color.White;
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_rfr_caregiver == sender)
+            {
+                RFR_CaregiverActive = "Y";
+                RFR_SourceActive = "N";
+                RFR_ClientActive = "N";
+                btn_rfr_caregiver.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_caregiver.TextColor = Color.White;
+                btn_rfr_source.BackgroundColor = Color.White;
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.BackgroundColor = Color.White;
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+            }
+            else if (btn_rfr_client == sender)
+            {
+                RFR_ClientActive = "Y";
+                RFR_CaregiverActive = "N";
+                RFR_SourceActive = "N";
+                btn_rfr_client.BackgroundColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.TextColor = Color.White;
+                btn_rfr_caregiver.BackgroundColor = Color.White;
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.BackgroundColor = Color.White;
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+            }
+        }
+
+        private string RId { get; set; }
+        /// <summary>
+        /// Chooses what the page shows on entry. It depends on the backend type, the "patch_values"
+        /// and "Edit_RFR" flags, and the "Patch_id" preference. A non-empty id whose cached client
+        /// has external_id "Mc_Prospect" or "CM_Prospect" preloads that prospect; any other case
+        /// clears every field for a fresh entry.
+        /// </summary>
+        protected async override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            if (Xamarin.Essentials.Preferences.Get(Resources.Static_Data.CurrentBackendTypeValue, "") == Resources.Static_Data.CurrentBackendTypeValues.MemberConnection)
+            {
+                if (Xamarin.Essentials.Preferences.Get("patch_values", "") == "yes")
+                {
+                    RId = Xamarin.Essentials.Preferences.Get("Patch_id", "");
+                    if (Xamarin.Essentials.Preferences.Get("Edit_RFR", "") == "F")
+                    {
+                        clientList.IsVisible = false;
+                    }
+                    else
+                    {
+                        clientList.IsVisible = true;
+                        clientList1.ItemsSource = await HttpApiService.GetNonCashedProspects();
+                        Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            layout_content.IsEnabled = true;
+                            layout_content.IsVisible = true;
+
+                            entry_first_name.Text = null;
+                            entry_first_name.Placeholder = "";
+                            entry_last_name.Text = null;
+                            entry_last_name.Placeholder = "";
+                            entry_dob.Text = null;
+                            entry_dob.Placeholder = "";
+                            entry_home_phone.Text = null;
+                            entry_home_phone.Placeholder = "";
+                            entry_email.Text = null;
+                            entry_email.Placeholder = "";
+
+                            entry_address_line1.Text = null;
+                            entry_address_line1.Placeholder = "";
+                            entry_address_line2.Text = null;
+                            entry_address_line2.Placeholder = "";
+                            entry_city.Text = null;
+                            entry_city.Placeholder = "";
+                            entry_county_name.SelectedIndex = -1;
+                            entry_state.Text = null;
+                            entry_state.Placeholder = "";
+                            entry_zip_code.Text = null;
+                            entry_zip_code.Placeholder = "";
+
+                            entry_ssn.Text = null;
+                            entry_ssn.Placeholder = "";
+                            entry_medicaid_hash.Text = null;
+                            entry_medicaid_hash.Placeholder = "";
+                            entry_diagnosis.Text = null;
+                            entry_diagnosis.Placeholder = "";
+                            entry_monthly_income.Text = null;
+                            entry_monthly_income.Placeholder = "";
+                            entry_physician_name.Text = null;
+                            entry_physician_name.Placeholder = "";
+                            entry_physician_hash.Text = null;
+                            entry_physician_hash.Placeholder = "";
+                            entry_last_visit.Text = null;
+                            entry_last_visit.Placeholder = "";
+
+                            entry_referrar.Text = null;
+                            entry_referrar.Placeholder = "";
+                            entry_hours_week.Text = null;
+                            entry_hours_week.Placeholder = "";
+                            entry_dollar_value.Text = null;
+                            entry_dollar_value.Placeholder = "";
+                            date_first_contact.NullableDate = null;
+                            editor_notes.Text = null;
+
+                            btn_personal_care.IsEnabled = true;
+                            btn_relatives.IsEnabled = true;
+                            btn_alone.IsEnabled = true;
+                            btn_hospital.IsEnabled = true;
+                            btn_nursing_home.IsEnabled = true;
+                            btn_other.IsEnabled = true;
+
+                            btn_yes.IsEnabled = true;
+                            btn_no.IsEnabled = true;
+
+                            btn_rfr_client.IsEnabled = true;
+                            btn_rfr_caregiver.IsEnabled = true;
+                            btn_rfr_source.IsEnabled = true;
+
+                            btn_next.Text = "NEXT";
+                        });
+                    }
+                }
+                else
+                {
+                    RId = Xamarin.Essentials.Preferences.Get("Patch_id", "");
+                    if (!string.IsNullOrEmpty(RId))
+                    {
+                        clientList1.IsVisible = false;
+
+                        // FirstOrDefault returns null when no cached client has this id, and the
+                        // next line reads external_id from it, so the id is expected to exist in
+                        // StaticCache.CachedClientData.
+                        var results = StaticCache.CachedClientData.Where(m => m.agency_client_id == RId).FirstOrDefault();
+                        if (results.external_id == "Mc_Prospect" || results.external_id == "CM_Prospect")
+                        {
+                            // A height of 1 in proportional bounds makes the client list cover the
+                            // whole page. The reset branch below collapses it to a height of 0
+                            // instead.
+                            clientList.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0, 0, 1, 1));
+                            clientList.IsVisible = true;
+                            entry_first_name.Text = results.first_name;
+                            entry_last_name.Text = results.last_name;
+                            entry_dob.Text = results.dob;
+                            entry_home_phone.Text = results.phone1;
+                            entry_monthly_income.Text = results.monthly_income;
+
+                            btn_personal_care.IsEnabled = true;
+                            btn_relatives.IsEnabled = true;
+                            btn_alone.IsEnabled = true;
+                            btn_hospital.IsEnabled = true;
+                            btn_nursing_home.IsEnabled = true;
+                            btn_other.IsEnabled = true;
+
+                            btn_yes.IsEnabled = true;
+                            btn_no.IsEnabled = true;
+
+                            btn_rfr_client.IsEnabled = true;
+                            btn_rfr_caregiver.IsEnabled = true;
+                            btn_rfr_source.IsEnabled = true;
+
+                            btn_next.Text = "NEXT";
+                            stackFrame.IsVisible = false;
+                            layout_content.IsEnabled = false;
+                            layout_content.IsVisible = false;
+
+                            // The progress indicator is shown here and hidden only inside the
+                            // queued block after the duplicate check finishes, so the two calls
+                            // must stay paired.
+                            DependencyService.Get<LoadDevice>().ProgressShow();
+                            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
+                            {
+                                // The duplicate check runs on the main thread queue while the
+                                // emergency-contact load below carries on, so the two can finish
+                                // in either order.
+                                await HttpApiService.CheckIfProspectDuplicate(results.first_name, results.last_name, results.email);
+                                DependencyService.Get<LoadDevice>().ProgressHide();
+                                Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.please_check_email_number_not_duplicated, Notify.ToastNotifyColor.Info);
+                            });
+                            /***************** Emergency Contact ****************/
+                            var profilersEmergency = await Services.Prospects.ProspectsDataService.GetEmergencySpecificDatails(RId);
+                            // An emergency contact whose contact_cd contains "EC" wins. A legal
+                            // representative ("LR") is used only when no EC entry exists, and then
+                            // its relation is shown as the fixed text "Legal_Repesentative".
+                            if (profilersEmergency.Count() != 0)
+                            {
+                                var resultsEmergency = profilersEmergency.Where(m => m.contact_cd.Contains("EC")).FirstOrDefault();
+
+                                if (resultsEmergency != null)
+                                {
+                                    taxi_first_visitHome.IsEnabled = true;
+                                    taxi_first_visitHome.Text = resultsEmergency.first_visit_home;
+                                    taxi_first_visitHome.IsEnabled = false;
+
+                                    taxi_knows_client.IsEnabled = true;
+                                    taxi_knows_client.Text = resultsEmergency.contact_knows_client;
+                                    taxi_knows_client.IsEnabled = false;
+
+                                    taxi_secondary_num.IsEnabled = true;
+                                    taxi_secondary_num.Text = resultsEmergency.contact_num2;
+                                    taxi_secondary_num.IsEnabled = false;
+
+                                    taxi_band_com.IsEnabled = true;
+                                    taxi_band_com.Text = resultsEmergency.contact_best_comm;
+                                    taxi_band_com.IsEnabled = false;
+
+                                    taxi_band_com_desc.IsEnabled = true;
+                                    taxi_band_com_desc.Text = resultsEmergency.contact_best_comm_desc;
+                                    taxi_band_com_desc.IsEnabled = false;
+
+                                    taxi_emergency_name.IsEnabled = true;
+                                    taxi_emergency_name.Text = resultsEmergency.contact_name;
+                                    taxi_emergency_name.IsEnabled = false;
+
+                                    taxi_emergency_relative.IsEnabled = true;
+                                    taxi_emergency_relative.Text = resultsEmergency.contact_relation;
+                                    taxi_emergency_relative.IsEnabled = false;
+
+                                    taxi_emergency_phone.IsEnabled = true;
+                                    taxi_emergency_phone.Text = resultsEmergency.contact_phone_num;
+                                    taxi_emergency_phone.IsEnabled = false;
+
+                                    taxi_emergency_alternate1.IsEnabled = true;
+                                    taxi_emergency_alternate1.Text = resultsEmergency.contact_num2;
+                                    taxi_emergency_alternate1.IsEnabled = false;
+
+                                    taxi_emergency_alternate2.IsEnabled = true;
+                                    taxi_emergency_alternate2.Text = resultsEmergency.contact_num4;
+                                    taxi_emergency_alternate2.IsEnabled = false;
+
+                                    taxi_emergency_email.IsEnabled = true;
+                                    taxi_emergency_email.Text = resultsEmergency.contact_email;
+                                    taxi_emergency_email.IsEnabled = false;
+                                }
+                                else
+                                {
+                                    /******************** Legal Rep ******************/
+                                    var resultsLegrep = profilersEmergency.Where(m => m.contact_cd.Contains("LR")).FirstOrDefault();
+
+                                    if (resultsLegrep != null)
+                                    {
+                                        taxi_emergency_name.Text = resultsLegrep.contact_name;
+                                        taxi_emergency_relative.Text = "Legal_Repesentative";
+                                        taxi_emergency_phone.Text = resultsLegrep.contact_phone_num;
+                                        taxi_emergency_alternate1.Text = resultsLegrep.contact_num2;
+                                        taxi_emergency_alternate2.IsEnabled = true;
+                                        taxi_emergency_alternate2.Text = resultsLegrep.contact_num4;
+                                        taxi_emergency_alternate2.IsEnabled = false;
+                                        taxi_emergency_email.Text = resultsLegrep.contact_email;
+                                    }
+                                }
+                            }
+
+                            layout_content.IsEnabled = false;
+                            layout_content.IsVisible = false;
+                            layout_personal.IsVisible = true;
+
+                            RequestForBenefitsOverview();
+                        }
+                        else
+                        {
+                            clientList.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0, 0, 1, 0));
+                            clientList.IsVisible = false;
+                            layout_content.IsEnabled = true;
+                            layout_content.IsVisible = true;
+
+                            entry_first_name.Text = null;
+                            entry_first_name.Placeholder = "";
+                            entry_last_name.Text = null;
+                            entry_last_name.Placeholder = "";
+                            entry_dob.Text = null;
+                            entry_dob.Placeholder = "";
+                            entry_home_phone.Text = null;
+                            entry_home_phone.Placeholder = "";
+                            entry_email.Text = null;
+                            entry_email.Placeholder = "";
+
+                            entry_address_line1.Text = null;
+                            entry_address_line1.Placeholder = "";
+                            entry_address_line2.Text = null;
+                            entry_address_line2.Placeholder = "";
+                            entry_city.Text = null;
+                            entry_city.Placeholder = "";
+                            entry_county_name.SelectedIndex = -1;
+                            entry_state.Text = null;
+                            entry_state.Placeholder = "";
+                            entry_zip_code.Text = null;
+                            entry_zip_code.Placeholder = "";
+
+                            entry_ssn.Text = null;
+                            entry_ssn.Placeholder = "";
+                            entry_medicaid_hash.Text = null;
+                            entry_medicaid_hash.Placeholder = "";
+                            entry_diagnosis.Text = null;
+                            entry_diagnosis.Placeholder = "";
+                            entry_monthly_income.Text = null;
+                            entry_monthly_income.Placeholder = "";
+                            entry_physician_name.Text = null;
+                            entry_physician_name.Placeholder = "";
+                            entry_physician_hash.Text = null;
+                            entry_physician_hash.Placeholder = "";
+                            entry_last_visit.Text = null;
+                            entry_last_visit.Placeholder = "";
+
+                            entry_referrar.Text = null;
+                            entry_referrar.Placeholder = "";
+                            entry_hours_week.Text = null;
+                            entry_hours_week.Placeholder = "";
+                            entry_dollar_value.Text = null;
+                            entry_dollar_value.Placeholder = "";
+                            date_first_contact.NullableDate = null;
+                            editor_notes.Text = null;
+
+                            btn_personal_care.IsEnabled = true;
+                            btn_relatives.IsEnabled = true;
+                            btn_alone.IsEnabled = true;
+                            btn_hospital.IsEnabled = true;
+                            btn_nursing_home.IsEnabled = true;
+                            btn_other.IsEnabled = true;
+
+                            btn_yes.IsEnabled = true;
+                            btn_no.IsEnabled = true;
+
+                            btn_rfr_client.IsEnabled = true;
+                            btn_rfr_caregiver.IsEnabled = true;
+                            btn_rfr_source.IsEnabled = true;
+
+                            btn_next.Text = "NEXT";
+                        }
+                    }
+                    else
+                    {
+                        Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            layout_content.IsEnabled = true;
+                            layout_content.IsVisible = true;
+
+                            entry_first_name.Text = null;
+                            entry_first_name.Placeholder = "";
+                            entry_last_name.Text = null;
+                            entry_last_name.Placeholder = "";
+                            entry_dob.Text = null;
+                            entry_dob.Placeholder = "";
+                            entry_home_phone.Text = null;
+                            entry_home_phone.Placeholder = "";
+                            entry_email.Text = null;
+                            entry_email.Placeholder = "";
+
+                            entry_address_line1.Text = null;
+                            entry_address_line1.Placeholder = "";
+                            entry_address_line2.Text = null;
+                            entry_address_line2.Placeholder = "";
+                            entry_city.Text = null;
+                            entry_city.Placeholder = "";
+                            entry_county_name.SelectedIndex = -1;
+                            entry_state.Text = null;
+                            entry_state.Placeholder = "";
+                            entry_zip_code.Text = null;
+                            entry_zip_code.Placeholder = "";
+
+                            entry_ssn.Text = null;
+                            entry_ssn.Placeholder = "";
+                            entry_medicaid_hash.Text = null;
+                            entry_medicaid_hash.Placeholder = "";
+                            entry_diagnosis.Text = null;
+                            entry_diagnosis.Placeholder = "";
+                            entry_monthly_income.Text = null;
+                            entry_monthly_income.Placeholder = "";
+                            entry_physician_name.Text = null;
+                            entry_physician_name.Placeholder = "";
+                            entry_physician_hash.Text = null;
+                            entry_physician_hash.Placeholder = "";
+                            entry_last_visit.Text = null;
+                            entry_last_visit.Placeholder = "";
+
+                            entry_referrar.Text = null;
+                            entry_referrar.Placeholder = "";
+                            entry_hours_week.Text = null;
+                            entry_hours_week.Placeholder = "";
+                            entry_dollar_value.Text = null;
+                            entry_dollar_value.Placeholder = "";
+                            date_first_contact.NullableDate = null;
+                            editor_notes.Text = null;
+
+                            btn_personal_care.IsEnabled = true;
+                            btn_relatives.IsEnabled = true;
+                            btn_alone.IsEnabled = true;
+                            btn_hospital.IsEnabled = true;
+                            btn_nursing_home.IsEnabled = true;
+                            btn_other.IsEnabled = true;
+
+                            btn_yes.IsEnabled = true;
+                            btn_no.IsEnabled = true;
+
+                            btn_rfr_client.IsEnabled = true;
+                            btn_rfr_caregiver.IsEnabled = true;
+                            btn_rfr_source.IsEnabled = true;
+
+                            btn_next.Text = "NEXT";
+                        });
+                    }
+                }
+            }
+            else
+            {
+                RId = Xamarin.Essentials.Preferences.Get("Patch_id", "");
+                if (!string.IsNullOrEmpty(RId))
+                {
+                    clientList1.IsVisible = false;
+
+                    // Same lookup as the member-connection branch: the cached client list must
+                    // already hold this id before external_id is read.
+                    var results = StaticCache.CachedClientData.Where(m => m.agency_client_id == RId).FirstOrDefault();
+                    if (results.external_id == "Mc_Prospect" || results.external_id == "CM_Prospect")
+                    {
+                        clientList.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0, 0, 1, 1));
+                        clientList.IsVisible = true;
+                        entry_first_name.Text = results.first_name;
+                        entry_last_name.Text = results.last_name;
+                        entry_dob.Text = results.dob;
+                        entry_home_phone.Text = results.phone1;
+                        entry_monthly_income.Text = results.monthly_income;
+
+                        btn_personal_care.IsEnabled = true;
+                        btn_relatives.IsEnabled = true;
+                        btn_alone.IsEnabled = true;
+                        btn_hospital.IsEnabled = true;
+                        btn_nursing_home.IsEnabled = true;
+                        btn_other.IsEnabled = true;
+
+                        btn_yes.IsEnabled = true;
+                        btn_no.IsEnabled = true;
+
+                        btn_rfr_client.IsEnabled = true;
+                        btn_rfr_caregiver.IsEnabled = true;
+                        btn_rfr_source.IsEnabled = true;
+
+                        btn_next.Text = "NEXT";
+                        stackFrame.IsVisible = false;
+                        layout_content.IsEnabled = false;
+                        layout_content.IsVisible = false;
+
+                        DependencyService.Get<LoadDevice>().ProgressShow();
+                        Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            await HttpApiService.CheckIfProspectDuplicate(results.first_name, results.last_name, results.email);
+                            DependencyService.Get<LoadDevice>().ProgressHide();
+                            Services.Notify.ToastNotify(QualaVio.Resources.Languages.Resource.please_check_email_number_not_duplicated, Notify.ToastNotifyColor.Info);
+                        });
+                        /***************** Emergency Contact ****************/
+                        var profilersEmergency = await Services.Prospects.ProspectsDataService.GetEmergencySpecificDatails(RId);
+                        // Same EC-then-LR rule as above. Each taxi_ field is enabled only to set
+                        // its text and then disabled again, so the preloaded values stay
+                        // read-only.
+                        if (profilersEmergency.Count() != 0)
+                        {
+                            var resultsEmergency = profilersEmergency.Where(m => m.contact_cd.Contains("EC")).FirstOrDefault();
+
+                            if (resultsEmergency != null)
+                            {
+                                taxi_first_visitHome.IsEnabled = true;
+                                taxi_first_visitHome.Text = resultsEmergency.first_visit_home;
+                                taxi_first_visitHome.IsEnabled = false;
+
+                                taxi_knows_client.IsEnabled = true;
+                                taxi_knows_client.Text = resultsEmergency.contact_knows_client;
+                                taxi_knows_client.IsEnabled = false;
+
+                                taxi_secondary_num.IsEnabled = true;
+                                taxi_secondary_num.Text = resultsEmergency.contact_num2;
+                                taxi_secondary_num.IsEnabled = false;
+
+                                taxi_band_com.IsEnabled = true;
+                                taxi_band_com.Text = resultsEmergency.contact_best_comm;
+                                taxi_band_com.IsEnabled = false;
+
+                                taxi_band_com_desc.IsEnabled = true;
+                                taxi_band_com_desc.Text = resultsEmergency.contact_best_comm_desc;
+                                taxi_band_com_desc.IsEnabled = false;
+
+                                taxi_emergency_name.IsEnabled = true;
+                                taxi_emergency_name.Text = resultsEmergency.contact_name;
+                                taxi_emergency_name.IsEnabled = false;
+
+                                taxi_emergency_relative.IsEnabled = true;
+                                taxi_emergency_relative.Text = resultsEmergency.contact_relation;
+                                taxi_emergency_relative.IsEnabled = false;
+
+                                taxi_emergency_phone.IsEnabled = true;
+                                taxi_emergency_phone.Text = resultsEmergency.contact_phone_num;
+                                taxi_emergency_phone.IsEnabled = false;
+
+                                taxi_emergency_alternate1.IsEnabled = true;
+                                taxi_emergency_alternate1.Text = resultsEmergency.contact_num2;
+                                taxi_emergency_alternate1.IsEnabled = false;
+
+                                taxi_emergency_alternate2.IsEnabled = true;
+                                taxi_emergency_alternate2.Text = resultsEmergency.contact_num4;
+                                taxi_emergency_alternate2.IsEnabled = false;
+
+                                taxi_emergency_email.IsEnabled = true;
+                                taxi_emergency_email.Text = resultsEmergency.contact_email;
+                                taxi_emergency_email.IsEnabled = false;
+                            }
+                            else
+                            {
+                                /******************** Legal Rep ******************/
+                                var resultsLegrep = profilersEmergency.Where(m => m.contact_cd.Contains("LR")).FirstOrDefault();
+
+                                if (resultsLegrep != null)
+                                {
+                                    taxi_emergency_name.Text = resultsLegrep.contact_name;
+                                    taxi_emergency_relative.Text = "Legal_Repesentative";
+                                    taxi_emergency_phone.Text = resultsLegrep.contact_phone_num;
+                                    taxi_emergency_alternate1.Text = resultsLegrep.contact_num2;
+                                    taxi_emergency_alternate2.IsEnabled = true;
+                                    taxi_emergency_alternate2.Text = resultsLegrep.contact_num4;
+                                    taxi_emergency_alternate2.IsEnabled = false;
+                                    taxi_emergency_email.Text = resultsLegrep.contact_email;
+                                }
+                            }
+                        }
+
+                        layout_content.IsEnabled = false;
+                        layout_content.IsVisible = false;
+                        layout_personal.IsVisible = true;
+
+                        RequestForBenefitsOverview();
+                    }
+                    else
+                    {
+                        clientList.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0, 0, 1, 0));
+                        clientList.IsVisible = false;
+                        layout_content.IsEnabled = true;
+                        layout_content.IsVisible = true;
+
+                        entry_first_name.Text = null;
+                        entry_first_name.Placeholder = "";
+                        entry_last_name.Text = null;
+                        entry_last_name.Placeholder = "";
+                        entry_dob.Text = null;
+                        entry_dob.Placeholder = "";
+                        entry_home_phone.Text = null;
+                        entry_home_phone.Placeholder = "";
+                        entry_email.Text = null;
+                        entry_email.Placeholder = "";
+
+                        entry_address_line1.Text = null;
+                        entry_address_line1.Placeholder = "";
+                        entry_address_line2.Text = null;
+                        entry_address_line2.Placeholder = "";
+                        entry_city.Text = null;
+                        entry_city.Placeholder = "";
+                        entry_county_name.SelectedIndex = -1;
+                        entry_state.Text = null;
+                        entry_state.Placeholder = "";
+                        entry_zip_code.Text = null;
+                        entry_zip_code.Placeholder = "";
+
+                        entry_ssn.Text = null;
+                        entry_ssn.Placeholder = "";
+                        entry_medicaid_hash.Text = null;
+                        entry_medicaid_hash.Placeholder = "";
+                        entry_diagnosis.Text = null;
+                        entry_diagnosis.Placeholder = "";
+                        entry_monthly_income.Text = null;
+                        entry_monthly_income.Placeholder = "";
+                        entry_physician_name.Text = null;
+                        entry_physician_name.Placeholder = "";
+                        entry_physician_hash.Text = null;
+                        entry_physician_hash.Placeholder = "";
+                        entry_last_visit.Text = null;
+                        entry_last_visit.Placeholder = "";
+
+                        entry_referrar.Text = null;
+                        entry_referrar.Placeholder = "";
+                        entry_hours_week.Text = null;
+                        entry_hours_week.Placeholder = "";
+                        entry_dollar_value.Text = null;
+                        entry_dollar_value.Placeholder = "";
+                        date_first_contact.NullableDate = null;
+                        editor_notes.Text = null;
+
+                        btn_personal_care.IsEnabled = true;
+                        btn_relatives.IsEnabled = true;
+                        btn_alone.IsEnabled = true;
+                        btn_hospital.IsEnabled = true;
+                        btn_nursing_home.IsEnabled = true;
+                        btn_other.IsEnabled = true;
+
+                        btn_yes.IsEnabled = true;
+                        btn_no.IsEnabled = true;
+
+                        btn_rfr_client.IsEnabled = true;
+                        btn_rfr_caregiver.IsEnabled = true;
+                        btn_rfr_source.IsEnabled = true;
+
+                        btn_next.Text = "NEXT";
+                    }
+                }
+                else
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        layout_content.IsEnabled = true;
+                        layout_content.IsVisible = true;
+
+                        entry_first_name.Text = null;
+                        entry_first_name.Placeholder = "";
+                        entry_last_name.Text = null;
+                        entry_last_name.Placeholder = "";
+                        entry_dob.Text = null;
+                        entry_dob.Placeholder = "";
+                        entry_home_phone.Text = null;
+                        entry_home_phone.Placeholder = "";
+                        entry_email.Text = null;
+                        entry_email.Placeholder = "";
+
+                        entry_address_line1.Text = null;
+                        entry_address_line1.Placeholder = "";
+                        entry_address_line2.Text = null;
+                        entry_address_line2.Placeholder = "";
+                        entry_city.Text = null;
+                        entry_city.Placeholder = "";
+                        entry_county_name.SelectedIndex = -1;
+                        entry_state.Text = null;
+                        entry_state.Placeholder = "";
+                        entry_zip_code.Text = null;
+                        entry_zip_code.Placeholder = "";
+
+                        entry_ssn.Text = null;
+                        entry_ssn.Placeholder = "";
+                        entry_medicaid_hash.Text = null;
+                        entry_medicaid_hash.Placeholder = "";
+                        entry_diagnosis.Text = null;
+                        entry_diagnosis.Placeholder = "";
+                        entry_monthly_income.Text = null;
+                        entry_monthly_income.Placeholder = "";
+                        entry_physician_name.Text = null;
+                        entry_physician_name.Placeholder = "";
+                        entry_physician_hash.Text = null;
+                        entry_physician_hash.Placeholder = "";
+                        entry_last_visit.Text = null;
+                        entry_last_visit.Placeholder = "";
+
+                        entry_referrar.Text = null;
+                        entry_referrar.Placeholder = "";
+                        entry_hours_week.Text = null;
+                        entry_hours_week.Placeholder = "";
+                        entry_dollar_value.Text = null;
+                        entry_dollar_value.Placeholder = "";
+                        date_first_contact.NullableDate = null;
+                        editor_notes.Text = null;
+
+                        btn_personal_care.IsEnabled = true;
+                        btn_relatives.IsEnabled = true;
+                        btn_alone.IsEnabled = true;
+                        btn_hospital.IsEnabled = true;
+                        btn_nursing_home.IsEnabled = true;
+                        btn_other.IsEnabled = true;
+
+                        btn_yes.IsEnabled = true;
+                        btn_no.IsEnabled = true;
+
+                        btn_rfr_client.IsEnabled = true;
+                        btn_rfr_caregiver.IsEnabled = true;
+                        btn_rfr_source.IsEnabled = true;
+
+                        btn_next.Text = "NEXT";
+                    });
+                }
+            }
+            // The two-second wait runs after every branch above, so the loading frame stays up
+            // briefly even when the form was only reset; any work queued with
+            // BeginInvokeOnMainThread may still run after the frame is hidden.
+            await Task.Delay(2000);
+            stackFrame.IsVisible = false;
+        }
+
+        /// <summary>
+        /// An empty search reloads the full non-cached prospect list; any other text runs a
+        /// server-side search for that text.
+        /// </summary>
+        private async void Handle_SearchBox_TextChange(object sender, TextChangedEventArgs e)
+        {
+            if (searchBox.Text == null || searchBox.Text == "")
+            {
+                clientList1.ItemsSource = await HttpApiService.GetNonCashedProspects();
+                searchBox.Placeholder = QualaVio.Resources.Languages.Resource.search_client_here;
+                DependencyService.Get<LoadDevice>().ProgressHide();
+            }
+            else
+            {
+                DependencyService.Get<LoadDevice>().ProgressShow();
+                clientList1.ItemsSource = await HttpApiService.GetSpecificNonCashedProspects(searchBox.Text);
+                searchBox.Placeholder = "";
+                DependencyService.Get<LoadDevice>().ProgressHide();
+            }
+        }
+
+        /// <summary>
+        /// Returns "" for null or empty input; otherwise it returns the input with every occurrence
+        /// of RemoveStrin removed.
+        /// </summary>
+        private string PostComma(string Toberemoved, string RemoveStrin)
+        {
+            return !string.IsNullOrEmpty(Toberemoved) ? Toberemoved.Replace(RemoveStrin, "") : "";
+        }
+
+        /// <summary>
+        /// Clearing SelectedItem first lets the same row be tapped again. The clearing raises this
+        /// event a second time with a null item, which the check below ignores.
+        /// </summary>
+        private async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (sender is ListView lv) lv.SelectedItem = null;
+            if (e.SelectedItem != null)
+            {
+                DependencyService.Get<LoadDevice>().ProgressShow();
+                Prospects profilers = e.SelectedItem as Prospects;
+
+                var gender = CategoryHandler.filterByType("CLIENT_GENDER");
+
+                /************ Gender **********/
+                rqfbo_gender.ItemsSource = gender.ToList();
+                rqfbo_gender.DisplayMemberPath = "category_desc";
+                rqfbo_gender.ItemDisplayBinding = new Binding("category_desc");
+                rqfbo_gender.SelectedItemPath = "category_cd";
+
+                // The suffix "Vendor Application Pending" is stripped from gender before the
+                // lookup. The result is then dereferenced, so an unknown gender code would throw.
+                var gender1 = ComboBoxHandler.FindByItemId(rqfbo_gender, PostComma(profilers.gender, "Vendor Application Pending"));
+                rqfbo_gender.SelectedItem = rqfbo_gender.Items.FirstOrDefault(s => s.ToString() == gender1.category_desc.ToString().ToLower());
+
+                /************ Entries ************/
+                client_first_name.Text = profilers.first_name;
+                client_middle_name.Text = profilers.middle_name;
+                client_last_name.Text = profilers.last_name;
+                client_medicaid.Text = profilers.medicaid_id;
+                // The prospect dob must be yyyy-MM-dd here, for example "1950-07-04" is shown as
+                // "07/04/1950". This is a different format from the MM-dd-yyyy used by the entry
+                // form.
+                date_of_birth.Text = DateTime.ParseExact(profilers.dob, "yyyy-MM-dd", null).ToUniversalTime().ToString("MM/dd/yyyy");
+                home_phone.Text = profilers.phone1;
+                /*********** New Buttons *************/
+
+                client_yes_dialysis.Text = profilers.on_dialysis;
+                client_yes_NEMT_Rider.Text = profilers.nemt_rider_status;
+                client_yes_oxygen_usage.Text = profilers.oxygen_usage;
+                client_yes_mail_order.Text = profilers.mail_order_elg;
+
+                if (client_yes_dialysis.Text == "Yes")
+                {
+                    btn_yes_dialysis.BackgroundColor = Color.Green;
+                    btn_no_dialysis.BackgroundColor = Color.FromRgb(33, 25, 76);
+                }
+                else
+                {
+                    btn_yes_dialysis.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_no_dialysis.BackgroundColor = Color.Green;
+                }
+
+                if (client_yes_NEMT_Rider.Text == "Enrolled")
+                {
+                    btn_yes_NEMT_Rider.BackgroundColor = Color.Green;
+                    btn_no_NEMT_Rider.BackgroundColor = Color.FromRgb(33, 25, 76);
+                }
+                else
+                {
+                    btn_yes_NEMT_Rider.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_no_NEMT_Rider.BackgroundColor = Color.Green;
+                }
+
+                if (client_yes_oxygen_usage.Text == "Yes")
+                {
+                    btn_yes_oxygen_usage.BackgroundColor = Color.Green;
+                    btn_no_oxygen_usage.BackgroundColor = Color.FromRgb(33, 25, 76);
+                }
+                else
+                {
+                    btn_yes_oxygen_usage.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_no_oxygen_usage.BackgroundColor = Color.Green;
+                }
+
+                if (client_yes_mail_order.Text == "Yes")
+                {
+                    btn_yes_mail_order.BackgroundColor = Color.Green;
+                    btn_no_mail_order.BackgroundColor = Color.FromRgb(33, 25, 76);
+                }
+                else
+                {
+                    btn_yes_mail_order.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_no_mail_order.BackgroundColor = Color.Green;
+                }
+
+                /*************** Refferal Source ***********/
+
+                if (entry_email.Text == null || entry_email.Text == "" || entry_email.Text != profilers.email.Replace(",", "").Replace("%", "@") || profilers.email.Replace(",", "").Replace("%", "@") == null)
+                    if (profilers.email.Replace(",", "").Replace("%", "@") == null || profilers.email.Replace(",", "").Replace("%", "@") == "")
+                        rqfbo_email.Text = "noemail@none.example";
+                    else
+                        rqfbo_email.Text = profilers.email.Replace(",", "").Replace("%", "@");
+
+                rqfbo_client_first_name.Text = profilers.first_name;
+                rqfbo_client_address1.Text = profilers.address1;
+                rqfbo_client_address2.Text = profilers.address2;
+                rqfbo_client_city.Text = profilers.city;
+                rqfbo_client_state.Text = profilers.state;
+                rqfbo_client_zip_code.Text = profilers.zip;
+
+                // Relatives and with-others are both driven by with_others. Any value other than
+                // "N" paints the button as selected.
+                if (profilers.with_others == "N")
+                {
+                    btn_with_others.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_with_others.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_with_others.FontAttributes = FontAttributes.Bold;
+                    btn_with_others.TextColor = Color.White;
+                }
+                /**** Hospital ****/
+                if (profilers.hospital == "N")
+                {
+                    btn_hospital.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_hospital.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_hospital.FontAttributes = FontAttributes.Bold;
+                    btn_hospital.TextColor = Color.White;
+                }
+
+                /**** Nursing Home ****/
+                if (profilers.nursing_home == "N")
+                {
+                    btn_nursing_home.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_nursing_home.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_nursing_home.FontAttributes = FontAttributes.Bold;
+                    btn_nursing_home.TextColor = Color.White;
+                }
+
+                /**** Personal Care ****/
+                if (profilers.personal_care_home == "N")
+                {
+                    btn_personal_care.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_personal_care.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_personal_care.FontAttributes = FontAttributes.Bold;
+                    btn_personal_care.TextColor = Color.White;
+                }
+
+                /**** Relatives ****/
+                if (profilers.with_others == "N")
+                {
+                    btn_relatives.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_relatives.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_relatives.FontAttributes = FontAttributes.Bold;
+                    btn_relatives.TextColor = Color.White;
+                }
+
+                /**** Alone ****/
+                if (profilers.living_alone == "N")
+                {
+                    btn_alone.FontAttributes = FontAttributes.None;
+                }
+                else
+                {
+                    btn_alone.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_alone.FontAttributes = FontAttributes.Bold;
+                    btn_alone.TextColor = Color.White;
+                }
+
+                /**** Medicaid Phone ****/
+                rqfbo_medicaid_phone_number.Text = profilers.medicaid_phone_num;
+                {
+                    btn_client_yes.BackgroundColor = Color.Green;
+                    btn_client_yes.IsEnabled = true;
+                    btn_client_no.BackgroundColor = Color.FromRgb(33, 25, 76);
+                    btn_client_no.IsEnabled = true;
+                }
+
+                /************ Emergency Contact ****************/
+                var profilersEmergency = await Services.Prospects.ProspectsDataService.GetEmergencySpecificDatails(RId);
+                if (profilersEmergency.Count() != 0)
+                {
+                    var results = profilersEmergency.Where(m => m.contact_cd.Contains("EC")).FirstOrDefault();
+
+                    if (results != null)
+                    {
+                        taxi_secondary_num.IsEnabled = true;
+                        taxi_secondary_num.Text = results.contact_num2;
+                        taxi_secondary_num.IsEnabled = false;
+
+                        taxi_band_com.IsEnabled = true;
+                        taxi_band_com.Text = results.contact_best_comm;
+                        taxi_band_com.IsEnabled = false;
+
+                        taxi_band_com_desc.IsEnabled = true;
+                        taxi_band_com_desc.Text = results.contact_best_comm_desc;
+                        taxi_band_com_desc.IsEnabled = false;
+
+                        taxi_emergency_name.IsEnabled = true;
+                        taxi_emergency_name.Text = results.contact_name;
+                        taxi_emergency_name.IsEnabled = false;
+
+                        taxi_emergency_relative.IsEnabled = true;
+                        taxi_emergency_relative.Text = results.contact_relation;
+                        taxi_emergency_relative.IsEnabled = false;
+
+                        taxi_emergency_phone.IsEnabled = true;
+                        taxi_emergency_phone.Text = results.contact_phone_num;
+                        taxi_emergency_phone.IsEnabled = false;
+
+                        taxi_emergency_alternate1.IsEnabled = true;
+                        taxi_emergency_alternate1.Text = results.contact_num2;
+                        taxi_emergency_alternate1.IsEnabled = false;
+
+                        taxi_emergency_alternate2.IsEnabled = true;
+                        taxi_emergency_alternate2.Text = results.contact_num4;
+                        taxi_emergency_alternate2.IsEnabled = false;
+
+                        taxi_emergency_email.IsEnabled = true;
+                        taxi_emergency_email.Text = results.contact_email;
+                        taxi_emergency_email.IsEnabled = false;
+                    }
+                    else
+                    {
+                        /******************** Legal Rep ******************/
+                        var resultsLegrep = profilersEmergency.Where(m => m.contact_cd.Contains("LR")).FirstOrDefault();
+
+                        if (resultsLegrep != null)
+                        {
+                            taxi_emergency_name.Text = resultsLegrep.contact_name;
+                            taxi_emergency_relative.Text = "Legal_Repesentative";
+                            taxi_emergency_phone.Text = resultsLegrep.contact_phone_num;
+                            taxi_emergency_alternate1.Text = resultsLegrep.contact_num2;
+                            taxi_emergency_alternate2.IsEnabled = true;
+                            taxi_emergency_alternate2.Text = resultsLegrep.contact_num4;
+                            taxi_emergency_alternate2.IsEnabled = false;
+                            taxi_emergency_email.Text = resultsLegrep.contact_email;
+                        }
+                    }
+                }
+
+                layout_content.IsEnabled = false;
+                layout_content.IsVisible = false;
+                layout_personal.IsVisible = true;
+
+                // The selected prospect id is shown in prosss_id for the later steps.
+                prosss_id.Text = profilers.agency_client_id;
+
+                RequestForBenefitsOverview();
+
+                DependencyService.Get<LoadDevice>().ProgressHide();
+            }
+        }
+
+        /// <summary>
+        /// The follow-up depends on the role and member type. "MCS" returns to the main page and
+        /// asks for confirmation before refreshing individual contact data. "PA" refreshes
+        /// authorization info only when the SCR dialog set TakeActionFromPatch. Otherwise it
+        /// confirms and switches the profile to the mentor view.
+        /// </summary>
+        async void RequestForBenefitsOverview()
+        {
+            if (Resources.Static_Data.GetRoleS().Equals("MCS"))
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Application.Current.MainPage = new NavigationPage(new MainPage());
+                });
+
+                var response = await DisplayAlert("Client Information", QualaVio.Resources.Languages.Resource.please_check_email_number_not_duplicated, "Confirm", "Revoke");
+
+                if (response == true)
+                {
+                    UpdateIndividual();
+                    response = false;
+                }
+            }
+            else
+            {
+                if (Resources.Static_Data.GetMemberType().Contains("PA") && TakeActionFromPatch == true)
+                {
+                    UpdatePA();
+                    // The flag is reset so that the PA refresh runs once per SCR request.
+                    TakeActionFromPatch = false;
+                }
+                else if (Resources.Static_Data.GetMemberType().Contains("PA"))
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        Application.Current.MainPage = new NavigationPage(new MainPage());
+                            DisplayAlert("Info", QualaVio.Resources.Languages.Resource.client_added_successfully, QualaVio.Resources.Languages.Resource.ok);
+                            HttpApiService.ClearDataCacheProspects();
+                        
+                    });
+                }
+                else
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        bool Resp = await DisplayAlert("Client Information", QualaVio.Resources.Languages.Resource.please_check_email_number_not_duplicated, "Confirm", "Revoke");
+                        if (Resp == true)
+                        {
+                            student.IsVisible = false;
+                            mentor.IsVisible = true;
+                            profile_pic.ImageColor = Color.FromRgb(44, 175, 109);
+                            subprofile_pic.BackgroundColor = Color.FromRgb(44, 175, 109);
+                            sub_id.BackgroundColor = Color.FromRgb(44, 175, 109);
+                            sub_id_avail.BackgroundColor = Color.FromRgb(44, 175, 109);
+                            DisplayAlert("Added", QualaVio.Resources.Languages.Resource.client_created_message, QualaVio.Resources.Languages.Resource.ok);
+                        }
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The call is queued on the main thread, so this try only covers the queuing. Exceptions
+        /// thrown inside the queued call are not caught here.
+        /// </summary>
+        void UpdatePA()
+        {
+            try
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Services.Prospects.ProspectsFromMC.GetClientAuthorizationInfoPA();
+                });
+            }
+            catch { }
+        }
+
+        void UpdateIndividual()
+        {
+            try
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Services.ApiService.WebApiAllClientContactInformationListFutureExtra.GetAllClientContactsForIndividuals();
+                    Services.ApiService.RestApiAllApplChckListBackUp.GetAllApplCheckListData();
+                });
+            }
+            catch { }
+        }
+
+        bool TakeActionFromPatch = false;
+
+        private void close_SCC_Clicked(object sender, EventArgs e)
+        {
+            layout_content.IsEnabled = false;
+            layout_content.IsVisible = false;
+            layout_personal.IsEnabled = false;
+            layout_personal.IsVisible = true;
+            clientList.IsEnabled = true;
+            clientList.IsVisible = true;
+        }
+
+        /*************** SCC *********************/
+        private void Handle_Show_SCR(object sender, EventArgs e)
+        {
+            // Only a PatchedProspects item opens the SCR view; any other selection does nothing.
+            var data = clientList1.SelectedItem as PatchedProspects;
+
+            if (data != null)
+            {
+                TakeActionFromPatch = true;
+
+                layout_content.IsEnabled = false;
+                layout_content.IsVisible = false;
+                layout_personal.IsEnabled = false;
+                layout_personal.IsVisible = true;
+                clientList.IsEnabled = true;
+                clientList.IsVisible = true;
+
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
+                {
+                    var responsed = await Services.Prospects.ProspectsFromMC.GetRequestedIntervenionType(RId);
+                    // The newest entries come first. Slots 1 to 3 read indexes 0, 1 and 2, so the
+                    // response needs at least three entries.
+                    var response = responsed.OrderByDescending(m => m.created_time).ToList();
+                    // This null check comes after OrderByDescending has already used responsed.
+                    if (responsed != null)
+                    {
+                        /** Standarized Requesting Intervenion Type **/
+                        var benefit1 = ComboBoxHandler.FindByItemId(rqi_select_role1, response[0].member_role_cd);
+
+                        if (benefit1 != null)
+                        {
+                            rqi_select_role1.SelectedItem = rqi_select_role1.Items.FirstOrDefault(s => s.ToString() == benefit1?.category_desc.ToString());
+                            rqi_type_role1.Text = response[0].member_role_desc;
+                            rqi_phone1.Text = response[0].member_phone_num;
+                            rqi_email1.Text = response[0].member_email;
+                            rqi_notes1.Text = response[0].member_comm_desc;
+                        }
+
+                        var benefit2 = ComboBoxHandler.FindByItemId(rqi_select_role2, response[1].member_role_cd);
+
+                        if (benefit2 != null)
+                        {
+                            rqi_select_role2.SelectedItem = rqi_select_role2.Items.FirstOrDefault(s => s.ToString() == benefit2?.category_desc.ToString());
+                            rqi_type_role2.Text = response[1].member_role_desc;
+                            rqi_phone2.Text = response[1].member_phone_num;
+                            rqi_email2.Text = response[1].member_email;
+                            rqi_notes2.Text = response[1].member_comm_desc;
+                        }
+
+                        var benefit3 = ComboBoxHandler.FindByItemId(rqi_select_role3, response[2].member_role_cd);
+
+                        if (benefit3 != null)
+                        {
+                            rqi_select_role3.SelectedItem = rqi_select_role3.Items.FirstOrDefault(s => s.ToString() == benefit3?.category_desc.ToString());
+                            rqi_type_role3.Text = response[2].member_role_desc;
+                            rqi_phone3.Text = response[2].member_phone_num;
+                            rqi_email3.Text = response[2].member_email;
+                            rqi_notes3.Text = response[2].member_comm_desc;
+                        }
+                    }
+                });
+            }
+        }
+
+        Image profile_image;
+        BoxView boxview_1;
+        Image address_image;
+        BoxView boxview_2;
+        Image medicaid_image;
+        BoxView boxview_3;
+        Image others_image;
+        AbsoluteLayout layout_content;
+        StackLayout layout_personal;
+        Entry entry_first_name;
+        Entry entry_last_name;
+        Entry entry_dob;
+        Entry entry_home_phone;
+        Entry entry_email;
+        StackLayout layout_address;
+        Entry entry_address_line1;
+        Entry entry_address_line2;
+        Entry entry_city;
+        Entry entry_state;
+        Entry entry_zip_code;
+        Label lbl_county;
+        Grid Counties_Layout;
+        StackLayout layout_medicaid;
+        Entry entry_ssn;
+        Entry entry_medicaid_hash;
+        Entry entry_diagnosis;
+        Button btn_yes;
+        Button btn_no;
+        Entry entry_monthly_income;
+        Entry entry_physician_name;
+        Entry entry_physician_hash;
+        Entry entry_last_visit;
+        Button btn_alone;
+        Button btn_relatives;
+        Button btn_hospital;
+        Button btn_personal_care;
+        Button btn_nursing_home;
+        Button btn_other;
+        StackLayout layout_other;
+        Controls.CustomPicker date_first_contact;
+        Button btn_rfr_client;
+        Button btn_rfr_caregiver;
+        Button btn_rfr_source;
+        Entry entry_referrar;
+        Entry entry_hours_week;
+        Entry entry_dollar_value;
+        Editor editor_notes;
+        Button btn_back;
+        Button btn_next;
+        ContentView overlay;
+        StackLayout stackFrame;
+        ActivityIndicator indicator2;
+        Label loadingLabel;
+        ContentView overlay_referrals;
+        Label lbl_overlay_rfr_head;
+        StackLayout clientList;
+        Entry searchBox;
+        ListView clientList1;
+
+        /// <summary>
+        /// Builds the page in code. Four step layouts are stacked in one AbsoluteLayout, and only
+        /// one of them is made visible at a time by the handlers. The loading overlay and the
+        /// referral overlay sit above the scroll view.
+        /// </summary>
+        void InitializeComponent()
+        {
+            Color darkBlue = Color.FromRgb(33, 25, 76);
+            Color orange = Color.FromRgb(255, 90, 9);
+
+            Label BoldLabel(string text) => new Label { Text = text, FontAttributes = FontAttributes.Bold };
+            Label HeaderLabel(string text) => new Label { Text = text, HorizontalOptions = LayoutOptions.CenterAndExpand, FontSize = 18, FontAttributes = FontAttributes.Bold };
+            Button ChoiceButton(string text, double width, EventHandler clicked)
+            {
+                var button = new Button
+                {
+                    BackgroundColor = Color.White,
+                    Text = text,
+                    WidthRequest = width,
+                    HeightRequest = 40,
+                    BorderColor = darkBlue,
+                    TextColor = darkBlue,
+                    BorderWidth = 1,
+                    CornerRadius = 20
+                };
+                button.Clicked += clicked;
+                return button;
+            }
+            StackLayout HorizontalRow(params View[] views)
+            {
+                var row = new StackLayout { Orientation = StackOrientation.Horizontal };
+                foreach (var view in views)
+                    row.Children.Add(view);
+                return row;
+            }
+            void FillAbsolute(BindableObject view)
+            {
+                AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.All);
+                AbsoluteLayout.SetLayoutBounds(view, new Rectangle(0, 0, 1, 1));
+            }
+
+            Title = "Add Prospect";
+            BackgroundColor = Color.White;
+
+            var notificationsItem = new ToolbarItem { Name = "MenuItem1", Order = ToolbarItemOrder.Primary, Icon = "ic_notifications.png", Priority = 1 };
+            notificationsItem.Clicked += ClickNotifications;
+            ToolbarItems.Add(notificationsItem);
+
+            var homeItem = new ToolbarItem { Name = "MenuItem2", Order = ToolbarItemOrder.Primary, Icon = "ic_home.png", Text = "Home", Priority = 2 };
+            homeItem.Activated += OnClick;
+            ToolbarItems.Add(homeItem);
+
+            /*********** Step indicator *********/
+            profile_image = new Image { Source = "prospect_profile.png", HeightRequest = 20, VerticalOptions = LayoutOptions.CenterAndExpand };
+            boxview_1 = new BoxView { Color = Color.Gray, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, HeightRequest = 4 };
+            address_image = new Image { Source = "prospect_address_disable.png", HeightRequest = 20, VerticalOptions = LayoutOptions.CenterAndExpand };
+            boxview_2 = new BoxView { Color = Color.Gray, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, HeightRequest = 4 };
+            medicaid_image = new Image { Source = "prospect_medicaid_disable.png", HeightRequest = 20, VerticalOptions = LayoutOptions.CenterAndExpand };
+            boxview_3 = new BoxView { Color = Color.Gray, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, HeightRequest = 4 };
+            others_image = new Image { Source = "prospect_other_info_disable.png", HeightRequest = 20, VerticalOptions = LayoutOptions.CenterAndExpand };
+
+            var stepsBar = new StackLayout
+            {
+                Margin = new Thickness(10),
+                Orientation = StackOrientation.Horizontal,
+                Spacing = 10,
+                Children = { profile_image, boxview_1, address_image, boxview_2, medicaid_image, boxview_3, others_image }
+            };
+
+            /*********** Personal Information *********/
+            entry_first_name = new Entry { Placeholder = "Enter first name here" };
+            entry_last_name = new Entry { Placeholder = "Enter last name here" };
+            entry_dob = new Entry { Placeholder = "MM-DD-YYYY", MaxLength = 10 };
+            entry_home_phone = new Entry { Placeholder = "Enter home phone  here", Keyboard = Keyboard.Telephone, MaxLength = 10 };
+            entry_email = new Entry { Placeholder = "Enter email here", Keyboard = Keyboard.Email };
+
+            layout_personal = new StackLayout
+            {
+                IsVisible = true,
+                Children =
+                {
+                    HeaderLabel("Personal Information"),
+                    BoldLabel("First Name"),
+                    entry_first_name,
+                    BoldLabel("Last Name"),
+                    entry_last_name,
+                    BoldLabel("Date of Birth (mm-dd-yyyy)"),
+                    entry_dob,
+                    BoldLabel("Home Phone"),
+                    entry_home_phone,
+                    BoldLabel("Email"),
+                    entry_email
+                }
+            };
+            FillAbsolute(layout_personal);
+
+            /*********** Address Information *********/
+            entry_address_line1 = new Entry { Placeholder = "" };
+            entry_address_line2 = new Entry { Placeholder = "" };
+            entry_city = new Entry { Placeholder = "" };
+            entry_state = new Entry { Placeholder = "" };
+            entry_zip_code = new Entry { Placeholder = "", Keyboard = Keyboard.Numeric, MaxLength = 5 };
+            entry_zip_code.TextChanged += Handle_TextChanged;
+            lbl_county = new Label { IsVisible = false, Text = "Select county", FontAttributes = FontAttributes.Bold };
+            Counties_Layout = new Grid();
+
+            layout_address = new StackLayout
+            {
+                IsVisible = false,
+                Children =
+                {
+                    HeaderLabel("Address Information"),
+                    BoldLabel("Address Line 1"),
+                    entry_address_line1,
+                    BoldLabel("Address Line 2"),
+                    entry_address_line2,
+                    BoldLabel("City"),
+                    entry_city,
+                    BoldLabel("State"),
+                    entry_state,
+                    BoldLabel("Zip Code"),
+                    entry_zip_code,
+                    lbl_county,
+                    Counties_Layout
+                }
+            };
+            FillAbsolute(layout_address);
+
+            /*********** Medicaid Information *********/
+            entry_ssn = new Entry { Keyboard = Keyboard.Telephone };
+            entry_medicaid_hash = new Entry { Placeholder = "" };
+            entry_diagnosis = new Entry { Placeholder = "" };
+            btn_yes = ChoiceButton("YES", 80, Handle_Clicked_2);
+            btn_no = ChoiceButton("NO", 80, Handle_Clicked_2);
+            entry_monthly_income = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "" };
+            entry_physician_name = new Entry { Placeholder = "" };
+            entry_physician_hash = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "" };
+            entry_last_visit = new Entry { Placeholder = "(MM-DD-YYYY)" };
+            btn_alone = ChoiceButton("ALONE", 80, Handle_Clicked_Alone);
+            btn_relatives = ChoiceButton("WITH RELATIVES", 160, Handle_Clicked_Relatives);
+            btn_hospital = ChoiceButton("HOSPITAL", 100, Handle_Clicked_Hospital);
+            btn_personal_care = ChoiceButton("PERSONAL CARE HOME", 200, Handle_Clicked_Personal_Care);
+            btn_nursing_home = ChoiceButton("NURSING HOME", 160, Handle_Clicked_Nursing_Home);
+            btn_other = ChoiceButton("OTHER", 80, Handle_Clicked_Other);
+
+            layout_medicaid = new StackLayout
+            {
+                IsVisible = false,
+                Children =
+                {
+                    HeaderLabel("Medicaid Information"),
+                    BoldLabel("SSN"),
+                    entry_ssn,
+                    BoldLabel("Medicaid #"),
+                    entry_medicaid_hash,
+                    BoldLabel("Diagnosis"),
+                    entry_diagnosis,
+                    BoldLabel("Does client have a Medicaid phone?"),
+                    HorizontalRow(btn_yes, btn_no),
+                    BoldLabel("Monthly Income($)"),
+                    entry_monthly_income,
+                    BoldLabel("Physician Name"),
+                    entry_physician_name,
+                    BoldLabel("Physician #"),
+                    entry_physician_hash,
+                    BoldLabel("Date of Last Visit (mm-dd-yyyy)"),
+                    entry_last_visit,
+                    BoldLabel("Housing Arrangments"),
+                    HorizontalRow(btn_alone, btn_relatives),
+                    HorizontalRow(btn_hospital, btn_personal_care),
+                    HorizontalRow(btn_nursing_home, btn_other)
+                }
+            };
+            FillAbsolute(layout_medicaid);
+
+            /*********** Other Information *********/
+            date_first_contact = new Controls.CustomPicker();
+            btn_rfr_client = ChoiceButton("CLIENT", 80, Handle_Referrer_Clicked);
+            btn_rfr_client.ClassId = "Client";
+            btn_rfr_caregiver = ChoiceButton("CAREGIVER", 120, Handle_Referrer_Clicked);
+            btn_rfr_caregiver.ClassId = "Caregiver";
+            btn_rfr_source = ChoiceButton("REFERRAL SOURCE", 200, Handle_Referrer_Clicked);
+            btn_rfr_source.ClassId = "referralIndividual";
+            entry_referrar = new Entry { Placeholder = "", IsVisible = false };
+            entry_hours_week = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "" };
+            entry_dollar_value = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "" };
+            editor_notes = new Editor { BackgroundColor = Color.White, HeightRequest = 100 };
+
+            layout_other = new StackLayout
+            {
+                IsVisible = false,
+                Children =
+                {
+                    HeaderLabel("Other Information"),
+                    BoldLabel("First Contacted On"),
+                    date_first_contact,
+                    BoldLabel("Referred By"),
+                    HorizontalRow(btn_rfr_client, btn_rfr_caregiver),
+                    HorizontalRow(btn_rfr_source),
+                    entry_referrar,
+                    BoldLabel("Expected Hours/Week"),
+                    entry_hours_week,
+                    BoldLabel("Expected value($)"),
+                    entry_dollar_value,
+                    BoldLabel("Notes"),
+                    new StackLayout { Padding = new Thickness(1), BackgroundColor = Color.Black, Children = { editor_notes } }
+                }
+            };
+            FillAbsolute(layout_other);
+
+            layout_content = new AbsoluteLayout
+            {
+                Margin = new Thickness(10),
+                Children = { layout_personal, layout_address, layout_medicaid, layout_other }
+            };
+
+            /*********** Navigation buttons *********/
+            btn_back = new Button
+            {
+                Text = "BACK",
+                BorderColor = orange,
+                BorderWidth = 1,
+                BackgroundColor = Color.White,
+                TextColor = orange,
+                CornerRadius = 20,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            btn_back.Clicked += Handle_Clicked_1;
+
+            btn_next = new Button
+            {
+                Text = "NEXT",
+                BorderColor = Color.FromRgb(57, 57, 57),
+                BorderWidth = 1,
+                BackgroundColor = orange,
+                TextColor = Color.White,
+                CornerRadius = 20,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            btn_next.Clicked += Handle_Clicked;
+
+            var buttonsRow = new StackLayout
+            {
+                Margin = new Thickness(10),
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Children = { btn_back, btn_next }
+            };
+
+            var scroll = new ScrollView
+            {
+                Content = new StackLayout { Children = { stepsBar, layout_content, buttonsRow } }
+            };
+            FillAbsolute(scroll);
+
+            /*********** Loading overlay *********/
+            indicator2 = new ActivityIndicator { IsRunning = true, IsVisible = true };
+            loadingLabel = new Label
+            {
+                FontSize = 20,
+                Margin = new Thickness(5),
+                TextColor = darkBlue,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                HorizontalOptions = LayoutOptions.Center,
+                Text = "Loading...",
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            stackFrame = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                BackgroundColor = Color.White,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(0, 20, 0, 0),
+                Children = { indicator2, loadingLabel }
+            };
+            overlay = new ContentView { IsVisible = false, BackgroundColor = Color.White, Content = stackFrame };
+            FillAbsolute(overlay);
+
+            /*********** Referrals overlay *********/
+            lbl_overlay_rfr_head = new Label { HorizontalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, TextColor = Color.Black };
+            searchBox = new Entry { Placeholder = "Search for a client here", Margin = new Thickness(10, 10, 10, 0), HeightRequest = 50 };
+            searchBox.TextChanged += Handle_SearchBox_TextChange;
+            clientList1 = new ListView { RowHeight = 50 };
+            clientList1.ItemSelected += Handle_ItemSelected;
+            clientList = new StackLayout { IsVisible = true, Children = { searchBox, clientList1 } };
+            FillAbsolute(clientList);
+
+            overlay_referrals = new ContentView
+            {
+                IsVisible = false,
+                BackgroundColor = Color.White,
+                Content = new Frame
+                {
+                    Margin = new Thickness(10),
+                    HasShadow = false,
+                    BorderColor = Color.Black,
+                    BackgroundColor = Color.Transparent,
+                    Content = new ScrollView
+                    {
+                        Content = new StackLayout { Children = { lbl_overlay_rfr_head, clientList } }
+                    }
+                }
+            };
+            FillAbsolute(overlay_referrals);
+
+            Content = new AbsoluteLayout { Children = { scroll, overlay, overlay_referrals } };
+        }
+    }
+}
