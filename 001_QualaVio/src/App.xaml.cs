@@ -1,16 +1,11 @@
-using QualaVio.Helper;
 using QualaVio.Views;
-using QualaVio.ViewModels;
 using Microsoft.AppCenter;
 
 using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using System.Net.Http;
 using Microsoft.WindowsAzure.MobileServices;
-using QualaVio.WebService;
-using QualaVio.Helper.MultilingualResources;
 using Xamarin.Forms.Internals;
-using QualaVio.Helper.PortableHelpers;
 
 namespace QualaVio
 {

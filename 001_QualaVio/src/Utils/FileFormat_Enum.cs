@@ -1,7 +1,5 @@
 using QualaVio.Data;
-using QualaVio.Helpers;
 using QualaVio.Models;
-using QualaVio.Services;
 using Plugin.Settings;
 
 namespace QualaVio.Utils

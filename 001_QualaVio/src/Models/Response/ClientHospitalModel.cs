@@ -1,5 +1,4 @@
 using QualaVio.Models.Responses;
-using QualaVio.Models.UserCredentials;
 
 namespace QualaVio.Models.Response
 {

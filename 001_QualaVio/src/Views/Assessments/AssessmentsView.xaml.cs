@@ -1,13 +1,10 @@
 using QualaVio.Interfaces;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Response;
-using QualaVio.Services;
 using QualaVio.Utils;
 using QualaVio.Views.Assessments.CarePlan;
 using QualaVio.Views.Assessments.Print;
-using QualaVio.Views.Assessments.Print.Progress;
 using QualaVio.Views.Assessments.Recurring_Assessments.HomePages;
-using QualaVio.Views.Assessments.Supervisory_Assessment.HomePages;
 using QualaVio.Views.Evaluation;
 using QualaVio.Views.Home;
 using QualaVio.Views.Skilled;

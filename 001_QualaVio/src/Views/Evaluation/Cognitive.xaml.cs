@@ -1,7 +1,5 @@
-using QualaVio.Alert;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Responses;
-using QualaVio.Resources;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;

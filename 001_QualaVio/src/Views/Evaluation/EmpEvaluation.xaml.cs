@@ -1,7 +1,5 @@
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
 using QualaVio.Utils;
-using QualaVio.ViewModels;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Segment;

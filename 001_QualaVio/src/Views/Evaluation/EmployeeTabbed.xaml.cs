@@ -6,9 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using System.Linq;
 using QualaVio.Utils;
-using QualaVio.Services;
-using QualaVio.ViewModels;
-using QualaVio.Resources;
 
 namespace QualaVio.Views.Evaluation
 {

@@ -1,7 +1,4 @@
-using QualaVio.CustomControl;
-using QualaVio.DataBase.ViewModels;
 using QualaVio.Models.OtherModels;
-using QualaVio.Models.Requests;
 using QualaVio.Models.Responses;
 using QualaVio.Utils;
 using Newtonsoft.Json;

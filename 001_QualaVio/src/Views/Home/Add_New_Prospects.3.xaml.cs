@@ -1,7 +1,5 @@
 using QualaVio.Models;
-using QualaVio.Models.Authentication;
 using QualaVio.Services;
-using QualaVio.ViewModels.Home;
 using QualaVio.Views;
 using System;
 using System.Collections.Generic;

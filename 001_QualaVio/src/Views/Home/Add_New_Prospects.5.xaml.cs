@@ -1,6 +1,5 @@
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Views.Auth;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Auth;
 using Microsoft.WindowsAzure.Storage.Blob;

@@ -21,7 +21,6 @@ using QualaVio.Views.Notifications;
 using QualaVio.Views.Controls;
 using QualaVio.Interfaces;
 using Xamarin.Forms;
-using QualaVio.Models.Schedulars;
 using QualaVio.Models.Notifications;
 using QualaVio.Models.Response;
 

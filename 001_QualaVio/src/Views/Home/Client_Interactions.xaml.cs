@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using System.Text;
-using QualaVio.DataModel;
 using QualaVio.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using QualaVio.Interactions;
 using QualaVio.Utils;
 using QualaVio.Views.Notifications;
 using QualaVio.Views.Schedulars;

@@ -1,4 +1,3 @@
-using Interactions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

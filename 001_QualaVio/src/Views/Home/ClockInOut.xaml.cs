@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using QualaVio.Interfaces;
-using QualaVio.Models.Client;
 using QualaVio.Models.Response;
 using QualaVio.Utils;
 using QualaVio.Views.Notifications;

@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using QualaVio.Models;
 using QualaVio.Services;
-using QualaVio.ViewModels;
 using Newtonsoft.Json;
 using Syncfusion.Compression;
 using Syncfusion.DocIO.DLS;

@@ -1,13 +1,8 @@
-using QualaVio.Clases;
 using QualaVio.Models;
-using QualaVio.Resources;
-using QualaVio.Services;
-using QualaVio.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using QualaVio.Infrastructure.Database.Factories;
 
 namespace QualaVio.Views.Home
 {

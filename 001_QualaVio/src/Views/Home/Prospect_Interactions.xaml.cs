@@ -3,7 +3,6 @@ using System.IO;
 using System.Net.Http;
 using System.Text;
 using QualaVio.Interfaces;
-using QualaVio.Model;
 using QualaVio.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Text;
 using QualaVio.Utils;
-using Interactions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;

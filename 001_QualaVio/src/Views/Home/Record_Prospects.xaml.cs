@@ -8,15 +8,12 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Multilingual;
-using QualaVio.Resources;
-using QualaVio.Localization;
 using QualaVio.Utils;
 using Plugin.Settings.Abstractions;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Response;
-using QualaVio.Services.Authentication;
 
 
 namespace QualaVio.Views.Home

@@ -1,7 +1,6 @@
 using QualaVio.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using QualaVio.Models.Request.Authentication;
 using QualaVio.Views.Home;
 using Plugin.Settings;
 using System;

@@ -9,7 +9,6 @@ using Plugin.Settings;
 using QualaVio.Utils;
 using Newtonsoft.Json.Linq;
 using QualaVio.Views.Notifications;
-using QualaVio.Models.Queries;
 using QualaVio.Interfaces;
 using Plugin.Multilingual;
 using System.Resources;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using QualaVio.Models;
-using QualaVio.Globalization;
 using QualaVio.Views.Notifications;
 using QualaVio.Utils;
 using QualaVio.Interfaces;

@@ -6,7 +6,6 @@ using QualaVio.Interfaces;
 using QualaVio.Models.Responses;
 using QualaVio.Utils;
 using QualaVio.Views.Chats;
-using QualaVio.Views.GlobalSchedule;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -16,7 +16,7 @@ using QualaVio.Models.Responses;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
 using Plugin.LatestVersion;
-using QualaVio.Views.Home.Interactions;
+using static QualaVio.Views.Home.Interactions;
 
 namespace QualaVio.Views.Messages
 {

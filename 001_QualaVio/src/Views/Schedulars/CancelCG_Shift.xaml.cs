@@ -5,7 +5,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using QualaVio.Utils;
 using System.Threading.Tasks;
-using QualaVio.Views.Caregiver.Schedule;
 using SignaturePad.Forms;
 using QualaVio.Views.Home;
 using Segment;

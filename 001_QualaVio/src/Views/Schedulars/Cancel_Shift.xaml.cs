@@ -1,10 +1,6 @@
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Views.Agency;
-using QualaVio.Views.Clients.ShiftsServices;
-using QualaVio.Views.Functions;
 using QualaVio.Views.Home;
-using QualaVio.Views.Widget;
 using Newtonsoft.Json;
 using Segment;
 using System;

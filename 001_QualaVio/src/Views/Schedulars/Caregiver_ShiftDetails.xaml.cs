@@ -1,4 +1,3 @@
-using QualaVio.DataBase.AppService;
 using QualaVio.DataModels.APPService.Notification;
 using QualaVio.Interfaces;
 using QualaVio.Models.OtherModels;
@@ -16,7 +15,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Newtonsoft.Json.Linq;
-using ChangeCG;
 using static Caregiver_Calendar;
 using Segment;
 

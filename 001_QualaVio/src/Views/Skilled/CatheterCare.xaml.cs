@@ -4,7 +4,6 @@ using QualaVio.Models.Response;
 using QualaVio.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ServicesXL;
 using System;
 using System.Net.Http;
 using System.Text;

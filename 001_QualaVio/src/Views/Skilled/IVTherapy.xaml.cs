@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Segment.Model;
-using ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using QualaVio.CustomRender;
 using QualaVio.Utils;
 using Segment;
 using Segment.Model;

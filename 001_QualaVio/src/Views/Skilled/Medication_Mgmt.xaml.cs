@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
-using ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QualaVio.LocalDB;

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Segment.Model;
-using ServicesXL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

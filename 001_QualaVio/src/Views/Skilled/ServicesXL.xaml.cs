@@ -1,6 +1,5 @@
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Utils.AzureServices;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Plugin.Multilingual;

@@ -4,6 +4,7 @@ using QualaVio.Views.Assessments.CarePlan.CarePlanHome;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Application = Xamarin.Forms.Application;
 using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Assessments.CarePlan {

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using QualaVio.Interfaces;
 using QualaVio.Models.Response;
-using QualaVio.Models.Response.ResponseData;
 using QualaVio.Utils;
 using Syncfusion.DocIO.DLS;
 using Xamarin.Forms;

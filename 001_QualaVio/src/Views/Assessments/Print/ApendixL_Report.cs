@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using QualaVio.Interfaces;
 using QualaVio.Models.Response;
-using QualaVio.Models.Response.ResponseData;
 using Segment;
 using Segment.Model;
 using Syncfusion.Drawing;

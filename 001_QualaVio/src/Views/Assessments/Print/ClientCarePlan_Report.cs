@@ -1,12 +1,8 @@
 using System.Collections.Generic;
-using QualaVio.CustomRenderer;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;
 using QualaVio.Views.Assessments.Recurring_Assessments.History;
-using QualaVio.Views.Assessments.Recurring_Assessments.Objective.GeneralApp;
-using QualaVio.Views.Assessments.Recurring_Assessments.Objective.GeneralApp.InnerPage;
-using QualaVio.Views.Assessments.Recurring_Assessments.PainManagement;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Pdf;
 using Xamarin.Forms;

@@ -1,6 +1,4 @@
 using QualaVio.Interfaces;
-using QualaVio.Models.Assessments;
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
 using QualaVio.Utils;
 using Newtonsoft.Json;

@@ -11,7 +11,6 @@ using Xamarin.Forms;
 using Syncfusion.DocIO;
 using QualaVio.Utils;
 using QualaVio.Models.Response;
-using QualaVio.Models.Requests;
 using Color = Syncfusion.Drawing.Color;
 
 namespace QualaVio.Views.Assessments.Print

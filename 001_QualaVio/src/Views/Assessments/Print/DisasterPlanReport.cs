@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using QualaVio.Interfaces;
 using QualaVio.Models.Response;
-using QualaVio.Models.Response.GetDisasterPlanList;
+using static QualaVio.Models.Response.GetDisasterPlanList;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
 using Segment;

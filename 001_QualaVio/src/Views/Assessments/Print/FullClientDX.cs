@@ -1,7 +1,7 @@
 using QualaVio.Interfaces;
 using QualaVio.Models.OtherModels;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.Recurring_Assessments.Treatment.Diagnoses_Rec;
+using static QualaVio.Views.Assessments.Recurring_Assessments.Treatment.Diagnoses_Rec;
 using QualaVio.Views.Home;
 using Newtonsoft.Json.Linq;
 using Segment;

@@ -14,7 +14,6 @@ using QualaVio.Models.Response;
 using QualaVio.Interfaces;
 using Segment;
 using Segment.Model;
-using QualaVio.Views.Assessments.Forms;
 using QualaVio.Views.Home;
 
 namespace QualaVio.Views.Assessments.Print

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using QualaVio.Models.OtherModels;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
-using QualaVio.Views.SideMenu;
 using Segment;
 using Syncfusion.Drawing;
 using Syncfusion.Pdf;

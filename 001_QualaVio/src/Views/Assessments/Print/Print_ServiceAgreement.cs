@@ -1,4 +1,5 @@
 using Syncfusion.Drawing;
+using Color = Syncfusion.Drawing.Color;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf.Grid;

@@ -1,5 +1,5 @@
 using QualaVio.Interfaces;
-using QualaVio.Models.Response.GetDisasterPlanList;
+using static QualaVio.Models.Response.GetDisasterPlanList;
 using QualaVio.Utils;
 using Segment;
 using Syncfusion.Compression.Zlib;

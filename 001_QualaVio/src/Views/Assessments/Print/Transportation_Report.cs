@@ -11,6 +11,7 @@ using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Drawing;
+using Color = Syncfusion.Drawing.Color;
 using Syncfusion.Pdf;
 using Xamarin.Forms;
 

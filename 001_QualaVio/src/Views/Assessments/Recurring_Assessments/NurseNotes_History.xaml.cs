@@ -1,7 +1,5 @@
 using QualaVio.Models;
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
-using QualaVio.Views.Flags;
 using Newtonsoft.Json.Linq;
 using Segment;
 using System;

@@ -1,9 +1,6 @@
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Views.Booking.Daily_Booking;
-using QualaVio.Views.forgotPassword;
 using QualaVio.Views.Notifications;
-using QualaVio.Views.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;

@@ -7,7 +7,6 @@ using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
-using ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
 using QualaVio.Utils;
 using Newtonsoft.Json;

@@ -1,6 +1,7 @@
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Drawing;
+using Color = Syncfusion.Drawing.Color;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,10 +1,5 @@
-using QualaVio.Constants;
-using QualaVio.DataAccess.Repository;
-using QualaVio.DataAccess.UserContext;
 using QualaVio.Models;
-using QualaVio.Services.Utility;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.Review_Signature;
 using Newtonsoft.Json;
 using SignaturePad.Forms;
 using Xamarin.Essentials;

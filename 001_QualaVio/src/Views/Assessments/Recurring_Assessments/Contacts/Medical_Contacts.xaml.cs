@@ -4,8 +4,6 @@ using System.Net.Http;
 using System.Text;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
-using QualaVio.Views.BottomNavigations;
-using QualaVio.Views.Celebrations;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -4,6 +4,8 @@ using System;
 
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Application = Xamarin.Forms.Application;
+using TabbedPage = Xamarin.Forms.TabbedPage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QualaVio.Utils;

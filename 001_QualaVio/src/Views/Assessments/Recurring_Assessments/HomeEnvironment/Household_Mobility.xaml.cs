@@ -9,7 +9,6 @@ using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;
-using QualaVio.Views.Assessments.Menu_Pages;
 using QualaVio.Views.Home;
 using Xamarin.Essentials;
 using Xamarin.Forms;

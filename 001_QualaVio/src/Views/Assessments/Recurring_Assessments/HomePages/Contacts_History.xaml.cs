@@ -4,6 +4,7 @@ using QualaVio.Views.Assessments.Recurring_Assessments.Information;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using TabbedPage = Xamarin.Forms.TabbedPage;
 using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages

@@ -1,7 +1,6 @@
 using QualaVio.LocalDB;
 using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;
-using QualaVio.Services;
 using QualaVio.Utils;
 using QualaVio.Views.Assessments;
 using QualaVio.Views.Assessments.Recurring_Assessments.Examination;

@@ -2,7 +2,6 @@ using System;
 using QualaVio.Data;
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.EventLog;
 using QualaVio.Views.Assessments.Recurring_Assessments.Information;
 using QualaVio.Views.Home;
 using Xamarin.Forms;

@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 using QualaVio.Data;
 using QualaVio.Models;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.Medication;
-using QualaVio.Models.Data;
 using QualaVio.Views.Home;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages

@@ -2,6 +2,8 @@ using QualaVio.Views.Assessments.Recurring_Assessments.Signature;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Application = Xamarin.Forms.Application;
+using TabbedPage = Xamarin.Forms.TabbedPage;
 using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages

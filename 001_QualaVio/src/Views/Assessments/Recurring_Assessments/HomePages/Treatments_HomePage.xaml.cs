@@ -6,9 +6,10 @@ using System;
 using System.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Application = Xamarin.Forms.Application;
+using TabbedPage = Xamarin.Forms.TabbedPage;
 using Xamarin.Forms.Xaml;
 using QualaVio.Views.Assessments.Recurring_Assessments.Treatment;
-using QualaVio.Databases;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
 {

@@ -8,7 +8,6 @@ using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;
-using QualaVio.Models.Responses.GetRecurrenceResp;
 using QualaVio.Utils;
 using QualaVio.Views.Assessments.Recurring_Assessments.Contacts;
 using QualaVio.Views.Home;

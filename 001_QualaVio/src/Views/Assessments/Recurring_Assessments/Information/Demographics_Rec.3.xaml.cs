@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QualaVio.Views.Assessments.Annual_Assessments;
-using QualaVio.Views.Assessments.History_Physicals;
-using QualaVio.Views.Assessments.Information;
-using QualaVio.Views.Assessments.Observations;
-using QualaVio.Views.Assessments.Plan_Of_Care;
-using QualaVio.Views.Assessments.Progress_Notes;
-using QualaVio.Views.Assessments.Recurring_Assessments.Plan_Of_Care;
-using QualaVio.Views.Assessments.Weekly_PCNA;
 using QualaVio.Models.OtherModels;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
@@ -17,12 +9,10 @@ using Xamarin.Forms.Xaml;
 using QualaVio.Models.Responses;
 using Newtonsoft.Json;
 using System.Net.Http;
-using QualaVio.Views.Assessments.Recurring_Assessments.Pri_Care_Nursing_Assessment;
 using Microsoft.AppCenter.Analytics;
 using Plugin.Settings;
 using QualaVio.Models.Response;
 using QualaVio.Models.Request_Model;
-using QualaVio.Models.Requests;
 using System.Net.Http.Headers;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Information

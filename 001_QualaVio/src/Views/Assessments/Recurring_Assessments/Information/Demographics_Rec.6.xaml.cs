@@ -7,11 +7,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 	using System.Net.Http;
 	using System.Text;
 	using System.Xml.Linq;
-	using QualaVio.Assistants;
 	using QualaVio.Models;
 	using QualaVio.Models.Responses;
 	using QualaVio.Utils;
-	using QualaVio.Views.Assessments.eSignature;
 	using QualaVio.Views.Home;
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Linq;

@@ -4,7 +4,6 @@ using QualaVio.Utils;
 using QualaVio.Views.Assessments.Recurring_Assessments;
 using QualaVio.Views.Assessments.Single_Assessments;
 using QualaVio.Views.Home;
-using QualaVio.Views.Signaturepad;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XForms.ComboBox;

@@ -14,7 +14,6 @@ using QualaVio.Models.Responses;
 using QualaVio.Views.Assessments;
 using QualaVio.Models;
 using QualaVio.Models.Request_Model;
-using QualaVio.Views.Assessments.Information;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

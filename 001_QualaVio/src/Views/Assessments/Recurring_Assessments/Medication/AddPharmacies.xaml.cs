@@ -1,6 +1,6 @@
 using QualaVio.Interfaces;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
+using static QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

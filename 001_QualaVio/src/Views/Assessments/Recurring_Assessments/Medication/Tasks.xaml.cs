@@ -1,6 +1,5 @@
 using QualaVio.LocalDB;
 using QualaVio.LocalDB.Tables;
-using QualaVio.Models.LocalDBModels;
 using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;

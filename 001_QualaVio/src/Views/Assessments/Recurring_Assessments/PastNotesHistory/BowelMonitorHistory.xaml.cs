@@ -1,6 +1,4 @@
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
-using QualaVio.Services.CareClientServices;
 using Segment;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

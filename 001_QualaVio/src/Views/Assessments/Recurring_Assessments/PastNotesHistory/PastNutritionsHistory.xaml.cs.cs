@@ -1,5 +1,4 @@
 using QualaVio.Models;
-using QualaVio.Models.Request;
 using QualaVio.Models.Response;
 using QualaVio.Utils;
 using QualaVio.Views.Home;

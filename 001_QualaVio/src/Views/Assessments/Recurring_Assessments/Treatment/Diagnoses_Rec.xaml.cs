@@ -2,7 +2,6 @@ using QualaVio.LocalDB;
 using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;
 using QualaVio.Utils;
-using QualaVio.Views.Assessments.Recurring_Assessments.Procedural_NoteE;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

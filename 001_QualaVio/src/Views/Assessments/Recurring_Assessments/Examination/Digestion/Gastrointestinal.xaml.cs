@@ -10,7 +10,6 @@ using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;
 using QualaVio.Utils;
-using QualaVio.ViewModels.Recurring_Assessments.Examination;
 using QualaVio.Views.Assessments.Recurring_Assessments.HomePages;
 using QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory;
 using QualaVio.Views.Controls;

@@ -4,8 +4,6 @@ using QualaVio.Models.OtherModels;
 using QualaVio.Models.Request_Model;
 using QualaVio.Models.Responses;
 using QualaVio.Utils;
-using QualaVio.Views.Lists;
-using QualaVio.Views.LoginViews;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

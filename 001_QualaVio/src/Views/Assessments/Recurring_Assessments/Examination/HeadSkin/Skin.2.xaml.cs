@@ -1,8 +1,5 @@
 using System;
 using QualaVio.Utils;
-using QualaVio.Services;
-using QualaVio.Resources.i18n;
-using QualaVio.Client.Assessments.Recurring_Assessments.Examination.HeadSkin;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,8 +1,5 @@
 using System;
-using QualaVio.Models.Recurring_Asessments;
-using QualaVio.SfRichTextEditor.XForms.RichTextEditor;
 using QualaVio.Utils;
-using QualaVio.ViewModels;
 using Plugin.Multilingual;
 using Segment;
 using Segment.Model;

@@ -2,15 +2,11 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QualaVio.Models;
-using QualaVio.Resources;
-using QualaVio.Views.Main;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Syncfusion.SfSchedule.XForms;
 using System.Linq;
-using QualaVio.Views.Main.Tabs.Recurring;
 using QualaVio.Utils;
-using QualaVio.Database;
 using Segment;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin

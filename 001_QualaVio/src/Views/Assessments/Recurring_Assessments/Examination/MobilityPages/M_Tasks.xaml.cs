@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Segment;
 using Segment.Model;
-using QualaVio.Services;
 using QualaVio.LocalDB;
 using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;

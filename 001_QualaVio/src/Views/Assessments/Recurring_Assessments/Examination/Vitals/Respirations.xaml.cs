@@ -1,4 +1,3 @@
-using QualaVio.Controls;
 using QualaVio.LocalDB;
 using QualaVio.LocalDB.Tables;
 using QualaVio.Models.OtherModels;

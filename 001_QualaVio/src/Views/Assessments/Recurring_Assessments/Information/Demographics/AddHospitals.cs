@@ -1,6 +1,5 @@
 using QualaVio.Interfaces;
 using QualaVio.Utils;
-using QualaVio.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -9,7 +8,7 @@ using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
+using static QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
 using QualaVio.Views.Home;
 using Segment;
 using Segment.Model;

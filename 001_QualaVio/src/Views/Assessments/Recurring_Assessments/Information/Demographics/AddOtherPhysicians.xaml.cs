@@ -7,7 +7,7 @@ using System.Text;
 using Newtonsoft.Json.Linq;
 using QualaVio.Utils;
 using System.IO;
-using QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
+using static QualaVio.Views.Assessments.Recurring_Assessments.Contacts.EmergencyContacts;
 using QualaVio.Views.Home;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
