@@ -5,7 +5,6 @@ using Microsoft.WindowsAzure.Storage.Auth;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.XForms.PopupLayout;
 using System;
 using System.Linq;
 using System.Net.Http;

@@ -6,7 +6,6 @@ using System.Net.Http.Headers;
 using QualaVio.Models;
 using QualaVio.Services;
 using Newtonsoft.Json;
-using Syncfusion.Compression;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf;

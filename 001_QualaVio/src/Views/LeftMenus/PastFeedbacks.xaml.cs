@@ -16,7 +16,6 @@ using QualaVio.Utils;
 using QualaVio.Views.Home;
 using QualaVio.Views.Notifications;
 using SignaturePad.Forms;
-using Syncfusion.SfComboBox.XForms;
 
 namespace QualaVio.Views.LeftMenus
 {

@@ -8,7 +8,6 @@ using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SignaturePad.Forms;
-using Syncfusion.SfComboBox.XForms;
 using System;
 using System.Linq;
 using System.Net.Http;

@@ -9,7 +9,6 @@ using QualaVio.Utils;
 using QualaVio.Views.Home;
 using Segment;
 using Syncfusion.Pdf;
-using Syncfusion.Compression;
 using Syncfusion.Drawing;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;

@@ -5,7 +5,6 @@ using Microsoft.AppCenter.Analytics;
 using Plugin.Multilingual;
 using Segment;
 using Segment.Model;
-using Syncfusion.Compression.Zip;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIORenderer;

@@ -7,7 +7,6 @@ using QualaVio.Views;
 using QualaVio.Views.Home;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.Tables;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Syncfusion.DocIO.DLS;

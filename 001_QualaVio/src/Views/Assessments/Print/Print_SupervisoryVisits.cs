@@ -2,7 +2,6 @@ using QualaVio.Models;
 using QualaVio.Models.OtherModels;
 using QualaVio.Views.Assessments.Print;
 using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIO.Settings;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

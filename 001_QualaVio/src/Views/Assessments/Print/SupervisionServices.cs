@@ -2,7 +2,6 @@ using QualaVio.Interfaces;
 using static QualaVio.Models.Response.GetDisasterPlanList;
 using QualaVio.Utils;
 using Segment;
-using Syncfusion.Compression.Zlib;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIORenderer;

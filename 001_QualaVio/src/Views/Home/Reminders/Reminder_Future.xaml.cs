@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Segment.Model;
-using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
 using System;
 using System.Collections.Generic;

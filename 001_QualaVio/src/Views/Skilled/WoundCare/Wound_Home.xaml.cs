@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Segment;
-using Syncfusion.SfComboBox.XForms;
 using QualaVio.Models;
 using Xamarin.Forms.Xaml;
 using System;

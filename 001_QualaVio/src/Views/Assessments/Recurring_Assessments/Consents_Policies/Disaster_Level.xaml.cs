@@ -16,8 +16,6 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using System.Timers;
-using Syncfusion.SfPicker.XForms;
-using Syncfusion.SfSchedule.XForms.Internals;
 using Timer = System.Timers.Timer;
 using Xamarin.Forms;
 

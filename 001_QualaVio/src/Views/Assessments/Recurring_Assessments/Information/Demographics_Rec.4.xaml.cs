@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using Syncfusion.XForms.ComboBox;
-using Syncfusion.XForms.Picker;
 using QualaVio.Utils;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Information

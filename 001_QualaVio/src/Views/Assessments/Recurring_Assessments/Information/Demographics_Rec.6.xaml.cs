@@ -14,7 +14,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Linq;
 	using Segment;
-	using Syncfusion.SfComboBox.XForms;
 	using Xamarin.Essentials;
 	using Xamarin.Forms;
 	using Xamarin.Forms.Internals;

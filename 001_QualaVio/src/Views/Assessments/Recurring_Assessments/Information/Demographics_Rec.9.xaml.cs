@@ -7,7 +7,6 @@ using QualaVio.Utils;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,7 +3,6 @@ using QualaVio.Utils;
 using Plugin.Multilingual;
 using Segment;
 using Segment.Model;
-using Syncfusion.SfComboBox.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin

@@ -5,7 +5,6 @@ using QualaVio.Models;
 using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using QualaVio.Views.Skilled.WoundCare;
 using Microsoft.WindowsAzure.MobileServices;
 using Segment;
 using Segment.Model;
-using Syncfusion.SfComboBox.XForms;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
