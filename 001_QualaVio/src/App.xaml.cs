@@ -25,6 +25,22 @@ namespace QualaVio
         public static string DefaultImageId = "default_image";
         public static string ImageIdToSave = null;
         public static int bagdgeNo = 0;
+
+        /// <summary>
+        /// Signs the user out when the server no longer accepts the session: clears the stored
+        /// values and properties and starts again at the mobile login, as the menu's Sign Out does.
+        /// </summary>
+        public void ForceLogoutApp()
+        {
+            Utils.Settings.ClearAllValues();
+            Properties.Clear();
+            MainPage = new NavigationPage(new Views.Registration.Mobile_Login())
+            {
+                BarBackgroundColor = Color.FromHex("#FF5A09"),
+                BarTextColor = Color.White,
+                Tint = Color.White
+            };
+        }
         protected override void OnStart()
         {
             // Only the Analytics service is started, with one key per platform.

@@ -646,6 +646,16 @@ namespace QualaVio.Data
 
         public const string addHouseKeeping = "SkillsObservationWS/addHousekeeping";
         public const string getHouseKeeping = "SkillsObservationWS/getHousekeeping";
+        /// <summary>
+        /// The names the housekeeping evaluation page reads: baseUrl joined with one of the two
+        /// routes above, and the three ratings it offers for each task.
+        /// </summary>
+        public const string baseUrl = baseUrlProduction;
+        public const string housekeepingAdd = addHouseKeeping;
+        public const string housekeepingGet = getHouseKeeping;
+        public const string satisfactory = "Satisfactory";
+        public const string improvementNeeded = "Improvement Needed";
+        public const string notObserved = "Not Observed";
 
         public const string addEmpCognitive = "SkillsObservationWS/addCognitive";
         public const string getEmpCognitive = "SkillsObservationWS/getCognitive";

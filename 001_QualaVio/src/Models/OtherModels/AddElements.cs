@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using QualaVio.Views.Controls;
+using QualaVio.Views.Assessments.Recurring_Assessments.Information;
 using Xamarin.Forms;
 
 
@@ -520,5 +521,98 @@ namespace QualaVio.Models.OtherModels
         return frame;
     }
 
+    /// <summary>
+    /// Labels and buttons in the default size, for callers that give no size.
+    /// </summary>
+    public Label addLabels(string text, string color)
+    {
+        return addLabels(text, color, 13);
+    }
+
+    public Button addButtons(string text, string color)
+    {
+        return addButtons(text, color, 13);
+    }
+
+    /// <summary>
+    /// Set when a contact built by createCheckBox is a payor.
+    /// </summary>
+    public bool payorCheck;
+
+    /// <summary>
+    /// A bordered frame holding a titled picker; the item equal to selected is picked. The index
+    /// goes into ClassId so the form can find the field again.
+    /// </summary>
+    public Frame createPickerFrameA(string title, string placeholder, int index, string selected, int indices)
+    {
+        Picker picker = new Picker { Title = title, FontSize = 13, ClassId = index.ToString() };
+        if (!string.IsNullOrWhiteSpace(selected))
+        {
+            picker.Items.Add(selected);
+            picker.SelectedIndex = 0;
+        }
+        return createFieldFrame(title, picker, index);
+    }
+
+    public Frame createEnterFrame(string placeHolder, int index, string text)
+    {
+        Entry entry = addEntry(placeHolder);
+        entry.FontSize = 13;
+        entry.Text = text;
+        entry.ClassId = index.ToString();
+        return createFieldFrame(placeHolder, entry, index);
+    }
+
+    public Frame createEnterPhoneFrame(PhoneEntryView phoneEntry, int index)
+    {
+        phoneEntry.ClassId = index.ToString();
+        return createFieldFrame(null, phoneEntry, index);
+    }
+
+    public Frame createEnterPhoneMultilineFrame(PhoneEntryView phoneEntry, int index)
+    {
+        phoneEntry.ClassId = index.ToString();
+        Frame frame = createFieldFrame(null, phoneEntry, index);
+        frame.Margin = new Thickness(0, 0, 0, 10);
+        return frame;
+    }
+
+    /// <summary>
+    /// A single checkbox row ("text,Checked" or "text,Unchecked" as createCheckboxGroup builds
+    /// it) whose image flips when tapped.
+    /// </summary>
+    public StackLayout createCheckBox(bool isChecked, string text, int index)
+    {
+        TapGestureRecognizer tap = new TapGestureRecognizer();
+        StackLayout holder = createCheckboxGroup(new List<string> { text + (isChecked ? ",Checked" : ",Unchecked") }, tap, index.ToString());
+        tap.Tapped += (sender, e) =>
+        {
+            Image image = (Image)((StackLayout)sender).Children[0];
+            bool wasChecked = image.Source.ToString().Equals("File: NU_check_box_Checked.png");
+            image.Source = wasChecked ? "NU_check_box_Unchecked.png" : "NU_check_box_Checked.png";
+        };
+        return holder;
+    }
+
+    Frame createFieldFrame(string title, View field, int index)
+    {
+        StackLayout layout = new StackLayout { Spacing = 0 };
+        if (!string.IsNullOrWhiteSpace(title))
+        {
+            Label label = addLabels(title, "#000000", 10);
+            label.FontAttributes = FontAttributes.Bold;
+            layout.Children.Add(label);
+        }
+        layout.Children.Add(field);
+        return new Frame
+        {
+            ClassId = index.ToString(),
+            Content = layout,
+            Padding = new Thickness(5),
+            HasShadow = false,
+            BorderColor = Color.LightGray,
+            BackgroundColor = Color.White
+        };
+    }
 }
 }

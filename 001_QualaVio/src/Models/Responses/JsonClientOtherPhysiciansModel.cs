@@ -16,6 +16,7 @@ namespace QualaVio.Models.Responses
         public string Zip { get; set; }
         public string State { get; set; }
         public string Phone { get; set; }
+        public string PhoneNo { get; set; }
     }
 
     public class JsonClientPrimaryPhysiciansModel

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
+using QualaVio.Data;
 using QualaVio.Models.OtherModels;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
@@ -10,7 +11,7 @@ using Newtonsoft.Json.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static QualaVio.Models.Request_Model;
+using QualaVio.Models.Request_Model;
 
 namespace QualaVio.Views.Evaluation
 {

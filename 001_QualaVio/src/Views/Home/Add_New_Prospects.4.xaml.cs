@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Home
 {
-	[XamlCompilation ( XamlCompilationOptions.Compile )]
 	public partial class Add_New_Prospects : ContentPage
 	{
 		/// <summary>

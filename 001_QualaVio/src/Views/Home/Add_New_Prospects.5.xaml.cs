@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static QualaVio.Views.Home.homepage1;
 
 namespace QualaVio.Views.Home
 {

@@ -44,6 +44,24 @@ namespace QualaVio.Views.Home
             layout_content.Children.Remove(layout_address);
             layout_content.Children.Remove(layout_medicaid);
             layout_content.Children.Remove(layout_other);
+
+                btn_alone.TextColor = Color.FromRgb(33, 25, 76);
+                btn_personal_care.TextColor = Color.FromRgb(33, 25, 76);
+                btn_hospital.TextColor = Color.FromRgb(33, 25, 76);
+                btn_yes.TextColor = Color.FromRgb(33, 25, 76);
+                btn_no.TextColor = Color.FromRgb(33, 25, 76);
+                btn_other.TextColor = Color.FromRgb(33, 25, 76);
+                btn_relatives.TextColor = Color.FromRgb(33, 25, 76);
+                btn_nursing_home.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_source.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_caregiver.TextColor = Color.FromRgb(33, 25, 76);
+                btn_rfr_client.TextColor = Color.FromRgb(33, 25, 76);
+
+                others_image.Source = "prospect_other_info_disable";
+                medicaid_image.Source = "prospect_medicaid_disable";
+                address_image.Source = "prospect_address_disable";
+
+            clientList1.ItemTemplate = CreateReferralItemTemplate();
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using QualaVio.Utils;
 using QualaVio.Views.Schedulars;
+using static QualaVio.Views.Home.Interactions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;

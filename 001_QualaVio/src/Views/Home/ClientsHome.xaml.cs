@@ -1,3 +1,4 @@
+using static QualaVio.Views.Home.Interactions;
 using QualaVio.Utils;
 using QualaVio.Views.Notifications;
 using QualaVio.Views.Schedulars;

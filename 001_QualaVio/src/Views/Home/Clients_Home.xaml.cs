@@ -1,3 +1,4 @@
+using static QualaVio.Views.Home.Interactions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing.Imaging;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Net.Http.Headers;

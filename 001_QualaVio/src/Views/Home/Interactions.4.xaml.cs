@@ -12,7 +12,6 @@ namespace QualaVio.Views.Home
 {
 	// Learn more about making custom code visible in the Xamarin.Forms previewer
 	// by visiting https://aka.ms/xamarinforms-previewer
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class Interactions : ContentPage
 	{
 

@@ -5,21 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Home
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Interactions : ContentPage
     {
-        public Interactions()
-        {
-            InitializeComponent();
-            var item = new Models.Contact();
-            item.Name = "QualaVio Support";
-            item.email = "support@helpdesk.example";
-            item.mobilePhone = "(555) 010-0100";
-            // Only the ItemTemplate is set here; the support contact built above is passed as the
-            // sender but never read, so it does not appear in the list.
-            OnContactFirst(item, EventArgs.Empty);
-        }
-
         void OnContactFirst(object sender, EventArgs e)
         {
 

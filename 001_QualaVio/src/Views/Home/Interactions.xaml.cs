@@ -18,6 +18,13 @@ namespace QualaVio.Views.Home
         public Interactions()
         {
             InitializeComponent();
+            var item = new Models.Contact();
+            item.Name = "QualaVio Support";
+            item.email = "support@helpdesk.example";
+            item.mobilePhone = "(555) 010-0100";
+            // Only the ItemTemplate is set here; the support contact built above is passed as the
+            // sender but never read, so it does not appear in the list.
+            OnContactFirst(item, EventArgs.Empty);
 
             if (SwitchAgency.agencyData[Utils.Settings.indexOfClient].type.Equals("consultingBusiness"))
             {

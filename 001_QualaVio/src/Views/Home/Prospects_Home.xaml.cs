@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Text;
 using QualaVio.Utils;
+using static QualaVio.Views.Home.Interactions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;

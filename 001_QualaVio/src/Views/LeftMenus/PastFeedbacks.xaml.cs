@@ -78,7 +78,7 @@ namespace QualaVio.Views.LeftMenus
                     {
                         if (ToolbarItems.Count > 0)
                         {
-                            DependencyService.Get<IToolbarItemBadgeService>().SetBadge_1(this, ToolbarItems[0],
+                            DependencyService.Get<IToolbarItemBadgeService>().SetBadge(this, ToolbarItems[0],
                                                                                      Settings.badgeCount.ToString() ?? "",
                                                                                      Color.Red, Color.White);
                         }
@@ -257,15 +257,15 @@ namespace QualaVio.Views.LeftMenus
                                 // The plain-text result is written back onto the entry, so the
                                 // label below shows the converted text, not the raw HTML.
                                 res.FeedbackResponse = HtmlToPlainText(res.FeedbackResponse);
-                                Label response = new Label()
+                                Label responseLabel = new Label()
                                 {
                                     FontSize = 12
                                 };
                                 var responseString = new FormattedString();
                                 responseString.Spans.Add(new Span { Text = "Response - ", FontAttributes = FontAttributes.Bold, FontSize = 16 });
                                 responseString.Spans.Add(new Span { Text = res.FeedbackResponse, FontSize = 16 });
-                                response.FormattedText = responseString;
-                                ctackLayoutDate.Children.Add(response);
+                                responseLabel.FormattedText = responseString;
+                                ctackLayoutDate.Children.Add(responseLabel);
                             }
                             if (!String.IsNullOrWhiteSpace(res.attachments))
                             {

@@ -10,7 +10,7 @@ using Segment;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static QualaVio.Views.Schedulars.changeCaregiver;
+using static QualaVio.Views.Schedulars.ChangeCG;
 
 namespace QualaVio.Views.Schedulars
 {

@@ -29,6 +29,7 @@ namespace QualaVio.Views.Schedulars
             public DateTime From { get; set; }
             public DateTime To { get; set; }
             public string RecurrenceRule { get; set; }
+            public Color Color { get; set; }
         }
 
         /// <summary>

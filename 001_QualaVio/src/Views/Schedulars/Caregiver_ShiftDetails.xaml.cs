@@ -1,4 +1,3 @@
-using QualaVio.DataModels.APPService.Notification;
 using QualaVio.Interfaces;
 using QualaVio.Models.OtherModels;
 using QualaVio.Utils;
@@ -15,7 +14,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Newtonsoft.Json.Linq;
-using static Caregiver_Calendar;
+using static QualaVio.Views.Schedulars.Caregiver_Calendar;
+using static QualaVio.Views.Schedulars.ChangeCG;
 using Segment;
 
 namespace QualaVio.Views.Schedulars

@@ -32,6 +32,7 @@ namespace QualaVio.Views.Schedulars
             public DateTime To { get; set; }
 
             public string RecurrenceRule { get; set; }
+            public Color Color { get; set; }
         }
 
         private string strClientName = "", selectedClientId = "";

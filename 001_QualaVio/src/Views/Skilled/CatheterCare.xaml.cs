@@ -4,6 +4,7 @@ using QualaVio.Models.Response;
 using QualaVio.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using static QualaVio.Views.Skilled.ServicesXL;
 using System;
 using System.Net.Http;
 using System.Text;

@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Segment.Model;
+using static QualaVio.Views.Skilled.ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
+using static QualaVio.Views.Skilled.ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QualaVio.LocalDB;

@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Segment.Model;
+using static QualaVio.Views.Skilled.ServicesXL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,7 @@ using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Parsing;
 using Xamarin.Forms;
-using QualaVio.Views.Assessments.Recurring_Assessments.History.Surgical_History;
+using static QualaVio.Views.Assessments.Recurring_Assessments.History.Surgical_History;
 using QualaVio.Views.Home;
 
 namespace QualaVio.Views.Assessments.Print

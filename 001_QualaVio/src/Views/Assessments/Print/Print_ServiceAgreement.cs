@@ -82,7 +82,7 @@ namespace QualaVio.Views.Assessments.Print
                     PdfStandardFont normalTNR1 = new PdfStandardFont(PdfFontFamily.TimesRoman, 12);
 
                     List<AgencyAddressClientData> agencyAddressCall = await getClientsData.GetClientsAgencyAddress(clientIndex);
-                    List<ServiceAgreementDetails> fromClientByIndex = await getClientsData.GetClientServiceAgreement(clientIndex);
+                    List<string> fromClientByIndex = await getClientsData.GetClientServiceAgreement(clientIndex);
                     // The logo address is stored in the application properties only when the
                     // address lookup returns rows. With an empty list, the value left by an
                     // earlier call is reused. If none was ever stored, the read on the next line

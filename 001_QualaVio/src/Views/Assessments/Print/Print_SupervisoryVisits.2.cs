@@ -22,9 +22,6 @@ namespace QualaVio.Views.Assessments.Print
 {
     public partial class Print_SupervisoryVisits
     {
-        int clientIndex;
-        private bool isClientReport;
-        private string strReportId;
         #region web Service
 
         /// <summary>

@@ -15,7 +15,7 @@ using QualaVio.Views.Assessments.Recurring_Assessments.Treatment;
 using static QualaVio.Views.Assessments.Recurring_Assessments.Treatment.Treatments_Treat;
 using QualaVio.Views.Home;
 using static QualaVio.Views.Assessments.Recurring_Assessments.Treatment.Diagnoses_Rec;
-using QualaVio.Views.Assessments.Recurring_Assessments.History.Surgical_History;
+using static QualaVio.Views.Assessments.Recurring_Assessments.History.Surgical_History;
 using QualaVio.Views.Assessments.Print;
 using Segment;
 using Xamarin.Forms;

@@ -7,6 +7,7 @@ using QualaVio.Views.Home;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
+using static QualaVio.Views.Skilled.ServicesXL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -12,6 +12,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 {
     public partial class Demographics_Rec : ContentPage
     {
+        // Field captions of the other-contact rows, and the arguments AddAddress is opened with.
+        string strMiddleName = "Middle name", strEmail = "Email", strBillingAddress = "Billing Address", strPhysWord = "Physical Address";
+        int q = 0;
+
         /// <summary>
         /// PushAsync is not awaited, so this catch only sees failures raised before the page push
         /// first yields; later failures are not tracked here.
@@ -98,13 +102,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     // comma. The first item carries the stored AddressType and is the only one
                     // marked Checked. If AddressType is null, its text is empty.
                     List<string> secondList = new List<string> { otherCareContactAlso?.AddressType + ",Checked", "Other than Billing Address" + ",Unchecked", "Same as Billing Address" + ",Unchecked" };
-                    Grid radioGroup = addElements.createRadioGroupThree(secondList, radioButtonTap, "ResButtons");
+                    Grid radioGroup = addElements.createRadioGroupThree(secondList, tappedRadioBtn, "ResButtons");
                     ((Layout<View>)root.Children[j]).Children[10] = radioGroup;
 
                     // This uses the same "text,state" format, with the stored CareType as the
                     // pre-checked first item.
                     List<string> thirdRadioList = new List<string> { otherCareContactAlso?.CareType + ",Checked", "Preferred" + ",Unchecked", "Alternate" + ",Unchecked" };
-                    Grid thirdRadioGroup = addElements.createRadioGroupThree(thirdRadioList, radioButtonTap, "ResButtons");
+                    Grid thirdRadioGroup = addElements.createRadioGroupThree(thirdRadioList, tappedRadioBtn, "ResButtons");
                     ((Layout<View>)root.Children[j]).Children[11] = thirdRadioGroup;
 
                     Frame address = new Frame { BorderColor = Color.White, CornerRadius = 0 };
@@ -127,7 +131,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     // The ClassId "CareAddress" makes TappedRadioBtn_Tapped apply the care
                     // delivery address rules to this group.
                     List<string> careType = new List<string> { "Other Contact Care Delivery Address" + ",Unchecked" };
-                    Grid careTypeList = addElements.createRadioGroupThree(careType, radioButtonTap, "CareAddress");
+                    Grid careTypeList = addElements.createRadioGroupThree(careType, tappedRadioBtn, "CareAddress");
                     ((Layout<View>)root.Children[j]).Children[13] = careTypeList;
                 }
                 // The shared guidResult is cleared again after the rows are rebuilt, leaving it

@@ -18,6 +18,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 {
     public partial class Demographics_Rec : ContentPage
     {
+        // The next free row after the emergency contacts, and the providers section that
+        // GetPhysiciansList fills before getClientEmergency places it.
+        int rowIndex;
+        StackLayout stackProviders = new StackLayout { Margin = 15, HorizontalOptions = LayoutOptions.Fill, IsVisible = false };
+
         /// <summary>
         /// Builds the emergency-contact section into root starting at row indices. Physicians are
         /// fetched and rendered before the contacts are requested, and rowIndex is left pointing at
@@ -68,7 +73,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             System.Threading.Tasks.Task task = GetPhysiciansList(list, root, indices);
             await task;
 
-			StackLayout stackProviders = new StackLayout
+			StackLayout stackProvidersRow = new StackLayout
 			{
 				Margin = 15,
 				HorizontalOptions = LayoutOptions.Fill,
@@ -88,7 +93,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 
 				httpContent = new StringContent(new JObject
 				{
-					{ "careClientUUID", Views.Home.Date_Shifts.careClientuuid[Index] },
+					{ "careClientUUID", Views.Home.Date_Shifts.careClientuuid[z] },
                 }.ToString(), System.Text.Encoding.UTF8, "application/json");
 
 				var response = await client.PostAsync(url, httpContent);

@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Demographics_Rec : ContentPage
     {
         /// <summary>

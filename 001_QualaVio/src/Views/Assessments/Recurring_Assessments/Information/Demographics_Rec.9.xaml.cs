@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Demographics_Rec : ContentPage
     {
         

@@ -19,7 +19,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Segment;
 using Syncfusion.XForms.ComboBox;
-using static QualaVio.Views.Assessments.Information.Demographics;
+using static QualaVio.Views.Assessments.Recurring_Assessments.Information.Demographics_Rec;
 using QualaVio.Models.Response;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Information

@@ -64,7 +64,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
 
                         {
                             var jsonData = JsonConvert.DeserializeObject<QualaVio.Models.Response.JsonResponse_PastDisaster_Level>(result);
-                            int responseCode = jsonData.responseCode;
+                            string responseCode = jsonData.responseCode;
 
                             Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Response WS", "/PreviousNotesWS/getAssessorModuleRevisionHistory" }, { "Request Status", response.StatusCode }, { "Response", result }, { "Req Json", jObject } });
 

@@ -67,7 +67,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                         // and the page stays blank with only an exception event tracked. A list
                         // with no entries renders nothing and shows no alert.
                         JsonResponse_PastPreferences data = JsonConvert.DeserializeObject<JsonResponse_PastPreferences>(result);
-                        int status = data.responseCode;
+                        string status = data.responseCode;
 
                         Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                         {

@@ -63,7 +63,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
 
                         // resCode is read but never used for branching. Cards are built from
                         // root.list whatever code the service returns.
-                        int resCode = root.responseCode;
+                        string resCode = root.responseCode;
 
                         // The full response body and the request JSON, including the client and
                         // login UUIDs, are sent to analytics on every successful call.

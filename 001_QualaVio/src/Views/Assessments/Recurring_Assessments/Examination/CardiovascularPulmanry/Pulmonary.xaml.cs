@@ -16,10 +16,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using static QualaVio.Views.Assessments.Recurring_Assessments.Examination.GastroIntenstinal.GastroIntenstinal;
-using static QualaVio.Views.Assessments.Recurring_Assessments.Examination.Musculoskeletal.MusculoskeletalView;
-using static QualaVio.Views.Assessments.Recurring_Assessments.Examination.Neurological.MetricesView;
 using static QualaVio.Views.Home.Date_Shifts;
+using Date_Shifts = QualaVio.Views.Home.Date_Shifts;
 using static System.Net.WebRequestMethods;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.CardiovascularPulmanry

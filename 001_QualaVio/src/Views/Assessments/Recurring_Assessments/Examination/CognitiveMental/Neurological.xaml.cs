@@ -481,13 +481,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                                     checkedTabs.DataList.Add(addCheckTabs);
                                     // AllTabsList is shared with other assessment tabs. The whole
                                     // list is stored with this tab's row in the local database.
-                                    Views.Assessments.Recurring_Assessments.AssessmentsView.AllTabsList.Add(addCheckTabs);
+                                    Views.Assessments.AssessmentsView.AllTabsList.Add(addCheckTabs);
                                     var dataTable = new LocalDB.Tables.CheckedTabs_Table
                                     {
                                         TabName = "Neurology",
                                         AppointmentId = Home.Date_Shifts.strAppointmentId[clientIndex],
                                         IsTabChecked = true,
-                                        ListCheckedTabs = Views.Assessments.Recurring_Assessments.AssessmentsView.AllTabsList
+                                        ListCheckedTabs = Views.Assessments.AssessmentsView.AllTabsList
                                     };
                                     await dBConnection.AddCheckedTabs(dataTable);
                                 }

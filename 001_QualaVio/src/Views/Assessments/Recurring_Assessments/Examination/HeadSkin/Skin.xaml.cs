@@ -1,5 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using QualaVio.LocalDB;
+using QualaVio.LocalDB.Tables;
+using QualaVio.Models.OtherModels;
+using QualaVio.Models.Request_Model;
+using QualaVio.Resx;
+using QualaVio.Views.Assessments.Recurring_Assessments.HomePages;
+using QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory;
+using QualaVio.Views.Home;
+using Newtonsoft.Json;
 using QualaVio.Utils;
 using QualaVio.Views.Notifications;
 using QualaVio.Views.Skilled.WoundCare;
@@ -21,6 +33,247 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
 {
     public partial class Skin : ContentPage
     {
+        #region Declarations
+        /// <summary>
+        /// Replaces the page Content while the service calls run; the built form is put back inside
+        /// a ScrollView afterwards.
+        /// </summary>
+        ActivityIndicator indicator = new ActivityIndicator
+        {
+            HorizontalOptions = LayoutOptions.Center,
+            VerticalOptions = LayoutOptions.Center
+        };
+        int clientIndex;
+        int index = 0;
+        List<string> list;
+        Grid root = new Grid { Margin = new Thickness(20, 10, 20, 5) };
+        AddElements addElements = new AddElements();
+        CheckboxGroup checkbox = new CheckboxGroup();
+        RadioGroup radioBtnOption = new RadioGroup();
+        TapGestureRecognizer checkBoxclicked = new TapGestureRecognizer();
+        TapGestureRecognizer tappedRadioBtn = new TapGestureRecognizer();
+        Entry otherLimitation = new Entry { Placeholder = "Enter Here", IsVisible = false };
+        Entry woundLocation, woundTreat, treatPlan;
+        Editor otherNotes;
+        StackLayout woundLayout = new StackLayout { IsVisible = false };
+        StackLayout noHeadLimits, headLimitationLayout, noSkinLimit, skinLimitationLayout;
+        Grid anyWoundsLayout, decubitisLevel;
+        bool noLimitationHead = false, noLimitationSkin = false;
+        List<string> headLimitCheckedList = new List<string>();
+        List<string> skinLimitCheckedList = new List<string>();
+        string headOtherLimitText, skinOtherLimitsText, anyWounds, locationWoundText, decubitisLevelText,
+            woundTreatedByText, treatmentPlanText, otherNotesText;
+        /// <summary>
+        /// Rating chosen for each body area with the face icons ("Rad", "Good", "Meh", "Bad",
+        /// "Awful").
+        /// </summary>
+        string strShoulderRight, strShoulderLeft, strElbowRight, strElbowLeft, strChest, strHandRight, strHandLeft,
+            strKneeRight, strKneeLeft, strFootRight, strFootLeft, strBack, strHipsRight, strHipsLeft;
+        #endregion
+
+        /// <summary>
+        /// clientIndex is an index into the Date_Shifts.careClientuuid and strAppointmentId arrays.
+        /// The form is built by GetExam_Head_Skin once the saved data is loaded.
+        /// </summary>
+        public Skin(int clientIndex)
+        {
+            this.clientIndex = clientIndex;
+            InitializeComponent();
+            checkBoxclicked.Tapped += CheckBoxclicked_Tapped;
+            tappedRadioBtn.Tapped += TappedRadio_Tapped;
+            GetExam_Head_Skin();
+        }
+
+        /// <summary>
+        /// Builds the head/neck and skin record from the form and posts it. A ticked "no problems"
+        /// box sends "No" and no limitations.
+        /// </summary>
+        private async void Addbtn_Clicked(object sender, EventArgs e)
+        {
+            Content = indicator;
+            indicator.IsRunning = true;
+            indicator.IsVisible = true;
+            try
+            {
+                Exam_Skin_Model data = new Exam_Skin_Model();
+                data.careClientUuid = Date_Shifts.careClientuuid[clientIndex];
+                data.nurseUuid = Xamarin.Forms.Application.Current.Properties["nurseId"].ToString();
+
+                var noHead = await checkbox.GetSelectedValue(noHeadLimits);
+                if (noHead.Count > 0)
+                {
+                    data.isCorrespondingLimitation = "No";
+                }
+                else
+                {
+                    data.isCorrespondingLimitation = "Yes";
+                    var headLimits = await checkbox.GetSelectedValue(headLimitationLayout);
+                    var headOther = await checkbox.GetOtherLimitations(headLimitationLayout);
+                    List<HeadLimitation> headList = new List<HeadLimitation>();
+                    foreach (string name in headLimits)
+                    {
+                        if (name.Equals("Other"))
+                        {
+                            headList.Add(new HeadLimitation { isOther = "yes", limitationName = headOther });
+                        }
+                        else
+                        {
+                            headList.Add(new HeadLimitation { limitationName = name });
+                        }
+                    }
+                    data.headNeckLimitationList = headList.ToArray();
+                }
+
+                SkinData skin = new SkinData();
+                var noSkin = await checkbox.GetSelectedValue(noSkinLimit);
+                if (noSkin.Count > 0)
+                {
+                    skin.isCorrespondingLimitation = "No";
+                }
+                else
+                {
+                    skin.isCorrespondingLimitation = "Yes";
+                    var skinLimits = await checkbox.GetSelectedValue(skinLimitationLayout);
+                    var skinOther = await checkbox.GetOtherLimitations(skinLimitationLayout);
+                    List<SkinLimitationList> skinList = new List<SkinLimitationList>();
+                    foreach (string name in skinLimits)
+                    {
+                        if (name.Equals("Other"))
+                        {
+                            skinList.Add(new SkinLimitationList { isOther = "yes", limitationName = skinOther });
+                        }
+                        else
+                        {
+                            skinList.Add(new SkinLimitationList { limitationName = name });
+                        }
+                    }
+                    skin.skinLimitationList = skinList.ToArray();
+                }
+
+                skin.doesHaveWound = await radioBtnOption.GetSelectedValue(anyWoundsLayout);
+                if (!string.IsNullOrWhiteSpace(skin.doesHaveWound) && skin.doesHaveWound.Equals("Yes"))
+                {
+                    skin.locationOfWound = woundLocation.Text;
+                    skin.decubitisLevel = await radioBtnOption.GetSelectedValue(decubitisLevel);
+                    skin.woundTreatingBy = woundTreat.Text;
+                    skin.treatmentPlan = treatPlan.Text;
+                }
+                if (!string.IsNullOrWhiteSpace(otherNotes.Text))
+                {
+                    skin.notes = otherNotes.Text;
+                }
+                data.skin = skin;
+
+                await AddClientHeadSkinData(data);
+            }
+            catch (Exception ex)
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception of WS HeadSkinWS/addCareClientHeadNeckInformation", new Properties {
+                        { "User Email",Settings.Email},
+                        { "Exception Message ",ex.Message},
+                        { "Exception ",ex.StackTrace}
+                    });
+            }
+            Content = new Xamarin.Forms.ScrollView
+            {
+                Content = root
+            };
+            indicator.IsRunning = false;
+            indicator.IsVisible = false;
+        }
+
+        /// <summary>
+        /// Posts the record. Only response code "102" counts as saved and marks the Skin exam tab
+        /// done.
+        /// </summary>
+        public async Task AddClientHeadSkinData(Exam_Skin_Model data1)
+        {
+            string json = JsonConvert.SerializeObject(data1);
+            using (HttpClient client = new HttpClient())
+            {
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await client.PostAsync("https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/HeadSkinWS/addCareClientHeadNeckInformation", content);
+                response.EnsureSuccessStatusCode();
+                string responseBody = await response.Content.ReadAsStringAsync();
+                JsonGetResponse jsonResponse = JsonConvert.DeserializeObject<JsonGetResponse>(responseBody);
+                Analytics.Client.Track(Settings.MobilePhone, "Response of WS HeadSkinWS/addCareClientHeadNeckInformation", new Properties {
+                        { "User Email",Settings.Email},
+                        { "Response Message ",jsonResponse.ResponseMessage},
+                        { "Response Code ",jsonResponse.ResponseCode}
+                    });
+                if (jsonResponse.ResponseCode.Equals("102"))
+                {
+                    await DisplayAlert("Message", "Data saved successfully", "Ok");
+                    try
+                    {
+                        RecurringAssessment_Home.ExamTabCount = RecurringAssessment_Home.ExamTabCount + 1;
+                        CheckTabsModel dataList = new CheckTabsModel();
+                        AddCheckTabs newTab = new AddCheckTabs();
+                        newTab.appointemtnId = Date_Shifts.strAppointmentId[clientIndex];
+                        newTab.isTabChecked = true;
+                        newTab.examTabCount = RecurringAssessment_Home.ExamTabCount;
+                        newTab.tabName = "Skin";
+                        dataList.DataList.Add(newTab);
+                        AssessmentsView.AllTabsList.Add(newTab);
+                        var isChecked = new CheckedTabs_Table
+                        {
+                            TabName = "Skin",
+                            AppointmentId = Date_Shifts.strAppointmentId[clientIndex],
+                            IsTabChecked = true,
+                            ListCheckedTabs = AssessmentsView.AllTabsList
+                        };
+                        await DBConnection.DefaultManager.AddCheckedTabs(isChecked);
+                    }
+                    catch (Exception)
+                    {
+
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// "View Past Notes": fetches the skin notes history, then shows it.
+        /// </summary>
+        private async void TapGestureNotes_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Click on Skin Past Notes", new Properties(){{"User Email" ,Settings.Email}});
+                NurseNotes_History nurseNotes_History = new NurseNotes_History(clientIndex, "skin");
+                await nurseNotes_History.GetNotesHistory("skin");
+                await Navigation.PushAsync(new ViewPastNotes(clientIndex));
+            }
+            catch (Exception ex)
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception"
+                , new Properties(){{"User Email" ,Settings.Email},
+                {"Exception Message",ex.Message},
+                {"Exception",ex.StackTrace},
+                {"Exception Class","Skin/TapGestureNotes_Tapped"}});
+            }
+        }
+
+        /// <summary>
+        /// "Past Wound Level Changes": opens the wound history of this client.
+        /// </summary>
+        private async void TapGestureWoundChanges_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Click on Past Wound Level Changes", new Properties(){{"User Email" ,Settings.Email}});
+                await Navigation.PushAsync(new PastWoundHistory(clientIndex));
+            }
+            catch (Exception ex)
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception"
+                , new Properties(){{"User Email" ,Settings.Email},
+                {"Exception Message",ex.Message},
+                {"Exception",ex.StackTrace},
+                {"Exception Class","Skin/TapGestureWoundChanges_Tapped"}});
+            }
+        }
+
         /// <summary>
         /// PushAsync is not awaited, so only errors thrown before the navigation task starts reach
         /// the catch.

@@ -388,7 +388,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
             // ClassId "refused" is what CheckBoxclicked_Tapped matches to disable the reading
             // entry.
-            Grid chBR = addElements.createCheckboxGroup(list, checkBoxclicked, "refused");
+            StackLayout chBR = addElements.createCheckboxGroup(list, checkBoxclicked, "refused");
             chBR.VerticalOptions = LayoutOptions.Center;
             chBR.HorizontalOptions = LayoutOptions.Center;
             refusedLayout.Children.Add(chBR);

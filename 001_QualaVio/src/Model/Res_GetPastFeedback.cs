@@ -1,0 +1,11 @@
+namespace QualaVio.Model
+{
+    /// <summary>
+    /// Reply of FeedbackWS/getFeedbackForNotesApp: the user's past feedback.
+    /// </summary>
+    public class Res_GetPastFeedback
+    {
+        public string responseCode { get; set; }
+        public Res_PastFeedback[] dataList { get; set; }
+    }
+}

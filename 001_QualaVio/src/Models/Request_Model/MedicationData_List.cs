@@ -1,0 +1,6 @@
+namespace QualaVio.Models.Request_Model
+{
+    public class MedicationData_List
+    {
+    }
+}

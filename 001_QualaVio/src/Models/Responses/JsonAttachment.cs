@@ -1,0 +1,7 @@
+namespace QualaVio.Models.Responses
+{
+    public class JsonAttachment
+    {
+        public string url { get; set; }
+    }
+}

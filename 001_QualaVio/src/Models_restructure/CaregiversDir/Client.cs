@@ -1,0 +1,10 @@
+namespace QualaVio.Models_restructure.CaregiversDir
+{
+    /// <summary>
+    /// A client of the contacts directory.
+    /// </summary>
+    public class Client
+    {
+        public string FirstName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+
+namespace QualaVio.Services
+{
+    public class LungSound
+    {
+        public string breathSoundsType { get; set; }
+    }
+}

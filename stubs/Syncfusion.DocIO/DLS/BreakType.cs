@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.DocIO.DLS.BreakType.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum BreakType
+    {
+        PageBreak,
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Syncfusion.DocIO.DLS.HorizontalOrigin.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum HorizontalOrigin
+    {
+        Column,
+        RightMargin,
+    }
+}

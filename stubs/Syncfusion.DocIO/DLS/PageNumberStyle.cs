@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.DocIO.DLS.PageNumberStyle.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum PageNumberStyle
+    {
+        Arabic,
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.DocIO.DLS.TableRowHeightType.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum TableRowHeightType
+    {
+        AtLeast,
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.DocIO.DLS.TextWrappingType.
+namespace Syncfusion.DocIO.DLS
+{
+    public enum TextWrappingType
+    {
+        Right,
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.Pdf.Interactive.PdfCheckBoxStyle.
+namespace Syncfusion.Pdf.Interactive
+{
+    public enum PdfCheckBoxStyle
+    {
+        Check,
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Syncfusion.Pdf.Interactive.PdfHighlightMode.
+namespace Syncfusion.Pdf.Interactive
+{
+    public enum PdfHighlightMode
+    {
+        Push,
+    }
+}
