@@ -17,5 +17,9 @@ namespace QualaVio.Models.Request_Model
         public string missedMedicineName { get; set; }
         public string missedDays { get; set; }
         public string missedReason { get; set; }
+        public string medicinePurpose { get; set; }
+        public string nurseNotes { get; set; }
+        public string amountUnit { get; set; }
+        public TimeOfDay[] timeofDayList { get; set; }
     }
 }

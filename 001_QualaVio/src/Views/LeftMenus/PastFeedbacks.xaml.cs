@@ -11,7 +11,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QualaVio.Interfaces;
-using QualaVio.Model;
+using QualaVio.Models.Response;
 using QualaVio.Utils;
 using QualaVio.Views.Home;
 using QualaVio.Views.Notifications;

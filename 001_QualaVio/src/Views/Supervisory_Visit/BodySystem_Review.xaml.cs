@@ -94,7 +94,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     httpResponse.EnsureSuccessStatusCode();
                     var body = await httpResponse.Content.ReadAsStringAsync();
                     Response_BodyReview response = JsonConvert.DeserializeObject<Response_BodyReview>(body);
-                    int status = response.responseCode;
+                    string status = response.responseCode;
 
                     //Add to segment analytics
                     Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS SupervisoryVisitBodyReviewWS/getSupervisoryVisitBodyReviewByAppointmentId", new Properties() {
@@ -1220,7 +1220,7 @@ namespace QualaVio.Views.Supervisory_Visit
                         httpResponse.EnsureSuccessStatusCode();
                         var body = await httpResponse.Content.ReadAsStringAsync();
                         Req_BodySystemReview response = JsonConvert.DeserializeObject<Req_BodySystemReview>(body);
-                        int status = response.responseCode;
+                        string status = response.responseCode;
 
                         //Add to segment analytics
                         Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS SupervisoryVisitBodyReviewWS/addSupervisoryVisitBodyReview", new Properties() {

@@ -331,7 +331,7 @@ namespace QualaVio.Views.Assessments.Print
                                     {
                                         AddLine("Temperature Schedule", temperature.TemperatureMonitoringSchedule);
                                         AddLine("Temperature Split Shift", temperature.SplitShifrMonitoring);
-                                        AddLine("Temperature DX", temperature.NoCorrespondingDXForTemperature == "true" ? "No corresponding DX" : temperature.FirstCurrespondingDXForTemperature + " " + temperature.SecondCurrespondingDXForTemperature);
+                                        AddLine("Temperature DX", temperature.NoCurrespondingDXForTemperature == "true" ? "No corresponding DX" : temperature.FirstCurrespondingDXForTemperature + " " + temperature.SecondCurrespondingDXForTemperature);
                                     }
                                 }
                                 if (vitalSign.GlucoseInformation != null)

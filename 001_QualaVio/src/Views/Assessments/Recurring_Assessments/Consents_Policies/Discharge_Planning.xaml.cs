@@ -17,7 +17,6 @@ using QualaVio.Views.Assessments.Recurring_Assessments.HomePages;
 using QualaVio.Views.Home;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
-using static QualaVio.Models.Request_Model.PostRequestModel;
 
 namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
 {

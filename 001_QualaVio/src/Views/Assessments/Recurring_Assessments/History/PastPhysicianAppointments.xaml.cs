@@ -78,7 +78,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.History
                         JsonResponse_PastDrVisits jsonResponse = JsonConvert.DeserializeObject<JsonResponse_PastDrVisits>(responseStr);
                         // detail is read from the response but nothing in this method checks it.
                         // The list is rendered whatever the response code is.
-                        int detail = jsonResponse.responseCode;
+                        string detail = jsonResponse.responseCode;
 
                         // A successful response is tracked under the mobile phone setting as the
                         // user id, along with the email, the endpoint, the HTTP status and the

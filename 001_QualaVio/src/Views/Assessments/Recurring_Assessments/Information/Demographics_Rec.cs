@@ -19,6 +19,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 {
     public partial class Demographics_Rec : ContentPage
     {
+        // The physicians section of getClientPhysiciansList: the agency's providers, the picker
+        // of those not yet linked, its "+" and the providers linked to the client.
+        List<JsonClientHospitalModel> clientAllPhysiciansList = new List<JsonClientHospitalModel>();
+        SfComboBox pickPhysicians;
+        TapGestureRecognizer tappedAddPhysicians = new TapGestureRecognizer();
+        List<ReqPhysiciansData> reqPhysiciansData = new List<ReqPhysiciansData>();
+
         /// <summary>
         /// Fetches the agency's referral hospitals, then appends the Hospitals section to root: a
         /// header row with a "+" button, the picker row, and a row of cards for the client's linked

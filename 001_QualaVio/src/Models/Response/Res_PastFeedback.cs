@@ -1,4 +1,4 @@
-namespace QualaVio.Model
+namespace QualaVio.Models.Response
 {
     /// <summary>
     /// One past feedback: what was reported or suggested, its status, and the agency's reply.

@@ -1,4 +1,4 @@
-namespace QualaVio.Model
+namespace QualaVio.Models.Response
 {
     /// <summary>
     /// Reply of FeedbackWS/getFeedbackForNotesApp: the user's past feedback.
