@@ -1,16 +1,16 @@
 using System;
 using System.Linq;
-using Xamarin.Forms;
+using Syncfusion.XForms.ComboBox;
 
 namespace QualaVio.Services
 {
     public static class ComboBoxHandler
     {
         /// <summary>
-        /// The picker's item for a category code: the known category of that code whose text the
-        /// picker offers, or else the picker item equal to the code; null when the picker has none.
+        /// The combo box's item for a category code: the known category of that code whose text the
+        /// combo box offers, or else the item equal to the code; null when it has none.
         /// </summary>
-        public static Category FindByItemId(Picker picker, string itemId)
+        public static Category FindByItemId(SfComboBox picker, string itemId)
         {
             if (picker == null || string.IsNullOrEmpty(itemId))
                 return null;

@@ -7,6 +7,6 @@ namespace QualaVio.Services
     /// </summary>
     public static class StaticCache
     {
-        public static List<QualaVio.Models.Prospects> CachedClientData { get; set; } = new List<Prospects>();
+        public static List<QualaVio.Models.Prospects> CachedClientData { get; set; } = new List<QualaVio.Models.Prospects>();
     }
 }

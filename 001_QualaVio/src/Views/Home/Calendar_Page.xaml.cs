@@ -143,6 +143,7 @@ namespace QualaVio.Views.Home
             public DateTime From { get; set; }
             public DateTime To { get; set; }
             public string RecurrenceRule { get; set; }
+            public Color Color { get; set; }
         }
         public Calendar_Page()
         {

@@ -1,0 +1,119 @@
+// Stand-in for the app's backend and its blob storage: one Kestrel server on 127.0.0.1 that answers
+// the REST API (POST .../api/<Controller>/<action>) and the Azure blob calls (/<account>/<container>/<blob>).
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.Logging;
+using Newtonsoft.Json.Linq;
+
+namespace QualaVio.Server
+{
+    public sealed class BackendServer : IDisposable
+    {
+        WebApplication app;
+
+        public Store Store { get; }
+        public Api Api { get; }
+        public BlobStorage Blobs { get; }
+        /// <summary>http://127.0.0.1:port</summary>
+        public string BaseUrl { get; private set; }
+        public int Port { get; private set; }
+        /// <summary>The connection string of the blob part, for the app's BlobTesting.</summary>
+        public string BlobConnectionString => "BlobEndpoint=" + BaseUrl + "/" + BlobStorage.Account + ";";
+
+        BackendServer(string dataFile)
+        {
+            Store = new Store(dataFile);
+            Api = new Api(Store);
+            Blobs = new BlobStorage(dataFile == null ? null : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "blobs"));
+        }
+
+        /// <summary>Starts the server on http://127.0.0.1:port (0 = any free port); the store is kept in dataFile when given.</summary>
+        public static BackendServer Start(int port = 0, string dataFile = null)
+        {
+            var server = new BackendServer(dataFile);
+            var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
+            builder.Logging.ClearProviders();
+            builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, port));
+            server.app = builder.Build();
+            server.app.Run(server.HandleAsync);
+            server.app.StartAsync().GetAwaiter().GetResult();
+            server.BaseUrl = server.app.Urls.First().Replace("localhost", "127.0.0.1").TrimEnd('/');
+            server.Port = new Uri(server.BaseUrl).Port;
+            return server;
+        }
+
+        /// <summary>The records of a collection (clients, caregivers, shifts, messages, ... or Controller/noun).</summary>
+        public JArray Records(string collection) => Store.Records(collection);
+
+        /// <summary>The last OTP sent to a mobile number (null if none).</summary>
+        public string LastOtp(string mobile) => Api.LastOtp(mobile);
+
+        public void Stop()
+        {
+            if (app == null)
+                return;
+            app.StopAsync().GetAwaiter().GetResult();
+            ((IDisposable)app).Dispose();
+            app = null;
+        }
+
+        public void Dispose() => Stop();
+
+        async Task HandleAsync(HttpContext ctx)
+        {
+            string path = ctx.Request.Path.Value ?? "/";
+            try
+            {
+                if (HttpMethods.IsPost(ctx.Request.Method) && path.Contains("/api/", StringComparison.OrdinalIgnoreCase))
+                    await HandleApiAsync(ctx, path);
+                else
+                    await Blobs.HandleAsync(ctx);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("server: " + ctx.Request.Method + " " + path + ": " + ex);
+                if (!ctx.Response.HasStarted)
+                {
+                    ctx.Response.StatusCode = 500;
+                    await ctx.Response.WriteAsync(ex.Message);
+                }
+            }
+        }
+
+        async Task HandleApiAsync(HttpContext ctx, string path)
+        {
+            var parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            string controller = parts.Length >= 2 ? parts[parts.Length - 2] : "";
+            string action = parts.Length >= 1 ? parts[parts.Length - 1] : "";
+            string text;
+            using (var reader = new StreamReader(ctx.Request.Body))
+                text = await reader.ReadToEndAsync();
+            var reply = Api.Handle(controller, action, ParseBody(text, ctx.Request.ContentType));
+            ctx.Response.StatusCode = reply.Status;
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            await ctx.Response.WriteAsync(reply.Body.ToString(Newtonsoft.Json.Formatting.None));
+        }
+
+        /// <summary>A JSON body as posted, or the form fields as a JSON object.</summary>
+        static JToken ParseBody(string text, string contentType)
+        {
+            string t = text.TrimStart();
+            if (t.StartsWith("{") || t.StartsWith("["))
+            {
+                try { return JToken.Parse(text); } catch (Newtonsoft.Json.JsonReaderException) { }
+            }
+            var o = new JObject();
+            if (t.Length > 0 && (contentType ?? "").Contains("form", StringComparison.OrdinalIgnoreCase) || t.Contains('='))
+                foreach (var kv in QueryHelpers.ParseQuery(t))
+                    o[kv.Key] = kv.Value.ToString();
+            return o;
+        }
+    }
+}
