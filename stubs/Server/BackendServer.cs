@@ -18,6 +18,9 @@ namespace QualaVio.Server
     {
         WebApplication app;
 
+        /// <summary>Prints each request on standard error (QUALAVIO_SERVER_TRACE=1).</summary>
+        public static bool Trace = Environment.GetEnvironmentVariable("QUALAVIO_SERVER_TRACE") == "1";
+
         public Store Store { get; }
         public Api Api { get; }
         public BlobStorage Blobs { get; }
@@ -69,6 +72,8 @@ namespace QualaVio.Server
         async Task HandleAsync(HttpContext ctx)
         {
             string path = ctx.Request.Path.Value ?? "/";
+            if (Trace)
+                Console.Error.WriteLine("server: " + ctx.Request.Method + " " + path + ctx.Request.QueryString);
             try
             {
                 if (HttpMethods.IsPost(ctx.Request.Method) && path.Contains("/api/", StringComparison.OrdinalIgnoreCase))

@@ -3,8 +3,8 @@ using QualaVio.Models.Responses;
 namespace QualaVio.Services
 {
     /// <summary>
-    /// The client's primary physician and other physicians as the Demographics referrals section
-    /// shows them.
+    /// The client's primary physician, other physicians and hospitals as the Demographics
+    /// referrals section shows them.
     /// </summary>
     public class ClientDemographics
     {
@@ -13,5 +13,6 @@ namespace QualaVio.Services
         public string physicianOfficePhone { get; set; }
         public string physicianAddressLine1 { get; set; }
         public JsonClientOtherPhysiciansModel[] physicianList { get; set; }
+        public JsonClientHospitalModel[] hospitalList { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 using Android.App;
 using QualaVio.LocalDB;
-using QualaVio.Model;
 using Firebase.Iid;
 using Newtonsoft.Json;
 using System;

@@ -113,7 +113,7 @@ namespace Android.App
 
         public void RunOnUiThread(Action action)
         {
-            UiThread.Post(action);
+            Xamarin.Forms.Platform.Android.UiThread.Post(action);
         }
 
         public Android.Database.ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
@@ -190,17 +190,5 @@ namespace Android.App
         Canceled = 0,
         FirstUser = 1,
         Ok = -1,
-    }
-
-    /// <summary>The app's UI thread: Xamarin.Forms' main thread once the platform is up, else the caller's.</summary>
-    public static class UiThread
-    {
-        public static void Post(Action action)
-        {
-            if (Xamarin.Forms.Device.PlatformServices != null)
-                Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
-            else
-                action();
-        }
     }
 }

@@ -44,6 +44,16 @@ namespace QualaVio.Models.OtherModels
         }
 
         /// <summary>
+        /// addLabels with the bold and italic font attributes switched on by the two flags.
+        /// </summary>
+        public Label addLabels(string text, string color, int fontsize, bool bold, bool italic)
+        {
+            Label label = addLabels(text, color, fontsize);
+            label.FontAttributes = (bold ? FontAttributes.Bold : FontAttributes.None) | (italic ? FontAttributes.Italic : FontAttributes.None);
+            return label;
+        }
+
+        /// <summary>
         /// Unlike addLabels, this uses the given hex color and size, and sets AutomationId so UI
         /// tests can find the label.
         /// </summary>

@@ -10,6 +10,7 @@ namespace QualaVio.Models.Response
         public string physicianName { get; set; }
         public string physicianFirstName { get; set; }
         public string physicianLastName { get; set; }
+        public string CompanyName { get; set; }
         public string PhoneNo { get; set; }
         public string AddressLine1 { get; set; }
         public string AddressLine2 { get; set; }

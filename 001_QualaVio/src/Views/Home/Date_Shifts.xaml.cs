@@ -28,6 +28,13 @@ namespace QualaVio.Views.Home
         public static List<HomeStatusListModel> shiftDetails_List = new List<HomeStatusListModel>();
 
         /// <summary>
+        /// The physician last read for the client ("0" when the client has none), and the
+        /// client's referral physicians, which the demographics page matches by UUID.
+        /// </summary>
+        public static string Physician_UUID = "";
+        public static List<ClientAboutReferrals> physicianInfo = new List<ClientAboutReferrals>();
+
+        /// <summary>
         /// Parallel arrays, one slot per shift returned by the last load. Each is sized to the
         /// response list length, and slot N always describes the Nth shift in start-time order.
         /// </summary>

@@ -453,6 +453,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 
         #region CallServiceGetClientInfo
 
+        /// <summary>
+        /// Requests the client's contact information again; webService rebuilds the page from the
+        /// reply.
+        /// </summary>
+        private void CallServiceGetClientInfo()
+        {
+            webService(true);
+        }
+
         private void ServiceOffered_Clicked(object sender, EventArgs e)
         {
             try

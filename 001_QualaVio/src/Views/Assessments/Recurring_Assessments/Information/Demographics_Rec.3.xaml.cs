@@ -423,6 +423,120 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         }
 
         /// <summary>
+        /// This handles a healthcare-provider pick from pickPhysicians. It adds a card like the
+        /// linked providers' ones under the combo, takes the provider out of clientPhysiciansList,
+        /// and records its UUID once in reqPhysiciansData. A SelectedIndex of -1 is ignored.
+        /// </summary>
+        private void PickPhysicians_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                SfComboBox pickProvider = (SfComboBox)sender;
+                Grid gridLayout = (Grid)pickProvider.Parent;
+                int pos = root.Children.IndexOf(pickProvider);
+                StackLayout stackCards = (StackLayout)gridLayout.Children[pos + 1];
+
+                Int32 selectedIndex = pickProvider.SelectedIndex;
+                pickProvider.TextColor = Color.Transparent;
+                if (selectedIndex > -1)
+                {
+                    ClientAboutReferrals provider = clientPhysiciansList[selectedIndex];
+
+                    Frame frame = new Frame
+                    {
+                        HasShadow = false,
+                        BorderColor = Color.FromHex("#393939"),
+                        BackgroundColor = Color.White,
+                        ClassId = provider.UUID
+                    };
+
+                    StackLayout stackLayout = new StackLayout
+                    {
+                        HorizontalOptions = LayoutOptions.Fill
+                    };
+
+                    Grid grid = new Grid
+                    {
+                        HorizontalOptions = LayoutOptions.Fill
+                    };
+
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
+
+                    if (!string.IsNullOrWhiteSpace(provider.CompanyName))
+                    {
+                        Label lblName = addElements.addLabelsPastVisit();
+                        FormattedString fsName = new FormattedString();
+                        fsName.Spans.Add(new Span { Text = "Hospital Name: ", FontAttributes = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        fsName.Spans.Add(new Span { Text = provider.CompanyName, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        lblName.FormattedText = fsName;
+                        stackLayout.Children.Add(lblName);
+                    }
+
+                    var address = new List<string> { provider.AddressLine1, provider.AddressLine2, provider.City, provider.State, provider.Country, provider.Zip }.Where(part => !string.IsNullOrWhiteSpace(part)).ToList();
+                    if (address.Count > 0)
+                    {
+                        Label lblAddress = addElements.addLabelsPastVisit();
+                        FormattedString fsAddress = new FormattedString();
+                        fsAddress.Spans.Add(new Span { Text = "Address: ", FontAttributes = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        fsAddress.Spans.Add(new Span { Text = String.Join(", ", address), FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        lblAddress.FormattedText = fsAddress;
+                        stackLayout.Children.Add(lblAddress);
+                    }
+
+                    if (!string.IsNullOrWhiteSpace(provider.PhoneNo))
+                    {
+                        Label lblPhone = addElements.addLabelsPastVisit();
+                        FormattedString fsPhone = new FormattedString();
+                        fsPhone.Spans.Add(new Span { Text = "Contact Number: ", FontAttributes = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        fsPhone.Spans.Add(new Span { Text = provider.PhoneNo, FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)), FontFamily = "Segoe UI" });
+                        lblPhone.FormattedText = fsPhone;
+                        stackLayout.Children.Add(lblPhone);
+                    }
+
+                    StackLayout stackLayoutDelete = new StackLayout
+                    {
+                        VerticalOptions = LayoutOptions.Center,
+                        HorizontalOptions = LayoutOptions.EndAndExpand
+                    };
+
+                    // The close image carries the provider UUID, as on the linked providers' cards.
+                    Image delete = new Image
+                    {
+                        Source = "close_button.png",
+                        HeightRequest = 20,
+                        WidthRequest = 20,
+                        VerticalOptions = LayoutOptions.Start,
+                        ClassId = provider.UUID
+                    };
+
+                    stackLayoutDelete.Children.Add(delete);
+                    delete.GestureRecognizers.Add(tappedDeletePhysicians);
+                    grid.Children.Add(stackLayout, 0, 0);
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = 40 });
+                    grid.Children.Add(stackLayoutDelete, 1, 0);
+                    frame.Content = grid;
+
+                    clientPhysiciansList.RemoveAt(selectedIndex);
+                    stackCards.Children.Add(frame);
+
+                    if (reqPhysiciansData.Where(arg => arg.referralUUID.Equals(frame.ClassId)).ToList().Count == 0)
+                    {
+                        reqPhysiciansData.Add(new ReqPhysiciansData { referralUUID = frame.ClassId });
+                    }
+
+                    pickProvider.IsDropDownOpen = false;
+                    pickProvider.Unfocus();
+                    pickProvider.SelectedItem = null;
+                    pickProvider.SelectedValue = string.Empty;
+                    pickProvider.SelectedIndex = -1;
+                }
+            }
+            catch (Exception)
+            { }
+        }
+
+        /// <summary>
         /// This handles the primary-physician pick. It places a single card in a new row below the
         /// combo, stores the UUID in strPrimaryPhysicianUUID, and disables further primary picks
         /// from this combo. A SelectedIndex of -1 is ignored.

@@ -320,6 +320,22 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         }
 
         /// <summary>
+        /// The contacts part of webService, which runs it whatever the client-info reply held:
+        /// getClientEmergency builds the emergency contacts and the client's physicians. A failure,
+        /// such as a null list, is swallowed like those of the other sections, so the page stays up.
+        /// </summary>
+        public async Task GetEmergencyContacts(JsonClientInfo[] list, Grid root, int indices)
+        {
+            try
+            {
+                await getClientEmergency(list, root, indices);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
         /// Makes one physician request per referral of the first client. responseList must hold at
         /// least one entry with non-null aboutReferrals.
         /// </summary>

@@ -621,5 +621,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         {
         }
     }
+
+        /// <summary>
+        /// The hospitals section below the physicians. The client's linked hospitals come in the
+        /// same client record, so getClientInfo builds the section from them, then the update
+        /// button, and shows the page.
+        /// </summary>
+        public async Task GetHospitalsList(List<ClientDemographics> responseList, Grid root, int indices)
+        {
+            await getClientInfo(root, indices, responseList.Select(each => new JsonClientInfo { hospitalList = each.hospitalList }).ToArray());
+        }
     }
 }

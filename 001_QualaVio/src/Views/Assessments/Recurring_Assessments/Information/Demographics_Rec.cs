@@ -612,7 +612,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     // removed in the loop below.
                     foreach (var each in clientAllPhysiciansList)
                     {
-                        clientPhysiciansList.Add(each);
+                        clientPhysiciansList.Add(new QualaVio.Models.Response.ClientAboutReferrals { UUID = each.UUID, CompanyName = each.CompanyName, physicianName = each.CompanyName, PhoneNo = each.Phone, AddressLine1 = each.AddressLine1, AddressLine2 = each.AddressLine2, City = each.City, State = each.State, Country = each.Country, Zip = each.Zip });
                     }
 
                     // responseList must not be empty. An empty array throws here, and the catch

@@ -1,0 +1,32 @@
+// Stand-in for Android.OS.Environment: the shared storage folders. The device's storage is the folder
+// `sdcard` of its data folder (QUALAVIO_DATA, default `.device`).
+namespace Android.OS
+{
+    public static class Environment
+    {
+        public const string DirectoryPictures = "Pictures";
+        public const string DirectoryDocuments = "Documents";
+        public const string DirectoryDownloads = "Download";
+        public const string DirectoryMusic = "Music";
+
+        public static Java.IO.File ExternalStorageDirectory
+        {
+            get
+            {
+                var path = System.IO.Path.Combine(StandIn.Device.DataFolder.Path, "sdcard");
+                System.IO.Directory.CreateDirectory(path);
+                return new Java.IO.File(path);
+            }
+        }
+
+        /// <summary>The phone's shared storage is emulated (internal flash), as on every current phone.</summary>
+        public static bool IsExternalStorageEmulated => true;
+
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
+        {
+            var path = System.IO.Path.Combine(ExternalStorageDirectory.AbsolutePath, type ?? "");
+            System.IO.Directory.CreateDirectory(path);
+            return new Java.IO.File(path);
+        }
+    }
+}

@@ -1,0 +1,163 @@
+// Stand-in for Firebase (Xamarin.Firebase.Common, Iid, Messaging): FirebaseApp.InitializeApp, the
+// instance id and its token (made once per device data folder, kept in `firebase.json` there; a
+// deleted instance id gets a new token at its next read), and the messaging service the device delivers
+// push messages to (FirebaseMessagingService.Deliver, the device's `push`).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.Content;
+
+namespace Firebase
+{
+    public class FirebaseApp
+    {
+        static FirebaseApp instance;
+
+        FirebaseApp(Context context)
+        {
+            ApplicationContext = context;
+        }
+
+        public Context ApplicationContext { get; }
+
+        public static FirebaseApp Instance => instance;
+
+        public static FirebaseApp InitializeApp(Context context) => instance ?? (instance = new FirebaseApp(context));
+    }
+}
+
+namespace Firebase.Iid
+{
+    public class FirebaseInstanceId
+    {
+        static readonly StandIn.Device.JsonFileStore store = new StandIn.Device.JsonFileStore("firebase.json");
+        static readonly FirebaseInstanceId instance = new FirebaseInstanceId();
+
+        public static FirebaseInstanceId Instance => instance;
+
+        /// <summary>The instance id, made at first use.</summary>
+        public string Id => Value("id", () => Guid.NewGuid().ToString("N").Substring(0, 11));
+
+        /// <summary>The registration token the backend sends pushes to.</summary>
+        public string Token => Value("token", () => Id + ":APA91b" + Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N"));
+
+        string Value(string key, Func<string> make)
+        {
+            lock (store)
+            {
+                var value = store.Get<string>(key, null);
+                if (string.IsNullOrEmpty(value))
+                {
+                    value = make();
+                    store.Set(key, value);
+                }
+                return value;
+            }
+        }
+
+        /// <summary>Deletes the instance id and its token (a blocking call on Android).</summary>
+        public void DeleteInstanceId()
+        {
+            lock (store)
+                store.Clear();
+        }
+    }
+
+    public class FirebaseInstanceIdService : Service
+    {
+        public virtual void OnTokenRefresh()
+        {
+        }
+    }
+}
+
+namespace Firebase.Messaging
+{
+    public class FirebaseMessagingService : Service
+    {
+        public virtual void OnNewToken(string token)
+        {
+        }
+
+        public virtual void OnMessageReceived(RemoteMessage message)
+        {
+        }
+
+        /// <summary>
+        /// A push message reaches the app: the [Service] of the loaded assemblies that derives from this
+        /// class (and takes com.google.firebase.MESSAGING_EVENT) is created and gets it in
+        /// OnMessageReceived, on the caller's thread (Firebase's own worker thread on Android).
+        /// False when the app has no such service.
+        /// </summary>
+        public static bool Deliver(RemoteMessage message)
+        {
+            var service = Create();
+            if (service == null)
+                return false;
+            service.OnCreate();
+            service.OnMessageReceived(message);
+            return true;
+        }
+
+        /// <summary>A new token: the app's service gets it in OnNewToken. False when it has none.</summary>
+        public static bool DeliverNewToken(string token)
+        {
+            var service = Create();
+            if (service == null)
+                return false;
+            service.OnCreate();
+            service.OnNewToken(token);
+            return true;
+        }
+
+        static FirebaseMessagingService Create()
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                var type = types.FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract
+                    && t != typeof(FirebaseMessagingService) && t.GetCustomAttribute<ServiceAttribute>() != null);
+                if (type != null)
+                    return (FirebaseMessagingService)Activator.CreateInstance(type);
+            }
+            return null;
+        }
+    }
+
+    public class RemoteMessage
+    {
+        readonly Notification notification;
+
+        /// <summary>A message as FCM hands it over: a notification part (title and body; null for a
+        /// data-only message) and the data pairs.</summary>
+        public RemoteMessage(string from, string title, string body, IDictionary<string, string> data)
+        {
+            From = from;
+            notification = title == null && body == null ? null : new Notification(title, body);
+            Data = new Dictionary<string, string>(data ?? new Dictionary<string, string>());
+        }
+
+        public string From { get; }
+
+        public IDictionary<string, string> Data { get; }
+
+        public Notification GetNotification() => notification;
+
+        public class Notification
+        {
+            public Notification(string title, string body)
+            {
+                Title = title;
+                Body = body;
+            }
+
+            public string Title { get; }
+
+            public string Body { get; }
+        }
+    }
+}

@@ -1,0 +1,322 @@
+// The phone's view of the screen: walks the shown pages' elements in tree order (visible ones only), names
+// them (x:Name from the page's fields or the XAML name scope, else StyleId/AutomationId), tells their text,
+// and builds the items of lists (ListView cells, CollectionView item views) as the platform would.
+// Runs on the UI thread.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace QualaVio.Device
+{
+    /// <summary>An element on screen, with where it sits.</summary>
+    public sealed class Node
+    {
+        public Node(Element element, int depth, Node list = null, int itemIndex = -1, object item = null)
+        {
+            Element = element;
+            Depth = depth;
+            List = list;
+            ItemIndex = itemIndex;
+            Item = item;
+        }
+
+        public Element Element { get; }
+
+        public int Depth { get; }
+
+        /// <summary>The list node this element is an item of (or inside an item of), else null.</summary>
+        public Node List { get; }
+
+        /// <summary>The item's index in its list (0-based), else -1.</summary>
+        public int ItemIndex { get; }
+
+        public object Item { get; }
+    }
+
+    public static class Ui
+    {
+        static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews =
+            new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+
+        static readonly FieldInfo namesField = typeof(NameScope).GetField("_names", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // ---- names ----
+
+        /// <summary>Names of the page's elements: the page's fields holding elements (x:Name or code), per page class.</summary>
+        public static Dictionary<object, string> Names(IEnumerable<Page> pages)
+        {
+            var names = new Dictionary<object, string>(ReferenceEqualityComparer.Instance);
+            foreach (var page in pages)
+            {
+                for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
+                {
+                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!typeof(BindableObject).IsAssignableFrom(field.FieldType) || field.Name.Contains("<"))
+                            continue;
+                        if (field.GetValue(page) is BindableObject value && !names.ContainsKey(value))
+                            names[value] = field.Name;
+                    }
+                }
+            }
+            return names;
+        }
+
+        /// <summary>The element's name: a field of its page, a name in a XAML name scope, StyleId, or AutomationId.</summary>
+        public static string NameOf(Element element, Dictionary<object, string> names)
+        {
+            if (element == null)
+                return null;
+            if (names != null && names.TryGetValue(element, out var name))
+                return name;
+            if (!string.IsNullOrEmpty(element.StyleId))
+                return element.StyleId;
+            if (!string.IsNullOrEmpty(element.AutomationId))
+                return element.AutomationId;
+            // a name in the scope of a template or page the fields did not cover
+            for (Element e = element; e != null; e = e.Parent)
+            {
+                if (NameScope.GetNameScope(e) is NameScope scope && namesField?.GetValue(scope) is Dictionary<string, object> all)
+                {
+                    foreach (var pair in all)
+                        if (ReferenceEquals(pair.Value, element))
+                            return pair.Key;
+                }
+            }
+            return null;
+        }
+
+        // ---- the tree ----
+
+        static bool IsVisible(Element element) => !(element is VisualElement v) || v.IsVisible;
+
+        /// <summary>The visible elements under root, root first, in tree order, list items included.</summary>
+        public static IEnumerable<Node> Walk(Element root, int depth = 0, Node list = null, int itemIndex = -1, object item = null)
+        {
+            if (root == null || !IsVisible(root))
+                yield break;
+            var node = new Node(root, depth, list, itemIndex, item);
+            yield return node;
+            switch (root)
+            {
+                case ListView lv:
+                    int i = 0;
+                    foreach (var (cell, cellItem) in Cells(lv))
+                    {
+                        foreach (var n in Walk(cell, depth + 1, node, i, cellItem))
+                            yield return n;
+                        i++;
+                    }
+                    yield break;
+                case ItemsView iv:
+                    int j = 0;
+                    var views = ItemViews(iv);
+                    if (views.Count == 0 && iv.EmptyView is View empty)
+                    {
+                        foreach (var n in Walk(empty, depth + 1, list, itemIndex, item))
+                            yield return n;
+                        yield break;
+                    }
+                    foreach (var (view, viewItem) in views)
+                    {
+                        foreach (var n in Walk(view, depth + 1, node, j, viewItem))
+                            yield return n;
+                        j++;
+                    }
+                    yield break;
+                case TableView tv:
+                    foreach (var section in tv.Root)
+                        foreach (var cell in section)
+                            foreach (var n in Walk(cell, depth + 1, list, itemIndex, item))
+                                yield return n;
+                    yield break;
+                case ViewCell vc:
+                    foreach (var n in Walk(vc.View, depth + 1, list, itemIndex, item))
+                        yield return n;
+                    yield break;
+                case ContentPage cp:
+                    foreach (var n in Walk(cp.Content, depth + 1, list, itemIndex, item))
+                        yield return n;
+                    yield break;
+                case Page _:
+                    yield break;
+            }
+            IEnumerable<Element> children;
+            if (root is ILayoutController layout)
+                children = layout.Children;
+            else if (root.GetType().GetProperty("InlineViews")?.GetValue(root) is IEnumerable<View> inline)
+                children = inline;
+            else
+                children = ((IElementController)root).LogicalChildren;
+            foreach (var child in children.ToList())
+                foreach (var n in Walk(child, depth + 1, list, itemIndex, item))
+                    yield return n;
+        }
+
+        /// <summary>A ListView's cells (group headers left out) with their items, built by the list's own templates.</summary>
+        public static List<(Cell, object)> Cells(ListView lv)
+        {
+            var result = new List<(Cell, object)>();
+            var templated = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
+            if (lv.IsGroupingEnabled)
+            {
+                for (int g = 0; g < templated.Count; g++)
+                {
+                    var group = templated.GetGroup(g);
+                    for (int k = 0; k < group.Count; k++)
+                        result.Add((group[k], group.ListProxy[k]));
+                }
+            }
+            else
+            {
+                for (int k = 0; k < templated.Count; k++)
+                    result.Add((templated[k], templated.ListProxy[k]));
+            }
+            return result;
+        }
+
+        /// <summary>Where a ListView cell of that flat index is: (group, index in group).</summary>
+        public static (int, int) CellPosition(ListView lv, int flat)
+        {
+            var templated = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
+            if (!lv.IsGroupingEnabled)
+                return (0, flat);
+            for (int g = 0; g < templated.Count; g++)
+            {
+                var count = templated.GetGroup(g).Count;
+                if (flat < count)
+                    return (g, flat);
+                flat -= count;
+            }
+            return (-1, -1);
+        }
+
+        /// <summary>A CollectionView's (or CarouselView's) item views, made by its ItemTemplate once per item and kept.</summary>
+        public static List<(View, object)> ItemViews(ItemsView iv)
+        {
+            var result = new List<(View, object)>();
+            if (!(iv.ItemsSource is IEnumerable source))
+                return result;
+            var cache = itemViews.GetOrCreateValue(iv);
+            var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            foreach (var item in source.Cast<object>().ToList())
+            {
+                var key = item ?? "";
+                seen.Add(key);
+                if (!cache.TryGetValue(key, out var view))
+                {
+                    var template = iv.ItemTemplate;
+                    if (template is DataTemplateSelector selector)
+                        template = selector.SelectTemplate(item, iv);
+                    view = template?.CreateContent() as View;
+                    if (view == null)
+                        view = new Label { Text = item?.ToString() };
+                    view.BindingContext = item;
+                    iv.AddLogicalChild(view);
+                    cache[key] = view;
+                }
+                result.Add((view, item));
+            }
+            foreach (var stale in cache.Keys.Where(k => !seen.Contains(k)).ToList())
+            {
+                iv.RemoveLogicalChild(cache[stale]);
+                cache.Remove(stale);
+            }
+            return result;
+        }
+
+        // ---- texts ----
+
+        static string Str(object o) => o?.ToString() ?? "";
+
+        public static string LabelText(Label label)
+        {
+            if (label.FormattedText != null)
+                return string.Concat(label.FormattedText.Spans.Select(s => s.Text));
+            return label.Text ?? "";
+        }
+
+        /// <summary>The text a user reads on the element (its label, button text, entry text...), or null.</summary>
+        public static string TextOf(Element e)
+        {
+            switch (e)
+            {
+                case Label l: return LabelText(l);
+                case Button b: return b.Text;
+                case Entry en: return en.Text;
+                case Editor ed: return ed.Text;
+                case SearchBar sb: return sb.Text;
+                case TextCell tc: return tc.Text;
+                case EntryCell ec: return ec.Label;
+                case SwitchCell sc: return sc.Text;
+                case ToolbarItem ti: return ti.Text;
+                case MenuItem mi: return mi.Text;
+                case Picker p: return p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : null;
+                case RadioButton rb: return rb.Content as string;
+                case Span span: return span.Text;
+            }
+            var text = e.GetType().GetProperty("Text", typeof(string))?.GetValue(e) as string;
+            return text;
+        }
+
+        /// <summary>The placeholder (or title, watermark) shown in an empty input.</summary>
+        public static string PlaceholderOf(Element e)
+        {
+            switch (e)
+            {
+                case InputView iv: return iv.Placeholder;
+                case Picker p: return p.Title;
+            }
+            return e.GetType().GetProperty("Watermark", typeof(string))?.GetValue(e) as string
+                ?? e.GetType().GetProperty("Placeholder", typeof(string))?.GetValue(e) as string;
+        }
+
+        /// <summary>An image source as a short text: the file name or the address.</summary>
+        public static string SourceText(ImageSource source)
+        {
+            switch (source)
+            {
+                case FileImageSource f: return f.File;
+                case UriImageSource u: return u.Uri?.ToString();
+                case null: return "";
+                default: return source.GetType().Name.Replace("ImageSource", "").ToLowerInvariant();
+            }
+        }
+
+        /// <summary>The texts inside an element (its own and its visible descendants'), joined by spaces.</summary>
+        public static string Texts(Element e)
+        {
+            var parts = new List<string>();
+            foreach (var n in Walk(e))
+            {
+                var t = TextOf(n.Element);
+                if (n.Element is Entry en && en.IsPassword || n.Element is Picker)
+                    t = TextOf(n.Element) is string s && n.Element is Entry ? new string('*', s.Length) : t;
+                if (n.Element is TextCell tc && !string.IsNullOrEmpty(tc.Detail))
+                    t = tc.Text + " " + tc.Detail;
+                if (!string.IsNullOrWhiteSpace(t))
+                    parts.Add(t.Trim());
+            }
+            return string.Join(" ", parts);
+        }
+
+        public static bool HasTap(Element e) =>
+            e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        public static bool IsLeafControl(Element e) =>
+            e is Label || e is Button || e is ImageButton || e is InputView || e is Picker || e is DatePicker || e is TimePicker ||
+            e is CheckBox || e is Switch || e is RadioButton || e is Slider || e is Stepper || e is Image || e is ActivityIndicator ||
+            e is ProgressBar || e is ListView || e is ItemsView || IsThirdParty(e);
+
+        public static bool IsThirdParty(Element e)
+        {
+            var ns = e.GetType().Namespace ?? "";
+            return ns.StartsWith("Syncfusion", StringComparison.Ordinal) || ns.StartsWith("SignaturePad", StringComparison.Ordinal);
+        }
+    }
+}

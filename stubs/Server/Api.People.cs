@@ -1,0 +1,84 @@
+// Stand-in for the app's backend: the agency's clients, caregivers and prospects (paged, searchable
+// lists, a client's contact record, its address update, new prospects).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace QualaVio.Server
+{
+    public partial class Api
+    {
+        const int PageSize = 10;
+
+        void AddPeopleRules()
+        {
+            rules["CareContactInformation/getCareContactInformationByNameForApp"] = req => Paged("clients", req, Store.Get(req, "clientLocation"));
+            rules["CaregiverContactInformation/getCaregiverContactInformationForApp"] = req => Paged("caregivers", req, Store.Get(req, "clientLocation"));
+            rules["ProspactNewContact/getProspactNewContactListForNotes"] = req => Paged("prospects", req, Store.Get(req, "clientLocationId"));
+            rules["CareContactInformation/getCareContactInformationByName"] = req => ListReply("list", People("clients", Store.Get(req, "clientLocation"), ""));
+            rules["CaregiverContactInformation/getCaregiverContactInformationByName"] = req => ListReply("list", People("caregivers", Store.Get(req, "clientLocation"), ""));
+            rules["CaregiverContactInformation/getAvailableCaregiverList"] = AvailableCaregivers;
+            rules["CareContactInformation/getCareClientContactInfoByUUID"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
+            rules["CareContactInformation/getCareClientBasicInfoForNotesApp"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
+            rules["CareContactInformation/getClientInformationFormReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
+            rules["CareContactInformation/updateClientAddressByApp"] = req =>
+            {
+                var c = ClientByUuid(Store.Get(req, "uuid")).FirstOrDefault();
+                if (c == null)
+                    return Code("104", "Client not found");
+                foreach (var p in req.Properties().Where(p => p.Name != "jwtToken" && p.Name != "uuid"))
+                    c[p.Name] = p.Value.DeepClone();
+                if (Store.Get(req, "addressline1") != "")
+                    c["addressLine"] = Store.Get(req, "addressline1");
+                return Ok("Address updated");
+            };
+            rules["ProspactNewContact/addProspactNewContactFromNotes"] = req =>
+            {
+                var p = (JObject)req.DeepClone();
+                p.Remove("jwtToken");
+                if (Store.Get(p, "uuid") == "")
+                    p["uuid"] = Guid.NewGuid().ToString();
+                p["Name"] = (Store.Get(p, "firstName") + " " + Store.Get(p, "lastName")).Trim();
+                if (Store.Get(p, "clientLocationId") == "" && Store.Get(p, "clientLocation") != "")
+                    p["clientLocationId"] = Store.Get(p, "clientLocation");
+                p["createdOn"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+                store.Records("prospects").Add(p);
+                var r = Ok("Prospect saved");
+                r.Body["uuid"] = p["uuid"];
+                return r;
+            };
+        }
+
+        IEnumerable<JObject> ClientByUuid(string uuid) =>
+            store.Records("clients").OfType<JObject>().Where(c => Store.Eq(Store.Get(c, "uuid"), uuid));
+
+        /// <summary>The people of an agency location whose name, email or phone holds the search text, by last name.</summary>
+        IEnumerable<JObject> People(string collection, string location, string search) =>
+            store.Records(collection).OfType<JObject>()
+                .Where(r => location == "" || Store.Eq(Store.Get(r, "clientLocationId"), location))
+                .Where(r => string.IsNullOrWhiteSpace(search) || new[] { "Name", "firstName", "lastName", "email", "homePhone", "mobilePhone" }
+                    .Any(f => Store.Get(r, f).IndexOf(search.Trim(), StringComparison.OrdinalIgnoreCase) >= 0))
+                .OrderBy(r => Store.Get(r, "lastName"), StringComparer.OrdinalIgnoreCase).ThenBy(r => Store.Get(r, "firstName"));
+
+        /// <summary>One page of a list: pageNumber is the 1-based position of the first record (the app sends the count it has + 1).</summary>
+        Reply Paged(string collection, JObject req, string location)
+        {
+            var all = People(collection, location, Store.Get(req, "search")).ToList();
+            int.TryParse(Store.Get(req, "pageNumber"), out int start);
+            var reply = ListReply("list", all.Skip(Math.Max(start, 1) - 1).Take(PageSize));
+            reply.Body["totalRecord"] = all.Count;
+            return reply;
+        }
+
+        /// <summary>The agency's caregivers with no other shift in [startDateTime, endDateTime].</summary>
+        Reply AvailableCaregivers(JObject req)
+        {
+            var from = Dates.Parse(Store.Get(req, "startDateTime"));
+            var to = Dates.Parse(Store.Get(req, "endDateTime"));
+            var free = People("caregivers", Store.Get(req, "clientLocation"), "")
+                .Where(g => from == null || to == null || !Busy(Store.Get(g, "uuid"), from.Value, to.Value, null));
+            return ListReply("list", free);
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using QualaVio.Interfaces;
+using QualaVio.Models.Response;
+using QualaVio.Server;
+using QualaVio.Utils;
+using QualaVio.Views.Assessments.Print;
+using QualaVio.Views.Home;
+using Xamarin.Forms;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>The reports draw their data into the PDF they hand to ISave (read back with poppler's pdftotext).</summary>
+    public class ReportTests : AppTest
+    {
+        readonly Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
+
+        static readonly GetAgencyAddressData[] Agency =
+        {
+            new GetAgencyAddressData { CompanyName = "Sunrise Home Care", Address = "12 Oak Street", City = "Macon", State = "GA", Zip = "31201", ContactNo = "478-555-0100" }
+        };
+
+        public ReportTests() => DependencyService.RegisterSingleton<ISave>(new KeptFiles(saved));
+
+        [Fact]
+        public async Task AppendixLDrawsTheClientAndAgency()
+        {
+            await new ApendixL_Report(0, false, "report-1", true).ApendixList(new List<GetApendixL_List>
+            {
+                new GetApendixL_List { FirstName = "Ann", LastName = "Lee", DOB = "1950-03-07", agencyAddress = Agency }
+            });
+
+            var text = Text("Appendix_L.pdf");
+            Assert.Contains("Lee, Ann", text);
+            Assert.Contains("03-07-1950", text);
+            Assert.Contains("Sunrise Home Care", text);
+            Assert.Contains("12 Oak Street", text);
+        }
+
+        [Fact]
+        public async Task CostShareWordReportRendersItsDataAndLogo()
+        {
+            using var server = BackendServer.Start(0, Path.Combine(Data, "server.json"));
+            BlobTesting.ConnectionString = server.BlobConnectionString;
+            var logo = await BlobTesting.Instance.UploadFileAsync(new MemoryStream(Convert.FromBase64String(
+                "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==")));
+            Date_Shifts.AgencyName = new[] { "Sunrise Home Care" };
+
+            await new CostShare_Report(0, false, "report-2", true).CostShareCol_Report(new List<GetCostShareList>
+            {
+                new GetCostShareList
+                {
+                    FirstName = "Ann", LastName = "Lee", dOB = "1950-03-07", medicaidNo = "MCD-48151", ClientResponsibility = "125",
+                    LogoImage = server.BaseUrl + "/" + BlobStorage.Account + "/" + BlobTesting.ContainerName + "/" + logo,
+                    payer = new[] { new GetPayerList { PayerName = "CCSP Waiver" } }, agencyAddress = Agency
+                }
+            });
+
+            var text = Text("CostShareCollection_Policy.pdf");
+            foreach (var drawn in new[] { "Cost Share Collection Policy", "Lee, Ann", "03-07-1950", "CCSP Waiver", "MCD-48151", "$ 125", "submitted to Sunrise Home Care", "12 Oak Street" })
+                Assert.Contains(drawn, text);
+            Assert.Contains("image", Poppler("CostShareCollection_Policy.pdf", "pdfimages", "-list {0}").Split('\n')[2]);
+        }
+
+        string Text(string file) => Poppler(file, "pdftotext", "-raw {0} -").Replace('\n', ' ');
+
+        /// <summary>Runs a poppler-utils tool on a PDF the report saved.</summary>
+        string Poppler(string file, string tool, string arguments)
+        {
+            Assert.True(saved.ContainsKey(file), file + " was not saved");
+            var path = Path.Combine(Data, file);
+            File.WriteAllBytes(path, saved[file]);
+            var run = Process.Start(new ProcessStartInfo(tool, string.Format(arguments, path)) { RedirectStandardOutput = true });
+            var text = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.Equal(0, run.ExitCode);
+            return text;
+        }
+
+        class KeptFiles : ISave
+        {
+            readonly Dictionary<string, byte[]> files;
+            public KeptFiles(Dictionary<string, byte[]> files) => this.files = files;
+
+            public Task Save(string filename, string contentType, MemoryStream stream)
+            {
+                files[filename] = stream.ToArray();
+                return Task.CompletedTask;
+            }
+        }
+    }
+}
