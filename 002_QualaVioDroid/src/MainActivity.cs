@@ -361,17 +361,17 @@ namespace QualaVio.Droid
 								if (App.ImageIdToSave != null)
 								{
 									var mediaStorageDir = ActivityContext.GetExternalFilesDir(Android.OS.Environment.DirectoryPictures);
-									string mainSettimgimg = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, App.ImageIdToSave + "." + FileFormat_Enum.jpeg.ToString());
+									string mainSettimgimg = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString());
 									if (File.Exists(mainSettimgimg))
 									{
 
-										Java.IO.File newFile = new Java.IO.File(mediaStorageDir, App.ImageIdToSave + "." + FileFormat_Enum.jpeg.ToString());
+										Java.IO.File newFile = new Java.IO.File(mediaStorageDir, App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString());
 
 										var imgUri = Android.Net.Uri.FromFile(newFile);
 
 										var intoee = new ExifInterface(mainSettimgimg);
 										int rotationAngle = GetRotation(intoee);
-										string imgeName = App.ImageIdToSave + "." + FileFormat_Enum.jpeg.ToString();
+										string imgeName = App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString();
 										HandleBitmap(imgUri, rotationAngle, imgeName);
 									}
 								}
@@ -406,7 +406,7 @@ namespace QualaVio.Droid
 					string imageId = null;
 					if (App.ImageIdToSave != null)
 					{
-						imageId = App.ImageIdToSave + "." + FileFormat_Enum.jpeg.ToString();
+						imageId = App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString();
 
 						var filePath = GetPathToImage(uri);
 						var intoee = new ExifInterface(filePath);

@@ -48,6 +48,9 @@ namespace QualaVio.Server
                 return r;
             };
             rules["CaregiverSummaryWS/getAssessorSummary"] = Summary;
+            rules["Employees/getAssessorList"] = req => ListReply("employeeList", Employees
+                .Where(e => Locations(e).Contains(Store.Get(req, "clientLocationId")))
+                .Select(e => new JObject { ["FirstName"] = Store.Get(e, "firstName"), ["LastName"] = Store.Get(e, "lastName"), ["UUID"] = Store.Get(e, "uuid") }));
         }
 
         // ---- employees and agencies ----
@@ -213,7 +216,7 @@ namespace QualaVio.Server
             double scheduled = shifts.Where(s => ShiftDay(s) == day).Sum(s => (ShiftEnd(s) - ShiftStart(s)).TotalHours);
             double actual = store.Records("checkins").OfType<JObject>()
                 .Where(c => Store.Eq(Store.Get(c, "employeeUUID"), uuid) && Dates.Parse(Store.Get(c, "checkInTime"))?.Date == day)
-                .Sum(c => ((Dates.Parse(Store.Get(c, "checkOutTime")) ?? DateTime.Now) - Dates.Parse(Store.Get(c, "checkInTime")).Value).TotalHours);
+                .Sum(c => Math.Max(0, ((Dates.Parse(Store.Get(c, "checkOutTime")) ?? DateTime.Now) - Dates.Parse(Store.Get(c, "checkInTime")).Value).TotalHours));
             var counters = new JObject
             {
                 ["openShiftCount"] = coming.Count(IsOpen).ToString(),

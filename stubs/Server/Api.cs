@@ -35,10 +35,11 @@ namespace QualaVio.Server
             public string Array = "list";   // the array field the caller's response model reads
             public bool Append;             // writes add a record (a list) instead of replacing the one of the same client/visit
             public bool Flat;               // the model reads the record's fields at the top level
+            public bool ByUuid;             // the request's "uuid" names the record's "uuid" (the client or prospect it belongs to)
         }
 
-        static RouteSpec R(string array = "list", string collection = null, bool append = false, bool flat = false) =>
-            new RouteSpec { Array = array, Collection = collection, Append = append, Flat = flat };
+        static RouteSpec R(string array = "list", string collection = null, bool append = false, bool flat = false, bool byUuid = false) =>
+            new RouteSpec { Array = array, Collection = collection, Append = append, Flat = flat, ByUuid = byUuid };
 
         /// <summary>
         /// Routes whose records sit under another array than "list", in another collection than the
@@ -51,6 +52,8 @@ namespace QualaVio.Server
             ["CareGiverInteractionWS/addCareGiverInteractionByNotesApp"] = R("dataList", append: true),
             ["CareGiverInteractionWS/getCareGiverInteractionByNotesApp"] = R("dataList"),
             ["ProspactNewContact/addProspectInteractionFromNotesApp"] = R("dataList", append: true),
+            ["ProspactNewContact/getProspectInteractionFromNotesApp"] = R(byUuid: true),
+            ["CareContactInformation/getCareClientServiceProvider"] = R(byUuid: true),
             ["CareClientMobilityInformationWS/getCareClientMobilityInformation"] = R("dataList"),
             ["ClientSafetyMeasuresWS/getSafetyMeasuresInformation"] = R("dataList"),
             ["ClientServiceInformation/getServiceInformation"] = R("dataList"),
@@ -70,7 +73,6 @@ namespace QualaVio.Server
             ["SkillsObservationWS/getNutrition"] = R("dataList"),
             ["ServicesList/getServiceCarePlan"] = R("servicesListBOList"),
             ["ServicesList/getServicePlanForCareClient"] = R("servicesListBOList"),
-            ["Employees/getAssessorList"] = R("employeeList", "employees"),
             ["CareClientMedicalContactsWS/addCareClientMedicalContacts"] = R(append: true),
             ["CareOtherContact/addCareOtherContact"] = R(append: true),
             ["FeedbackWS/addFeedbackAppForNotes"] = R(append: true),
@@ -163,7 +165,8 @@ namespace QualaVio.Server
 
         Reply Read(JArray records, JObject req, RouteSpec spec)
         {
-            var found = records.OfType<JObject>().Where(r => Store.Matches(r, req)).ToList();
+            var found = records.OfType<JObject>()
+                .Where(r => Store.Matches(r, req) && (!spec.ByUuid || Store.Eq(Store.Get(r, "uuid"), Store.Get(req, "uuid")))).ToList();
             var reply = ListReply(spec.Array, found);
             if (spec.Flat && found.Count > 0)
                 foreach (var p in found[found.Count - 1].Properties())

@@ -9,6 +9,8 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json.Linq;
 
@@ -43,6 +45,8 @@ namespace QualaVio.Server
             var server = new BackendServer(dataFile);
             var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
+            // the hosting program (the device) keeps its own Ctrl+C and SIGTERM handling
+            builder.Services.AddSingleton<IHostLifetime, QuietLifetime>();
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, port));
             server.app = builder.Build();
             server.app.Run(server.HandleAsync);
@@ -120,5 +124,12 @@ namespace QualaVio.Server
                     o[kv.Key] = kv.Value.ToString();
             return o;
         }
+    }
+
+    /// <summary>A host lifetime that leaves the process's signals alone.</summary>
+    sealed class QuietLifetime : IHostLifetime
+    {
+        public Task WaitForStartAsync(System.Threading.CancellationToken cancellationToken) => Task.CompletedTask;
+        public Task StopAsync(System.Threading.CancellationToken cancellationToken) => Task.CompletedTask;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the app's backend and blob storage, run alone:
 //   dotnet run --project stubs/Server -- --port 5080 [--data <file.json>]
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace QualaVio.Server
@@ -23,6 +24,7 @@ namespace QualaVio.Server
                 Console.WriteLine("QualaVio server stand-in on " + server.BaseUrl + " (blobs: " + server.BlobConnectionString + ")");
                 var done = new ManualResetEventSlim();
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; done.Set(); };
+                using var term = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; done.Set(); });
                 done.Wait();
             }
         }

@@ -31,6 +31,11 @@ namespace AndroidX.Core.App
             Xamarin.Forms.Platform.Android.UiThread.Post(() => activity.PerformRequestPermissionsResult(requestCode, permissions, answers));
         }
 
+        /// <summary>The head passes MainActivity.ActivityContext, typed Context (the real binding takes an
+        /// Activity only): the context must be an activity.</summary>
+        public static void RequestPermissions(Context context, string[] permissions, int requestCode) =>
+            RequestPermissions((Activity)context, permissions, requestCode);
+
         /// <summary>As on Android: true once the permission was asked for and denied.</summary>
         public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) =>
             Android.DevicePermissions.WasDenied(permission);
