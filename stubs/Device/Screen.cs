@@ -27,7 +27,7 @@ namespace QualaVio.Device
             }
             var names = Ui.Names(chain);
             var title = string.IsNullOrEmpty(leaf.Title) ? chain.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "" : leaf.Title;
-            sb.AppendLine("== " + title + " (" + leaf.GetType().Name + ") ==");
+            sb.AppendLine("== " + (string.IsNullOrEmpty(title) ? "" : title + " ") + "(" + leaf.GetType().Name + ") ==");
 
             foreach (var tabs in chain.OfType<TabbedPage>())
                 sb.AppendLine("[Tabs] " + string.Join(" | ", tabs.Children.Select(c => (c == tabs.CurrentPage ? "*" : "") + c.Title)));

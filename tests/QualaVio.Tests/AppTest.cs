@@ -29,6 +29,8 @@ namespace QualaVio.Tests
 
         protected static T OnUi<T>(Func<T> work) => UiThread.Invoke(work);
 
+        protected static void OnUi(Action work) => UiThread.Invoke(work);
+
         /// <summary>Makes the page on the UI thread and shows it as the app's main page, inside a NavigationPage.</summary>
         protected static T Show<T>(Func<T> create) where T : Page => OnUi(() =>
         {

@@ -48,11 +48,11 @@ namespace QualaVio.Tests
             var pad = page.FindByName<SignaturePadView>("signPad_1");
             var save = (IButtonController)page.FindByName<Button>("btnSave");
 
-            OnUi(() => { save.SendClicked(); return 0; });
+            OnUi(save.SendClicked);
             Until(() => HeadlessPlatform.TopDialog?.Message == "Please take the client's signature", "the blank pad's alert");
             Assert.Equal("", Settings.ClientSign);
 
-            OnUi(() => { HeadlessPlatform.TopDialog.Dismiss(); pad.AddStroke(new[] { new Point(10, 10), new Point(120, 60), new Point(200, 20) }); save.SendClicked(); return 0; });
+            OnUi(() => { HeadlessPlatform.TopDialog.Dismiss(); pad.AddStroke(new[] { new Point(10, 10), new Point(120, 60), new Point(200, 20) }); save.SendClicked(); });
             Until(() => Settings.ClientSign.StartsWith(Constants.blobImgURI), "the signature's address");
 
             var name = Settings.ClientSign.Substring(Constants.blobImgURI.Length);
