@@ -94,6 +94,8 @@ quit                          leave";
                     return Show();
                 case "help":
                     return Help;
+                case "dump":
+                    return OnUi(Dump);
                 case "expect":
                     Expect(string.Join(" ", args));
                     return null;
@@ -605,6 +607,21 @@ quit                          leave";
             // Firebase calls the service on its own worker thread, not the UI thread.
             if (!Firebase.Messaging.FirebaseMessagingService.Deliver(message))
                 throw new CommandException("the app has no messaging service");
+        }
+
+        /// <summary>Every element of the screen with its depth and type, layouts too (for finding one's way).</summary>
+        string Dump()
+        {
+            var view = Look(true);
+            var sb = new StringBuilder();
+            foreach (var page in view.Chain)
+                sb.AppendLine("page " + page.GetType().FullName + " \"" + page.Title + "\"");
+            foreach (var node in view.Nodes)
+                sb.AppendLine(new string(' ', node.Depth * 2) + node.Element.GetType().Name +
+                              (Ui.NameOf(node.Element, view.Names) is string name ? " " + name : "") +
+                              (Ui.TextOf(node.Element) is string text && text.Length > 0 ? " \"" + Norm(text) + "\"" : "") +
+                              (node.List != null ? " (item " + (node.ItemIndex + 1) + ")" : ""));
+            return sb.ToString();
         }
 
         void Expect(string text)

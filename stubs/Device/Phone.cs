@@ -105,6 +105,10 @@ namespace QualaVio.Device
                     : "BlobEndpoint=" + phone.ServerUri.GetLeftPart(UriPartial.Authority) + "/devstoreaccount1;";
                 Environment.SetEnvironmentVariable("QUALAVIO_BLOB", blob);
             }
+            if (Environment.GetEnvironmentVariable("QUALAVIO_TRACE") == "1")
+                AppDomain.CurrentDomain.FirstChanceException += (s, e) =>
+                    Console.Error.WriteLine("device: exception " + e.Exception.GetType().Name + ": " + e.Exception.Message +
+                                            Environment.NewLine + new System.Diagnostics.StackTrace(1, true));
             phone.Http = new HttpRedirect(phone.ServerUri);
             phone.Http.Start();
             Console.Error.WriteLine("device: data folder " + phone.DataFolder + ", server " + phone.ServerUri);

@@ -12,15 +12,12 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraStream = "android.intent.extra.STREAM";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraTitle = "android.intent.extra.TITLE";
         public const string ExtraIntent = "android.intent.extra.INTENT";
 
@@ -127,24 +124,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, string[] value)
-        {
-            Bag.Put(name, value);
-            return this;
-        }
-
-        public Intent PutExtra(string name, int value)
-        {
-            Bag.PutInt(name, value);
-            return this;
-        }
-
-        public Intent PutExtra(string name, bool value)
-        {
-            Bag.PutBoolean(name, value);
-            return this;
-        }
-
         public Intent PutExtra(string name, IParcelable value)
         {
             Bag.Put(name, value);
@@ -159,13 +138,7 @@ namespace Android.Content
 
         public string GetStringExtra(string name) => extras?.GetString(name);
 
-        public int GetIntExtra(string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt(name, defaultValue);
-
-        public bool GetBooleanExtra(string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean(name, defaultValue);
-
         public IParcelable GetParcelableExtra(string name) => extras?.Get(name) as IParcelable;
-
-        public bool HasExtra(string name) => extras != null && extras.ContainsKey(name);
 
         /// <summary>The activity that handles this intent: on the device every implicit intent has one
         /// (the device shows it), an explicit one resolves to its class.</summary>
@@ -209,8 +182,6 @@ namespace Android.Content
 
         static string Show(object value)
         {
-            if (value is string[] array)
-                return "[" + string.Join(", ", array.Select(OneLine)) + "]";
             return OneLine(value?.ToString() ?? "null");
         }
 

@@ -19,8 +19,6 @@ namespace Android.OS
                     values[pair.Key] = pair.Value;
         }
 
-        public int Size() => values.Count;
-
         public bool IsEmpty => values.Count == 0;
 
         public ICollection<string> KeySet() => values.Keys.ToList();
@@ -35,22 +33,12 @@ namespace Android.OS
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value?.ToString() : null;
 
-        public void PutInt(string key, int value) => values[key] = value;
-
-        public int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var value) && value is int i ? i : defaultValue;
-
-        public void PutBoolean(string key, bool value) => values[key] = value;
-
-        public bool GetBoolean(string key, bool defaultValue = false) => values.TryGetValue(key, out var value) && value is bool b ? b : defaultValue;
-
         public void PutAll(Bundle other)
         {
             if (other != null)
                 foreach (var pair in other.values)
                     values[pair.Key] = pair.Value;
         }
-
-        public void Remove(string key) => values.Remove(key);
 
         public override string ToString() =>
             "{" + string.Join(", ", values.Select(p => p.Key + "=" + p.Value)) + "}";

@@ -5,9 +5,6 @@ namespace Android.OS
     public static class Environment
     {
         public const string DirectoryPictures = "Pictures";
-        public const string DirectoryDocuments = "Documents";
-        public const string DirectoryDownloads = "Download";
-        public const string DirectoryMusic = "Music";
 
         public static Java.IO.File ExternalStorageDirectory
         {
@@ -21,12 +18,5 @@ namespace Android.OS
 
         /// <summary>The phone's shared storage is emulated (internal flash), as on every current phone.</summary>
         public static bool IsExternalStorageEmulated => true;
-
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
-        {
-            var path = System.IO.Path.Combine(ExternalStorageDirectory.AbsolutePath, type ?? "");
-            System.IO.Directory.CreateDirectory(path);
-            return new Java.IO.File(path);
-        }
     }
 }
