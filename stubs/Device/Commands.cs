@@ -38,6 +38,7 @@ device <key> <value>          permission.<name> granted|denied, store.version <v
 idle <seconds>                the app goes to background for that long
 wait <seconds>                let timers and calls run
 expect <text>                 fail (exit 1) unless the text is on the screen
+                              ({otp} in a command: the code of the last SMS; {otp1}..{otp6}: its digits)
 launch                        start the app again after it closed
 quit                          leave";
 
@@ -82,12 +83,17 @@ quit                          leave";
         /// <summary>Carries out one command line; returns what to print (the screen for show), or null.</summary>
         public string Execute(string line)
         {
+            if (line.Contains("{otp"))
+                line = WithCode(line);
             var tokens = Tokenize(line);
             if (tokens.Count == 0)
                 return null;
             var verb = tokens[0].ToLowerInvariant();
             var args = tokens.Skip(1).ToList();
             string reply = null;
+            var dialog = HeadlessPlatform.TopDialog;
+            if (dialog != null && Blocked.Contains(verb) && !(verb == "type" && dialog.Kind == DialogKind.Prompt))
+                throw new CommandException("an alert covers the screen: " + dialog + " (answer it, or back)");
             switch (verb)
             {
                 case "show":
@@ -155,6 +161,27 @@ quit                          leave";
             return null;
         }
 
+        /// <summary>What a finger on the page does; an open alert (a modal dialog) is in the way.</summary>
+        static readonly HashSet<string> Blocked = new HashSet<string>
+        {
+            "tap", "type", "enter", "pick", "check", "date", "time", "item", "sign", "menu", "tab",
+        };
+
+        /// <summary>
+        /// The code of the last SMS the phone received, for scripts: `{otp}` is the code, `{otp1}`..`{otp9}` its digits.
+        /// </summary>
+        string WithCode(string line)
+        {
+            var sms = Tee.History().LastOrDefault(l => l.StartsWith("SMS ", StringComparison.Ordinal));
+            var match = sms == null ? null : System.Text.RegularExpressions.Regex.Matches(sms, @"\b\d{4,8}\b").Cast<System.Text.RegularExpressions.Match>().LastOrDefault();
+            if (match == null)
+                throw new CommandException("no SMS with a code has arrived");
+            var code = match.Value;
+            for (int i = 1; i <= 9; i++)
+                line = line.Replace("{otp" + i + "}", i <= code.Length ? code[i - 1].ToString() : "");
+            return line.Replace("{otp}", code);
+        }
+
         static TimeSpan Seconds(List<string> args)
         {
             if (args.Count != 1 || !double.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var s) || s < 0)
@@ -203,7 +230,7 @@ quit                          leave";
             public List<Node> Nodes;
         }
 
-        Sight Look(bool withMenu = false)
+        Sight Look(bool withMenu = false, bool hidden = false)
         {
             var chain = HeadlessPlatform.ShownPages.ToList();
             var menuPage = chain.OfType<MasterDetailPage>().LastOrDefault();
@@ -211,7 +238,7 @@ quit                          leave";
                                                 && !(menuPage != null && menuPage.Master == p));
             var nodes = new List<Node>();
             if (leaf != null)
-                nodes.AddRange(Ui.Walk(leaf));
+                nodes.AddRange(Ui.Walk(leaf, hidden: hidden));
             foreach (var page in chain.AsEnumerable().Reverse())
                 foreach (var item in page.ToolbarItems)
                     nodes.Add(new Node(item, 0));
@@ -263,26 +290,13 @@ quit                          leave";
 
         // ---- commands (UI thread); each returns null when done, else why not ----
 
-        Element focused;
+        static void Focus(VisualElement element) => HeadlessPlatform.SetFocus(element);
 
-        void Focus(VisualElement element)
+        /// <summary>A picker's dialog closes once a value is chosen: it loses the focus.</summary>
+        static void Close(VisualElement picker)
         {
-            if (focused == element)
-                return;
-            if (focused is VisualElement old && old.IsFocused)
-                SetFocused(old, false);
-            focused = element;
-            if (element != null && !element.IsFocused)
-                SetFocused(element, true);
-        }
-
-        static readonly System.Reflection.FieldInfo isFocusedKey =
-            typeof(VisualElement).GetField("IsFocusedPropertyKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-
-        static void SetFocused(VisualElement element, bool value)
-        {
-            if (isFocusedKey?.GetValue(null) is BindablePropertyKey key)
-                ((IVisualElementController)element).SetValueFromRenderer(key, value);
+            if (HeadlessPlatform.Focused == picker)
+                HeadlessPlatform.SetFocus(null);
         }
 
         string Tap(List<string> args)
@@ -300,7 +314,8 @@ quit                          leave";
                 Focus(input);
                 return null;
             }
-            if (node.Element is VisualElement ve && !(node.Element is InputView))
+            // an open picker dialog is dismissed by a tap elsewhere; an input keeps the focus (Android's touch mode)
+            if (HeadlessPlatform.Focused is Picker || HeadlessPlatform.Focused is DatePicker || HeadlessPlatform.Focused is TimePicker)
                 Focus(null);
             return Tapping.TapTarget(node.Element)();
         }
@@ -388,7 +403,8 @@ quit                          leave";
 
         string Pick(List<string> args)
         {
-            var view = Look();
+            // a hidden picker opens when the app focuses it: it can be picked from
+            var view = Look(hidden: true);
             var (node, value) = Split(view, args, e => e is Picker || (Ui.IsThirdParty(e) && e.GetType().GetMethod("Pick", new[] { typeof(string) }) != null), true);
             if (node == null)
                 return "no picker named '" + (args.Count > 0 ? args[0] : "") + "' on the screen";
@@ -400,6 +416,7 @@ quit                          leave";
                 if (index < 0)
                     return "'" + value + "' is not among " + string.Join(" | ", picker.Items);
                 picker.SelectedIndex = index;
+                Close(picker);
                 return null;
             }
             var type = node.Element.GetType();
@@ -453,7 +470,7 @@ quit                          leave";
         {
             if (args.Count < 2 || !DateTime.TryParseExact(args.Last(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
                 return "date <name> <yyyy-MM-dd>";
-            var view = Look();
+            var view = Look(hidden: true);
             var target = string.Join(" ", args.Take(args.Count - 1));
             var node = Find(view, target, e => e is DatePicker || e.GetType().Name == "SfSchedule");
             if (node == null)
@@ -465,6 +482,7 @@ quit                          leave";
                 if (date < dp.MinimumDate || date > dp.MaximumDate)
                     return "the picker allows " + dp.MinimumDate.ToString("yyyy-MM-dd") + " to " + dp.MaximumDate.ToString("yyyy-MM-dd");
                 dp.Date = date;
+                Close(dp);
                 return null;
             }
             node.Element.GetType().GetMethod("TapDate")?.Invoke(node.Element, new object[] { date });
@@ -475,7 +493,7 @@ quit                          leave";
         {
             if (args.Count < 2 || !TimeSpan.TryParseExact(args.Last(), @"h\:mm", CultureInfo.InvariantCulture, out var time))
                 return "time <name> <HH:mm>";
-            var view = Look();
+            var view = Look(hidden: true);
             var target = string.Join(" ", args.Take(args.Count - 1));
             var node = Find(view, target, e => e is TimePicker);
             if (node == null)
@@ -484,6 +502,7 @@ quit                          leave";
             if (!tp.IsEnabled)
                 return "disabled";
             tp.Time = time;
+            Close(tp);
             return null;
         }
 

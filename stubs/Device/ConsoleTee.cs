@@ -23,6 +23,7 @@ namespace QualaVio.Device
         readonly StringBuilder line = new StringBuilder();
         readonly object gate = new object();
         readonly List<string> pending = new List<string>();
+        readonly List<string> history = new List<string>();
 
         public ConsoleTee(TextWriter stdout, TextWriter stderr)
         {
@@ -43,6 +44,12 @@ namespace QualaVio.Device
                 stdout.WriteLine(text);
                 stdout.Flush();
             }
+        }
+
+        /// <summary>Every event line so far, oldest first.</summary>
+        public IReadOnlyList<string> History()
+        {
+            lock (gate) return history.ToList();
         }
 
         /// <summary>The event lines since the last Take.</summary>
@@ -104,6 +111,7 @@ namespace QualaVio.Device
                 if (isEvent)
                 {
                     pending.Add(text);
+                    history.Add(text);
                     stdout.WriteLine(text);
                     stdout.Flush();
                 }

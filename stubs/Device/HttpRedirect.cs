@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace QualaVio.Device
 {
-    public sealed class HttpRedirect : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    public sealed class HttpRedirect : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
     {
         readonly Uri server;
         int inFlight;
@@ -62,6 +62,18 @@ namespace QualaVio.Device
             }
             else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
                 Interlocked.Decrement(ref inFlight);
+        }
+
+        public void Dispose()
+        {
+            subscription?.Dispose();
+            subscription = null;
+            lock (listeners)
+            {
+                foreach (var listener in listeners)
+                    listener.Dispose();
+                listeners.Clear();
+            }
         }
 
         static object Property(object payload, string name) =>

@@ -62,6 +62,8 @@ namespace QualaVio.Device
 
         Android.App.Application application;
         Type activityType;
+        static ConsoleTee sharedTee;
+        static string blobSetByDevice;
 
         /// <summary>
         /// Sets up the device: the data folder (null: QUALAVIO_DATA, else `.device` under the current folder),
@@ -82,13 +84,16 @@ namespace QualaVio.Device
             if (int.TryParse(settle, out var ms) && ms > 0)
                 phone.SettleMax = TimeSpan.FromMilliseconds(ms);
 
-            if (!(Console.Out is ConsoleTee))
+            lock (typeof(Phone))
             {
-                phone.Tee = new ConsoleTee(Console.Out, Console.Error);
-                Console.SetOut(TextWriter.Synchronized(phone.Tee));
+                if (sharedTee == null)
+                {
+                    sharedTee = new ConsoleTee(Console.Out, Console.Error);
+                    Console.SetOut(TextWriter.Synchronized(sharedTee));
+                }
+                phone.Tee = sharedTee;
+                phone.Tee.Take();
             }
-            else
-                phone.Tee = (ConsoleTee)Console.Out;
 
             var external = Environment.GetEnvironmentVariable("QUALAVIO_SERVER");
             if (!string.IsNullOrEmpty(external))
@@ -98,12 +103,18 @@ namespace QualaVio.Device
                 phone.Server = QualaVio.Server.BackendServer.Start(0, Path.Combine(phone.DataFolder, "server.json"));
                 phone.ServerUri = new Uri(phone.Server.BaseUrl);
             }
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("QUALAVIO_BLOB")))
+            // the app's blob store (QualaVio.Utils.BlobTesting reads QUALAVIO_BLOB) is the server's, unless set outside
+            var blobSetting = Environment.GetEnvironmentVariable("QUALAVIO_BLOB");
+            if (string.IsNullOrEmpty(blobSetting) || blobSetting == blobSetByDevice)
             {
-                var blob = phone.Server != null
+                blobSetByDevice = phone.Server != null
                     ? phone.Server.BlobConnectionString
                     : "BlobEndpoint=" + phone.ServerUri.GetLeftPart(UriPartial.Authority) + "/devstoreaccount1;";
-                Environment.SetEnvironmentVariable("QUALAVIO_BLOB", blob);
+                Environment.SetEnvironmentVariable("QUALAVIO_BLOB", blobSetByDevice);
+                // a phone made earlier in this process already had the setting read: point it at this server
+                var field = Type.GetType("QualaVio.Utils.BlobTesting, QualaVio")?.GetField("ConnectionString", BindingFlags.Public | BindingFlags.Static);
+                if (field != null && !field.IsInitOnly && !field.IsLiteral)
+                    field.SetValue(null, blobSetByDevice);
             }
             if (Environment.GetEnvironmentVariable("QUALAVIO_TRACE") == "1")
                 AppDomain.CurrentDomain.FirstChanceException += (s, e) =>
@@ -264,8 +275,27 @@ namespace QualaVio.Device
             return text;
         }
 
+        /// <summary>Closes the app (if open), the network redirect and the server hosted here.</summary>
         public void Dispose()
         {
+            HeadlessPlatform.PageShown -= OnPageShown;
+            HeadlessPlatform.DialogOpened -= OnDialogOpened;
+            try
+            {
+                if (Activity != null)
+                {
+                    var activity = Activity;
+                    Activity = null;
+                    OnUi(() => activity.PerformPause());
+                    OnUi(() => activity.PerformStop());
+                    OnUi(() => activity.PerformDestroy());
+                }
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("device: closing the app: " + e.Message);
+            }
+            Http?.Dispose();
             Server?.Dispose();
         }
 

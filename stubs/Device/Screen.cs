@@ -26,7 +26,7 @@ namespace QualaVio.Device
                 return sb.ToString();
             }
             var names = Ui.Names(chain);
-            var title = string.IsNullOrEmpty(leaf.Title) ? chain.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "" : leaf.Title;
+            var title = string.IsNullOrEmpty(leaf.Title) ? chain.Where(p => !IsMenu(p, chain)).Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "" : leaf.Title;
             sb.AppendLine("== " + (string.IsNullOrEmpty(title) ? "" : title + " ") + "(" + leaf.GetType().Name + ") ==");
 
             foreach (var tabs in chain.OfType<TabbedPage>())
@@ -59,6 +59,20 @@ namespace QualaVio.Device
 
             foreach (var dialog in HeadlessPlatform.Dialogs)
                 sb.AppendLine(dialog.ToString());
+
+            // a focused picker is open as Android's picker dialog
+            switch (HeadlessPlatform.Focused)
+            {
+                case Picker p:
+                    sb.AppendLine("PICKER " + Tag(p, "Picker", names) + (string.IsNullOrEmpty(p.Title) ? "" : " " + p.Title) + ": " + string.Join(" | ", p.Items));
+                    break;
+                case DatePicker dp:
+                    sb.AppendLine("PICKER " + Tag(dp, "DatePicker", names) + " " + dp.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+                    break;
+                case TimePicker tp:
+                    sb.AppendLine("PICKER " + Tag(tp, "TimePicker", names) + " " + tp.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture));
+                    break;
+            }
             return sb.ToString();
         }
 
@@ -78,6 +92,8 @@ namespace QualaVio.Device
             var flags = "";
             if (e is VisualElement v && !v.IsEnabled)
                 flags += " (disabled)";
+            if (e is InputView && e is VisualElement f && f.IsFocused)
+                flags += " (focused)";
             return flags;
         }
 
@@ -89,7 +105,8 @@ namespace QualaVio.Device
             switch (e)
             {
                 case ToolbarItem ti:
-                    return Tag(ti, "ToolbarItem", names) + " " + ti.Text + (ti.IsEnabled ? "" : " (disabled)");
+                    return Tag(ti, "ToolbarItem", names) + " " + (string.IsNullOrEmpty(ti.Text) ? Ui.SourceText(ti.IconImageSource) : ti.Text) +
+                           (ti.IsEnabled ? "" : " (disabled)");
                 case Label l:
                     var text = Ui.LabelText(l);
                     if (string.IsNullOrWhiteSpace(text))
@@ -100,7 +117,8 @@ namespace QualaVio.Device
                 case ImageButton ib:
                     return Tag(ib, "ImageButton", names) + " " + Ui.SourceText(ib.Source) + Flags(ib);
                 case Image img:
-                    return Tag(img, "Image", names) + " " + Ui.SourceText(img.Source) + Tap(img);
+                    var source = Ui.SourceText(img.Source);
+                    return Tag(img, "Image", names) + (string.IsNullOrEmpty(source) ? "" : " " + source) + Tap(img);
                 case Entry en:
                     return Tag(en, "Entry", names) + " " + Quote(en.IsPassword ? new string('*', (en.Text ?? "").Length) : en.Text) +
                            (string.IsNullOrEmpty(en.Placeholder) ? "" : " (" + en.Placeholder + ")") + Flags(en);

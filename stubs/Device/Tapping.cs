@@ -79,9 +79,11 @@ namespace QualaVio.Device
         /// <summary>Taps a ListView row as the platform does (selection, ItemTapped, the cell's Tapped).</summary>
         public static string TapRow(ListView lv, Cell cell)
         {
+            var flat = Ui.CellIndex(cell);
             var cells = Ui.Cells(lv);
-            var flat = cells.FindIndex(c => c.Item1 == cell);
             if (flat < 0)
+                flat = cells.FindIndex(c => c.Item1 == cell);
+            if (flat < 0 || flat >= cells.Count)
                 return "that row is gone";
             if (!cell.IsEnabled)
                 return "disabled";

@@ -43,6 +43,11 @@ namespace QualaVio.Device
         static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews =
             new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
 
+        static readonly ConditionalWeakTable<Cell, object> cellIndexes = new ConditionalWeakTable<Cell, object>();
+
+        /// <summary>The flat index a ListView cell was made for (cells of a recycling list are made anew each time).</summary>
+        public static int CellIndex(Cell cell) => cellIndexes.TryGetValue(cell, out var index) ? (int)index : -1;
+
         static readonly FieldInfo namesField = typeof(NameScope).GetField("_names", BindingFlags.NonPublic | BindingFlags.Instance);
 
         // ---- names ----
@@ -96,9 +101,9 @@ namespace QualaVio.Device
         static bool IsVisible(Element element) => !(element is VisualElement v) || v.IsVisible;
 
         /// <summary>The visible elements under root, root first, in tree order, list items included.</summary>
-        public static IEnumerable<Node> Walk(Element root, int depth = 0, Node list = null, int itemIndex = -1, object item = null)
+        public static IEnumerable<Node> Walk(Element root, int depth = 0, Node list = null, int itemIndex = -1, object item = null, bool hidden = false)
         {
-            if (root == null || !IsVisible(root))
+            if (root == null || !hidden && !IsVisible(root))
                 yield break;
             var node = new Node(root, depth, list, itemIndex, item);
             yield return node;
@@ -108,7 +113,7 @@ namespace QualaVio.Device
                     int i = 0;
                     foreach (var (cell, cellItem) in Cells(lv))
                     {
-                        foreach (var n in Walk(cell, depth + 1, node, i, cellItem))
+                        foreach (var n in Walk(cell, depth + 1, node, i, cellItem, hidden))
                             yield return n;
                         i++;
                     }
@@ -118,13 +123,13 @@ namespace QualaVio.Device
                     var views = ItemViews(iv);
                     if (views.Count == 0 && iv.EmptyView is View empty)
                     {
-                        foreach (var n in Walk(empty, depth + 1, list, itemIndex, item))
+                        foreach (var n in Walk(empty, depth + 1, list, itemIndex, item, hidden))
                             yield return n;
                         yield break;
                     }
                     foreach (var (view, viewItem) in views)
                     {
-                        foreach (var n in Walk(view, depth + 1, node, j, viewItem))
+                        foreach (var n in Walk(view, depth + 1, node, j, viewItem, hidden))
                             yield return n;
                         j++;
                     }
@@ -132,15 +137,15 @@ namespace QualaVio.Device
                 case TableView tv:
                     foreach (var section in tv.Root)
                         foreach (var cell in section)
-                            foreach (var n in Walk(cell, depth + 1, list, itemIndex, item))
+                            foreach (var n in Walk(cell, depth + 1, list, itemIndex, item, hidden))
                                 yield return n;
                     yield break;
                 case ViewCell vc:
-                    foreach (var n in Walk(vc.View, depth + 1, list, itemIndex, item))
+                    foreach (var n in Walk(vc.View, depth + 1, list, itemIndex, item, hidden))
                         yield return n;
                     yield break;
                 case ContentPage cp:
-                    foreach (var n in Walk(cp.Content, depth + 1, list, itemIndex, item))
+                    foreach (var n in Walk(cp.Content, depth + 1, list, itemIndex, item, hidden))
                         yield return n;
                     yield break;
                 case Page _:
@@ -154,7 +159,7 @@ namespace QualaVio.Device
             else
                 children = ((IElementController)root).LogicalChildren;
             foreach (var child in children.ToList())
-                foreach (var n in Walk(child, depth + 1, list, itemIndex, item))
+                foreach (var n in Walk(child, depth + 1, list, itemIndex, item, hidden))
                     yield return n;
         }
 
@@ -177,6 +182,8 @@ namespace QualaVio.Device
                 for (int k = 0; k < templated.Count; k++)
                     result.Add((templated[k], templated.ListProxy[k]));
             }
+            for (int k = 0; k < result.Count; k++)
+                cellIndexes.AddOrUpdate(result[k].Item1, k);
             return result;
         }
 

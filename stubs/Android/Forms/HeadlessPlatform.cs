@@ -216,7 +216,61 @@ namespace Xamarin.Forms.Platform.Android
             application.PropertyChanged += OnApplicationChanged;
             application.ModalPushed += OnModal;
             application.ModalPopped += OnModal;
+            application.DescendantAdded -= OnDescendantAdded;
+            application.DescendantAdded += OnDescendantAdded;
             Sync();
+        }
+
+        // ---- focus: what the renderers do when the app calls Focus()/Unfocus() ----
+
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<VisualElement, object> focusable =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<VisualElement, object>();
+
+        static readonly BindablePropertyKey isFocusedKey = (BindablePropertyKey)typeof(VisualElement)
+            .GetField("IsFocusedPropertyKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+            ?.GetValue(null);
+
+        /// <summary>The element that has the focus (the keyboard's input or an open picker), or null.</summary>
+        public static VisualElement Focused { get; private set; }
+
+        static void OnDescendantAdded(object sender, ElementEventArgs e) => HookFocus(e.Element);
+
+        /// <summary>Handles Focus() of the element and of everything under it (once per element).</summary>
+        static void HookFocus(Element element)
+        {
+            if (element is VisualElement ve)
+            {
+                if (focusable.TryGetValue(ve, out _))
+                    return;
+                focusable.Add(ve, null);
+                ve.FocusChangeRequested += OnFocusChangeRequested;
+                if (ve is Page page)
+                    page.DescendantAdded += OnDescendantAdded;
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                HookFocus(child);
+        }
+
+        static void OnFocusChangeRequested(object sender, VisualElement.FocusRequestArgs e)
+        {
+            var element = (VisualElement)sender;
+            if (!element.IsEnabled || !element.IsVisible && !(element is Picker || element is DatePicker || element is TimePicker))
+                return;
+            SetFocus(e.Focus ? element : (Focused == element ? null : Focused));
+            e.Result = true;
+        }
+
+        /// <summary>Moves the focus (null: nothing focused); the elements get Unfocused and Focused.</summary>
+        public static void SetFocus(VisualElement element)
+        {
+            var old = Focused;
+            if (old == element)
+                return;
+            Focused = element;
+            if (old != null && old.IsFocused && isFocusedKey != null)
+                ((IVisualElementController)old).SetValueFromRenderer(isFocusedKey, false);
+            if (element != null && !element.IsFocused && isFocusedKey != null)
+                ((IVisualElementController)element).SetValueFromRenderer(isFocusedKey, true);
         }
 
         static void OnApplicationChanged(object sender, PropertyChangedEventArgs e)
@@ -317,6 +371,7 @@ namespace Xamarin.Forms.Platform.Android
                     {
                         if (!page.IsPlatformEnabled)
                             page.IsPlatformEnabled = true;
+                        HookFocus(page);
                     }
                     foreach (var page in now)
                         if (!before.Contains(page))
