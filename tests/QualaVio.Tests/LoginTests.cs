@@ -1,0 +1,63 @@
+using System.IO;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>The login job on the device: the number, the SMS code, the PIN set; at a later start the PIN asked.</summary>
+    public class LoginTests
+    {
+        [Fact]
+        public void FirstLoginWithTheSmsCodeSetsThePin()
+        {
+            var data = DeviceTest.NewData();
+            try
+            {
+                using (var phone = DeviceTest.Start(data))
+                {
+                    Assert.Contains("-> (SplashPage)\n-> (Mobile_Login)", phone.Log());
+                    phone.Expect("== (Mobile_Login) ==");
+                    phone.Expect("[Label titleLabel] LOGIN");
+
+                    phone.Run("tap CONTINUE");
+                    phone.Expect("[Label phone_Warn] Please fill the above fields");
+
+                    phone.Run("type phoneEntry 5550000000", "check checkBox on", "tap CONTINUE");
+                    phone.Expect("ALERT Message: There was an error while sending an OTP.Try Again.");
+
+                    phone.Run("answer Ok", "type phoneEntry " + DeviceTest.Number, "tap CONTINUE",
+                              "type otp1 {otp1}", "type otp2 {otp2}", "type otp3 {otp3}",
+                              "type otp4 {otp4}", "type otp5 {otp5}", "type otp6 {otp6}");
+                    var code = phone.Screen();
+                    phone.Run("type otp6 " + (code.Contains("[Entry otp6] \"0\"") ? "1" : "0"), "tap CONFIRM");
+                    phone.Expect("ALERT Message: There was an error in verification.Try Again.");
+
+                    phone.Run("answer Ok", "type otp6 {otp6}", "tap CONFIRM");
+                    phone.Expect("== Set Passcode (UserCredentials) ==");
+
+                    phone.Run("type Entry_Passcode " + DeviceTest.Pin, "type Entry_ConfmPasscode " + DeviceTest.Pin, "tap btnSave");
+                    Assert.Contains("-> Select Agency (SwitchAgency)", phone.Log());
+                    phone.Expect("== Home (ContentPage) ==");
+                    phone.Expect("Active Clients");
+                }
+
+                // started again with the same data folder: the PIN is asked
+                using (var phone = DeviceTest.Start(data))
+                {
+                    phone.Expect("== Enter Passcode (PinAuthPage) ==");
+                    Assert.DoesNotContain("lbl_Error", phone.Screen());
+
+                    phone.Run("type Entry_Passcode 9999", "tap btnUnlock");
+                    phone.Expect("[Label lbl_Error] Incorrect passcode. Please try again.");
+                    phone.Expect("== Enter Passcode (PinAuthPage) ==");
+
+                    phone.Run("type Entry_Passcode " + DeviceTest.Pin, "tap btnUnlock");
+                    phone.Expect("== Home (ContentPage) ==");
+                }
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (IOException) { }
+            }
+        }
+    }
+}
