@@ -1492,6 +1492,27 @@ namespace QualaVio.Droid {
 			public const int wednesday_unselected = 2131165931;
 			
 			public const int wound_care = 2131165932;
+			
+			public const int caryfylog1 = 2131165933;
+		}
+		
+		public partial class Layout {
+			
+			public const int Tabbar = 2131427420;
+			
+			public const int Toolbar = 2131427421;
+		}
+		
+		public partial class String {
+			
+			public const int channel_description = 2131623972;
+			
+			public const int NOTIFICATION_CHANNE_NAME = 2131623973;
+		}
+		
+		public partial class Style {
+			
+			public const int MainTheme = 2131689730;
 		}
 	}
 }

@@ -142,6 +142,15 @@ quit                          leave";
                 case "notification":
                     if (args.Count == 0 || !args[0].Equals("tap", StringComparison.OrdinalIgnoreCase))
                         throw new CommandException("notification tap");
+                    if (Activity == null)
+                    {
+                        // the app is closed: the notification's intent starts its activity
+                        if (!OnUi(() => Android.App.NotificationManager.TapLast()))
+                            throw new CommandException("no notification to tap");
+                        Settle(SettleMax);
+                        Activity = Android.App.Activity.Running;
+                        break;
+                    }
                     RequireApp();
                     if (!OnUi(() => Android.App.NotificationManager.TapLast()))
                         throw new CommandException("no notification to tap");
@@ -267,7 +276,7 @@ quit                          leave";
 
         static string ImageText(Element e)
         {
-            var source = e is Image i ? i.Source : e is ImageButton b ? b.Source : null;
+            var source = e is Image i ? i.Source : e is ImageButton b ? b.Source : e is ToolbarItem ti ? ti.IconImageSource : null;
             if (source == null)
                 return null;
             return Path.GetFileNameWithoutExtension(Ui.SourceText(source));

@@ -25,7 +25,11 @@ namespace QualaVio.Server
             this.store = store;
             AddAccountRules();
             AddPeopleRules();
+            AddContactsRules();
             AddScheduleRules();
+            AddDayRules();
+            AddShellRules();
+            AddMessagesRules();
         }
 
         /// <summary>Where a route keeps its records and how its reply carries them.</summary>

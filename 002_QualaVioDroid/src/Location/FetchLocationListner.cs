@@ -88,7 +88,8 @@ namespace QualaVio.Droid.Location
                 else
                 {
                     AndroidX.Core.App.ActivityCompat.RequestPermissions(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, new string[] { permission, }, 112);
-                    GetUpdatedLocation();
+                    // asked again only once the answer is a grant, else the retry never ends
+                    if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, permission) == Permission.Granted) GetUpdatedLocation();
                 }
             }
             catch (Exception e)
@@ -117,7 +118,7 @@ namespace QualaVio.Droid.Location
             else
             {
                 AndroidX.Core.App.ActivityCompat.RequestPermissions(MainActivity.ActivityContext, new string[] { permission, }, 112);
-                Start_ClockInLocation();
+                if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, permission) == Permission.Granted) Start_ClockInLocation();
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.PM: the package manager's version lookup (the installed app's version),
+// Stand-in for Android.Content.PM: the package manager's version lookup (the installed app's version, from its manifest),
 // the permission answer values, and the [Activity] attribute's enums.
 using System;
 
@@ -7,7 +7,7 @@ namespace Android.Content.PM
     public class PackageManager
     {
         public PackageInfo GetPackageInfo(string packageName, int flags) =>
-            new PackageInfo { PackageName = packageName, VersionName = StandIn.Device.InstalledApp.Version };
+            new PackageInfo { PackageName = packageName, VersionName = AppPackage.VersionName, LongVersionCode = AppPackage.VersionCode };
 
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => GetPackageInfo(packageName, (int)flags);
     }

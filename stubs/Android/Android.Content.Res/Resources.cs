@@ -1,5 +1,5 @@
-// Stand-in for Android.Content.Res.Resources: a resource string by its id. The head ships no string
-// values, so a string reads as its name in the app's Resource.String class (found by the id).
+// Stand-in for Android.Content.Res.Resources: a resource string by its id: the id's name in the app's
+// Resource.String class, then that string's value in the head's resource values (its name when it has none).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -20,7 +20,7 @@ namespace Android.Content.Res
                     var field = type.GetFields(BindingFlags.Public | BindingFlags.Static)
                         .FirstOrDefault(f => f.FieldType == typeof(int) && (int)f.GetValue(null) == resId);
                     if (field != null)
-                        return field.Name;
+                        return Android.Content.PM.AppPackage.String(field.Name) ?? field.Name;
                 }
             }
             throw new NotFoundException("String resource ID #0x" + resId.ToString("x"));

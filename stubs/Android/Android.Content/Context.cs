@@ -35,7 +35,7 @@ namespace Android.Content
             ActivityStarted?.Invoke(intent);
         }
 
-        public virtual string PackageName => StandIn.Device.InstalledApp.Package;
+        public virtual string PackageName => Android.Content.PM.AppPackage.Package;
 
         public virtual PackageManager PackageManager { get; } = new PackageManager();
 

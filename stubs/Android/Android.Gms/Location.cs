@@ -3,7 +3,8 @@
 // <lng>` is LocationServices.DeliverFix, which hands the fix to every registered callback's
 // OnLocationResult (on the UI thread; the main looper's, as the head passes none). A callback that
 // registers after a fix gets the last fix at once. The settings check answers from the device setting
-// `location` (`off` means the device's location is switched off: resolution required), on by default.
+// `location` (`off` means the device's location is switched off: resolution required), on by default; the
+// resolution is the system's "turn on device location" dialog, an alert the device answers (OK turns it on).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -266,8 +267,23 @@ namespace Android.Gms.Common.Apis
 
         public bool IsSuccess => StatusCode == CommonStatusCodes.Success;
 
-        public void StartResolutionForResult(Activity activity, int requestCode) =>
+        public void StartResolutionForResult(Activity activity, int requestCode)
+        {
             activity.StartActivityForResult(new Intent("com.google.android.gms.location.settings.CHECK_SETTINGS"), requestCode);
+            // the dialog on screen (answered with the device's `answer`, or `back`): OK turns the device's location on
+            var page = Xamarin.Forms.Platform.Android.HeadlessPlatform.CurrentPage ?? Xamarin.Forms.Application.Current?.MainPage;
+            if (page == null)
+                return;
+            var dialog = new Xamarin.Forms.Internals.AlertArguments(null,
+                "For a better experience, turn on device location, which uses Google's location service.", "OK", "No thanks");
+            dialog.Result.Task.ContinueWith(answer => Xamarin.Forms.Platform.Android.UiThread.Post(() =>
+            {
+                if (answer.Result)
+                    new StandIn.Device.JsonFileStore("device.json").Set("location", "on");
+                activity.PerformActivityResult(requestCode, answer.Result ? Result.Ok : Result.Canceled, null);
+            }));
+            Xamarin.Forms.MessagingCenter.Send(page, Xamarin.Forms.Page.AlertSignalName, dialog);
+        }
     }
 
     public class GoogleApiClient

@@ -340,14 +340,14 @@ namespace QualaVio.Views.Home
                 // the upload button.
                 MessagingCenter.Subscribe<byte[]>(this, "ImageSelected", (args) =>
                 {
-                    // The stream is assigned through the main-thread queue. The null check below
-                    // runs in the handler itself and does not wait for that queued assignment.
+                    // The stream is assigned through the main-thread queue. The check below is on
+                    // the received bytes, so it does not wait for that queued assignment.
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         photoStream = new MemoryStream(args);
                     });
 
-                    if (photoStream != null)
+                    if (args != null)
                     {
                         // Shows the naming overlay, whose SAVE button starts the upload.
                         photo_Loading.IsVisible = true;

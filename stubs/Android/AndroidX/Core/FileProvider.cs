@@ -1,5 +1,5 @@
 // Stand-in for AndroidX.Core.Content.FileProvider: content:// URIs for the app's files
-// (content://<authority>/root/<path>), and the file behind such a URI.
+// (content://<authority>/root/<path>) for an authority the app's manifest declares, and the file behind such a URI.
 using System;
 using Android.Content;
 
@@ -11,6 +11,8 @@ namespace AndroidX.Core.Content
         {
             if (file == null)
                 throw new ArgumentNullException(nameof(file));
+            if (!Android.Content.PM.AppPackage.HasProvider(authority))
+                throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
             return Android.Net.Uri.Parse("content://" + authority + "/root" +
                 string.Join("/", file.AbsolutePath.Split('/')).Replace(" ", "%20"));
         }

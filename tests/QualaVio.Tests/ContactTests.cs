@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using QualaVio.Device;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The contacts jobs on the device (J13, J17-J21): clients found by part of a name and their card,
+    /// the caregiver directory's call, interactions logged and reviewed, prospects added and tracked.
+    /// </summary>
+    public class ContactTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+        Phone phone;
+
+        Phone AtContacts()
+        {
+            phone = DeviceTest.LoggedIn(data);
+            phone.Run("tap Contacts");
+            phone.Expect("== Clients (Clients_Home) ==");
+            return phone;
+        }
+
+        public void Dispose()
+        {
+            phone?.Dispose();
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void J13_SearchingPartOfANameFindsTheClientAndOpensTheCard()
+        {
+            AtContacts().Run("type searchBox ar", "tap Search");
+            phone.Expect("[List clientList1] 1 item: Diaz, Carla");
+
+            phone.Run("type searchBox LEE", "tap Search", "item clientList1 Ann");
+            phone.Expect("[Label lblClient] Lee, Ann");
+
+            phone.Run("tap Client's Info", "tap Contact Information", "tap Other Contacts", "tap Plan of Care");
+            phone.Expect("== Lee, Ann (ClientsInfo_Show) ==");
+            phone.Expect("21 Elm Street, Springfield, IL, USA");
+            phone.Expect("[Label] Lee Tom");
+            phone.Expect("DAILY PERSONAL CARE");
+        }
+
+        [Fact]
+        public void J17_CallingACaregiverOpensTheDialer()
+        {
+            AtContacts().Run("tab Caregivers", "type searchBox2 lop", "tap Search");
+            phone.Expect("[List caregiversList] 1 item: Lopez, Maria");
+
+            phone.Run("item caregiversList Maria", "tap Call Caregiver");
+            Assert.Contains("OPEN tel:5553100001", phone.Screen());
+        }
+
+        [Fact]
+        public void J18_ALoggedClientInteractionIsInTheRecords()
+        {
+            AtContacts().Run("type searchBox diaz", "tap Search", "item clientList1 Carla", "tap Interactions");
+            phone.Expect("ALERT Message: You don't have any interactions.");
+
+            phone.Run("answer Ok", "tap Add New", "tap Save");
+            phone.Expect("ALERT Alert: Please select interaction type.");
+
+            phone.Run("answer Ok", "tap Visit", "pick pickerCategory Complaint", "type lblNotes Asked for an earlier visit", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+
+            phone.Run("answer Ok");
+            phone.Expect("== Client Interaction (Client_Interactions) ==");
+            phone.Expect("[Label] Nora Bennett");
+            phone.Expect("[Label] Carla Diaz");
+            phone.Expect("[Label] Complaint");
+            phone.Expect("[Label] Asked for an earlier visit");
+        }
+
+        [Fact]
+        public void J19_ALoggedCaregiverInteractionIsInTheRecords()
+        {
+            AtContacts().Run("tab Caregivers", "item caregiversList Maria", "tap View Previous Interactions",
+                             "tap Add New", "tap Phone Call", "type lblNotes Swapped Tuesday shift", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+
+            phone.Run("answer Ok");
+            phone.Expect("== Caregiver Interaction (Caregiver_Interactions) ==");
+            phone.Expect("[Label] Maria Lopez");
+            phone.Expect("[Label] Swapped Tuesday shift");
+        }
+
+        [Fact]
+        public void J20_AnAddedProspectIsListedAndCounted()
+        {
+            AtContacts().Run("tab Prospects", "tap floater_add_icon", "tap btn_next");
+            phone.Expect("ALERT Alert: Please enter the required information.");
+
+            phone.Run("answer OK", "type entry_first_name Rosa", "type entry_last_name Martinez",
+                      "type entry_dob 03-15-1948", "type entry_home_phone 5558000001", "tap btn_next",
+                      "type entry_address_line1 44 Maple Avenue", "type entry_city Springfield", "type entry_state IL",
+                      "type entry_zip_code 62704");
+            phone.Expect("[Button] Sangamon");
+
+            phone.Run("tap Sangamon", "tap btn_next", "wait 2", "tap btn_next", "tap btn_next");
+            phone.Expect("ALERT Success: Congratulations, you have just added a new client prospect !");
+
+            phone.Run("answer OK");
+            phone.Expect("[List prospectsList1] 3 items: Hill, Peter | Kim, Grace | Martinez, Rosa");
+
+            phone.Run("type searchBox mart", "tap Search");
+            phone.Expect("[List prospectsList1] 1 item: Martinez, Rosa");
+
+            phone.Run("tap Home");
+            Assert.Contains("[Label] 3\n[Label] Active Prospects", phone.Screen());
+        }
+
+        [Fact]
+        public void J21_AProspectGetsAnInteractionAndAPhotoDocument()
+        {
+            AtContacts().Run("tab Prospects", "item prospectsList1 Hill", "tap Add New", "tap Phone Call", "tap Save");
+            phone.Expect("ALERT Alert: Please select stage.");
+
+            phone.Run("answer Ok", "tap Qualification", "type lblNotes Family wants weekday visits", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+
+            phone.Run("answer Ok");
+            phone.Expect("== Prospect Interaction (Prospect_Interactions) ==");
+            phone.Expect("[Label] Qualification");
+            phone.Expect("[Label] Family wants weekday visits");
+
+            var photo = Path.Combine(data, "card.jpg");
+            File.WriteAllBytes(photo, Convert.FromBase64String(
+                "/9j/4AAQSkZJRgABAQEASABIAAD/2wBDAP//////////////////////////////////////////////////////////////////////////////////////wgALCAABAAEBAREA/8QAFBABAAAAAAAAAAAAAAAAAAAAAP/aAAgBAQABPxA="));
+            phone.Run("tap Upload Image", "answer Take Photo", "photo " + photo, "type doc_name Insurance card", "tap SAVE");
+            phone.Expect("ALERT Message: Your document is uploaded successfully.");
+            phone.Run("answer Ok");
+        }
+    }
+}

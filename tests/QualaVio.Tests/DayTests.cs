@@ -1,0 +1,268 @@
+using System;
+using System.IO;
+using System.Linq;
+using QualaVio.Device;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The daily work on the device (issue 8): the agency clock, the calendar and the day's visits, a visit's
+    /// clock and completion, a client's schedule (reassign, cancel) and copying a shift, from the seeded shifts.
+    /// </summary>
+    public class DayTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        static string Today => DateTime.Today.ToString("yyyy-MM-dd");
+
+        static string Json(Phone phone) => File.ReadAllText(Path.Combine(phone.DataFolder, "server.json"));
+
+        [Fact]
+        public void AgencyClockInAndOutKeepsTheLocationFix()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Clock-In/Out", "location 40.7128 -74.006", "tap IN");
+                phone.Expect("ALERT Message: Clock in successful");
+                phone.Run("answer Ok");
+                phone.Expect("[Button btnClockIn] IN (disabled)");
+                phone.Expect("Clock-In: ");
+
+                phone.Run("tap OUT");
+                phone.Expect("ALERT Message: Clock out successful");
+                phone.Run("answer Ok");
+                phone.Expect("Clock-Out: ");
+                Assert.Contains("\"inLatitude\": \"40.7128\"", Json(phone));
+                Assert.Contains("\"outLongitude\": \"-74.006\"", Json(phone));
+
+                // location permission denied: the page says so and goes home
+                phone.Run("device permission.ACCESS_FINE_LOCATION denied", "tap IN");
+                phone.Expect("ALERT Alert: Geolocation is disabled!");
+                phone.Run("answer Ok");
+                Assert.Contains("-> Home (ContentPage)", phone.Log());
+                // the page still sends the clock request after sending the user home (the denial does not return)
+                phone.Expect("ALERT Message: Clock in successful");
+                phone.Run("answer Ok");
+            }
+        }
+
+        [Fact]
+        public void CalendarShowsTheMonthsVisitsAndTheDaysCards()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar");
+                phone.Expect("== Calendar (Calendar_Page) ==");
+                var month = phone.Screen();
+                var seeded = new[] { 0, 0, 1, -2, 3, -1 }.Count(d => DateTime.Today.AddDays(d).Month == DateTime.Today.Month);
+                Assert.Contains("[Schedule schedule] " + DateTime.Today.ToString("yyyy-MM") + ", " + seeded + " appointments", month);
+
+                phone.Run("item schedule " + Today);
+                phone.Expect("== Shift Summaries (Date_Shifts) ==");
+                phone.Expect("Ann Lee-Supervisory Visit");
+                phone.Expect("21 Elm Street, Springfield, IL, 62702");
+                phone.Expect("Bob Roy-Assessment");
+
+                phone.Run("tap Direction");
+                phone.Expect("OPEN http://maps.google.com/?daddr=39.7990,-89.6440");
+            }
+        }
+
+        [Fact]
+        public void VisitClockInOutThenMarkedComplete()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "location 39.799 -89.644", "tap Clock-In");
+                phone.Expect("ALERT Message: Clock in successful.");
+                phone.Run("answer Ok");
+                phone.Expect("[Button] Clock-Out");
+
+                phone.Run("tap Clock-Out");
+                phone.Expect("ALERT Message: Clock out successful.");
+                phone.Run("answer Ok");
+                phone.Expect("Clock out: ");
+
+                // the card's "Mark Shift as Complete" switch has no name the device could address
+                UiThread.Invoke(() => Descendants(HeadlessPlatform.CurrentPage).OfType<Switch>().First().IsToggled = true);
+                phone.Settle(TimeSpan.FromSeconds(5));
+                phone.Expect("ALERT Message: Shift is completed");
+                phone.Run("answer Ok");
+                Assert.Contains("\"assessorShiftComplete\": true", Json(phone));
+
+                phone.Run("back", "item schedule " + Today);
+                var day = phone.Screen();
+                Assert.Equal(1, day.Split('\n').Count(l => l.Contains("Mark Shift as Complete")));
+            }
+        }
+
+        [Fact]
+        public void ReassignedShiftCannotMoveOntoTheCaregiversOtherShift()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Calendar", "item schedule " + Today);
+                phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
+                phone.Expect("Lopez, Maria");
+
+                phone.Run("tap Lopez, Maria", "tap Change Caregiver", "item cgList Carter", "tap btnSave");
+                phone.Expect("ALERT Message: Caregiver changed successfully");
+                phone.Run("answer Ok");
+                phone.Expect("[Label] Carter, James");
+
+                // James Carter works 14:00-16:00 today for Bob Roy
+                phone.Run("tap Carter, James", "tap Change Shift Time", "time startTimePicker 14:30", "time endTimePicker 15:30", "tap Save");
+                phone.Expect("ALERT Message: Caregiver is unavailable for given time.");
+                phone.Run("answer Ok", "back", "item schedule " + Today);
+                phone.Expect("[Label] 09:00 AM");
+            }
+        }
+
+        [Fact]
+        public void ShiftOpenedThenBroadcast()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Calendar", "item schedule " + Today, "tap Lopez, Maria", "tap Create Open Shift");
+                phone.Expect("ALERT Message: Open shift created successfully");
+                phone.Run("answer Ok");
+                phone.Expect("[Label] Open Shift (tap)");
+
+                phone.Run("tap Open Shift", "tap Broadcast Shift", "tap Save");
+                phone.Expect("ALERT Alert: Please enter message title");
+                phone.Run("answer Ok", "type messageTitle Open shift today", "type message Ann Lee needs care 9-11", "tap Save");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok");
+                Assert.Contains("\"title\": \"Open shift today\"", Json(phone));
+            }
+        }
+
+        [Fact]
+        public void CancelledShiftShowsAsCancelled()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Calendar", "item schedule " + Today,
+                          "tap Lopez, Maria", "tap Cancel Shift", "tap Cancellation by Client", "pick reasonsPicker 1", "tap btnSave");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok");
+                phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
+                phone.Expect("[Label] Cancelled by Client");
+            }
+        }
+
+        [Fact]
+        public void CaregiverClockedInAndOutOnTheirBehalfWithAReason()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Diaz", "tap Calendar", "item schedule " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"),
+                          "tap Lopez, Maria", "tap Caregiver Clock-In", "tap btnClockInOut");
+                phone.Expect("ALERT Alert: Please select a reason");
+                phone.Run("answer Ok", "pick reasonPicker 1", "tap btnClockInOut");
+                phone.Expect("ALERT Message: Clock in successful");
+                phone.Run("answer Ok");
+                phone.Expect("[Button btnClockInOut] Caregiver Clock-Out");
+                phone.Run("tap btnClockInOut");
+                phone.Expect("ALERT Message: Clock out successful");
+                phone.Run("answer Ok", "tap Lopez, Maria");
+                phone.Expect("[Button changeCaregiver] Change Caregiver");
+                Assert.DoesNotContain("[Button clockInOut]", phone.Screen());
+                Assert.Contains("\"checkOutTime\": \"" + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") + " 12:00", Json(phone));
+            }
+        }
+
+        [Fact]
+        public void WorkedShiftApprovedWithTheNursesSignature()
+        {
+            var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                // Maria Lopez worked yesterday's shift for Carla Diaz (clocked on her behalf)
+                phone.Run("tap Contacts", "item clientList1 Diaz", "tap Calendar", "item schedule " + yesterday,
+                          "tap Lopez, Maria", "tap Caregiver Clock-In", "pick reasonPicker 1", "tap btnClockInOut", "answer Ok",
+                          "tap btnClockInOut", "answer Ok", "tap Home");
+
+                phone.Run("tap Calendar", "tap Consent for Signature", "item clientList1 Diaz");
+                phone.Expect("== Consent for signature (Approve_TimeSheet) ==");
+                phone.Run("date pickerFromD " + yesterday, "tap View Time Sheet");
+                phone.Expect("Cagegiver Name: Lopez, Maria");
+                phone.Expect("Shift Actual Time: /   From: " + DateTime.Today.AddDays(-1).ToString("MM-dd-yyyy") + " 08:00 AM");
+
+                phone.Run("tap Approve");
+                phone.Expect("ALERT Alert: Please select any shift.");
+                phone.Run("answer Ok", "tap Cagegiver Name", "tap Approve", "sign signatureView", "tap Save");
+                phone.Expect("ALERT Message: Signature successfully uploaded.");
+                phone.Run("answer Ok");
+
+                var url = System.Text.RegularExpressions.Regex.Match(Json(phone), "\"nurseSignatureUrl\": \"[^\"]*/media/([^\"]+)\"");
+                Assert.True(url.Success);
+                Assert.True(File.Exists(Path.Combine(phone.DataFolder, "blobs", "media", url.Groups[1].Value)));
+
+                phone.Run("tap Consent for Signature", "item clientList1 Diaz", "date pickerFromD " + yesterday, "tap View Time Sheet");
+                phone.Expect("[Button] Approved (disabled)");
+            }
+        }
+
+        [Fact]
+        public void LastShiftCopiedForTodayUnlessTheCaregiverIsBusy()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Last Shift");
+                phone.Expect("[Label cgName] Lopez, Maria");
+                phone.Expect("Start Time: 09:00 AM");
+                phone.Run("tap COPY SHIFT FOR TODAY");
+                phone.Expect("ALERT Alert: Caregiver is unavailable for given time.");
+
+                phone.Run("answer Ok", "back", "back", "item clientList1 Diaz", "tap Last Shift");
+                phone.Expect("Start Time: 10:00 AM");
+                phone.Run("tap COPY SHIFT FOR TODAY");
+                phone.Expect("ALERT Message: You have successfully created a shift for Diaz, Carla");
+                phone.Run("answer Ok", "back", "tap Calendar", "item schedule " + Today);
+                phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
+                phone.Expect("[Label] 10:00 AM");
+            }
+        }
+
+        [Fact]
+        public void ShiftCreatedForAClientShowsInItsCalendar()
+        {
+            var day = DateTime.Today.AddDays(2).ToString("yyyy-MM-dd");
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Last Shift", "tap CREATE SHIFT");
+                phone.Expect("== Create Shift (ChangeShiftDetails) ==");
+                phone.Run("date startDatePicker " + day, "time startTimePicker 15:00", "date endDatePicker " + day, "time endTimePicker 17:00", "tap SAVE");
+                phone.Expect("ALERT Alert: Please select Plan of care");
+                phone.Run("answer Ok", "pick pickerPOC Private Pay", "pick pickerCallT Personal Care");
+                phone.Expect("[Label lblBillR] 32.00");
+                phone.Run("tap CHANGE CG", "item cgList Carter", "tap SAVE");
+                phone.Expect("ALERT Message: You have successfully created a shift for Lee, Ann with Carter James starting from 03:00 PM.");
+
+                phone.Run("answer Ok", "back", "back", "tap Calendar", "item schedule " + day);
+                phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
+                phone.Expect("[Label] 03:00 PM (tap)");
+                phone.Expect("[Label] Carter, James (tap)");
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Element> Descendants(Element root)
+        {
+            foreach (var child in ((IElementController)root).LogicalChildren)
+            {
+                yield return child;
+                foreach (var d in Descendants(child))
+                    yield return d;
+            }
+        }
+    }
+}
