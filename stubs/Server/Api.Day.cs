@@ -43,6 +43,15 @@ namespace QualaVio.Server
                 return CheckOut(outReq);
             };
             rules["NotesShiftWS/getClientLastShiftDetailForNotes"] = LastShiftDetail;
+            // the day's visit cards open the visit's assessments for a client's visit (userType), not a prospect's
+            var assessorShifts = rules["Shift/getAllAssessorShiftForApp"];
+            rules["Shift/getAllAssessorShiftForApp"] = req =>
+            {
+                var r = assessorShifts(req);
+                foreach (var row in (r.Body["list"] as JArray ?? new JArray()).OfType<JObject>().Where(x => Store.Get(x, "userType") == ""))
+                    row["userType"] = Person("clients", Store.Get(row, "uuid")).Count > 0 ? "Client" : "Prospect";
+                return r;
+            };
             // the client's calendar names a shift without a caregiver by the employee id "openShift" (what create_shift posts)
             var clientShifts = rules["ShiftForNotes/getShiftForClientByDates"];
             rules["ShiftForNotes/getShiftForClientByDates"] = req =>

@@ -30,6 +30,8 @@ namespace QualaVio.Server
             AddDayRules();
             AddShellRules();
             AddMessagesRules();
+            AddReportsRules();
+            AddExamRules();
         }
 
         /// <summary>Where a route keeps its records and how its reply carries them.</summary>

@@ -77,6 +77,18 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void VisitCardOpensTheVisitsAssessmentHub()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee");
+                phone.Expect("== Shift Details (AssessmentsView) ==");
+                phone.Expect("[Label] Recurring Assessment (tap)");
+                phone.Expect("[Label] Update Care Plan (tap)");
+            }
+        }
+
+        [Fact]
         public void VisitClockInOutThenMarkedComplete()
         {
             using (var phone = DeviceTest.LoggedIn(data))

@@ -211,6 +211,9 @@ namespace Xamarin.Forms.Platform.Android
                 Application.ModalPushed -= OnModal;
                 Application.ModalPopped -= OnModal;
             }
+            // the dialogs of an app loaded before went with its pages
+            lock (gate)
+                dialogs.Clear();
             Application = application;
             Application.Current = application;
             application.PropertyChanged += OnApplicationChanged;

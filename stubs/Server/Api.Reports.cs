@@ -1,0 +1,100 @@
+// Stand-in for the app's backend: the reports pages' reads (the report tiles, the data each report draws,
+// the reports uploaded to the client's dashboard) over the seed and the records the app saved.
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace QualaVio.Server
+{
+    public partial class Api
+    {
+        void AddReportsRules()
+        {
+            // the report tiles (seed "reportCategories"): each category with its sub-categories
+            rules["NotesReportsCategoryWS/getNotesReportsCategory"] = req => ListReply("dataList", store.Records("reportCategories"));
+
+            // the dashboard's tags (seed "reportTags"), each listing its reports; a report the app uploaded
+            // for this client (addReportsTagsUrls) is viewable with the link of its last upload
+            rules["NotesReportsCategoryWS/getReportsTagsUrls"] = req =>
+            {
+                string client = Store.Get(req, "careClientUUID");
+                var uploads = store.Records(GenericCollection("NotesReportsCategoryWS", "addReportsTagsUrls")).OfType<JObject>()
+                    .Where(u => Store.Eq(Store.Get(u, "careClientUUID"), client)).ToList();
+                var subCategories = store.Records("reportCategories").OfType<JObject>()
+                    .SelectMany(c => (c["reportsSubCategory"] as JArray ?? new JArray()).OfType<JObject>().Select(s => (category: c, sub: s))).ToList();
+                return ListReply("dataList", store.Records("reportTags").OfType<JObject>().Select(t => new JObject
+                {
+                    ["Id"] = Store.Get(t, "Id"),
+                    ["uuid"] = Store.Get(t, "Id"),
+                    ["Tags"] = Store.Get(t, "Tags"),
+                    ["reportsSubCategory"] = new JArray((t["subCategories"] as JArray ?? new JArray()).Select(Store.Str)
+                        .SelectMany(id => subCategories.Where(x => Store.Eq(Store.Get(x.sub, "Id"), id)).Take(1))
+                        .Select(x =>
+                        {
+                            var last = uploads.LastOrDefault(u => Store.Eq(Store.Get(u, "subCategoryId"), Store.Get(x.sub, "Id")));
+                            return new JObject
+                            {
+                                ["uuid"] = last == null ? "" : Store.Get(last, "uuid"),
+                                ["Urls"] = last == null ? "" : Store.Get(last, "urls"),
+                                ["TagName"] = Store.Get(t, "Tags"),
+                                ["Id"] = Store.Get(x.sub, "Id"),
+                                ["reportsTagsId"] = Store.Get(t, "Id"),
+                                ["categoryId"] = Store.Get(x.category, "Id"),
+                                ["NotesReportsSubCategory"] = Store.Get(x.sub, "NotesReportsSubCategory"),
+                                ["isView"] = last != null,
+                            };
+                        })),
+                }));
+            };
+
+            // Appendix L: the client's name and date of birth, and the agency's address
+            rules["NotesReportsWS/getAppendixLData"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
+            {
+                var r = ReportClient(c);
+                r["DOB"] = Store.Get(c, "dob");
+                return r;
+            }));
+
+            // the medication profile: the client, and the medications the app saved for the client
+            // (CareClientMedicationListInformationWS/addClientMedications) under the report's names
+            rules["NotesReportsWS/getMedicationProfileForReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
+            {
+                var r = ReportClient(c);
+                r["dOB"] = Store.Get(c, "dob");
+                var saved = store.Records("medications").OfType<JObject>().Where(m => Store.Eq(Store.Get(m, "careClientUUID"), Store.Get(c, "uuid"))).ToList();
+                r["MedicationList"] = new JArray(saved.SelectMany(m => (m["medicationList"] as JArray ?? new JArray()).OfType<JObject>()
+                    .Select(med => new JObject
+                    {
+                        ["TypeOfMedication"] = Store.Get(med, "medicationName"),
+                        ["Status"] = Store.Get(med, "status"),
+                        ["Frequency"] = Store.Get(med, "frequency"),
+                        ["Route"] = Store.Get(med, "route"),
+                        ["Instructions"] = Store.Get(med, "instructions"),
+                        ["MedicinePurpose"] = Store.Get(med, "medicinePurpose"),
+                        ["MedicationChangeDate"] = Store.Get(med, "medicationChangeDate"),
+                        ["AmountUnit"] = Store.Get(med, "amountUnit"),
+                    })));
+                return r;
+            }));
+        }
+
+        /// <summary>The client's name and the agency's address, as the reports read them.</summary>
+        JObject ReportClient(JObject client)
+        {
+            var agency = Agency(Store.Get(client, "agencyUUID"));
+            return new JObject
+            {
+                ["FirstName"] = Store.Get(client, "firstName"),
+                ["LastName"] = Store.Get(client, "lastName"),
+                ["ClientLocationID"] = Store.Get(client, "clientLocationId"),
+                ["LogoImage"] = Store.Get(agency, "logoImage"),
+                ["agencyAddress"] = new JArray(new JObject
+                {
+                    ["CompanyName"] = Store.Get(agency, "CompanyName"),
+                    ["ContactNo"] = Store.Get(agency, "contactNo"),
+                    ["Address"] = Store.Get(agency, "address"),
+                    ["LogoImage"] = Store.Get(agency, "logoImage"),
+                }),
+            };
+        }
+    }
+}

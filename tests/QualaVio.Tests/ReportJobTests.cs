@@ -1,0 +1,116 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using QualaVio.Device;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The reports of a visit (issue 13): from the day's visit through the hub to the reports pages, a report is
+    /// drawn from the client's data on the server, saved on the device, uploaded and registered on the client's
+    /// dashboard (J41); the uploaded reports are listed under their tags and open again from the blob store (J42).
+    /// </summary>
+    public class ReportJobTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        static string Today => DateTime.Today.ToString("yyyy-MM-dd");
+
+        /// <summary>The seeded assessor at the reports of today's visit to Ann Lee.</summary>
+        static Phone Reports(string data)
+        {
+            var phone = DeviceTest.LoggedIn(data);
+            phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Reports");
+            phone.Expect("== Digital Signature (AllDigitalReports) ==");
+            return phone;
+        }
+
+        /// <summary>The records of a collection of the server stand-in's data file.</summary>
+        static JObject[] Records(Phone phone, string collection) =>
+            ((JObject)JObject.Parse(File.ReadAllText(Path.Combine(phone.DataFolder, "server.json")))["collections"])
+                .Properties().Where(p => p.Name.Equals(collection, StringComparison.OrdinalIgnoreCase))
+                .SelectMany(p => p.Value.OfType<JObject>()).ToArray();
+
+        /// <summary>A PDF's text (poppler's pdftotext), lines joined by spaces.</summary>
+        static string PdfText(string path)
+        {
+            var run = Process.Start(new ProcessStartInfo("pdftotext", "-raw \"" + path + "\" -") { RedirectStandardOutput = true });
+            var text = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.Equal(0, run.ExitCode);
+            return text.Replace('\n', ' ');
+        }
+
+        [Fact]
+        public void J41_AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            using (var http = new HttpClient())
+            {
+                // the medication the medication list page saves for the client (its route and body)
+                var body = new JObject
+                {
+                    ["careClientUUID"] = "c1000000-0000-4000-8000-000000000001",
+                    ["nurseUUID"] = "e1000000-0000-4000-8000-000000000001",
+                    ["medicationList"] = new JArray(new JObject { ["medicationName"] = "Metformin", ["frequency"] = "Twice daily", ["route"] = "Oral", ["status"] = "Active" }),
+                };
+                http.PostAsync(new Uri(phone.ServerUri, "WebServices-0.0.1-SNAPSHOT/api/CareClientMedicationListInformationWS/addClientMedications"),
+                    new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Reports");
+                phone.Expect("== Digital Signature (AllDigitalReports) ==");
+                phone.Run("tap Medication Profile");
+                var saved = Regex.Match(phone.Screen(), "SAVED (.*Medication_Profile\\.pdf)").Groups[1].Value;
+                Assert.StartsWith(phone.DataFolder, saved);
+
+                var text = PdfText(saved);
+                foreach (var drawn in new[] { "Client Name: Lee, Ann", "DOB: 04-12-1941", "Sunrise Home Care", "Metformin", "Twice daily", "Oral" })
+                    Assert.Contains(drawn, text);
+
+                var upload = Assert.Single(Records(phone, "notesreportscategoryws/reportstagsurls"));
+                Assert.Equal("c1000000-0000-4000-8000-000000000001", (string)upload["careClientUUID"]);
+                Assert.Equal("402", (string)upload["subCategoryId"]);
+                Assert.Equal("Medication_Profile_" + Today + ".pdf", (string)upload["docName"]);
+                Assert.Contains("/media/", (string)upload["urls"]);
+            }
+        }
+
+        [Fact]
+        public void J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
+        {
+            using (var phone = Reports(data))
+            using (var http = new HttpClient())
+            {
+                phone.Run("tab Tags");
+                phone.Expect("[Label 61] Admission Packet");
+                Assert.DoesNotContain("/media/", phone.Screen());
+                phone.Run("tap printer.png");
+                phone.Expect("ALERT Alert: Please select a report for print");
+
+                phone.Run("answer Ok", "tab Physical Signature", "tap Appendix L", "tab Tags");
+                var url = Regex.Match(phone.Show(false), @"\[Image (https://\S+/media/\S+\.pdf)\] printer\.png").Groups[1].Value;
+                Assert.NotEqual("", url);
+                phone.Run("tap " + url);
+                phone.Expect("OPEN " + url);
+
+                // the browser fetches the PDF: the blob store serves what the phone uploaded
+                var file = Path.Combine(data, "opened.pdf");
+                File.WriteAllBytes(file, http.GetByteArrayAsync(new Uri(phone.ServerUri, new Uri(url).AbsolutePath)).Result);
+                var text = PdfText(file);
+                foreach (var drawn in new[] { "Appendix L", "Lee, Ann", "04-12-1941", "I hereby request and authorize: Sunrise Home Care" })
+                    Assert.Contains(drawn, text);
+            }
+        }
+    }
+}
