@@ -37,15 +37,30 @@ namespace StandIn.Device
         }
     }
 
-    /// <summary>The installed app: the entry assembly's name and version ("1.0" when there is none).</summary>
+    /// <summary>
+    /// The installed app: the package and version of the head's manifest (the `AndroidManifest.xml` that the
+    /// head embeds), else the entry assembly's name and version ("1.0" when there is none).
+    /// </summary>
     internal static class InstalledApp
     {
-        public static string Package => Assembly.GetEntryAssembly()?.GetName().Name ?? "QualaVio";
+        static readonly System.Xml.Linq.XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
+
+        static System.Xml.Linq.XElement Manifest()
+        {
+            var head = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && a.GetManifestResourceNames().Contains("AndroidManifest.xml"));
+            using (var stream = head?.GetManifestResourceStream("AndroidManifest.xml"))
+                return stream == null ? null : System.Xml.Linq.XDocument.Load(stream).Root;
+        }
+
+        public static string Package => (string)Manifest()?.Attribute("package") ?? Assembly.GetEntryAssembly()?.GetName().Name ?? "QualaVio";
 
         public static string Version
         {
             get
             {
+                var name = (string)Manifest()?.Attribute(AndroidNs + "versionName");
+                if (name != null)
+                    return name;
                 var version = Assembly.GetEntryAssembly()?.GetName().Version;
                 if (version == null)
                     return "1.0";

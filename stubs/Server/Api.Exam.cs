@@ -43,6 +43,8 @@ namespace QualaVio.Server
             ["cardio"] = "cardiovascular",
             ["skin"] = "headneck",
             ["eye"] = "eyes",
+            // the ADL page asks by the ADL's name; each ADL is an entry of the record's aDLList
+            ["mobility"] = "mobilityadl", ["grooming"] = "mobilityadl", ["dressing"] = "mobilityadl", ["bathing"] = "mobilityadl",
         };
 
         void AddExamRules()
@@ -54,6 +56,18 @@ namespace QualaVio.Server
                 rules[vital.Route] = req => SaveVital(GenericCollection(controller, action), req);
                 rules[vital.PastNotes] = req => NotesReply(store.Records(GenericCollection(controller, action)).OfType<JObject>()
                     .Where(r => Store.Matches(r, req, "client")));
+            }
+            // these pages take any isOther they read back as an "Other" row: the backend sends it for those rows only
+            foreach (var route in new[] { "CardioWS/getCareClientCardiovascularInformation", "CardioWS/getCareClientPulmonaryInformationBO", "HeadSkinWS/getCareClientNoseThroatInformation" })
+            {
+                string controller = route.Split('/')[0], action = route.Split('/')[1];
+                rules[route] = req =>
+                {
+                    var reply = Generic(controller, action, req);
+                    foreach (var p in reply.Body.Descendants().OfType<JProperty>().Where(p => p.Name == "isOther" && Store.Eq(Store.Str(p.Value), "no")).ToList())
+                        p.Remove();
+                    return reply;
+                };
             }
             rules["PreviousNotesWS/getVitalsPreviousAlertValue"] = req =>
             {
@@ -76,6 +90,21 @@ namespace QualaVio.Server
                     reply.Status = 404;
                 return reply;
             };
+            // the body-system pages' own past notes: the generic past notes, named and newest first
+            foreach (var route in new[] { "CareClientNeurologyWS/getCareClientNeurologyPastNotes", "CareClientSpeechInformationWS/getCareClientSpeechPastNotes",
+                                          "CareClientMentalInformationWS/getCareClientMentalPastNotes", "CareClientMobilityWS/getCareClientMobilityPastNotes" })
+            {
+                string action = route.Split('/')[1];
+                string x = action.Substring(3, action.Length - 3 - "PastNotes".Length).ToLowerInvariant();
+                rules[route] = req =>
+                {
+                    string name = store.CollectionNames
+                        .Where(n => n.Contains('/') && n.Substring(n.IndexOf('/') + 1).StartsWith(x))
+                        .OrderBy(n => n.Length).FirstOrDefault();
+                    return NotesReply(name == null ? Enumerable.Empty<JObject>() : store.Records(name).OfType<JObject>().Where(r => Store.Matches(r, req, "client")));
+                };
+            }
+            rules["PreviousNotesWS/getAssessorModuleRevisionHistory"] = RevisionHistory;
             rules["PreviousNotesWS/getCareClientNurseAppPastNotes"] = req =>
             {
                 string module = Store.Get(req, "moduleName");
@@ -84,8 +113,51 @@ namespace QualaVio.Server
                     .Where(n => n.Contains('/') && n.Substring(n.IndexOf('/') + 1).Contains(key))
                     .OrderBy(n => n.Length).FirstOrDefault();
                 var records = name == null ? Enumerable.Empty<JObject>() : store.Records(name).OfType<JObject>().Where(r => Store.Matches(r, req, "client"));
-                return NotesReply(records);
+                return NotesReply(records, module);
             };
+        }
+
+        /// <summary>
+        /// getAssessorModuleRevisionHistory's modules of the examination: the collection whose noun holds the key,
+        /// and, where the page lists the entries of a list of the record, that list.
+        /// </summary>
+        static readonly Dictionary<string, string[]> RevisionModules = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["nutrition"] = new[] { "careclientnutritioninformation", null },
+            ["general_pain"] = new[] { "careclientpaininformation", "generalPainInformation" },
+            ["specific_pain"] = new[] { "careclientpaininformation", "specificPainInformation" },
+            ["fluid_restriction"] = new[] { "digestionmouthinformation", null },
+            ["bowel_program"] = new[] { "digestiongastrointestinalinformation", null },
+            ["catheter_care"] = new[] { "digestiongenitourinaryinformation", null },
+        };
+
+        /// <summary>The saved records of a module, newest first, as rows of its change history (HTTP 404 when none).</summary>
+        Reply RevisionHistory(JObject req)
+        {
+            if (!RevisionModules.TryGetValue(Store.Get(req, "moduleName"), out var m))
+                return new Reply { Status = 404, Body = Code("104", "No record found").Body };
+            string name = store.CollectionNames.Where(n => n.Contains('/') && n.Substring(n.IndexOf('/') + 1).Contains(m[0])).OrderBy(n => n.Length).FirstOrDefault();
+            var rows = new List<JObject>();
+            foreach (var r in (name == null ? new JArray() : store.Records(name)).OfType<JObject>().Where(r => Store.Matches(r, req, "client")).Reverse())
+            {
+                var parts = m[1] == null ? new List<JObject> { r }
+                    : ((r.Properties().FirstOrDefault(p => p.Name.Equals(m[1], StringComparison.OrdinalIgnoreCase))?.Value as JArray) ?? new JArray()).OfType<JObject>().ToList();
+                foreach (var part in parts)
+                {
+                    var row = (JObject)part.DeepClone();
+                    row["CareClientUUID"] = Store.Get(r, "careClientUuid") != "" ? Store.Get(r, "careClientUuid") : Store.Get(r, "careClientUUID");
+                    row["createdBy"] = NurseName(r);
+                    row["createdOn"] = Store.Get(r, "updatedOn") != "" ? Store.Get(r, "updatedOn") : Store.Get(r, "createdOn");
+                    // the specific-pain history reads the relief under this spelling
+                    if (Store.Get(row, "whatBringReliefFromSpecificPain") != "")
+                        row["WhetBringReliefFromSpecificPain"] = Store.Get(row, "whatBringReliefFromSpecificPain");
+                    rows.Add(row);
+                }
+            }
+            var reply = ListReply("list", rows);
+            if (rows.Count == 0)
+                reply.Status = 404;
+            return reply;
         }
 
         /// <summary>Keeps every reading posted (each DataList entry, or the flat body) as a record of its own.</summary>
@@ -124,17 +196,31 @@ namespace QualaVio.Server
             return e == null ? uuid : (Store.Get(e, "firstName") + " " + Store.Get(e, "lastName")).Trim();
         }
 
+        /// <summary>
+        /// A record's notes: those of its list entry named after the module (the ADLs), its own, or those of
+        /// the section it nests (Skin posts them in "skin").
+        /// </summary>
+        static string NotesOf(JObject r, string module = null)
+        {
+            var entry = module == null ? null : r.Properties().Select(p => p.Value as JArray).Where(a => a != null).SelectMany(a => a.OfType<JObject>())
+                .FirstOrDefault(o => Store.Get(o, "aDLName").EndsWith(" " + module, StringComparison.OrdinalIgnoreCase));
+            if (entry != null)
+                return Store.Get(entry, "notes");
+            return Store.Get(r, "notes") != "" ? Store.Get(r, "notes")
+                : r.Properties().Select(p => p.Value as JObject).Where(o => o != null).Select(o => Store.Get(o, "notes")).FirstOrDefault(n => n != "") ?? "";
+        }
+
         /// <summary>The notes of the records, newest first, as PastNotes_Model reads them (HTTP 404 when there are none).</summary>
-        Reply NotesReply(IEnumerable<JObject> records)
+        Reply NotesReply(IEnumerable<JObject> records, string module = null)
         {
             var notes = records
-                .Where(r => Store.Get(r, "notes").Trim() != "")
+                .Where(r => NotesOf(r, module).Trim() != "")
                 .Select((r, i) => new { r, i, on = Store.Get(r, "updatedOn") != "" ? Store.Get(r, "updatedOn") : Store.Get(r, "createdOn") })
                 .OrderByDescending(x => x.on, StringComparer.Ordinal).ThenByDescending(x => x.i)
                 .Select(x => new JObject
                 {
                     ["Id"] = Store.Get(x.r, "Id"),
-                    ["Notes"] = Store.Get(x.r, "notes"),
+                    ["Notes"] = NotesOf(x.r, module),
                     ["createdBy"] = NurseName(x.r),
                     ["createdOn"] = x.on,
                 }).ToList();

@@ -54,6 +54,48 @@ namespace QualaVio.Server
                 return r;
             }));
 
+            // the policies and notices that draw only the client, the agency and the client's payers
+            foreach (var route in new[] { "getClientRepresentativeAdvanceDirectives", "getDischargePlanForReport", "getInvestigationOfComplaints", "getMedicaidTransportationPolicy" })
+                rules["NotesReportsWS/" + route] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
+                {
+                    var r = ReportClient(c);
+                    r["dOB"] = Store.Get(c, "dob");
+                    r["payer"] = Payers(c);
+                    return r;
+                }));
+
+            // the emergency contacts authorization: the client and the client's emergency contacts
+            rules["NotesReportsWS/getEmergencyContactsAuthorization"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
+            {
+                var r = ReportClient(c);
+                r["DOB"] = Store.Get(c, "dob");
+                r["MobilePhone"] = Store.Get(c, "mobilePhone");
+                r["EmergencyContact"] = new JArray((c["OtherContact"] as JArray ?? new JArray()).OfType<JObject>()
+                    .Where(o => Store.Eq(Store.Get(o, "Emergency"), "yes"))
+                    .Select(o => new JObject
+                    {
+                        ["FirstName"] = Store.Get(o, "FirstName"),
+                        ["LastName"] = Store.Get(o, "LastName"),
+                        ["Family"] = Store.Get(o, "RelationShip"),
+                        ["FinancialPOA"] = Store.Get(o, "FinancialPOA"),
+                        ["HealthPOA"] = Store.Get(o, "HealthPOA"),
+                        ["MobilePhone"] = Store.Get(o, "MobilePhone"),
+                        ["EmailId"] = Store.Get(o, "EmailId"),
+                    }));
+                return r;
+            }));
+
+            // the cost share collection policy: the client, the client's Medicaid number, cost share and payers
+            rules["NotesReportsWS/getCostShareCollectionPolicy"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
+            {
+                var r = ReportClient(c);
+                r["dOB"] = Store.Get(c, "dob");
+                r["medicaidNo"] = Store.Get(c, "medicaidNo");
+                r["ClientResponsibility"] = Store.Get(c, "costShareAmount");
+                r["payer"] = Payers(c);
+                return r;
+            }));
+
             // the medication profile: the client, and the medications the app saved for the client
             // (CareClientMedicationListInformationWS/addClientMedications) under the report's names
             rules["NotesReportsWS/getMedicationProfileForReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
@@ -76,6 +118,11 @@ namespace QualaVio.Server
                 return r;
             }));
         }
+
+        /// <summary>The client's payers (its plan of care, seed "clientPoc"), as the reports read them.</summary>
+        JArray Payers(JObject client) =>
+            new JArray(store.Records("clientPoc").OfType<JObject>().Where(p => Store.Eq(Store.Get(p, "uuid"), Store.Get(client, "uuid")))
+                .Select(p => new JObject { ["PayerName"] = Store.Get(p, "name") }));
 
         /// <summary>The client's name and the agency's address, as the reports read them.</summary>
         JObject ReportClient(JObject client)

@@ -32,6 +32,8 @@ namespace QualaVio.Server
             AddMessagesRules();
             AddReportsRules();
             AddExamRules();
+            AddVisitsRules();
+            AddHubRules();
         }
 
         /// <summary>Where a route keeps its records and how its reply carries them.</summary>

@@ -113,6 +113,7 @@ namespace QualaVio.Tests
                 phone.Run("back", "item schedule " + Today);
                 var day = phone.Screen();
                 Assert.Equal(1, day.Split('\n').Count(l => l.Contains("Mark Shift as Complete")));
+                Assert.Contains("[Label] Completed", day);
             }
         }
 
@@ -135,6 +136,11 @@ namespace QualaVio.Tests
                 phone.Expect("ALERT Message: Caregiver is unavailable for given time.");
                 phone.Run("answer Ok", "back", "item schedule " + Today);
                 phone.Expect("[Label] 09:00 AM");
+
+                phone.Run("tap Carter, James", "tap Change Shift Time", "time startTimePicker 10:00", "time endTimePicker 12:00", "tap Save");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok");
+                phone.Expect("[Label] 10:00 AM");
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using QualaVio.Device;
 using Xunit;
@@ -22,7 +23,14 @@ namespace QualaVio.Tests
             try { Directory.Delete(data, true); } catch (IOException) { }
         }
 
-        Phone Home() => phone = DeviceTest.LoggedIn(data);
+        Phone Home()
+        {
+            phone = DeviceTest.LoggedIn(data);
+            // a new phone is a new process: the app's local store (a static) opens in this phone's data folder
+            typeof(QualaVio.LocalDB.DBConnection).GetField("defaultInstance", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new QualaVio.LocalDB.DBConnection());
+            return phone;
+        }
 
         JObject Record(string collection, string field, string value) =>
             phone.Server.Records(collection).OfType<JObject>().FirstOrDefault(r => (string)r[field] == value);
@@ -118,6 +126,19 @@ namespace QualaVio.Tests
 
             phone.Run("tap ic_notifications", "tap DELETE ALL", "answer Yes");
             phone.Expect("[Label] You don't have any notifications");
+        }
+
+        [Fact]
+        public void A9_PushOffDropsTheDeviceTokenAndPushOnTakesANewOne()
+        {
+            JObject File_(string name) => JObject.Parse(File.ReadAllText(Path.Combine(data, name)));
+            Home().Run("menu Settings", "check notificationSwitch on", "wait 1");
+            Assert.Null(File_("firebase.json")["token"]);
+
+            phone.Run("check notificationSwitch off");
+            var token = (string)File_("firebase.json")["token"];
+            Assert.False(string.IsNullOrEmpty(token));
+            Assert.Equal(token, (string)File_("settings.json")["DeviceToken"]);
         }
 
         [Fact]

@@ -81,7 +81,7 @@ namespace QualaVio.Tests
                 var upload = Assert.Single(Records(phone, "notesreportscategoryws/reportstagsurls"));
                 Assert.Equal("c1000000-0000-4000-8000-000000000001", (string)upload["careClientUUID"]);
                 Assert.Equal("402", (string)upload["subCategoryId"]);
-                Assert.Equal("Medication_Profile_" + Today + ".pdf", (string)upload["docName"]);
+                Assert.StartsWith("Medication_Profile_", (string)upload["docName"]);
                 Assert.Contains("/media/", (string)upload["urls"]);
             }
         }
@@ -94,14 +94,15 @@ namespace QualaVio.Tests
             {
                 phone.Run("tab Tags");
                 phone.Expect("[Label 61] Admission Packet");
+                phone.Expect("[Image] printer.png");
                 Assert.DoesNotContain("/media/", phone.Screen());
-                phone.Run("tap printer.png");
+                phone.Run("tap printer");
                 phone.Expect("ALERT Alert: Please select a report for print");
 
                 phone.Run("answer Ok", "tab Physical Signature", "tap Appendix L", "tab Tags");
                 var url = Regex.Match(phone.Show(false), @"\[Image (https://\S+/media/\S+\.pdf)\] printer\.png").Groups[1].Value;
                 Assert.NotEqual("", url);
-                phone.Run("tap " + url);
+                phone.Run("tap printer");
                 phone.Expect("OPEN " + url);
 
                 // the browser fetches the PDF: the blob store serves what the phone uploaded

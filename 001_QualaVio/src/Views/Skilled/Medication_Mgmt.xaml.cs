@@ -163,7 +163,7 @@ namespace QualaVio.Views.Skilled
                                 cbDiscMedications.IsChecked = data.DiscontinueMedications;
                                 cbMediProUpdate.IsChecked = data.MedicationProfileUpdate;
                                 cbNewCounted.IsChecked = data.CountedNarcotics;
-                                cbMediNarcotics.IsChecked = data.MedicationProfileUpdate;
+                                cbMediNarcotics.IsChecked = data.CompletedNarcotics;
                                 // This must run before the week text is filled in. Unchecking
                                 // raises CheckedChanged, which clears entryFilledPillB, and
                                 // filling the text first would lose the loaded week.

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using QualaVio.Device;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The examination of a visit on the device (issue 11): vitals with their past alerts (J32), a body-system
+    /// exam with its past notes (J31), reached from today's assessment visit through the visit hub.
+    /// </summary>
+    public class ExamTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        /// <summary>Home → today's assessment visit → Recurring Assessment → Examination.</summary>
+        static Phone AtExamination(string data)
+        {
+            var phone = DeviceTest.LoggedIn(data);
+            phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Bob Roy-Assessment",
+                      "tap Recurring Assessment", "tap Examination");
+            phone.Expect("== Examination (Examination_Home) ==");
+            return phone;
+        }
+
+        [Fact]
+        public void PulseOutOfItsLimitsIsAPastAlertAndItsNotesArePastNotes()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Vitals", "tap Pulse");
+                // left empty: the page's own warning, nothing saved
+                phone.Run("tap Save");
+                phone.Expect("ALERT Alert: Please select a monitoring schedule");
+                phone.Run("answer Ok");
+
+                phone.Run("type mmBP 72", "type highPulse 100", "type lowPulse 50", "tap Daily", "type otherNotes pulse steady", "tap Save");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok");
+                phone.Expect("== Vitals (Vitals_Home) ==");
+
+                phone.Run("tap Pulse");
+                phone.Expect("[Entry mmBP] \"72\"");
+                phone.Run("type mmBP 130", "type highPulse 120", "type lowPulse 40", "type otherNotes pulse racing", "tap Save", "answer Ok");
+
+                phone.Run("tap Pulse", "tap Past Alerts");
+                phone.Expect("== Past Alerts (Past_PulseAlerts) ==");
+                var alerts = phone.Screen();
+                Assert.Contains("[Label] 120", alerts);       // the out-of-range reading's limits
+                Assert.DoesNotContain("[Label] 100", alerts); // the in-range one raised none
+                Assert.Contains("Nora Bennett", alerts);
+
+                phone.Run("back", "tap View Past Notes");
+                var notes = phone.Screen();
+                Assert.True(notes.IndexOf("pulse racing") >= 0 && notes.IndexOf("pulse racing") < notes.IndexOf("pulse steady"), notes);
+
+                // the tile's tick, once Examination has recorded the visit's tabs again
+                phone.Run("back", "back", "back", "tap Vitals");
+                Assert.Contains("[Label] Pulse (tap)\n[Image] tab_checked.png", phone.Screen().Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void CardiovascularExamIsSavedAndInItsPastNotes()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Cardio & Pulmonary", "tap Dizziness", "tap Less than 3 seconds", "type otherNotes dizzy on standing", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok", "tap View Past Notes");
+                phone.Expect("== Previous Notes (ViewPastNotes) ==");
+                phone.Expect("[Label] dizzy on standing");
+                phone.Expect("[Label] Nora Bennett");
+
+                phone.Run("back", "back", "tap Cardio & Pulmonary");
+                phone.Expect("[Editor otherNotes] \"dizzy on standing\"");
+            }
+        }
+    }
+}

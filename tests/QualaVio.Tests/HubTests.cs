@@ -1,0 +1,228 @@
+using System;
+using System.IO;
+using System.Linq;
+using QualaVio.Device;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The visit hub and the recurring assessment on the device (issue 10: J11, J26-J30, J33-J36): from
+    /// today's seeded visit (Bob Roy's assessment), each section saved with good input, its tick on the
+    /// hub, its values shown again after leaving and coming back, a mistake the page checks for, the signature.
+    /// </summary>
+    public class HubTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+        Phone phone;
+
+        public void Dispose()
+        {
+            phone?.Dispose();
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        static string Today => DateTime.Today.ToString("yyyy-MM-dd");
+
+        /// <summary>Logged in; a new phone is a new process: the statics the ticks live in start afresh (the local store in this data folder).</summary>
+        Phone Home()
+        {
+            phone = DeviceTest.LoggedIn(data);
+            typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
+            QualaVio.Views.Assessments.AssessmentsView.AllTabsList = new System.Collections.Generic.List<QualaVio.Models.OtherModels.AddCheckTabs>();
+            return phone;
+        }
+
+        /// <summary>Logged in, today's visit card opened, the Recurring Assessment hub shown.</summary>
+        Phone AtHub()
+        {
+            Home();
+            phone.Run("tap Calendar", "item schedule " + Today, "tap Bob Roy-Assessment");
+            phone.Expect("== Shift Details (AssessmentsView) ==");
+            phone.Run("tap Recurring Assessment", "wait 1");
+            phone.Expect("== Recurring Assessment (RecurringAssessment_Home) ==");
+            return phone;
+        }
+
+        /// <summary>The tick images drawn under a hub tile (the lines after its label up to the next tile).</summary>
+        string Ticks(string tile)
+        {
+            phone.Run("wait 1");
+            var lines = phone.Show(false).Split('\n').Select(l => l.Trim()).ToList();
+            int at = lines.IndexOf("[Label] " + tile + " (tap)");
+            Assert.True(at >= 0, "no tile " + tile);
+            return string.Join(" ", lines.Skip(at + 1).TakeWhile(l => l.Contains("tab_checked.png") || l.Contains("tab_unchecked.png")));
+        }
+
+        /// <summary>The line after the one that holds the text (a radio's image comes before its label).</summary>
+        string Before(string text)
+        {
+            var lines = phone.Show(false).Split('\n').Select(l => l.Trim()).ToList();
+            int at = lines.FindIndex(l => l.Contains(text));
+            Assert.True(at > 0, "no '" + text + "'");
+            return lines[at - 1];
+        }
+
+        /// <summary>The line after the one that holds the text.</summary>
+        string After(string text)
+        {
+            var lines = phone.Show(false).Split('\n').Select(l => l.Trim()).ToList();
+            int at = lines.FindIndex(l => l.Contains(text));
+            Assert.True(at >= 0 && at + 1 < lines.Count, "no '" + text + "'");
+            return lines[at + 1];
+        }
+
+        [Fact]
+        public void J11_TodaysVisitCardOpensTheHubAndItsTiles()
+        {
+            Home();
+            phone.Run("tap Calendar", "item schedule " + Today, "tap Bob Roy-Assessment");
+            phone.Expect("== Shift Details (AssessmentsView) ==");
+            foreach (var tile in new[] { "Recurring Assessment", "Supervisory Visit", "Reports", "Employee Evaluation", "Skilled Nursing", "Update Care Plan" })
+                phone.Expect("[Label] " + tile);
+
+            phone.Run("tap Recurring Assessment", "wait 1");
+            foreach (var tile in new[] { "Demographics", "History", "Current Medical", "Environment", "Medication", "Examination", "Billing/Financial", "Consents", "Signature" })
+                Assert.DoesNotContain("tab_checked", Ticks(tile));
+        }
+
+        [Fact]
+        public void J26_SocialDetailsSavedAreShownAgainWithTheTick()
+        {
+            AtHub().Run("tap Demographics", "tab Social", "type cultural Irish", "type nativeLang Gaelic", "tap SAVE");
+            phone.Expect("ALERT Message: Data added succesfully");
+            phone.Run("answer Ok", "back");
+            Assert.Equal("[Image] tab_unchecked.png (tap) [Image] tab_checked.png (tap) [Image] tab_unchecked.png (tap)", Ticks("Demographics"));
+
+            phone.Run("tap Demographics", "tab Social", "wait 1");
+            phone.Expect("[Entry cultural] \"Irish\"");
+            phone.Expect("[Entry nativeLang] \"Gaelic\"");
+        }
+
+        [Fact]
+        public void J27_EmergencyContactAddedIsListedOnDemographics()
+        {
+            AtHub().Run("tap Demographics", "wait 1", "tap +");
+            phone.Expect("== Emergency Contacts (EmergencyContacts) ==");
+            phone.Run("type firstName Carol", "type lastName Roy", "pick relationship Son", "type mobilePhone 5553330001", "tap Emergency", "tap SAVE");
+            phone.Expect("ALERT Message: Data added successfully");
+            phone.Run("answer Ok", "wait 1");
+            phone.Expect("Contact Name :   Roy, Carol");
+            phone.Expect("Responsibility : Emergency");
+
+            phone.Run("back");
+            Assert.StartsWith("[Image] tab_checked.png", Ticks("Demographics"));
+            phone.Run("tap Demographics", "wait 1");
+            phone.Expect("Contact Name :   Roy, Carol");
+        }
+
+        [Fact]
+        public void J28_MedicalHistorySavedIsShownAgainWithTheTick()
+        {
+            AtHub().Run("tap History");
+            phone.Expect("[Tabs] *Medical | Surgeries | Events");
+            phone.Run("type txtMedicalHistory Hip fracture 2019", "tap btnSave");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back");
+            Assert.StartsWith("[Image] tab_checked.png", Ticks("History"));
+
+            phone.Run("tap History", "wait 1");
+            phone.Expect("[Editor txtMedicalHistory] \"Hip fracture 2019\"");
+        }
+
+        [Fact]
+        public void J29_DiagnosisAddedIsReviewedAgainWithTheTick()
+        {
+            AtHub().Run("tap Current Medical", "type diagnosisName Hypertension", "type icd10Code I10",
+                        "tap Medicaid", "tap Primary Diagnosis", "tap Add Diagnosis");
+            phone.Expect("ALERT Message: Data added succesfully");
+            phone.Run("answer Ok", "back");
+            Assert.StartsWith("[Image] tab_checked.png", Ticks("Current Medical"));
+
+            phone.Run("tap Current Medical", "wait 1");
+            phone.Expect("Dx Name - Hypertension");
+            phone.Expect("ICD 10 Code - I10");
+            phone.Expect("Diagnosis Type - Primary Diagnosis");
+        }
+
+        [Fact]
+        public void J29_EquipmentMarkedUsedIsShownAgainWithTheTick()
+        {
+            AtHub().Run("tap Current Medical", "tab DME", "wait 1");
+            phone.Expect("[Label] Mobility Aids");
+            phone.Run("tap NU_check_box_Unchecked", "tap addbtn");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back");
+            Assert.Equal("[Image] tab_unchecked.png (tap) [Image] tab_checked.png (tap) [Image] tab_unchecked.png (tap)", Ticks("Current Medical"));
+
+            phone.Run("tap Current Medical", "tab DME", "wait 1");
+            Assert.Equal("[Image] NU_check_box_Checked.png (tap)", After("[Label] Walker"));
+            Assert.Equal("[Image] NU_check_box_Unchecked.png (tap)", After("[Label] Wheelchair"));
+        }
+
+        [Fact]
+        public void J30_PharmacyAnswersSavedAreShownAgainWithTheTick()
+        {
+            AtHub().Run("tap Medication", "wait 1", "tap Medical", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back");
+            Assert.StartsWith("[Image] tab_checked.png", Ticks("Medication"));
+
+            phone.Run("tap Medication", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Medical (tap)"));
+        }
+
+        [Fact]
+        public void J33_GoalsNeedTextThenAreSavedAndTicked()
+        {
+            AtHub().Run("tap Consents", "wait 1", "tap Goals", "wait 1", "tap buttonSave");
+            phone.Expect("ALERT Alert: Can't be null");
+            phone.Run("answer Ok", "type entry Walk to the mailbox", "tap Facial Photo", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back");
+            Assert.Equal("[Image] tab_checked.png (tap)", Ticks("Goals"));
+
+            phone.Run("tap Goals", "wait 1");
+            phone.Expect("[Editor entry] \"Walk to the mailbox\"");
+            Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("[Label] Facial Photo (tap)"));
+        }
+
+        [Fact]
+        public void J34_HouseholdTasksSavedAreShownAgainWithTheTick()
+        {
+            AtHub().Run("tap Environment", "answer Ok", "tab Tasks", "wait 1", "tap Independent", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back");
+            Assert.Contains("tab_checked.png", Ticks("Environment"));
+
+            phone.Run("tap Environment", "answer Ok", "tab Tasks", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Independent (tap)"));
+        }
+
+        [Fact]
+        public void J35_MedicaidScheduleSavedIsShownAgainWithTheTick()
+        {
+            AtHub().Run("tap Billing/Financial", "wait 1", "type mondayDailyUnit 4", "type mondaySchedule 9-11", "type mondayAuthHours 2", "tap Save");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back");
+            Assert.Equal("[Image] tab_checked.png (tap)", Ticks("Billing/Financial"));
+
+            phone.Run("tap Billing/Financial", "wait 1");
+            phone.Expect("[Entry mondayDailyUnit] \"4\"");
+            phone.Expect("[Entry mondaySchedule] \"9-11\"");
+            phone.Expect("[Entry mondayAuthHours] \"2\"");
+        }
+
+        [Fact]
+        public void J36_SignatureNeedsTheClientsThenIsSavedAndTicked()
+        {
+            AtHub().Run("tap Signature", "wait 1", "tap btnSave");
+            phone.Expect("ALERT Alert: Please take the client's signature");
+            phone.Run("answer Ok", "sign signPad_1", "sign signPad_2", "tap btnSave");
+            phone.Expect("ALERT Message: Signature saved successfully");
+            phone.Run("answer Ok");
+            phone.Expect("== Recurring Assessment (RecurringAssessment_Home) ==");
+            Assert.Equal("[Image] tab_checked.png (tap)", Ticks("Signature"));
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using QualaVio.Device;
+using Xunit;
+
+namespace QualaVio.Tests
+{
+    /// <summary>
+    /// The visit's forms on the device (issue 12): the supervisory visit, the skilled nursing visit with its
+    /// wound assessment, a caregiver's evaluation and the care plan, each opened from today's seeded visit of
+    /// Ann Lee through the visit hub.
+    /// </summary>
+    public class VisitTests : IDisposable
+    {
+        readonly string data = DeviceTest.NewData();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+
+        /// <summary>A phone at the visit hub of today's supervisory visit of Ann Lee.</summary>
+        Phone AtVisit()
+        {
+            var phone = DeviceTest.LoggedIn(data);
+            // the sections' ticks are kept in the local database of this phone's data folder (a new start is a new process)
+            typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
+            phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Ann Lee-Supervisory Visit");
+            phone.Expect("== Shift Details (AssessmentsView) ==");
+            return phone;
+        }
+
+        /// <summary>The blob a stored signature URL names is a PNG in the blob store.</summary>
+        static void StoredPng(Phone phone, string url)
+        {
+            Assert.Contains("/media/", url);
+            var name = phone.Server.Blobs.Names.Single(n => n.EndsWith("/" + url.Substring(url.LastIndexOf('/') + 1)));
+            var png = phone.Server.Blobs.Get(name);
+            Assert.True(png.Length > 8 && png[1] == (byte)'P' && png[2] == (byte)'N' && png[3] == (byte)'G', "a PNG in the blob store");
+        }
+
+        [Fact]
+        public void SupervisoryVisitSectionIsShownAgainAndTheSignaturesAreStored()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Supervisory Visit", "tap Communication", "type entryNotes Client stable, no incidents",
+                          "tap Physician", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok");
+                phone.Expect("== Supervisory Visit (Supervisory_Home) ==");
+                Assert.Contains("[Label] Communication (tap)\n[Image] tab_checked.png", phone.Screen());
+
+                phone.Run("tap Communication");
+                phone.Expect("[Editor entryNotes] \"Client stable, no incidents\"");
+                Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Physician", phone.Screen());
+
+                phone.Run("back", "tap Signature", "sign signPad_1", "sign signPad_2", "tap SAVE");
+                phone.Expect("ALERT Message: Signature saved successfully .");
+                phone.Run("answer Ok");
+                Assert.Equal(2, phone.Server.Blobs.Names.Count(n => n.EndsWith(".png")));
+            }
+        }
+
+        [Fact]
+        public void SkilledNursingVisitWithAWoundAssessment()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Skilled Nursing", "tap Visit", "check cbWoundCare on", "type edtr_Notes Dressing changed",
+                          "tap SAVE");
+                phone.Expect("ALERT Alert: Please mark correct time.");
+                phone.Run("answer Ok", "time tPicker_In 09:15", "time tPicker_Out 10:00", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully.");
+                phone.Run("answer Ok");
+                phone.Expect("[Image imgSkilledVisit] tab_checked.png");
+                phone.Run("tap Visit");
+                phone.Expect("[TimePicker tPicker_In] 09:15");
+                phone.Expect("[CheckBox cbWoundCare] on");
+                phone.Expect("[Editor edtr_Notes] \"Dressing changed\"");
+
+                phone.Run("back", "tap Wound Care", "tab Wound Assessment", "tap SAVE");
+                phone.Expect("ALERT Alert: Please choose a type");
+                phone.Run("answer Ok", "pick 71 Pressure Ulcer Stage 2", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully.");
+                phone.Run("answer Ok", "back", "tap Wound Care", "tab Wound Assessment");
+                phone.Expect("[Picker 71] \"Pressure Ulcer Stage 2\"");
+
+                phone.Run("back", "tap Signature", "sign signPad_1", "sign signPad_2", "tap SAVE");
+                phone.Expect("ALERT Message: Signature saved successfully .");
+                phone.Run("answer Ok");
+                var sign = phone.Server.Records("clientsignaturews/clientsignature").OfType<JObject>().Single();
+                StoredPng(phone, (string)sign["clientSignatureURL"]);
+                StoredPng(phone, (string)sign["nurseSignatureURL"]);
+            }
+        }
+
+        [Fact]
+        public void CaregiverEvaluationOfThePickedCaregiver()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Employee Evaluation", "pick pickCG Maria Lopez");
+                phone.Expect("== Employee Evaluation (EmpEvaluation) ==");
+
+                phone.Run("tap Conditions of Home");
+                phone.Expect("[Label] Maria Lopez");
+                phone.Run("tap Improvement Needed", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "back", "tap Conditions of Home");
+                Assert.Contains("[Label] Kitchen\n[Image] NU_radio_unchecked.png (tap)\n[Label] Satisfactory (tap)\n[Image] NU_checked_radio.png", phone.Screen());
+
+                phone.Run("back", "tap Nurse Signature", "sign signaturePadView", "tap buttonAccept");
+                phone.Expect("ALERT Message: Evaluation for employee is completed.");
+                phone.Run("answer Ok");
+                var evaluation = phone.Server.Records("evaluations").OfType<JObject>().Single();
+                Assert.Equal("g1000000-0000-4000-8000-000000000001", (string)evaluation["caregiverUUID"]);
+                StoredPng(phone, (string)evaluation["nurseSignature"]);
+            }
+        }
+
+        [Fact]
+        public void CarePlanUpdateIsReadBack()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Update Care Plan");
+                phone.Expect("[Image] NU_check_box_Unchecked.png\n[Label] PERSONAL CARE");
+                phone.Run("pick carePlanPicker PERSONAL CARE", "tab Details", "tap Safety", "tap Fall risk", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok", "back", "back", "tap Update Care Plan");
+                phone.Expect("[Image] NU_check_box_Checked.png\n[Label] PERSONAL CARE");
+                phone.Run("pick carePlanPicker PERSONAL CARE", "tab Details", "tap Safety");
+                Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Fall risk", phone.Screen());
+                Assert.Contains("[Image] NU_check_box_Unchecked.png (tap)\n[Label] Uses walker", phone.Screen());
+            }
+        }
+    }
+}
