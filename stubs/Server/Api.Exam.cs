@@ -119,7 +119,8 @@ namespace QualaVio.Server
 
         /// <summary>
         /// getAssessorModuleRevisionHistory's modules of the examination: the collection whose noun holds the key,
-        /// and, where the page lists the entries of a list of the record, that list.
+        /// and, where the page lists the entries of a list (or section) of the record, that list, and a field
+        /// without which an entry is not listed.
         /// </summary>
         static readonly Dictionary<string, string[]> RevisionModules = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
@@ -129,6 +130,8 @@ namespace QualaVio.Server
             ["fluid_restriction"] = new[] { "digestionmouthinformation", null },
             ["bowel_program"] = new[] { "digestiongastrointestinalinformation", null },
             ["catheter_care"] = new[] { "digestiongenitourinaryinformation", null },
+            // the wound of the Skin record, when one was recorded
+            ["wound"] = new[] { "headneckinformation", "skin", "doesHaveWound" },
         };
 
         /// <summary>The saved records of a module, newest first, as rows of its change history (HTTP 404 when none).</summary>
@@ -140,9 +143,9 @@ namespace QualaVio.Server
             var rows = new List<JObject>();
             foreach (var r in (name == null ? new JArray() : store.Records(name)).OfType<JObject>().Where(r => Store.Matches(r, req, "client")).Reverse())
             {
-                var parts = m[1] == null ? new List<JObject> { r }
-                    : ((r.Properties().FirstOrDefault(p => p.Name.Equals(m[1], StringComparison.OrdinalIgnoreCase))?.Value as JArray) ?? new JArray()).OfType<JObject>().ToList();
-                foreach (var part in parts)
+                var section = m[1] == null ? r : r.Properties().FirstOrDefault(p => p.Name.Equals(m[1], StringComparison.OrdinalIgnoreCase))?.Value;
+                var parts = section is JArray list ? list.OfType<JObject>().ToList() : section is JObject one ? new List<JObject> { one } : new List<JObject>();
+                foreach (var part in parts.Where(x => m.Length < 3 || Store.Get(x, m[2]) != ""))
                 {
                     var row = (JObject)part.DeepClone();
                     row["CareClientUUID"] = Store.Get(r, "careClientUuid") != "" ? Store.Get(r, "careClientUuid") : Store.Get(r, "careClientUUID");

@@ -65,6 +65,30 @@ namespace QualaVio.Server
                 return r;
             };
 
+            // supervisory body review: every body system of the agency with the answer of this visit (posted by bodyReviewId)
+            rules["SupervisoryVisitBodyReviewWS/getSupervisoryVisitBodyReviewByAppointmentId"] = req =>
+            {
+                var saved = store.Records("bodyReviewAnswers").OfType<JObject>().LastOrDefault(a => Store.Matches(a, req, "client", "appointment"));
+                var answers = (saved?["list"] as JArray ?? new JArray()).OfType<JObject>().ToList();
+                return ListReply("list", store.Records("bodyReviews").OfType<JObject>().Select(b =>
+                {
+                    var row = (JObject)b.DeepClone();
+                    row["appointmentId"] = Store.Get(req, "appointmentId");
+                    row["careClientUUID"] = Store.Get(req, "careClientUUID");
+                    var a = answers.Where(x => Store.Eq(Store.Get(x, "bodyReviewId"), Store.Get(b, "id"))).ToList();
+                    row["bodyReviewDetail"] = a.Count == 0 ? null : new JArray(a.Select(x => { var d = (JObject)x.DeepClone(); d["Id"] = Store.Get(x, "bodyReviewId"); return d; }));
+                    return row;
+                }));
+            };
+            rules["SupervisoryVisitBodyReviewWS/addSupervisoryVisitBodyReview"] = req =>
+            {
+                store.Records("bodyReviewAnswers").OfType<JObject>().LastOrDefault(a => Store.Matches(a, req, "client", "appointment"))?.Remove();
+                var a = (JObject)req.DeepClone();
+                a["createdOn"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+                store.Records("bodyReviewAnswers").Add(a);
+                return Ok("Data added successfully");
+            };
+
             // wound assessment: every body part with the wound type chosen in this visit, the instructions ticked
             rules["CareClientWoundAssessmentWS/getCareClientWoundAssessment"] = req =>
             {

@@ -28,6 +28,8 @@ namespace QualaVio.Tests
             // a new start is a new process: the lock flag the last phone's OnStop left set goes with the old one
             QualaVio.Views.LockScreen.PinAuthPage.isLocked = false;
             var phone = Phone.Create(data ?? NewData());
+            // and the app's local store (a static) opens in this phone's data folder
+            typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
             var log = logs.GetOrCreateValue(phone);
             phone.Output += line => { lock (log) log.Add(line); };
             phone.Boot();

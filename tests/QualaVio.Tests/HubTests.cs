@@ -188,14 +188,24 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J34_HouseholdTasksSavedAreShownAgainWithTheTick()
+        public void J34_HouseholdAnswersSavedAreShownAgainWithTheTick()
         {
-            AtHub().Run("tap Environment", "answer Ok", "tab Tasks", "wait 1", "tap Independent", "tap Save");
+            AtHub().Run("tap Environment", "wait 1", "tap With Family", "tap House", "type entryNotes 3", "tap Fire Safety", "tap Yes", "tap buttonSave");
             phone.Expect("ALERT Message: Data added successfully.");
             phone.Run("answer Ok", "back");
-            Assert.Contains("tab_checked.png", Ticks("Environment"));
+            Assert.Equal("[Image] tab_checked.png (tap) [Image] tab_unchecked.png (tap) [Image] tab_unchecked.png (tap)", Ticks("Environment"));
 
-            phone.Run("tap Environment", "answer Ok", "tab Tasks", "wait 1");
+            phone.Run("tap Environment", "wait 1", "tap Fire Safety");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] With Family (tap)"));
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] House (tap)"));
+            phone.Expect("[Editor entryNotes] \"3\"");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", After("Is there a working smoke detector?"));
+            Assert.Equal("[Image] NU_radio_unchecked.png (tap)", After("Is there a fire extinguisher?"));
+
+            // the household tasks tab keeps its own answers
+            phone.Run("tab Tasks", "wait 1", "tap Independent", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Environment", "wait 1", "tab Tasks", "wait 1");
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Independent (tap)"));
         }
 

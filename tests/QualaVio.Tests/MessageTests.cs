@@ -26,9 +26,6 @@ namespace QualaVio.Tests
         Phone Home()
         {
             phone = DeviceTest.LoggedIn(data);
-            // a new phone is a new process: the app's local store (a static) opens in this phone's data folder
-            typeof(QualaVio.LocalDB.DBConnection).GetField("defaultInstance", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new QualaVio.LocalDB.DBConnection());
             return phone;
         }
 
