@@ -53,7 +53,7 @@ namespace QualaVio.Server
             {
                 var vital = v;
                 string controller = vital.Route.Split('/')[0], action = vital.Route.Split('/')[1];
-                rules[vital.Route] = req => SaveVital(GenericCollection(controller, action), req);
+                rules[vital.Route] = req => SaveVital(GenericCollection(controller, action), req, true);
                 rules[vital.PastNotes] = req => NotesReply(store.Records(GenericCollection(controller, action)).OfType<JObject>()
                     .Where(r => Store.Matches(r, req, "client")));
             }
@@ -69,6 +69,8 @@ namespace QualaVio.Server
                     return reply;
                 };
             }
+            // Pain posts its one record in a DataList too: the visit's record
+            rules["PainModuleWS/addCareClientPainInformation"] = req => SaveVital(GenericCollection("PainModuleWS", "addCareClientPainInformation"), req, false);
             rules["PreviousNotesWS/getVitalsPreviousAlertValue"] = req =>
             {
                 var vital = Vitals.FirstOrDefault(x => Store.Eq(x.Module, Store.Get(req, "moduleName")));
@@ -163,8 +165,8 @@ namespace QualaVio.Server
             return reply;
         }
 
-        /// <summary>Keeps every reading posted (each DataList entry, or the flat body) as a record of its own.</summary>
-        Reply SaveVital(string collection, JObject req)
+        /// <summary>Keeps each record posted (each DataList entry, or the flat body): every one (append), or the visit's.</summary>
+        Reply SaveVital(string collection, JObject req, bool append)
         {
             var records = store.Records(collection);
             var list = req.Properties().FirstOrDefault(p => p.Name.Equals("DataList", StringComparison.OrdinalIgnoreCase))?.Value as JArray;
@@ -175,7 +177,7 @@ namespace QualaVio.Server
                 if (list != null)
                     foreach (var top in req.Properties().Where(t => t.Value is JValue && record.Property(t.Name, StringComparison.OrdinalIgnoreCase) == null))
                         record[top.Name] = top.Value.DeepClone();
-                Write(records, record, true, false);
+                Write(records, record, append, false);
             }
             return Ok("Data added successfully");
         }

@@ -12,6 +12,12 @@ namespace QualaVio.Server
     {
         void AddHubRules()
         {
+            // getAssessorModuleRevisionHistory (Api.Exam.cs) for the modules of the consents and the events:
+            // the client's saved record, and the appointment's physician when one was named
+            RevisionModules["disaster_level"] = new[] { "disasterinformation", null };
+            RevisionModules["goals"] = new[] { "goalsinformation", null };
+            RevisionModules["teaching"] = new[] { "teachinginformation", null };
+            RevisionModules["physician"] = new[] { "careclienteventsinformationbo", null, "physicianName" };
             // InitialInfo_Rec and GetClientsData read list[0].categoryList[].deviceList[], and of each device
             // listDevideCategoyMappingWithNurseBO[0] (the client's last answer)
             rules["DevicesCategoryWS/getDevicesCategoryByName"] = req =>

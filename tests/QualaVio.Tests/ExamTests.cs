@@ -79,6 +79,7 @@ namespace QualaVio.Tests
 
                 phone.Run("back", "back", "tap Cardio & Pulmonary");
                 phone.Expect("[Editor otherNotes] \"dizzy on standing\"");
+                Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Dizziness (tap)", phone.Screen().Replace("\r", ""));
             }
         }
     }

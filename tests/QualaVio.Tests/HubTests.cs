@@ -97,6 +97,14 @@ namespace QualaVio.Tests
             phone.Run("tap Demographics", "tab Social", "wait 1");
             phone.Expect("[Entry cultural] \"Irish\"");
             phone.Expect("[Entry nativeLang] \"Gaelic\"");
+
+            // the appearance tab keeps its own answers
+            phone.Run("tab Appearance", "wait 1", "tap Good", "type heightEntry 68", "type weightEntry 150", "tap SAVE");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back", "wait 1", "tap Demographics", "tab Appearance", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Good (tap)"));
+            phone.Expect("[Entry heightEntry] \"68\"");
+            phone.Expect("[Entry weightEntry] \"150\"");
         }
 
         [Fact]
@@ -114,6 +122,17 @@ namespace QualaVio.Tests
             Assert.StartsWith("[Image] tab_checked.png", Ticks("Demographics"));
             phone.Run("tap Demographics", "wait 1");
             phone.Expect("Contact Name :   Roy, Carol");
+
+            // a pharmacy added with its photo (the camera) is offered on the Pharmacy tab
+            var photo = Path.Combine(data, "front.png");
+            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+            phone.Run("back", "tap Medication", "wait 1", "tap +", "wait 1", "tap UserProfile", "answer Take Photo", "photo " + photo, "wait 1",
+                      "type entryCompanyName Main Street Pharmacy", "type entryWPhone 5554440001", "tap btnSave");
+            phone.Expect("ALERT Message: New pharmacy added successfully");
+            phone.Run("answer Ok", "wait 1", "pick pickPharmacy Main Street Pharmacy");
+            var pharmacy = phone.Server.Records("referrals").OfType<Newtonsoft.Json.Linq.JObject>().Single(r => (string)r["companyName"] == "Main Street Pharmacy");
+            var url = (string)pharmacy["imageUrl"];
+            Assert.Contains(phone.Server.Blobs.Names, n => n.EndsWith("/" + url.Substring(url.LastIndexOf('/') + 1)));
         }
 
         [Fact]
@@ -128,25 +147,25 @@ namespace QualaVio.Tests
 
             phone.Run("tap History", "wait 1");
             phone.Expect("[Editor txtMedicalHistory] \"Hip fracture 2019\"");
+
+            // a surgery and the last physician appointment, shown again on the tabs
+            phone.Run("tab Surgeries", "wait 1", "type txtSurgery Appendectomy", "date dateSurgery 2015-06-01", "tap btnAdd");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "tab Events", "wait 1", "tap Yes", "type phyName Dr Helen Ward", "type causeOfApt Checkup", "tap SAVE");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back", "wait 1", "tap History", "tab Surgeries", "wait 1");
+            phone.Expect("[List lstSurgeries] 1 item: Appendectomy 2015-06-01");
+            phone.Run("tab Events", "wait 1");
+            phone.Expect("[Entry phyName] \"Dr Helen Ward\"");
+            phone.Expect("[Entry causeOfApt] \"Checkup\"");
+            phone.Run("tap Past Appointments", "wait 1");
+            phone.Expect("== Past Physician Visit (PastPhysicianAppointments) ==");
+            Assert.Equal("[Label] Dr Helen Ward", After("[Label] Physician Name:"));
+            Assert.Equal("[Label] Checkup", After("[Label] Reason for Appointment:"));
         }
 
         [Fact]
-        public void J29_DiagnosisAddedIsReviewedAgainWithTheTick()
-        {
-            AtHub().Run("tap Current Medical", "type diagnosisName Hypertension", "type icd10Code I10",
-                        "tap Medicaid", "tap Primary Diagnosis", "tap Add Diagnosis");
-            phone.Expect("ALERT Message: Data added succesfully");
-            phone.Run("answer Ok", "back");
-            Assert.StartsWith("[Image] tab_checked.png", Ticks("Current Medical"));
-
-            phone.Run("tap Current Medical", "wait 1");
-            phone.Expect("Dx Name - Hypertension");
-            phone.Expect("ICD 10 Code - I10");
-            phone.Expect("Diagnosis Type - Primary Diagnosis");
-        }
-
-        [Fact]
-        public void J29_EquipmentMarkedUsedIsShownAgainWithTheTick()
+        public void J29_EquipmentDiagnosisAndTreatmentSavedAreShownAgain()
         {
             AtHub().Run("tap Current Medical", "tab DME", "wait 1");
             phone.Expect("[Label] Mobility Aids");
@@ -158,18 +177,49 @@ namespace QualaVio.Tests
             phone.Run("tap Current Medical", "tab DME", "wait 1");
             Assert.Equal("[Image] NU_check_box_Checked.png (tap)", After("[Label] Walker"));
             Assert.Equal("[Image] NU_check_box_Unchecked.png (tap)", After("[Label] Wheelchair"));
+
+            // a diagnosis added is reviewed on the Diagnosis tab
+            phone.Run("tab Diagnosis", "wait 1", "type diagnosisName Hypertension", "type icd10Code I10",
+                      "tap Medicaid", "tap Primary Diagnosis", "tap Add Diagnosis");
+            phone.Expect("ALERT Message: Data added succesfully");
+            phone.Run("answer Ok", "back", "wait 1", "tap Current Medical", "wait 1");
+            phone.Expect("Dx Name - Hypertension");
+            phone.Expect("ICD 10 Code - I10");
+            phone.Expect("Diagnosis Type - Primary Diagnosis");
+
+            // a treatment needs its type; its company and schedule are shown again
+            phone.Run("tab Treatment", "wait 1", "tap Yes", "tap SAVE");
+            phone.Expect("ALERT Alert: Please select a treatment.");
+            phone.Run("answer Ok", "tap Physical Therapy", "type Enter Here Rehab Partners", "type Enter Details Here Twice weekly", "tap Add",
+                      "tap Approved for Use", "tap SAVE");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back", "wait 1", "tap Current Medical", "tab Treatment", "wait 1");
+            Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("[Label] Physical Therapy (tap)"));
+            phone.Expect("[Entry] \"Rehab Partners\"");
+            phone.Expect("[Entry] \"Twice weekly\"");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Approved for Use (tap)"));
         }
 
         [Fact]
-        public void J30_PharmacyAnswersSavedAreShownAgainWithTheTick()
+        public void J30_MedicationAddedThenSignedAndPharmacyAnswersAreShownAgain()
         {
-            AtHub().Run("tap Medication", "wait 1", "tap Medical", "tap Save");
-            phone.Expect("ALERT Message: Data added successfully.");
+            AtHub().Run("tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
+                        "type medicationName Lisinopril", "pick amountUnitPicker Tablet", "tap Oral", "tap Current", "tap buttonAddNewMed", "wait 1");
+            phone.Expect("[Label] Name: Lisinopril");
+            phone.Expect("[Label] Route: Oral");
+            phone.Run("tap buttonSave");
+            phone.Expect("ALERT Alert: Please draw your sign.");
+            phone.Run("answer Ok", "type editorNotes Reviewed with client", "sign signaturePadView", "tap buttonSave");
+            phone.Expect("ALERT Message: Data saved successfully");
             phone.Run("answer Ok", "back");
-            Assert.StartsWith("[Image] tab_checked.png", Ticks("Medication"));
+            Assert.Equal("[Image] tab_unchecked.png (tap) [Image] tab_unchecked.png (tap) [Image] tab_checked.png (tap)", Ticks("Medication"));
 
-            phone.Run("tap Medication", "wait 1");
+            phone.Run("tap Medication", "wait 1", "tap Medical", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Medication", "wait 1");
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Medical (tap)"));
+            phone.Run("tab List", "wait 1", "tap View Medication", "wait 1");
+            phone.Expect("[Label] Name: Lisinopril");
         }
 
         [Fact]
@@ -185,6 +235,27 @@ namespace QualaVio.Tests
             phone.Run("tap Goals", "wait 1");
             phone.Expect("[Editor entry] \"Walk to the mailbox\"");
             Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("[Label] Facial Photo (tap)"));
+
+            // the disaster level, kept and listed among the past levels
+            phone.Run("back", "tap Disaster", "wait 1", "tap Level 2- Moderate Priority", "type entrySpecialNeeds Oxygen at night", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Disaster", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Level 2- Moderate Priority (tap)"));
+            phone.Expect("[Entry entrySpecialNeeds] \"Oxygen at night\"");
+            phone.Run("tap Past Levels", "wait 1");
+            Assert.Equal("[Label] Level 2- Moderate Priority", After("[Label] Disaster Level:"));
+
+            // the teaching and the advance directive
+            phone.Run("back", "back", "tap Teaching", "wait 1", "type entry Fall prevention", "type edtrNotes Client repeated back", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Advance Directives", "wait 1", "tap I decline to give Home Care agency a copy of my Advance Directive.", "tap DNR", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Teaching", "wait 1");
+            phone.Expect("[Editor entry] \"Fall prevention\"");
+            phone.Expect("[Editor edtrNotes] \"Client repeated back\"");
+            phone.Run("back", "tap Advance Directives", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] I decline to give Home Care agency a copy of my Advance Directive. (tap)"));
+            Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("[Label] DNR (tap)"));
         }
 
         [Fact]
@@ -221,6 +292,10 @@ namespace QualaVio.Tests
             phone.Expect("[Entry mondayDailyUnit] \"4\"");
             phone.Expect("[Entry mondaySchedule] \"9-11\"");
             phone.Expect("[Entry mondayAuthHours] \"2\"");
+
+            // the responsible payer of the client
+            phone.Run("tab Responsible Payer", "wait 1");
+            Assert.Equal("[Label] medicaid", After("[Label] Payer Names:"));
         }
 
         [Fact]

@@ -20,6 +20,9 @@ namespace QualaVio.Tests
     {
         readonly string data = DeviceTest.NewData();
 
+        // ReportTests registers its own ISave for the whole process; the phone saves through the head's, as its MainActivity registers it
+        public ReportJobTests() => Xamarin.Forms.DependencyService.Register<QualaVio.Interfaces.ISave, QualaVio.Droid.Dependency.SaveAndroid>();
+
         public void Dispose()
         {
             try { Directory.Delete(data, true); } catch (IOException) { }
@@ -41,6 +44,23 @@ namespace QualaVio.Tests
             ((JObject)JObject.Parse(File.ReadAllText(Path.Combine(phone.DataFolder, "server.json")))["collections"])
                 .Properties().Where(p => p.Name.Equals(collection, StringComparison.OrdinalIgnoreCase))
                 .SelectMany(p => p.Value.OfType<JObject>()).ToArray();
+
+        /// <summary>The path of the report the phone saved (SAVED line), once the report, drawn in the background, is saved.</summary>
+        static string Saved(Phone phone, string file)
+        {
+            var seen = phone.Screen();
+            for (int i = 0; i < 15 && !seen.Contains(file); i++)
+                seen += phone.Run("wait 1").Screen();
+            return Regex.Match(seen, "SAVED (.*" + Regex.Escape(file) + ")").Groups[1].Value;
+        }
+
+        /// <summary>The reports registered on the dashboard, once the upload the app runs in the background has registered one.</summary>
+        static JObject[] Uploads(Phone phone)
+        {
+            for (int i = 0; i < 10 && Records(phone, "notesreportscategoryws/reportstagsurls").Length == 0; i++)
+                phone.Run("wait 1");
+            return Records(phone, "notesreportscategoryws/reportstagsurls");
+        }
 
         /// <summary>A PDF's text (poppler's pdftotext), lines joined by spaces.</summary>
         static string PdfText(string path)
@@ -71,14 +91,14 @@ namespace QualaVio.Tests
                 phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Reports");
                 phone.Expect("== Digital Signature (AllDigitalReports) ==");
                 phone.Run("tap Medication Profile");
-                var saved = Regex.Match(phone.Screen(), "SAVED (.*Medication_Profile\\.pdf)").Groups[1].Value;
+                var saved = Saved(phone, "Medication_Profile.pdf");
                 Assert.StartsWith(phone.DataFolder, saved);
 
                 var text = PdfText(saved);
                 foreach (var drawn in new[] { "Client Name: Lee, Ann", "DOB: 04-12-1941", "Sunrise Home Care", "Metformin", "Twice daily", "Oral" })
                     Assert.Contains(drawn, text);
 
-                var upload = Assert.Single(Records(phone, "notesreportscategoryws/reportstagsurls"));
+                var upload = Assert.Single(Uploads(phone));
                 Assert.Equal("c1000000-0000-4000-8000-000000000001", (string)upload["careClientUUID"]);
                 Assert.Equal("402", (string)upload["subCategoryId"]);
                 Assert.StartsWith("Medication_Profile_", (string)upload["docName"]);
@@ -99,7 +119,10 @@ namespace QualaVio.Tests
                 phone.Run("tap printer");
                 phone.Expect("ALERT Alert: Please select a report for print");
 
-                phone.Run("answer Ok", "tab Physical Signature", "tap Appendix L", "tab Tags");
+                phone.Run("answer Ok", "tab Physical Signature", "tap Appendix L");
+                Assert.NotEqual("", Saved(phone, "Appendix_L.pdf"));
+                Assert.Single(Uploads(phone));
+                phone.Run("tab Tags");
                 var url = Regex.Match(phone.Show(false), @"\[Image (https://\S+/media/\S+\.pdf)\] printer\.png").Groups[1].Value;
                 Assert.NotEqual("", url);
                 phone.Run("tap printer");
