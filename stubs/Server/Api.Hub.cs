@@ -3,6 +3,7 @@
 // device carries the client's saved mapping (used / needed) that DeviceCategoryMappingWithNurseWS stored.
 // The home-safety questions are the agency's list (seed "hsaQuestions"), each with the client's answer
 // ("2" yes, "1" no) that HSARecords/addHSAUserAnswer stored, and the client's other household answers.
+// The services the agency offers (seed "agencyServices") are marked isSelected for the client's choice.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -101,6 +102,25 @@ namespace QualaVio.Server
                 reply.Body["hsaRecordList"] = groups;
                 reply.Body["otherHSAQuestionList"] = new JArray(store.Records("hsaOthers").OfType<JObject>().Where(x => Store.Eq(Store.Get(x, "careClientUUID"), client)).Select(x => x.DeepClone()));
                 return reply;
+            };
+            // ClientOffered_Services: every service of the agency, those the client takes ticked
+            rules["CareContactInformation/getCareClientServiceProvider"] = req =>
+            {
+                string client = Store.Get(req, "uuid");
+                var chosen = store.Records("clientServices").OfType<JObject>().Where(x => Store.Eq(Store.Get(x, "uuid"), client)).Select(x => Store.Get(x, "serviceId")).ToList();
+                return ListReply("list", store.Records("agencyServices").OfType<JObject>()
+                    .Select(x => new JObject { ["Id"] = Store.Get(x, "Id"), ["Services"] = Store.Get(x, "Services"), ["isSelected"] = chosen.Contains(Store.Get(x, "Id")) }));
+            };
+            // the whole list of the client's services, as ticked on the page, replaces the last one
+            rules["CareContactInformation/addCareClientServiceProvider"] = req =>
+            {
+                string client = Store.Get(req, "uuid");
+                var records = store.Records("clientServices");
+                foreach (var old in records.OfType<JObject>().Where(x => Store.Eq(Store.Get(x, "uuid"), client)).ToList())
+                    old.Remove();
+                foreach (var x in (req["agencyServicesProviderList"] as JArray ?? new JArray()).OfType<JObject>())
+                    records.Add(new JObject { ["uuid"] = client, ["serviceId"] = Store.Get(x, "serviceId") });
+                return Ok("Services updated successfully");
             };
         }
     }

@@ -134,6 +134,18 @@ namespace QualaVio.Server
                 ["LastName"] = Store.Get(client, "lastName"),
                 ["ClientLocationID"] = Store.Get(client, "clientLocationId"),
                 ["LogoImage"] = Store.Get(agency, "logoImage"),
+                // the signatures taken for the client at its visits (ClientSignatureWS/addClientSignature)
+                ["signature"] = new JArray(store.Records(GenericCollection("ClientSignatureWS", "addClientSignature")).OfType<JObject>()
+                    .Where(g => Store.Eq(Store.Get(g, "careClientUUID"), Store.Get(client, "uuid")))
+                    .Select(g => new JObject
+                    {
+                        ["ClientSignatureURL"] = Store.Get(g, "clientSignatureURL"),
+                        ["NurseSignatureURL"] = Store.Get(g, "nurseSignatureURL"),
+                        ["signDate"] = Store.Get(g, "createdOn"),
+                        ["NurseUUID"] = Store.Get(g, "nurseUUID"),
+                        ["nurseName"] = store.Records("employees").OfType<JObject>().Where(e => Store.Eq(Store.Get(e, "uuid"), Store.Get(g, "nurseUUID")))
+                            .Select(e => Store.Get(e, "firstName") + " " + Store.Get(e, "lastName")).FirstOrDefault() ?? "",
+                    })),
                 ["agencyAddress"] = new JArray(new JObject
                 {
                     ["CompanyName"] = Store.Get(agency, "CompanyName"),

@@ -123,6 +123,13 @@ namespace QualaVio.Tests
             phone.Run("tap Demographics", "wait 1");
             phone.Expect("Contact Name :   Roy, Carol");
 
+            // the services the agency offers, none taken yet
+            phone.Run("tap Services Offered", "wait 1");
+            phone.Expect("== Services Offered (ClientOffered_Services) ==");
+            Assert.Equal("[CheckBox] off", Before("[Label] Companion Care"));
+            phone.Expect("[Label] Respite Care");
+            phone.Run("back");
+
             // a pharmacy added with its photo (the camera) is offered on the Pharmacy tab
             var photo = Path.Combine(data, "front.png");
             File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
@@ -220,6 +227,13 @@ namespace QualaVio.Tests
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Medical (tap)"));
             phone.Run("tab List", "wait 1", "tap View Medication", "wait 1");
             phone.Expect("[Label] Name: Lisinopril");
+
+            // the aide's medication tasks
+            phone.Run("tab Tasks", "wait 1", "tap Weekly", "type remindrsSpecific Sunday pill box check", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Medication", "wait 1", "tab Tasks", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Weekly (tap)"));
+            phone.Expect("[Editor remindrsSpecific] \"Sunday pill box check\"");
         }
 
         [Fact]
@@ -278,6 +292,13 @@ namespace QualaVio.Tests
             phone.Expect("ALERT Message: Data added successfully.");
             phone.Run("answer Ok", "back", "tap Environment", "wait 1", "tab Tasks", "wait 1");
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Independent (tap)"));
+
+            // and the transportation tab its own
+            phone.Run("tab Transportation", "wait 1", "tap Yes", "tap Client's Car", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Environment", "wait 1", "tab Transportation", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", After("Can client answer the phone without assistance?"));
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Client's Car (tap)"));
         }
 
         [Fact]
@@ -308,6 +329,15 @@ namespace QualaVio.Tests
             phone.Run("answer Ok");
             phone.Expect("== Recurring Assessment (RecurringAssessment_Home) ==");
             Assert.Equal("[Image] tab_checked.png (tap)", Ticks("Signature"));
+
+            // both drawings are PNGs in the blob store, named on the visit's signature record
+            var record = phone.Server.Records("clientsignaturews/clientsignature").OfType<Newtonsoft.Json.Linq.JObject>().Single();
+            Assert.Equal("5002", (string)record["appointmentId"]);
+            foreach (var url in new[] { (string)record["clientSignatureURL"], (string)record["nurseSignatureURL"] })
+            {
+                var name = phone.Server.Blobs.Names.Single(n => n.EndsWith("/" + url.Substring(url.LastIndexOf('/') + 1)));
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, phone.Server.Blobs.Get(name).Take(4).ToArray());
+            }
         }
     }
 }

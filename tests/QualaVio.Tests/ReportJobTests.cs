@@ -63,19 +63,22 @@ namespace QualaVio.Tests
         }
 
         /// <summary>A PDF's text (poppler's pdftotext), lines joined by spaces.</summary>
-        static string PdfText(string path)
+        static string PdfText(string path) => Poppler("pdftotext", "-raw \"" + path + "\" -").Replace('\n', ' ');
+
+        /// <summary>Runs a poppler-utils tool.</summary>
+        static string Poppler(string tool, string arguments)
         {
-            var run = Process.Start(new ProcessStartInfo("pdftotext", "-raw \"" + path + "\" -") { RedirectStandardOutput = true });
+            var run = Process.Start(new ProcessStartInfo(tool, arguments) { RedirectStandardOutput = true });
             var text = run.StandardOutput.ReadToEnd();
             run.WaitForExit();
             Assert.Equal(0, run.ExitCode);
-            return text.Replace('\n', ' ');
+            return text;
         }
 
         [Fact]
         public void J41_AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
         {
-            using (var phone = DeviceTest.LoggedIn(data))
+            using (var phone = Reports(data))
             using (var http = new HttpClient())
             {
                 // the medication the medication list page saves for the client (its route and body)
@@ -88,8 +91,6 @@ namespace QualaVio.Tests
                 http.PostAsync(new Uri(phone.ServerUri, "WebServices-0.0.1-SNAPSHOT/api/CareClientMedicationListInformationWS/addClientMedications"),
                     new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
 
-                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Reports");
-                phone.Expect("== Digital Signature (AllDigitalReports) ==");
                 phone.Run("tap Medication Profile");
                 var saved = Saved(phone, "Medication_Profile.pdf");
                 Assert.StartsWith(phone.DataFolder, saved);
@@ -103,6 +104,25 @@ namespace QualaVio.Tests
                 Assert.Equal("402", (string)upload["subCategoryId"]);
                 Assert.StartsWith("Medication_Profile_", (string)upload["docName"]);
                 Assert.Contains("/media/", (string)upload["urls"]);
+            }
+        }
+
+        [Fact]
+        public void J41_TheClientsSignatureIsOnTheDigitalReportNotOnThePhysicalOne()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Supervisory Visit", "tap Signature",
+                          "sign signPad_1", "sign signPad_2", "tap SAVE");
+                phone.Expect("ALERT Message: Signature saved successfully");
+                phone.Run("answer Ok", "back", "tap Reports", "tap Appendix L");
+                var digital = Saved(phone, "Appendix_L.pdf");
+                Assert.Contains(" image ", Poppler("pdfimages", "-list \"" + digital + "\""));
+
+                phone.Run("tab Physical Signature", "tap Appendix L");
+                var physical = Saved(phone, "Appendix_L.pdf");
+                Assert.DoesNotContain(" image ", Poppler("pdfimages", "-list \"" + physical + "\""));
+                Assert.Contains("Lee, Ann", PdfText(physical));
             }
         }
 

@@ -25,8 +25,6 @@ namespace QualaVio.Tests
         Phone AtVisit()
         {
             var phone = DeviceTest.LoggedIn(data);
-            // the sections' ticks are kept in the local database of this phone's data folder (a new start is a new process)
-            typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
             phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Ann Lee-Supervisory Visit");
             phone.Expect("== Shift Details (AssessmentsView) ==");
             return phone;
@@ -56,6 +54,12 @@ namespace QualaVio.Tests
                 phone.Run("tap Communication");
                 phone.Expect("[Editor entryNotes] \"Client stable, no incidents\"");
                 Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Physician", phone.Screen());
+
+                // the body review posts its answers by the system's id and reads them back by the system's name
+                phone.Run("back", "tap Body Review", "tap No", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "tap Body Review");
+                Assert.Contains("[Label] Mobility\n[Image] NU_radio_unchecked.png (tap)\n[Label] Yes (tap)\n[Image] NU_checked_radio.png", phone.Screen());
 
                 phone.Run("back", "tap Signature", "sign signPad_1", "sign signPad_2", "tap SAVE");
                 phone.Expect("ALERT Message: Signature saved successfully .");
