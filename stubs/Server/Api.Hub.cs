@@ -19,6 +19,22 @@ namespace QualaVio.Server
             RevisionModules["goals"] = new[] { "goalsinformation", null };
             RevisionModules["teaching"] = new[] { "teachinginformation", null };
             RevisionModules["physician"] = new[] { "careclienteventsinformationbo", null, "physicianName" };
+            // the discharge preferences: the saved plan's arrangements under the names PastPreferencesHistory reads
+            RevisionModules["discharge_preferance"] = new[] { "dischargeinformation", null, "firstArrangement" };
+            var history = rules.TryGetValue("PreviousNotesWS/getAssessorModuleRevisionHistory", out var h) ? h : RevisionHistory;
+            rules["PreviousNotesWS/getAssessorModuleRevisionHistory"] = req =>
+            {
+                var reply = history(req);
+                if (Store.Eq(Store.Get(req, "moduleName"), "discharge_preferance"))
+                    foreach (var row in (reply.Body["list"] as JArray ?? new JArray()).OfType<JObject>())
+                    {
+                        row["ChoiceOfArrangementOfFirstPreference"] = Store.Get(row, "firstArrangement");
+                        row["SpecificsOfFirstPreference"] = Store.Get(row, "firstSpecifics");
+                        row["ChoiceOfArrangementOfSecondPreference"] = Store.Get(row, "secondArrangement");
+                        row["SpecificsOfSecondPreference"] = Store.Get(row, "secondSpecifics");
+                    }
+                return reply;
+            };
             // InitialInfo_Rec and GetClientsData read list[0].categoryList[].deviceList[], and of each device
             // listDevideCategoyMappingWithNurseBO[0] (the client's last answer)
             rules["DevicesCategoryWS/getDevicesCategoryByName"] = req =>

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using QualaVio.Device;
 using Xunit;
@@ -76,7 +77,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
+        public async Task J41_AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
         {
             using (var phone = Reports(data))
             using (var http = new HttpClient())
@@ -88,8 +89,8 @@ namespace QualaVio.Tests
                     ["nurseUUID"] = "e1000000-0000-4000-8000-000000000001",
                     ["medicationList"] = new JArray(new JObject { ["medicationName"] = "Metformin", ["frequency"] = "Twice daily", ["route"] = "Oral", ["status"] = "Active" }),
                 };
-                http.PostAsync(new Uri(phone.ServerUri, "WebServices-0.0.1-SNAPSHOT/api/CareClientMedicationListInformationWS/addClientMedications"),
-                    new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+                (await http.PostAsync(new Uri(phone.ServerUri, "WebServices-0.0.1-SNAPSHOT/api/CareClientMedicationListInformationWS/addClientMedications"),
+                    new StringContent(body.ToString(), Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
 
                 phone.Run("tap Medication Profile");
                 var saved = Saved(phone, "Medication_Profile.pdf");
@@ -127,7 +128,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
+        public async Task J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
         {
             using (var phone = Reports(data))
             using (var http = new HttpClient())
@@ -150,7 +151,7 @@ namespace QualaVio.Tests
 
                 // the browser fetches the PDF: the blob store serves what the phone uploaded
                 var file = Path.Combine(data, "opened.pdf");
-                File.WriteAllBytes(file, http.GetByteArrayAsync(new Uri(phone.ServerUri, new Uri(url).AbsolutePath)).Result);
+                File.WriteAllBytes(file, await http.GetByteArrayAsync(new Uri(phone.ServerUri, new Uri(url).AbsolutePath)));
                 var text = PdfText(file);
                 foreach (var drawn in new[] { "Appendix L", "Lee, Ann", "04-12-1941", "I hereby request and authorize: Sunrise Home Care" })
                     Assert.Contains(drawn, text);
