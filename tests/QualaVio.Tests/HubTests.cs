@@ -270,6 +270,16 @@ namespace QualaVio.Tests
             phone.Run("back", "tap Advance Directives", "wait 1");
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] I decline to give Home Care agency a copy of my Advance Directive. (tap)"));
             Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("[Label] DNR (tap)"));
+
+            // the discharge plan, its first preference listed among the past preferences
+            phone.Run("back", "tap Discharge", "wait 1", "tap Family", "type entrySpecific Daughter nearby", "tap Good", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Discharge", "wait 1");
+            Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Family (tap)"));
+            phone.Expect("[Entry entrySpecific] \"Daughter nearby\"");
+            phone.Run("tap Past Preferences", "wait 1");
+            Assert.Equal("[Label] Family", After("[Label] First Arrangment Preference:"));
+            Assert.Equal("[Label] Daughter nearby", After("[Label] First Specific Preference:"));
         }
 
         [Fact]
