@@ -25,8 +25,9 @@ namespace QualaVio.Tests
         /// <summary>A phone on the data folder (null: a fresh one), booted: past the splash.</summary>
         public static Phone Start(string data = null)
         {
-            // a new start is a new process: the lock flag the last phone's OnStop left set goes with the old one
+            // a new start is a new process: the statics the last phone left set (the lock flag of its OnStop, the badge count) go with the old one
             QualaVio.Views.LockScreen.PinAuthPage.isLocked = false;
+            QualaVio.App.bagdgeNo = 0;
             var phone = Phone.Create(data ?? NewData());
             // and the app's local store (a static) opens in this phone's data folder
             typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
