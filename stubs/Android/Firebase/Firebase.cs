@@ -1,6 +1,6 @@
 // Stand-in for Firebase (Xamarin.Firebase.Common, Iid, Messaging): FirebaseApp.InitializeApp, the
 // instance id and its token (made once per device data folder, kept in `firebase.json` there; a
-// deleted instance id gets a new token at its next read), and the messaging service the device delivers
+// deleted instance id gets a new token at its next read; a new token reaches the app's services), and the messaging service the device delivers
 // push messages to (FirebaseMessagingService.Deliver, the device's `push`).
 using System;
 using System.Collections.Generic;
@@ -24,7 +24,12 @@ namespace Firebase
 
         public static FirebaseApp Instance => instance;
 
-        public static FirebaseApp InitializeApp(Context context) => instance ?? (instance = new FirebaseApp(context));
+        /// <summary>Firebase's auto-init: the first start makes the app's token (and announces it to its services).</summary>
+        public static FirebaseApp InitializeApp(Context context)
+        {
+            _ = Firebase.Iid.FirebaseInstanceId.Instance.Token;
+            return instance ?? (instance = new FirebaseApp(context));
+        }
     }
 }
 
@@ -40,15 +45,34 @@ namespace Firebase.Iid
         /// <summary>The instance id, made at first use.</summary>
         public string Id => Value("id", () => Guid.NewGuid().ToString("N").Substring(0, 11));
 
-        /// <summary>The registration token the backend sends pushes to.</summary>
-        public string Token => Value("token", () => Id + ":APA91b" + Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N"));
+        /// <summary>
+        /// The registration token the backend sends pushes to. A token made anew reaches the app's services
+        /// (OnTokenRefresh, OnNewToken) on a worker thread, as Firebase announces a new token.
+        /// </summary>
+        public string Token
+        {
+            get
+            {
+                var token = Value("token", () => Id + ":APA91b" + Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N"), out var made);
+                if (made)
+                    System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        FirebaseInstanceIdService.Refresh();
+                        Firebase.Messaging.FirebaseMessagingService.DeliverNewToken(token);
+                    });
+                return token;
+            }
+        }
 
-        string Value(string key, Func<string> make)
+        string Value(string key, Func<string> make) => Value(key, make, out _);
+
+        string Value(string key, Func<string> make, out bool made)
         {
             lock (store)
             {
                 var value = store.Get<string>(key, null);
-                if (string.IsNullOrEmpty(value))
+                made = string.IsNullOrEmpty(value);
+                if (made)
                 {
                     value = make();
                     store.Set(key, value);
@@ -69,6 +93,16 @@ namespace Firebase.Iid
     {
         public virtual void OnTokenRefresh()
         {
+        }
+
+        /// <summary>A new token: the app's [Service] deriving from this class gets OnTokenRefresh.</summary>
+        internal static void Refresh()
+        {
+            var service = Firebase.Messaging.FirebaseMessagingService.Create<FirebaseInstanceIdService>();
+            if (service == null)
+                return;
+            service.OnCreate();
+            service.OnTokenRefresh();
         }
     }
 }
@@ -112,17 +146,19 @@ namespace Firebase.Messaging
             return true;
         }
 
-        static FirebaseMessagingService Create()
+        static FirebaseMessagingService Create() => Create<FirebaseMessagingService>();
+
+        internal static T Create<T>() where T : Service
         {
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] types;
                 try { types = assembly.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                var type = types.FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract
-                    && t != typeof(FirebaseMessagingService) && t.GetCustomAttribute<ServiceAttribute>() != null);
+                var type = types.FirstOrDefault(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract
+                    && t != typeof(T) && t.GetCustomAttribute<ServiceAttribute>() != null);
                 if (type != null)
-                    return (FirebaseMessagingService)Activator.CreateInstance(type);
+                    return (T)Activator.CreateInstance(type);
             }
             return null;
         }
