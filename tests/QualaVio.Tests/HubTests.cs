@@ -24,11 +24,10 @@ namespace QualaVio.Tests
 
         static string Today => DateTime.Today.ToString("yyyy-MM-dd");
 
-        /// <summary>Logged in; a new phone is a new process: the statics the ticks live in start afresh (the local store in this data folder).</summary>
+        /// <summary>Logged in; a new phone is a new process: the static the ticks are kept in starts afresh (DeviceTest opens the local store in this data folder).</summary>
         Phone Home()
         {
             phone = DeviceTest.LoggedIn(data);
-            typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
             QualaVio.Views.Assessments.AssessmentsView.AllTabsList = new System.Collections.Generic.List<QualaVio.Models.OtherModels.AddCheckTabs>();
             return phone;
         }

@@ -1,7 +1,7 @@
 // Stand-in for what Android reads from the installed APK: the head's manifest (package, versionName,
 // versionCode) and its resource values (strings), which the head project embeds in its assembly as
-// `AndroidManifest.xml` and `Resources/values/*.xml`. Without them (the head not built), the values
-// of StandIn.Device.InstalledApp.
+// `AndroidManifest.xml` and `Resources/values/*.xml`. The package and versionName are
+// StandIn.Device.InstalledApp's, which reads the same manifest (else the entry assembly's).
 using System;
 using System.IO;
 using System.Linq;
@@ -27,16 +27,9 @@ namespace Android.Content.PM
 
         static XElement Manifest => manifest ?? (manifest = Read(Head(), "AndroidManifest.xml")?.Root);
 
-        public static string Package => (string)Manifest?.Attribute("package") ?? StandIn.Device.InstalledApp.Package;
+        public static string Package => StandIn.Device.InstalledApp.Package;
 
-        public static string VersionName
-        {
-            get
-            {
-                var m = Manifest;
-                return m == null ? StandIn.Device.InstalledApp.Version : (string)m.Attribute(AndroidNs + "versionName");
-            }
-        }
+        public static string VersionName => StandIn.Device.InstalledApp.Version;
 
         public static long VersionCode => long.TryParse((string)Manifest?.Attribute(AndroidNs + "versionCode"), out var code) ? code : 0;
 
