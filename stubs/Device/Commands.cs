@@ -1,7 +1,8 @@
 // The device's commands (PLAN.md, "The device"): show, tap, type, enter, pick, check, date, time, item,
 // sign, answer, back, menu, tab, photo, push, notification tap, location, device, idle, wait, expect; and
 // launch (start the app again after it closed), help, quit. Elements are named by x:Name (or the page's
-// field), or by their text or placeholder; `"quoted words"` keep spaces together. Item numbers count from 1.
+// field), or by their text or placeholder, or by an address: `Yes#3` the third match, `CheckBox#2` the second
+// check box (Ui.Resolve); `"quoted words"` keep spaces together. Item numbers count from 1.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,6 +40,8 @@ idle <seconds>                the app goes to background for that long
 wait <seconds>                let timers and calls run
 expect <text>                 fail (exit 1) unless the text is on the screen
                               ({otp} in a command: the code of the last SMS; {otp1}..{otp6}: its digits)
+                              (<name or text>#n: the n-th match, e.g. Yes#3; <kind>#n: the n-th control of that kind,
+                              e.g. CheckBox#3; show prints them where a name or text repeats or is missing)
 launch                        start the app again after it closed
 quit                          leave";
 
@@ -46,7 +49,7 @@ quit                          leave";
         /// Interactive input goes on after a failed command; a script stops there (exit 2; 1 for expect).</summary>
         public int Run(TextReader input, bool interactive, bool echo)
         {
-            Say(Show());
+            Say(Show(true, true));
             string line;
             while ((line = input.ReadLine()) != null)
             {
@@ -66,7 +69,7 @@ quit                          leave";
                 catch (ExpectationFailed e)
                 {
                     Say("EXPECT FAILED: " + e.Message);
-                    Say(Show(false).TrimEnd());
+                    Say(Show(false, true).TrimEnd());
                     if (!interactive)
                         return 1;
                 }
@@ -97,7 +100,7 @@ quit                          leave";
             switch (verb)
             {
                 case "show":
-                    return Show();
+                    return Show(true, true);
                 case "help":
                     return Help;
                 case "dump":
@@ -258,10 +261,14 @@ quit                          leave";
 
         static string Norm(string s) => (s ?? "").Replace("\r", "").Replace("\n", " ").Trim();
 
-        /// <summary>The first node (tree order) that accept takes and whose name, else text or placeholder, is target
-        /// (case-insensitive); else whose text contains it.</summary>
+        /// <summary>The node an address names (`Yes#3`, `CheckBox#2`: Ui.Resolve) if accept takes it; else the first node
+        /// (tree order) that accept takes and whose name, else text or placeholder, is target (case-insensitive); else
+        /// whose text contains it.</summary>
         static Node Find(Sight view, string target, Func<Element, bool> accept)
         {
+            var addressed = Ui.Resolve(view.Nodes, view.Names, target);
+            if (addressed != null)
+                return accept(addressed.Element) ? addressed : null;
             var candidates = view.Nodes.Where(n => accept(n.Element)).ToList();
             var t = Norm(target);
             if (t.Length == 0)
@@ -274,13 +281,7 @@ quit                          leave";
                                                   Norm(Ui.PlaceholderOf(n.Element)).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
-        static string ImageText(Element e)
-        {
-            var source = e is Image i ? i.Source : e is ImageButton b ? b.Source : e is ToolbarItem ti ? ti.IconImageSource : null;
-            if (source == null)
-                return null;
-            return Path.GetFileNameWithoutExtension(Ui.SourceText(source));
-        }
+        static string ImageText(Element e) => Ui.ImageName(e);
 
         /// <summary>Splits the words into a target (the longest leading words that name an element) and the rest.</summary>
         static (Node, string) Split(Sight view, List<string> args, Func<Element, bool> accept, bool valueRequired)
@@ -641,12 +642,13 @@ quit                          leave";
         string Dump()
         {
             var view = Look(true);
+            var names = Ui.Addressed(view.Nodes, view.Names);
             var sb = new StringBuilder();
             foreach (var page in view.Chain)
                 sb.AppendLine("page " + page.GetType().FullName + " \"" + page.Title + "\"");
             foreach (var node in view.Nodes)
                 sb.AppendLine(new string(' ', node.Depth * 2) + node.Element.GetType().Name +
-                              (Ui.NameOf(node.Element, view.Names) is string name ? " " + name : "") +
+                              (Ui.NameOf(node.Element, names) is string name ? " " + name : "") +
                               (Ui.TextOf(node.Element) is string text && text.Length > 0 ? " \"" + Norm(text) + "\"" : "") +
                               (node.List != null ? " (item " + (node.ItemIndex + 1) + ")" : ""));
             return sb.ToString();

@@ -266,9 +266,13 @@ namespace QualaVio.Device
         // ---- the screen ----
 
         /// <summary>The screen: pages and elements, open dialogs, then the events since the last shown screen.</summary>
-        public string Show(bool consume = true)
+        public string Show(bool consume = true) => Show(consume, false);
+
+        /// <summary>The screen; with addresses, as the device prints it: the address of each control whose name repeats
+        /// or is missing (Screen.Render).</summary>
+        public string Show(bool consume, bool addresses)
         {
-            var text = Activity == null ? "== (home screen: the app is closed) ==" + Environment.NewLine : OnUi(Screen.Render);
+            var text = Activity == null ? "== (home screen: the app is closed) ==" + Environment.NewLine : OnUi(() => Screen.Render(addresses));
             var events = consume ? Tee.Take() : Tee.Peek();
             foreach (var e in events)
                 text += e + Environment.NewLine;

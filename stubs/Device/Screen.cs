@@ -1,7 +1,8 @@
 // The phone's screen as text: the shown page's title and type, each visible element on one line in tree
 // order (`[Entry phoneEntry] "5551234567" (Mobile number)`, `[Button] CONTINUE`, `[List lstClients] 2 items:
 // Ann Lee | Bob Roy`), the open alert, and what happened outside the app since the last screen (toasts,
-// notifications, started activities, saved files). Built on the UI thread.
+// notifications, started activities, saved files); the device's `show` also tags a control whose name repeats or
+// is missing with its address (`[Label Yes#3]`, `[CheckBox#2]`). Built on the UI thread.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +16,11 @@ namespace QualaVio.Device
     public static class Screen
     {
         /// <summary>The screen of what is shown now, without the outside events.</summary>
-        public static string Render()
+        public static string Render() => Render(false);
+
+        /// <summary>The screen; with addresses, a control whose name repeats or is missing is tagged with its address
+        /// (`[Label Yes#3]`, `[CheckBox#2]`), numbered over the nodes the commands look at (the page, its toolbar, the open menu).</summary>
+        public static string Render(bool addresses)
         {
             var sb = new StringBuilder();
             var chain = HeadlessPlatform.ShownPages.ToList();
@@ -26,6 +31,16 @@ namespace QualaVio.Device
                 return sb.ToString();
             }
             var names = Ui.Names(chain);
+            var menu = chain.OfType<MasterDetailPage>().LastOrDefault();
+            if (addresses)
+            {
+                var nodes = Ui.Walk(leaf).ToList();
+                foreach (var page in chain.AsEnumerable().Reverse())
+                    nodes.AddRange(page.ToolbarItems.Select(item => new Node(item, 0)));
+                if (menu != null && menu.IsPresented && menu.Master != null)
+                    nodes.AddRange(Ui.Walk(menu.Master));
+                names = Ui.Addressed(nodes, names);
+            }
             var title = string.IsNullOrEmpty(leaf.Title) ? chain.Where(p => !IsMenu(p, chain)).Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "" : leaf.Title;
             sb.AppendLine("== " + (string.IsNullOrEmpty(title) ? "" : title + " ") + "(" + leaf.GetType().Name + ") ==");
 
@@ -44,7 +59,6 @@ namespace QualaVio.Device
                         sb.AppendLine(line);
                 }
 
-            var menu = chain.OfType<MasterDetailPage>().LastOrDefault();
             if (menu != null && menu.IsPresented && menu.Master != null)
             {
                 sb.AppendLine("-- menu --");
@@ -82,6 +96,8 @@ namespace QualaVio.Device
         static string Tag(Element e, string kind, Dictionary<object, string> names)
         {
             var name = Ui.NameOf(e, names);
+            if (name != null && name.StartsWith(kind + "#", StringComparison.Ordinal))
+                return "[" + name + "]";
             return "[" + kind + (string.IsNullOrEmpty(name) ? "" : " " + name) + "]";
         }
 

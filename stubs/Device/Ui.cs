@@ -1,6 +1,7 @@
 // The phone's view of the screen: walks the shown pages' elements in tree order (visible ones only), names
 // them (x:Name from the page's fields or the XAML name scope, else StyleId/AutomationId), tells their text,
-// and builds the items of lists (ListView cells, CollectionView item views) as the platform would.
+// builds the items of lists (ListView cells, CollectionView item views) as the platform would, and gives the
+// controls whose name repeats or is missing an address (`Yes#3`, `CheckBox#2`) that the commands take.
 // Runs on the UI thread.
 using System;
 using System.Collections;
@@ -324,6 +325,151 @@ namespace QualaVio.Device
         {
             var ns = e.GetType().Namespace ?? "";
             return ns.StartsWith("Syncfusion", StringComparison.Ordinal) || ns.StartsWith("SignaturePad", StringComparison.Ordinal);
+        }
+
+        // ---- addresses: the n-th match (`Yes#3`, `lblName#2`) and an unnamed control by kind and position (`CheckBox#3`) ----
+
+        /// <summary>The element's kind as the screen tags it (`[Image]`, `[List]`, `[SignaturePad]`...); a layout's type name.</summary>
+        public static string Kind(Element e)
+        {
+            switch (e)
+            {
+                case ToolbarItem _: return "ToolbarItem";
+                case Label _: return "Label";
+                case Button _: return "Button";
+                case ImageButton _: return "ImageButton";
+                case Image _: return "Image";
+                case Entry _: return "Entry";
+                case Editor _: return "Editor";
+                case SearchBar _: return "SearchBar";
+                case Picker _: return "Picker";
+                case DatePicker _: return "DatePicker";
+                case TimePicker _: return "TimePicker";
+                case CheckBox _: return "CheckBox";
+                case Switch _: return "Switch";
+                case RadioButton _: return "RadioButton";
+                case Slider _: return "Slider";
+                case Stepper _: return "Stepper";
+                case ActivityIndicator _: return "Busy";
+                case ProgressBar _: return "Progress";
+                case WebView _: return "WebView";
+                case ListView _: case ItemsView _: return "List";
+                case TextCell _: return "Cell";
+                case SwitchCell _: return "SwitchCell";
+                case EntryCell _: return "EntryCell";
+            }
+            switch (e.GetType().Name)
+            {
+                case "SignaturePadView": return "SignaturePad";
+                case "SfSchedule": return "Schedule";
+            }
+            return e.GetType().Name;
+        }
+
+        static bool Same(string a, string b) => string.Equals(Clean(a), Clean(b), StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(Clean(a));
+
+        static string Clean(string s) => (s ?? "").Replace("\r", "").Replace("\n", " ").Trim();
+
+        /// <summary>An image's (image button's, toolbar icon's) file name without extension, else null.</summary>
+        public static string ImageName(Element e)
+        {
+            var source = e is Image i ? i.Source : e is ImageButton b ? b.Source : e is ToolbarItem ti ? ti.IconImageSource : null;
+            return source == null ? null : System.IO.Path.GetFileNameWithoutExtension(SourceText(source));
+        }
+
+        /// <summary>The element reads the text (its text or placeholder).</summary>
+        static bool Reads(Element e, string text) => Same(TextOf(e), text) || Same(PlaceholderOf(e), text);
+
+        static bool IsKind(Element e, string kind) => Same(Kind(e), kind) || Same(e.GetType().Name, kind);
+
+        /// <summary>Shown: neither it nor a parent is hidden.</summary>
+        static bool Shown(Element e)
+        {
+            for (; e != null && !(e is Page); e = e.Parent)
+                if (!IsVisible(e))
+                    return false;
+            return true;
+        }
+
+        /// <summary>Something a command acts on: tapped, typed into, picked, checked, a list or a signature pad.</summary>
+        static bool Acts(Element e) =>
+            Tapping.TapTarget(e) != null || e is InputView || e is Picker || e is DatePicker || e is TimePicker || e is CheckBox ||
+            e is Switch || e is RadioButton || e is SwitchCell || e is EntryCell || e is ListView || e is ItemsView || IsThirdParty(e);
+
+        /// <summary>
+        /// The node an address names, among the shown nodes: `<name or text>#n`, the n-th element of that name, else
+        /// the n-th that reads that text, else the n-th image of that file (`printer#2`); else `<kind>#n`, the n-th of
+        /// that kind. Null when target is no address.
+        /// </summary>
+        public static Node Resolve(IList<Node> nodes, Dictionary<object, string> names, string target)
+        {
+            var m = System.Text.RegularExpressions.Regex.Match(Clean(target), @"^(.+)#(\d+)$");
+            if (!m.Success || !int.TryParse(m.Groups[2].Value, out var n) || n < 1)
+                return null;
+            var word = Clean(m.Groups[1].Value);
+            var shown = nodes.Where(x => Shown(x.Element)).ToList();
+            Node Nth(Func<Element, bool> match)
+            {
+                var found = shown.Where(x => match(x.Element)).ToList();
+                return found.Count >= n ? found[n - 1] : null;
+            }
+            return Nth(e => Same(NameOf(e, names), word)) ?? Nth(e => Reads(e, word)) ?? Nth(e => Same(ImageName(e), word)) ?? Nth(e => IsKind(e, word));
+        }
+
+        /// <summary>
+        /// The names with the address of each control whose name repeats (`lblName#2`) or that has none: the n-th of
+        /// its text where the text repeats (`Yes#3`), else its kind and position (`CheckBox#3`). Resolve finds them.
+        /// </summary>
+        public static Dictionary<object, string> Addressed(IList<Node> nodes, Dictionary<object, string> names)
+        {
+            var result = new Dictionary<object, string>(names, ReferenceEqualityComparer.Instance);
+            var shown = nodes.Where(x => Shown(x.Element)).Select(x => x.Element).ToList();
+            // who bears each name, reads each text, is of each kind (in order), each worked out once
+            var byName = new Dictionary<string, List<Element>>();
+            var byText = new Dictionary<string, List<Element>>();
+            var byKind = new Dictionary<string, List<Element>>();
+            void Add(Dictionary<string, List<Element>> map, string key, Element e)
+            {
+                key = Clean(key).ToLowerInvariant();
+                if (key.Length == 0)
+                    return;
+                if (!map.TryGetValue(key, out var list))
+                    map[key] = list = new List<Element>();
+                if (list.LastOrDefault() != e)
+                    list.Add(e);
+            }
+            foreach (var e in shown)
+            {
+                Add(byName, NameOf(e, names), e);
+                Add(byText, TextOf(e), e);
+                Add(byText, PlaceholderOf(e), e);
+                Add(byKind, Kind(e), e);
+                Add(byKind, e.GetType().Name, e);
+            }
+            List<Element> Of(Dictionary<string, List<Element>> map, string key) =>
+                map.TryGetValue(Clean(key).ToLowerInvariant(), out var list) ? list : new List<Element>();
+            foreach (var e in shown)
+            {
+                if (!Acts(e))
+                    continue;
+                var name = NameOf(e, names);
+                if (!string.IsNullOrEmpty(name))
+                {
+                    if (Of(byName, name).Count > 1)
+                        result[e] = name + "#" + (Of(byName, name).IndexOf(e) + 1);
+                    continue;
+                }
+                // an input's own text changes as it is typed into, an image's with its state: not an address
+                var text = Clean(e is InputView || e is Picker || e is DatePicker || e is TimePicker ? PlaceholderOf(e) : TextOf(e) ?? PlaceholderOf(e));
+                if (text.Length > 0 && text.Length <= 40 && text.IndexOfAny(new[] { '"', '#' }) < 0 && Of(byName, text).Count == 0)
+                {
+                    if (Of(byText, text).Count > 1)
+                        result[e] = text + "#" + (Of(byText, text).IndexOf(e) + 1);
+                    continue;
+                }
+                result[e] = Kind(e) + "#" + (Of(byKind, Kind(e)).IndexOf(e) + 1);
+            }
+            return result;
         }
     }
 }

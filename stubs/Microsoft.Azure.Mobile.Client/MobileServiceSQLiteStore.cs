@@ -101,7 +101,9 @@ namespace Microsoft.WindowsAzure.MobileServices.SQLiteStore
             {
                 throw new ArgumentException("The item must have an id to be updated.", nameof(item));
             }
-            Write(table, item, "INSERT OR REPLACE");
+            // an upsert: a row kept in place (its rowid, and so its position in reads), a new one added
+            var set = string.Join(", ", table.Columns.Where(c => c != table.IdColumn).Select(c => $"{Quote(c.Name)} = excluded.{Quote(c.Name)}"));
+            Write(table, item, "INSERT", $" ON CONFLICT({Quote(table.IdColumn.Name)}) DO " + (set == "" ? "NOTHING" : "UPDATE SET " + set));
         }
 
         internal void Delete<T>(T item)
@@ -135,11 +137,11 @@ namespace Microsoft.WindowsAzure.MobileServices.SQLiteStore
             return rows.Select(r => JObject.Parse(r).ToObject<T>(Serializer)).ToList();
         }
 
-        private void Write(TableDefinition table, object item, string verb)
+        private void Write(TableDefinition table, object item, string verb, string onConflict = "")
         {
             var json = JObject.FromObject(item, Serializer);
             var values = table.Columns.Select(c => ColumnValue(c, json[c.Name])).ToArray();
-            var sql = $"{verb} INTO {Quote(table.Name)} ({string.Join(", ", table.Columns.Select(c => Quote(c.Name)))}) VALUES ({string.Join(", ", table.Columns.Select(c => "?"))})";
+            var sql = $"{verb} INTO {Quote(table.Name)} ({string.Join(", ", table.Columns.Select(c => Quote(c.Name)))}) VALUES ({string.Join(", ", table.Columns.Select(c => "?"))}){onConflict}";
             lock (sync)
             {
                 connection.Execute(sql, values);

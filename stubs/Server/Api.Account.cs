@@ -1,5 +1,7 @@
 // Stand-in for the app's backend: sign-in by mobile number and OTP (the SMS is printed on the console),
-// the employee's agencies, profile and the dashboard counters.
+// the employee's agencies (the employee has its own uuid in each), profile, the email check (a new email
+// stays unverified until the link of its mail, printed on the console, is opened) and the dashboard
+// counters of the chosen agency.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,7 +42,7 @@ namespace QualaVio.Server
             rules["CaregiverContactInformation/checkIsCgEmailVerified"] = req =>
             {
                 var e = EmployeeByEmail(Store.Get(req, "email"));
-                if (e == null)
+                if (e == null || !EmailVerified(e))
                     return Code("104", "Email not verified");
                 var r = Ok("Email verified");
                 r.Body["oldMobileNo"] = Store.Get(e, "mobilePhone");
@@ -49,8 +51,8 @@ namespace QualaVio.Server
             };
             rules["CaregiverSummaryWS/getAssessorSummary"] = Summary;
             rules["Employees/getAssessorList"] = req => ListReply("employeeList", Employees
-                .Where(e => Locations(e).Contains(Store.Get(req, "clientLocationId")))
-                .Select(e => new JObject { ["FirstName"] = Store.Get(e, "firstName"), ["LastName"] = Store.Get(e, "lastName"), ["UUID"] = Store.Get(e, "uuid") }));
+                .SelectMany(e => Agencies(e).Where(x => Store.Eq(Store.Get(x.agency, "ClientLocationId"), Store.Get(req, "clientLocationId"))).Take(1)
+                    .Select(x => new JObject { ["FirstName"] = Store.Get(e, "firstName"), ["LastName"] = Store.Get(e, "lastName"), ["UUID"] = UuidIn(e, x.link) })));
         }
 
         // ---- employees and agencies ----
@@ -69,8 +71,13 @@ namespace QualaVio.Server
         JObject EmployeeByEmail(string email) =>
             string.IsNullOrWhiteSpace(email) ? null : Employees.FirstOrDefault(e => Store.Eq(Store.Get(e, "email"), email.Trim()));
 
+        /// <summary>The employee whose own uuid, or uuid in one of its agencies, this is.</summary>
         JObject EmployeeByUuid(string uuid) =>
-            string.IsNullOrWhiteSpace(uuid) ? null : Employees.FirstOrDefault(e => Store.Eq(Store.Get(e, "uuid"), uuid));
+            string.IsNullOrWhiteSpace(uuid) ? null : Employees.FirstOrDefault(e => Store.Eq(Store.Get(e, "uuid"), uuid)
+                || (e["agencies"] as JArray ?? new JArray()).OfType<JObject>().Any(l => Store.Eq(Store.Get(l, "UUID"), uuid)));
+
+        /// <summary>The employee's uuid in an agency: the link's UUID, else the employee's own.</summary>
+        static string UuidIn(JObject employee, JObject link) => Store.Get(link, "UUID") != "" ? Store.Get(link, "UUID") : Store.Get(employee, "uuid");
 
         JObject Agency(string agencyUuid) =>
             store.Records("agencies").OfType<JObject>().FirstOrDefault(a => Store.Eq(Store.Get(a, "agencyUUID"), agencyUuid));
@@ -80,10 +87,6 @@ namespace QualaVio.Server
             employee?["agencies"] is JArray links
                 ? links.OfType<JObject>().Select(l => (l, Agency(Store.Get(l, "agencyUUID")))).Where(x => x.Item2 != null)
                 : Enumerable.Empty<(JObject, JObject)>();
-
-        /// <summary>The ClientLocationIds of the employee's agencies.</summary>
-        HashSet<string> Locations(JObject employee) =>
-            new HashSet<string>(Agencies(employee).Select(x => Store.Get(x.agency, "ClientLocationId")), StringComparer.OrdinalIgnoreCase);
 
         // ---- sign-in ----
 
@@ -120,7 +123,7 @@ namespace QualaVio.Server
                 r.Body[f] = Store.Get(employee, f);
             r.Body["addressLine"] = Store.Get(employee, "addressLine");
             r.Body["emailStatus"] = Store.Get(employee, "email") != "" ? "1" : "0";
-            r.Body["isMailVerified"] = "yes";
+            r.Body["isMailVerified"] = EmailVerified(employee) ? "yes" : "no";
             r.Body["isConnectedWithAnyAgency"] = Agencies(employee).Any() ? "yes" : "no";
             r.Body["profileAccess"] = true;
             return r;
@@ -136,7 +139,7 @@ namespace QualaVio.Server
                 ["Name"] = Store.Get(employee, "firstName"),
                 ["ClientLocationId"] = Store.Get(x.agency, "ClientLocationId"),
                 ["CompanyName"] = Store.Get(x.agency, "CompanyName"),
-                ["UUID"] = Store.Get(employee, "uuid"),
+                ["UUID"] = UuidIn(employee, x.link),
                 ["agencyUUID"] = Store.Get(x.agency, "agencyUUID"),
                 ["Identifier"] = Store.Get(x.link, "Identifier"),
                 ["type"] = Store.Get(x.link, "type"),
@@ -150,7 +153,7 @@ namespace QualaVio.Server
                 ["companyName"] = Store.Get(x.agency, "CompanyName"),
                 ["imageUrl"] = Store.Get(x.agency, "logoImage"),
                 ["clientId"] = Store.Get(x.agency, "agencyUUID"),
-                ["employeeUid"] = Store.Get(employee, "uuid"),
+                ["employeeUid"] = UuidIn(employee, x.link),
                 ["clientIdentifier"] = Store.Get(x.agency, "Identifier"),
                 ["employeeIdentifier"] = Store.Get(x.link, "Identifier"),
                 ["contactNo"] = Store.Get(x.agency, "contactNo"),
@@ -167,9 +170,10 @@ namespace QualaVio.Server
             var e = EmployeeByUuid(Store.Get(req, "uuid")) ?? EmployeeByUuid(Store.Get(req, "loginUUID"));
             if (e == null)
                 return Code("104", "Employee not found");
-            foreach (var f in new[] { "firstName", "lastName", "email" })
+            foreach (var f in new[] { "firstName", "lastName" })
                 if (Store.Get(req, f) != "")
                     e[f] = Store.Get(req, f);
+            SetEmail(e, Store.Get(req, "email").Trim());
             if (Store.Get(req, "imgUrl") != "")
                 e["imgURL"] = Store.Get(req, "imgUrl");
             return Ok("Profile updated");
@@ -186,7 +190,7 @@ namespace QualaVio.Server
             if (other != null && other != e)
                 return Code("109", "Email already used");
             string oldMobile = Store.Get(e, "mobilePhone");
-            e["email"] = email;
+            SetEmail(e, email);
             foreach (var f in new[] { "firstName", "lastName", "address", "addressLine", "city", "postalCode", "country" })
                 if (Store.Get(req, f) != "")
                     e[f] = Store.Get(req, f);
@@ -198,19 +202,54 @@ namespace QualaVio.Server
             return r;
         }
 
+        // ---- email verification ----
+
+        /// <summary>The server's address (http://127.0.0.1:port), for the links it mails.</summary>
+        public string BaseUrl { get; set; }
+
+        static bool EmailVerified(JObject e) => Store.Get(e, "email") != "" && Store.Eq(Store.Get(e, "emailVerified"), "yes");
+
+        /// <summary>A new email (not the one on record) is unverified; its mail (printed) holds the link that verifies it.</summary>
+        void SetEmail(JObject e, string email)
+        {
+            if (email == "" || Store.Eq(Store.Get(e, "email"), email))
+                return;
+            string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+            e["email"] = email;
+            e["emailVerified"] = "no";
+            e["emailToken"] = token;
+            Console.WriteLine("EMAIL to " + email + ": verify at " + BaseUrl + "/verify-email?token=" + token);
+        }
+
+        /// <summary>Opening the mail's link (GET /verify-email?token=...): the email it was sent to is verified.</summary>
+        public string VerifyEmail(string token)
+        {
+            lock (store.Sync)
+            {
+                var e = string.IsNullOrWhiteSpace(token) ? null : Employees.FirstOrDefault(x => Store.Eq(Store.Get(x, "emailToken"), token));
+                if (e == null)
+                    return null;
+                e["emailVerified"] = "yes";
+                e.Remove("emailToken");
+                store.Save();
+                return "Your email " + Store.Get(e, "email") + " is verified.";
+            }
+        }
+
         // ---- dashboard ----
 
-        /// <summary>The dashboard counters of the employee (uuid) on a day (date), from the stored data.</summary>
+        /// <summary>The dashboard counters of the employee in one agency (uuid: its uuid there) on a day (date), from that agency's data.</summary>
         Reply Summary(JObject req)
         {
-            var e = EmployeeByUuid(Store.Get(req, "uuid"));
-            if (e == null)
+            string uuid = Store.Get(req, "uuid");
+            var e = EmployeeByUuid(uuid);
+            var chosen = Agencies(e).FirstOrDefault(x => Store.Eq(UuidIn(e, x.link), uuid));
+            if (chosen.agency == null)
                 return ListReply("dataList", new JObject[0]);
-            string uuid = Store.Get(e, "uuid");
             var day = (Dates.Parse(Store.Get(req, "date")) ?? DateTime.Today).Date;
-            var locations = Locations(e);
+            string location = Store.Get(chosen.agency, "ClientLocationId");
             int InAgency(string collection) => store.Records(collection).OfType<JObject>()
-                .Count(r => locations.Contains(Store.Get(r, "clientLocationId")) && !Store.Eq(Store.Get(r, "status"), "Inactive"));
+                .Count(r => Store.Eq(Store.Get(r, "clientLocationId"), location) && !Store.Eq(Store.Get(r, "status"), "Inactive"));
             var shifts = ShiftsOf(uuid).Where(s => !Store.Eq(Store.Get(s, "status"), "Cancel")).ToList();
             var coming = shifts.Where(s => ShiftDay(s) >= day && !Store.Eq(Store.Get(s, "status"), "Complete")).ToList();
             double scheduled = shifts.Where(s => ShiftDay(s) == day).Sum(s => (ShiftEnd(s) - ShiftStart(s)).TotalHours);
@@ -221,7 +260,7 @@ namespace QualaVio.Server
             {
                 ["openShiftCount"] = coming.Count(IsOpen).ToString(),
                 ["upcomingShiftCount"] = coming.Count.ToString(),
-                ["unreadMessageCount"] = Inbox(e).Count(m => !IsViewed(m)).ToString(),
+                ["unreadMessageCount"] = Inbox(e).Count(m => Store.Eq(Store.Get(m, "toIdentifier"), Store.Get(chosen.link, "Identifier")) && !IsViewed(m)).ToString(),
                 ["newRemindersCount"] = RemindersOf(uuid).Count(t => IsPending(t) && (Dates.Parse(Store.Get(t, "CreatedOn")) ?? day).Date <= day).ToString(),
                 ["scheduleHour"] = scheduled.ToString("0.##", CultureInfo.InvariantCulture),
                 ["actualHour"] = actual.ToString("0.##", CultureInfo.InvariantCulture),

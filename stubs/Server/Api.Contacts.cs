@@ -1,7 +1,8 @@
 // Stand-in for the app's backend: the contacts area (clients, caregivers, prospects). A client's card
 // (its addresses, other contacts and plans of care), the interaction categories of an agency, the
 // interactions logged with clients, caregivers and prospects as the records pages show them (who logged
-// them, when, with whom, the category's name), and the counties near a ZIP code.
+// them, when, with whom, the category's name), the prospects list under the names its rows bind (EmailId,
+// HomePhone), and the counties near a ZIP code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +27,17 @@ namespace QualaVio.Server
             rules["CareGiverInteractionWS/getCareGiverInteractionByNotesApp"] = req => Interactions("CareGiverInteractionWS", "getCareGiverInteractionByNotesApp", req, "caregivers", "careGiverUUID", "Caregiver");
             rules["ProspactNewContact/getProspectInteractionFromNotesApp"] = req => Interactions("ProspactNewContact", "getProspectInteractionFromNotesApp", req, "prospects", "uuid", "Prospect");
             rules["CaregiverContactInformation/getCountyFromZipCodeForNotes"] = Counties;
+            var prospects = rules["ProspactNewContact/getProspactNewContactListForNotes"];
+            rules["ProspactNewContact/getProspactNewContactListForNotes"] = req =>
+            {
+                var r = prospects(req);
+                foreach (var p in (r.Body["list"] as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    p["EmailId"] = Store.Get(p, "email");
+                    p["HomePhone"] = Store.Get(p, "homePhone");
+                }
+                return r;
+            };
         }
 
         /// <summary>The client card: the client's address and phone, the other contacts stored for it and its plans of care.</summary>
@@ -83,7 +95,7 @@ namespace QualaVio.Server
             var list = reply.Body[spec.Array] as JArray ?? new JArray();
             foreach (var i in list.OfType<JObject>())
             {
-                var creator = store.Records("employees").OfType<JObject>().FirstOrDefault(e => Store.Eq(Store.Get(e, "uuid"), Store.Get(i, "createdBy")));
+                var creator = EmployeeByUuid(Store.Get(i, "createdBy"));
                 if (creator != null)
                     i["createdBy"] = (Store.Get(creator, "firstName") + " " + Store.Get(creator, "lastName")).Trim();
                 var person = store.Records(people).OfType<JObject>().FirstOrDefault(p => Store.Eq(Store.Get(p, "uuid"), Store.Get(i, personField)));

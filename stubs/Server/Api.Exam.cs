@@ -37,6 +37,14 @@ namespace QualaVio.Server
                         Checks = new[] { new[] { "weightReading", "createAlertAtWeightGreaterThan", "createAlertAtWeightLessThan" } } },
         };
 
+        /// <summary>(posted name, name read back) of the Glucose and PulseOx pages' answers.</summary>
+        static readonly string[][] ReadNames =
+        {
+            new[] { "PerformBy", "testingPerform" }, new[] { "MindSituationNameForReadingSpecifics", "situationName" },
+            new[] { "LocationForReadingSpecifics", "location" }, new[] { "AppendageTypeForReadingSpecifics", "appendageType" },
+            new[] { "PositionTypeForReadingSpecifics", "positionType" },
+        };
+
         /// <summary>The module names the body-system pages ask getCareClientNurseAppPastNotes for, where the name is not in its route.</summary>
         static readonly Dictionary<string, string> NotesModules = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -58,14 +66,32 @@ namespace QualaVio.Server
                     .Where(r => Store.Matches(r, req, "client")));
             }
             // these pages take any isOther they read back as an "Other" row: the backend sends it for those rows only
-            foreach (var route in new[] { "CardioWS/getCareClientCardiovascularInformation", "CardioWS/getCareClientPulmonaryInformationBO", "HeadSkinWS/getCareClientNoseThroatInformation" })
+            foreach (var route in new[] { "CardioWS/getCareClientCardiovascularInformation", "CardioWS/getCareClientPulmonaryInformationBO", "HeadSkinWS/getCareClientNoseThroatInformation",
+                                          "HeadSkinWS/getCareClientEyesInformaion" })
             {
                 string controller = route.Split('/')[0], action = route.Split('/')[1];
                 rules[route] = req =>
                 {
                     var reply = Generic(controller, action, req);
-                    foreach (var p in reply.Body.Descendants().OfType<JProperty>().Where(p => p.Name == "isOther" && Store.Eq(Store.Str(p.Value), "no")).ToList())
+                    foreach (var p in reply.Body.Descendants().OfType<JProperty>().Where(p => Store.Eq(p.Name, "isOther") && Store.Eq(Store.Str(p.Value), "no")).ToList())
                         p.Remove();
+                    return reply;
+                };
+            }
+            // Glucose and PulseOx read some answers back under other names than they post them
+            foreach (var route in new[] { "VitalWS/getCareClientGlucoseInformation", "VitalWS/getCareClientPulseOxygenInformation" })
+            {
+                string controller = route.Split('/')[0], action = route.Split('/')[1];
+                rules[route] = req =>
+                {
+                    var reply = Generic(controller, action, req);
+                    foreach (var r in (reply.Body["list"] as JArray ?? new JArray()).OfType<JObject>())
+                    {
+                        foreach (var m in (r["managedBy"] as JArray ?? new JArray()).OfType<JObject>())
+                            m["manage"] = Store.Get(m, "managed");
+                        foreach (var name in ReadNames.Where(n => r.Property(n[0], StringComparison.OrdinalIgnoreCase) != null))
+                            r[name[1]] = r.GetValue(name[0], StringComparison.OrdinalIgnoreCase).DeepClone();
+                    }
                     return reply;
                 };
             }
@@ -174,6 +200,10 @@ namespace QualaVio.Server
             foreach (var p in posted)
             {
                 var record = (JObject)p.DeepClone();
+                // a null sent beside the same field under another case (bPReadingSys, bpreadingSys) does not hide its value
+                foreach (var dup in record.Properties().Where(x => x.Value.Type == JTokenType.Null
+                             && record.Properties().Any(o => o != x && Store.Eq(o.Name, x.Name) && o.Value.Type != JTokenType.Null)).ToList())
+                    dup.Remove();
                 if (list != null)
                     foreach (var top in req.Properties().Where(t => t.Value is JValue && record.Property(t.Name, StringComparison.OrdinalIgnoreCase) == null))
                         record[top.Name] = top.Value.DeepClone();

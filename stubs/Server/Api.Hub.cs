@@ -14,11 +14,11 @@ namespace QualaVio.Server
         void AddHubRules()
         {
             // getAssessorModuleRevisionHistory (Api.Exam.cs) for the modules of the consents and the events:
-            // the client's saved record, and the appointment's physician when one was named
+            // the client's saved record, and the appointment's physician when one was named (each save of the events, Api.Assessment.cs)
             RevisionModules["disaster_level"] = new[] { "disasterinformation", null };
             RevisionModules["goals"] = new[] { "goalsinformation", null };
             RevisionModules["teaching"] = new[] { "teachinginformation", null };
-            RevisionModules["physician"] = new[] { "careclienteventsinformationbo", null, "physicianName" };
+            RevisionModules["physician"] = new[] { "careclienteventsinformationbosaves", null, "physicianName" };
             // the discharge preferences: the saved plan's arrangements under the names PastPreferencesHistory reads
             RevisionModules["discharge_preferance"] = new[] { "dischargeinformation", null, "firstArrangement" };
             var history = rules.TryGetValue("PreviousNotesWS/getAssessorModuleRevisionHistory", out var h) ? h : RevisionHistory;

@@ -36,17 +36,6 @@ namespace QualaVio.Server
                     req["messageIdList"] = new JArray(list.Select(x => x is JObject o ? o["messageId"] : x));
                 return delete(req);
             };
-            // The outbox row and its details show companyName: the agency the message went to.
-            var send = rules["messages/sendMessageWithAttachment"];
-            rules["messages/sendMessageWithAttachment"] = req =>
-            {
-                var r = send(req);
-                var m = Messages.LastOrDefault();
-                var to = Agencies(EmployeeByUuid(Store.Get(req, "sendBy"))).FirstOrDefault(x => Store.Eq(Store.Get(x.agency, "Identifier"), Store.Get(req, "toIdentifier")));
-                if (m != null && to.agency != null)
-                    m["companyName"] = Store.Get(to.agency, "CompanyName");
-                return r;
-            };
             var status = rules["Task/updateCareClientAndCaregiverReminderStatus"];
             rules["Task/updateCareClientAndCaregiverReminderStatus"] = req =>
             {

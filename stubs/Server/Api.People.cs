@@ -19,9 +19,45 @@ namespace QualaVio.Server
             rules["CareContactInformation/getCareContactInformationByName"] = req => ListReply("list", People("clients", Store.Get(req, "clientLocation"), ""));
             rules["CaregiverContactInformation/getCaregiverContactInformationByName"] = req => ListReply("list", People("caregivers", Store.Get(req, "clientLocation"), ""));
             rules["CaregiverContactInformation/getAvailableCaregiverList"] = AvailableCaregivers;
-            rules["CareContactInformation/getCareClientContactInfoByUUID"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
+            // Demographics asks for the client's physicians by its aboutReferrals (a list) before its contacts
+            rules["CareContactInformation/getCareClientContactInfoByUUID"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")).Select(c =>
+            {
+                var x = (JObject)c.DeepClone();
+                if (!(x["aboutReferrals"] is JArray))
+                    x["aboutReferrals"] = new JArray();
+                return x;
+            }));
+            // a client's other contacts: an add names the client in UUID, an edit names the contact in UUID and the client in careClientUUID
+            // (both beside a null "uuid"); each record keeps its own uuid and the client's careClientUUID, which getCareOtherContact reads by
+            rules["CareOtherContact/addCareOtherContact"] = req =>
+            {
+                var c = (JObject)req.DeepClone();
+                c.Remove("jwtToken");
+                c["careClientUUID"] = Store.Str(req["UUID"]);
+                c.Remove("UUID");
+                c["uuid"] = Guid.NewGuid().ToString();
+                c["createdOn"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+                store.Records(GenericCollection("CareOtherContact", "addCareOtherContact")).Add(c);
+                return Ok("Data added successfully");
+            };
+            rules["CareOtherContact/updateCareOtherContact"] = req =>
+            {
+                var c = store.Records(GenericCollection("CareOtherContact", "addCareOtherContact")).OfType<JObject>()
+                    .FirstOrDefault(x => Store.Eq(Store.Get(x, "uuid"), Store.Str(req["UUID"])));
+                if (c == null)
+                    return Code("104", "Contact not found");
+                foreach (var p in req.Properties().Where(p => p.Name != "jwtToken" && !Store.Eq(p.Name, "uuid")))
+                    c[p.Name] = p.Value.DeepClone();
+                return Ok("Data updated successfully");
+            };
             rules["CareContactInformation/getCareClientBasicInfoForNotesApp"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
-            rules["CareContactInformation/getClientInformationFormReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")));
+            rules["CareContactInformation/getClientInformationFormReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")).Select(c =>
+            {
+                // the form reads the agency's address and name under agencyDetails
+                var form = (JObject)c.DeepClone();
+                form["agencyDetails"] = new JArray(AgencyAddress(Agency(Store.Get(c, "agencyUUID"))));
+                return form;
+            }));
             rules["CareContactInformation/updateClientAddressByApp"] = req =>
             {
                 var c = ClientByUuid(Store.Get(req, "uuid")).FirstOrDefault();

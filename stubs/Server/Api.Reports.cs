@@ -55,33 +55,30 @@ namespace QualaVio.Server
             }));
 
             // the policies and notices that draw only the client, the agency and the client's payers
-            foreach (var route in new[] { "getClientRepresentativeAdvanceDirectives", "getDischargePlanForReport", "getInvestigationOfComplaints", "getMedicaidTransportationPolicy" })
-                rules["NotesReportsWS/" + route] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
-                {
-                    var r = ReportClient(c);
-                    r["dOB"] = Store.Get(c, "dob");
-                    r["payer"] = Payers(c);
-                    return r;
-                }));
+            foreach (var route in new[] { "getDischargePlanForReport", "getInvestigationOfComplaints", "getMedicaidTransportationPolicy" })
+                rules["NotesReportsWS/" + route] = req => ReportList(req, (c, r) => { });
 
-            // the emergency contacts authorization: the client and the client's emergency contacts
+            // the advance directives (also the HIPAA notice and the client's rights): the answers the Advance
+            // Directive page saved (ConsentsWS/addAdvanceDirectiveInformation), and the client's representatives:
+            // its contacts with a health care or financial power of attorney
+            rules["NotesReportsWS/getClientRepresentativeAdvanceDirectives"] = req => ReportList(req, (c, r) =>
+            {
+                var saved = LastSaved("ConsentsWS", "addAdvanceDirectiveInformation", c);
+                r["AnswerForAdvanceDirective"] = new JArray(new[] { saved }.Where(s => s != null && Store.Get(s, "answerForAdvanceDirective") != "")
+                    .Select(s => new JObject { ["AnswerForAdvanceDirective"] = Store.Get(s, "answerForAdvanceDirective"), ["LocationOfDocument"] = Store.Get(s, "locationOfDocument") }));
+                r["dacs"] = new JArray((saved?["docList"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new JObject { ["DocName"] = Store.Get(d, "docType") }));
+                var representatives = Contacts(c).Where(o => Store.Eq(Store.Get(o, "HealthPOA"), "yes") || Store.Eq(Store.Get(o, "FinancialPOA"), "yes")).ToList();
+                r["clientRepresentative"] = new JArray(representatives);
+                r["HaveADesignatedRepresentative"] = representatives.Count > 0 ? "Yes" : "No";
+            });
+
+            // the emergency contacts authorization: the client and the client's emergency contacts (the seed's and those added in the app)
             rules["NotesReportsWS/getEmergencyContactsAuthorization"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careclientUUID")).Select(c =>
             {
                 var r = ReportClient(c);
                 r["DOB"] = Store.Get(c, "dob");
                 r["MobilePhone"] = Store.Get(c, "mobilePhone");
-                r["EmergencyContact"] = new JArray((c["OtherContact"] as JArray ?? new JArray()).OfType<JObject>()
-                    .Where(o => Store.Eq(Store.Get(o, "Emergency"), "yes"))
-                    .Select(o => new JObject
-                    {
-                        ["FirstName"] = Store.Get(o, "FirstName"),
-                        ["LastName"] = Store.Get(o, "LastName"),
-                        ["Family"] = Store.Get(o, "RelationShip"),
-                        ["FinancialPOA"] = Store.Get(o, "FinancialPOA"),
-                        ["HealthPOA"] = Store.Get(o, "HealthPOA"),
-                        ["MobilePhone"] = Store.Get(o, "MobilePhone"),
-                        ["EmailId"] = Store.Get(o, "EmailId"),
-                    }));
+                r["EmergencyContact"] = new JArray(Contacts(c).Where(o => Store.Eq(Store.Get(o, "Emergency"), "yes")));
                 return r;
             }));
 
@@ -102,6 +99,14 @@ namespace QualaVio.Server
             {
                 var r = ReportClient(c);
                 r["dOB"] = Store.Get(c, "dob");
+                // the signatures, under the report's name (it dates the upload's name with the last one)
+                r["NurseSignature"] = new JArray(((JArray)r["signature"]).OfType<JObject>().Select(g => new JObject
+                {
+                    ["NurseSignatureURL"] = g["NurseSignatureURL"],
+                    ["ClientSignatureURL"] = g["ClientSignatureURL"],
+                    ["signatureDate"] = g["signDate"],
+                    ["nurseName"] = g["nurseName"],
+                }));
                 var saved = store.Records("medications").OfType<JObject>().Where(m => Store.Eq(Store.Get(m, "careClientUUID"), Store.Get(c, "uuid"))).ToList();
                 r["MedicationList"] = new JArray(saved.SelectMany(m => (m["medicationList"] as JArray ?? new JArray()).OfType<JObject>()
                     .Select(med => new JObject
@@ -146,13 +151,7 @@ namespace QualaVio.Server
                         ["nurseName"] = store.Records("employees").OfType<JObject>().Where(e => Store.Eq(Store.Get(e, "uuid"), Store.Get(g, "nurseUUID")))
                             .Select(e => Store.Get(e, "firstName") + " " + Store.Get(e, "lastName")).FirstOrDefault() ?? "",
                     })),
-                ["agencyAddress"] = new JArray(new JObject
-                {
-                    ["CompanyName"] = Store.Get(agency, "CompanyName"),
-                    ["ContactNo"] = Store.Get(agency, "contactNo"),
-                    ["Address"] = Store.Get(agency, "address"),
-                    ["LogoImage"] = Store.Get(agency, "logoImage"),
-                }),
+                ["agencyAddress"] = new JArray(AgencyAddress(agency)),
             };
         }
     }

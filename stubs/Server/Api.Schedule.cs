@@ -53,11 +53,11 @@ namespace QualaVio.Server
                 var open = store.Records("checkins").OfType<JObject>().LastOrDefault(c => Store.Eq(Store.Get(c, "employeeUUID"), uuid) && Store.Get(c, "appointmentId") == "" && Store.Get(c, "checkOutTime") == "");
                 if (open != null)
                 {
-                    open["checkOutTime"] = Now();
+                    open["checkOutTime"] = SentTime(req, "checkInTime");
                     open["checkInStatus"] = "CheckOut";
                 }
                 else
-                    store.Records("checkins").Add(open = new JObject { ["checkInId"] = store.NextId(), ["employeeUUID"] = uuid, ["clientLocationId"] = Store.Get(req, "clientLocationId"), ["appointmentId"] = "", ["checkInTime"] = Now(), ["checkOutTime"] = "", ["checkInStatus"] = "CheckIn" });
+                    store.Records("checkins").Add(open = new JObject { ["checkInId"] = store.NextId(), ["employeeUUID"] = uuid, ["clientLocationId"] = Store.Get(req, "clientLocationId"), ["appointmentId"] = "", ["checkInTime"] = SentTime(req, "checkInTime"), ["checkOutTime"] = "", ["checkInStatus"] = "CheckIn" });
                 var r = Ok(Store.Get(open, "checkInStatus"));
                 foreach (var f in new[] { "checkInStatus", "checkInTime", "checkInId" })
                     r.Body[f] = open[f];
@@ -120,6 +120,10 @@ namespace QualaVio.Server
 
         static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
+        /// <summary>The time the app sent in that field (as yyyy-MM-dd HH:mm:ss), or now when it sent none.</summary>
+        static string SentTime(JObject req, string field) =>
+            Dates.Parse(Store.Get(req, field))?.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) ?? Now();
+
         static DateTime Today(JObject req) => (Dates.Parse(Store.Get(req, "currentDate")) ?? DateTime.Today).Date;
 
         // ---- shifts ----
@@ -165,7 +169,8 @@ namespace QualaVio.Server
             var nurse = EmployeeByUuid(Store.Get(s, "loginUUID")) ?? new JObject();
             var agency = AgencyAt(Store.Get(client, "clientLocationId"));
             var check = LastCheckIn(Store.Get(s, "appointmentId"));
-            v["careClientName"] = v["clientName"] = Store.Get(client, "Name");
+            v["careClientName"] = Store.Get(client, "Name");
+            v["clientName"] = Store.Get(agency, "CompanyName");
             v["clientDOB"] = Store.Get(client, "dob");
             v["clientIdentifier"] = Store.Get(client, "clientIdentifier");
             v["imgUrl"] = Store.Get(client, "imgUrl");
@@ -320,6 +325,7 @@ namespace QualaVio.Server
                 ["inLongitude"] = Store.Get(req, "inLongitude") != "" ? Store.Get(req, "inLongitude") : Store.Get(req, "inlongitude"),
                 ["checkInStatus"] = "CheckIn",
                 ["isCaregiverSign"] = "false",
+                ["clockInReason"] = Store.Get(req, "clockInReason"),
             };
             store.Records("checkins").Add(c);
             var r = Ok("Clocked in");
@@ -336,6 +342,7 @@ namespace QualaVio.Server
             c["checkOutTime"] = Store.Get(req, "checkOutTime") != "" ? Store.Get(req, "checkOutTime") : Now();
             c["outLatitude"] = Store.Get(req, "outLatitude");
             c["outLongitude"] = Store.Get(req, "outLongitude");
+            c["clockOutReason"] = Store.Get(req, "clockOutReason");
             c["checkInStatus"] = "CheckOut";
             return Ok("Clocked out");
         }
@@ -392,6 +399,11 @@ namespace QualaVio.Server
             m["isView"] = "0";
             if (Store.Get(req, "attachment") != "")
                 m["messageAttachment"] = new JArray(new JObject { ["url"] = Store.Get(req, "attachment"), ["tag"] = "" });
+            // the outbox shows companyName as the recipient: one of the sender's agencies, else the caregiver or client written to
+            var agency = Agencies(sender).Select(x => x.agency).FirstOrDefault(a => Store.Eq(Store.Get(a, "Identifier"), Store.Get(req, "toIdentifier")));
+            var person = new[] { "caregivers", "clients" }.Select(c => store.Records(c).OfType<JObject>().FirstOrDefault(p =>
+                Store.Eq(Store.Get(p, "uuid"), Store.Get(req, "patientId")) || Store.Eq(Store.Get(p, "clientIdentifier"), Store.Get(req, "toIdentifier")))).FirstOrDefault(p => p != null);
+            m["companyName"] = agency != null ? Store.Get(agency, "CompanyName") : person != null ? Store.Get(person, "Name") : "";
             store.Records("messages").Add(m);
             var r = Ok("Message sent");
             r.Body["EmployeeUniqueId"] = sender == null ? "" : Store.Get(sender, "EmployeeUniqueId");

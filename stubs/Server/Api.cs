@@ -31,9 +31,12 @@ namespace QualaVio.Server
             AddShellRules();
             AddMessagesRules();
             AddReportsRules();
+            AddReportDataRules();
             AddExamRules();
             AddVisitsRules();
             AddHubRules();
+            AddAssessmentRules();
+            AddDemographicsRules();
         }
 
         /// <summary>Where a route keeps its records and how its reply carries them.</summary>
@@ -82,7 +85,6 @@ namespace QualaVio.Server
             ["ServicesList/getServiceCarePlan"] = R("servicesListBOList"),
             ["ServicesList/getServicePlanForCareClient"] = R("servicesListBOList"),
             ["CareClientMedicalContactsWS/addCareClientMedicalContacts"] = R(append: true),
-            ["CareOtherContact/addCareOtherContact"] = R(append: true),
             ["FeedbackWS/addFeedbackAppForNotes"] = R(append: true),
             ["ProspactNewContact/addProspectDocs"] = R(append: true),
             ["CareClientMedicationListInformationWS/addClientMedications"] = R(collection: "medications", append: true),
@@ -92,7 +94,6 @@ namespace QualaVio.Server
             ["Referrals/getReferralHospitals"] = R("referralList", "referrals"),
             ["Referrals/getReferralIndividual"] = R("dataList", "referrals"),
             ["TrainingEmployeeEvalutionWS/getTrainingInformation"] = R(flat: true),
-            ["CareClientNutritionalAssessmentWS/getCareClientNutritionalAssessment"] = R(flat: true),
         };
 
         static readonly Regex Verb = new Regex("^(getAll|get|is|check|add|update|save|insert|delete|remove|send|cancel|assign|broadcast)(.*)$");

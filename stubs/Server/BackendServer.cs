@@ -1,5 +1,6 @@
 // Stand-in for the app's backend and its blob storage: one Kestrel server on 127.0.0.1 that answers
-// the REST API (POST .../api/<Controller>/<action>) and the Azure blob calls (/<account>/<container>/<blob>).
+// the REST API (POST .../api/<Controller>/<action>), the links of the mails it prints (GET /verify-email?token=...)
+// and the Azure blob calls (/<account>/<container>/<blob>).
 using System;
 using System.IO;
 using System.Linq;
@@ -37,6 +38,8 @@ namespace QualaVio.Server
             Store = new Store(dataFile);
             Api = new Api(Store);
             Blobs = new BlobStorage(dataFile == null ? null : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "blobs"));
+            foreach (var f in Store.Records("mediaFiles").OfType<JObject>())
+                Blobs.Seed(Store.Get(f, "container"), Store.Get(f, "name"), Store.Get(f, "contentType"), System.Text.Encoding.UTF8.GetBytes(Store.Get(f, "text")));
         }
 
         /// <summary>Starts the server on http://127.0.0.1:port (0 = any free port); the store is kept in dataFile when given.</summary>
@@ -53,6 +56,7 @@ namespace QualaVio.Server
             server.app.StartAsync().GetAwaiter().GetResult();
             server.BaseUrl = server.app.Urls.First().Replace("localhost", "127.0.0.1").TrimEnd('/');
             server.Port = new Uri(server.BaseUrl).Port;
+            server.Api.BaseUrl = server.BaseUrl;
             return server;
         }
 
@@ -82,6 +86,13 @@ namespace QualaVio.Server
             {
                 if (HttpMethods.IsPost(ctx.Request.Method) && path.Contains("/api/", StringComparison.OrdinalIgnoreCase))
                     await HandleApiAsync(ctx, path);
+                else if (HttpMethods.IsGet(ctx.Request.Method) && path == "/verify-email")
+                {
+                    string text = Api.VerifyEmail(ctx.Request.Query["token"]);
+                    ctx.Response.StatusCode = text == null ? 404 : 200;
+                    ctx.Response.ContentType = "text/plain; charset=utf-8";
+                    await ctx.Response.WriteAsync((text ?? "This link is not valid.") + "\n");
+                }
                 else
                     await Blobs.HandleAsync(ctx);
             }

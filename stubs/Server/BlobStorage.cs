@@ -1,7 +1,8 @@
 // Stand-in for the app's blob storage (the Azure Blob service the WindowsAzure.Storage SDK talks to):
 // containers and block blobs under /<account>/<container>/<blob>, kept in memory and, when the server
 // has a data file, in a "blobs" folder beside it. Stored blobs are also served by any path ending with
-// their name (e.g. /media/<name>), which is how the app fetches pictures back.
+// their name (e.g. /media/<name>), which is how the app fetches pictures back. The seed's files (the
+// attachments of seeded messages) are put in on start when missing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,6 +50,23 @@ namespace QualaVio.Server
 
         static Blob NewBlob(byte[] data, string type, DateTime modified) =>
             new Blob { Data = data, ContentType = type, Modified = modified, ETag = "\"0x" + modified.Ticks.ToString("X") + data.Length.ToString("X") + "\"" };
+
+        /// <summary>Stores a file as a blob unless one of that name is already there (the seed's files).</summary>
+        public void Seed(string container, string name, string type, byte[] data)
+        {
+            lock (sync)
+            {
+                if (blobs.ContainsKey(container + "/" + name))
+                    return;
+                containers.Add(container);
+                blobs[container + "/" + name] = NewBlob(data, type, DateTime.UtcNow);
+                if (folder == null)
+                    return;
+                Directory.CreateDirectory(Path.Combine(folder, container));
+                File.WriteAllBytes(Path.Combine(folder, container, name), data);
+                File.WriteAllText(Path.Combine(folder, container, name) + ".type", type);
+            }
+        }
 
         /// <summary>The bytes of a stored blob ("container/name"), or null.</summary>
         public byte[] Get(string key)

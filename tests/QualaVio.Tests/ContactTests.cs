@@ -91,25 +91,26 @@ namespace QualaVio.Tests
         public void J20_AnAddedProspectIsListedAndCounted()
         {
             AtContacts().Run("tab Prospects", "tap floater_add_icon", "tap btn_next");
-            phone.Expect("ALERT Alert: Please enter the required information.");
+            phone.Expect("[Entry entry_first_name] \"\" (focused)");
 
-            phone.Run("answer OK", "type entry_first_name Rosa", "type entry_last_name Martinez",
-                      "type entry_dob 03-15-1948", "type entry_home_phone 5558000001", "tap btn_next",
-                      "type entry_address_line1 44 Maple Avenue", "type entry_city Springfield", "type entry_state IL",
+            // each step checks its fields: the address step stops on an empty address
+            phone.Run("type entry_first_name Rosa", "type entry_last_name Martinez",
+                      "type entry_dob 03-15-1948", "type entry_home_phone 5558000001", "tap btn_next", "tap btn_next");
+            phone.Expect("[Entry entry_address_line1] \"\" (focused)");
+            phone.Run("type entry_address_line1 44 Maple Avenue", "type entry_city Springfield", "type entry_state IL",
                       "type entry_zip_code 62704");
             phone.Expect("[Button] Sangamon");
 
-            phone.Run("tap Sangamon", "tap btn_next", "wait 2", "tap btn_next", "tap btn_next");
-            phone.Expect("ALERT Success: Congratulations, you have just added a new client prospect !");
+            phone.Run("tap Sangamon", "tap btn_next", "tap btn_next");
+            phone.Expect("[Button btn_next] SAVE");
+            phone.Run("tap SAVE");
+            phone.Expect("ALERT Message: Prospect is added successfully");
 
-            phone.Run("answer OK");
-            phone.Expect("[List prospectsList1] 3 items: Hill, Peter | Kim, Grace | Martinez, Rosa");
-
-            phone.Run("type searchBox mart", "tap Search");
-            phone.Expect("[List prospectsList1] 1 item: Martinez, Rosa");
-
-            phone.Run("tap Home");
+            phone.Run("answer Ok");
             Assert.Contains("[Label] 3\n[Label] Active Prospects", phone.Screen());
+
+            phone.Run("tap Contacts", "tab Prospects", "type searchBox mart", "tap Search");
+            phone.Expect("[List prospectsList1] 1 item: Martinez, Rosa");
         }
 
         [Fact]

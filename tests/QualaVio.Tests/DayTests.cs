@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using QualaVio.Device;
-using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace QualaVio.Tests
@@ -44,14 +42,13 @@ namespace QualaVio.Tests
                 Assert.Contains("\"inLatitude\": \"40.7128\"", Json(phone));
                 Assert.Contains("\"outLongitude\": \"-74.006\"", Json(phone));
 
-                // location permission denied: the page says so and goes home
+                // location permission denied: the page says so and goes home, and no clock record is stored
                 phone.Run("device permission.ACCESS_FINE_LOCATION denied", "tap IN");
                 phone.Expect("ALERT Alert: Geolocation is disabled!");
-                phone.Run("answer Ok");
+                phone.Run("answer Ok", "wait 1");
                 Assert.Contains("-> Home (ContentPage)", phone.Log());
-                // the page still sends the clock request after sending the user home (the denial does not return)
-                phone.Expect("ALERT Message: Clock in successful");
-                phone.Run("answer Ok");
+                Assert.DoesNotContain("ALERT", phone.Screen());
+                Assert.Single(phone.Server.Records("checkins"));
             }
         }
 
@@ -104,8 +101,8 @@ namespace QualaVio.Tests
                 phone.Run("answer Ok");
                 phone.Expect("Clock out: ");
 
-                // the card's "Mark Shift as Complete" switch has no name the device could address
-                UiThread.Invoke(() => Descendants(HeadlessPlatform.CurrentPage).OfType<Switch>().First().IsToggled = true);
+                // the card's unnamed "Mark Shift as Complete" switch
+                phone.Run("check Switch#1 on");
                 phone.Settle(TimeSpan.FromSeconds(5));
                 phone.Expect("ALERT Message: Shift is completed");
                 phone.Run("answer Ok");
@@ -142,6 +139,33 @@ namespace QualaVio.Tests
                 phone.Expect("ALERT Message: Data saved successfully");
                 phone.Run("answer Ok");
                 phone.Expect("[Label] 10:00 AM");
+            }
+        }
+
+        [Fact]
+        public void CaregiversShiftGetsAnotherCaregiverAndNoOtherShiftChanges()
+        {
+            string Caregiver(Phone p, string id) => (string)p.Server.Records("shifts").OfType<Newtonsoft.Json.Linq.JObject>().Single(s => (string)s["appointmentId"] == id)["caregiverUUID"];
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                // a client's shift seen first (Ann Lee's 5001), then Maria Lopez's shift of yesterday (5006) from her calendar
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Calendar", "item schedule " + Today, "tap Home",
+                          "tap Contacts", "tab Caregivers", "item caregiversList Maria", "tap View Calendar",
+                          "item schedule " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), "tap Diaz, Carla", "tap Change Caregiver",
+                          "item cgList Carter", "tap btnSave");
+                phone.Expect("ALERT Message: Caregiver changed successfully");
+                Assert.Equal("g1000000-0000-4000-8000-000000000002", Caregiver(phone, "5006"));
+                Assert.Equal("g1000000-0000-4000-8000-000000000001", Caregiver(phone, "5001"));
+            }
+        }
+
+        [Fact]
+        public void ApprovalSearchListsTheClientOnce()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "tap Consent for Signature", "type searchBox Roy", "tap Search");
+                phone.Expect("[List clientList1] 1 item: Roy Bob");
             }
         }
 
@@ -271,16 +295,6 @@ namespace QualaVio.Tests
                 phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
                 phone.Expect("[Label] 03:00 PM (tap)");
                 phone.Expect("[Label] Carter, James (tap)");
-            }
-        }
-
-        static System.Collections.Generic.IEnumerable<Element> Descendants(Element root)
-        {
-            foreach (var child in ((IElementController)root).LogicalChildren)
-            {
-                yield return child;
-                foreach (var d in Descendants(child))
-                    yield return d;
             }
         }
     }

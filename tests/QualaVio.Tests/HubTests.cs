@@ -329,6 +329,36 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void SupervisorySectionsSavedAreEachTickedOnTheHub()
+        {
+            Home().Run("tap Calendar", "item schedule " + DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"), "tap Ann Lee-Supervisory Visit",
+                       "tap Supervisory Visit", "wait 1", "tap SV Start", "wait 1", "tap Schedule", "tap Yes#1", "tap No#2", "tap SAVE");
+            phone.Expect("ALERT Message: Data added successfully");
+            phone.Run("answer Ok", "tap Recent Events", "wait 1", "tap No#1", "tap No#2", "tap SAVE");
+            phone.Expect("ALERT Message: Data added successfully");
+            // the hub rewrites its own row of ticks on appearing: the row stays the visit's first, so both sections tick
+            phone.Run("answer Ok");
+            phone.Expect("== Supervisory Visit (Supervisory_Home) ==");
+            Assert.Equal("[Image] tab_checked.png (tap)", Ticks("SV Start"));
+            Assert.Equal("[Image] tab_checked.png (tap)", Ticks("Recent Events"));
+            Assert.Equal("[Image] tab_unchecked.png (tap)", Ticks("Satisfaction"));
+        }
+
+        [Fact]
+        public void TwoDiagnosesAddedAreBothListed()
+        {
+            AtHub().Run("tap Current Medical", "tab Diagnosis", "wait 1", "type diagnosisName Hypertension", "type icd10Code I10", "tap Medicaid", "tap Add Diagnosis");
+            phone.Expect("ALERT Message: Data added succesfully");
+            phone.Run("answer Ok", "wait 1", "type diagnosisName Type 2 diabetes", "type icd10Code E11.9", "tap Medicaid", "tap Add Diagnosis");
+            phone.Expect("ALERT Message: Data added succesfully");
+            phone.Run("answer Ok", "back", "wait 1", "tap Current Medical", "tab Diagnosis", "wait 1");
+            phone.Expect("Dx Name - Hypertension");
+            phone.Expect("ICD 10 Code - I10");
+            phone.Expect("Dx Name - Type 2 diabetes");
+            phone.Expect("ICD 10 Code - E11.9");
+        }
+
+        [Fact]
         public void J36_SignatureNeedsTheClientsThenIsSavedAndTicked()
         {
             AtHub().Run("tap Signature", "wait 1", "tap btnSave");

@@ -59,5 +59,29 @@ namespace QualaVio.Tests
                 try { Directory.Delete(data, true); } catch (IOException) { }
             }
         }
+
+        [Fact]
+        public void PinAfterClosingAndReopeningOpensHome()
+        {
+            var data = DeviceTest.NewData();
+            try
+            {
+                using (var phone = DeviceTest.LoggedIn(data))
+                {
+                    // back closes the app (locking it on the way out); reopened, the PIN page is the first page
+                    phone.Run("back");
+                    phone.Expect("(home screen: the app is closed)");
+                    phone.Run("launch");
+                    phone.Expect("== Enter Passcode (PinAuthPage) ==");
+
+                    phone.Run("type Entry_Passcode " + DeviceTest.Pin, "tap btnUnlock");
+                    phone.Expect("== Home (ContentPage) ==");
+                }
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (IOException) { }
+            }
+        }
     }
 }

@@ -82,6 +82,14 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void TheUnreadInboxMessageIsOnTheMailBadgeUntilOpened()
+        {
+            Home().Expect("[ToolbarItem] (1)\n[ToolbarItem] ic_notifications");
+            phone.Run("tap ic_mail", "tap Welcome", "back", "tap Home");
+            phone.Expect("[ToolbarItem] ic_mail\n[ToolbarItem] ic_notifications");
+        }
+
+        [Fact]
         public void J24_AMessageWithAPhotoGoesToTheAgencyAndAnEmptyBodyIsRefused()
         {
             var photo = Path.Combine(data, "shot.png");
@@ -118,7 +126,6 @@ namespace QualaVio.Tests
             phone.Expect("[Label] Hello from the agency");
             phone.Run("tap Home");
             phone.Expect("[ToolbarItem] ic_notifications");
-            Assert.DoesNotContain("(1)", phone.Screen());
 
             phone.Run("tap ic_notifications", "tap DELETE ALL", "answer Yes");
             phone.Expect("[Label] You don't have any notifications");

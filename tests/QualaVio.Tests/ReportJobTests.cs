@@ -114,6 +114,22 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void J41_TheDisasterPlanTileDrawsTheDisasterLevelTheConsentsPageSaved()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Recurring Assessment", "wait 1",
+                          "tap Consents", "wait 1", "tap Disaster", "wait 1", "tap Level 2- Moderate Priority", "tap buttonSave");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "back", "back", "back", "tap Reports", "wait 1", "tap Disaster Plan Triage Level");
+                var text = PdfText(Saved(phone, "Disaster_Plan.pdf"));
+                foreach (var drawn in new[] { "Lee, Ann", "Sunrise Home Care", "Level 2- Moderate Priority" })
+                    Assert.Contains(drawn, text);
+                Assert.Equal("416", (string)Assert.Single(Uploads(phone))["subCategoryId"]);
+            }
+        }
+
+        [Fact]
         public void J41_TheClientsSignatureIsOnTheDigitalReportNotOnThePhysicalOne()
         {
             using (var phone = DeviceTest.LoggedIn(data))

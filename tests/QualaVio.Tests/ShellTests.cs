@@ -45,7 +45,7 @@ namespace QualaVio.Tests
 
         static string Counter(object value, string label) => "[Label] " + value + "\n[Label] " + label + "\n";
 
-        // J5: the counters are computed from the seed: the agency's active caregivers, clients and prospects,
+        // J5: the counters are computed from the seed: the chosen (first) agency's active caregivers, clients and prospects,
         // the assessor's pending reminders, coming shifts and today's scheduled hours. A push puts a badge on the bell;
         // the tiles open their pages.
         [Fact]
@@ -54,8 +54,9 @@ namespace QualaVio.Tests
             var seed = Seed();
             var me = seed["employees"].First(e => (string)e["mobilePhone"] == DeviceTest.Number);
             string uuid = (string)me["uuid"];
-            var locations = me["agencies"].Select(l => (string)seed["agencies"].First(a => (string)a["agencyUUID"] == (string)l["agencyUUID"])["ClientLocationId"]).ToList();
-            int Active(string c) => seed[c].Count(r => locations.Contains((string)r["clientLocationId"]) && (string)r["status"] != "Inactive");
+            var location = (string)seed["agencies"].Where(a => me["agencies"].Any(l => (string)l["agencyUUID"] == (string)a["agencyUUID"]))
+                .OrderBy(a => (string)a["CompanyName"]).First()["ClientLocationId"];
+            int Active(string c) => seed[c].Count(r => (string)r["clientLocationId"] == location && (string)r["status"] != "Inactive");
             var shifts = seed["shifts"].Where(s => (string)s["loginUUID"] == uuid && (string)s["status"] != "Cancel").ToList();
             int coming = shifts.Count(s => (int)s["fromDateDays"] >= 0 && (string)s["status"] != "Complete");
             double hours = shifts.Where(s => (int)s["fromDateDays"] == 0)
@@ -80,6 +81,35 @@ namespace QualaVio.Tests
             phone.Expect("(Clients_Home) ==");
             phone.Run("tap Home", "tap ic_notifications");
             phone.Expect("(Notification_Form) ==");
+        }
+
+        // Home's counters are the chosen agency's, from its own records: the seeded assessor's two agencies
+        // (the employee has its own uuid in each) show their own caregivers, clients, prospects and reminders.
+        [Fact]
+        public void HomeCountersAreTheChosenAgencys()
+        {
+            var seed = Seed();
+            var me = seed["employees"].First(e => (string)e["mobilePhone"] == DeviceTest.Number);
+            var agencies = me["agencies"].Select(l => (link: l, agency: seed["agencies"].First(a => (string)a["agencyUUID"] == (string)l["agencyUUID"])))
+                .OrderBy(x => (string)x.agency["CompanyName"]).ToList();
+            Assert.Equal(2, agencies.Count);
+            Home();
+            var shown = new System.Collections.Generic.List<string>();
+            foreach (var (link, agency) in agencies)
+            {
+                string location = (string)agency["ClientLocationId"], uuid = (string)link["UUID"] ?? (string)me["uuid"];
+                int Active(string c) => seed[c].Count(r => (string)r["clientLocationId"] == location && (string)r["status"] != "Inactive");
+                int reminders = seed["reminders"].Count(t => (string)t["loginUUID"] == uuid && (string)t["Status"] == "Pending" && (int)t["CreatedOnDays"] <= 0);
+                var counters = new[] { Counter(Active("caregivers"), "Active Caregivers"), Counter(Active("clients"), "Active Clients"),
+                                       Counter(Active("prospects"), "Active Prospects"), Counter(reminders, "Reminders") };
+                phone.Run("menu Switch Agency", "tap " + agency["CompanyName"]);
+                var screen = phone.Screen();
+                Assert.Contains("== Home (ContentPage) ==", screen);
+                foreach (var c in counters)
+                    Assert.Contains(c, screen);
+                shown.Add(string.Concat(counters));
+            }
+            Assert.NotEqual(shown[0], shown[1]);
         }
 
         // J6: sign out clears the settings and returns to LOGIN; the next login starts over with the SMS code.
@@ -137,7 +167,8 @@ namespace QualaVio.Tests
         }
 
         // J3: a new user (no email yet) completes the profile after the PIN: a bad email is refused, then the
-        // name and email are saved, checked, and the agency step leads Home.
+        // name and email are saved; the email is not verified until the link of its mail (printed) is opened,
+        // then the check passes and the agency step leads Home.
         [Fact]
         public void J3_CompleteTheProfile()
         {
@@ -151,6 +182,13 @@ namespace QualaVio.Tests
             phone.Expect("ALERT Alert: Invalid Email");
             phone.Run("answer Ok", "type email_Entry liam.carter@mail.example", "tap SAVE");
             phone.Expect("ALERT Message: Your details are captured successfully. Please check your email for verification.");
+            phone.Run("answer Ok");
+            phone.Expect("ALERT Alert: Your email is not verified. Please check your email");
+            phone.Run("answer Ok");
+            phone.Expect("ALERT Alert: Your email is not verified. Please check your email");
+            var mail = phone.Tee.History().Last(l => l.StartsWith("EMAIL to liam.carter@mail.example: verify at http://127.0.0.1:"));
+            using (var http = new System.Net.Http.HttpClient())
+                Assert.Contains("is verified", http.GetStringAsync(mail.Substring(mail.IndexOf("http"))).Result);
             phone.Run("answer Ok");
             phone.Expect("== Home (ContentPage) ==");
             Assert.Contains("-> Select Agency (SwitchAgency)", phone.Log());

@@ -30,6 +30,15 @@ namespace QualaVio.Tests
             return phone;
         }
 
+        /// <summary>A phone at the recurring assessment of today's assessment visit of Bob Roy.</summary>
+        Phone AtRecurringAssessment()
+        {
+            var phone = DeviceTest.LoggedIn(data);
+            phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Bob Roy-Assessment", "tap Recurring Assessment", "wait 1");
+            phone.Expect("== Recurring Assessment (RecurringAssessment_Home) ==");
+            return phone;
+        }
+
         /// <summary>The blob a stored signature URL names is a PNG in the blob store.</summary>
         static void StoredPng(Phone phone, string url)
         {
@@ -122,6 +131,46 @@ namespace QualaVio.Tests
                 var evaluation = phone.Server.Records("evaluations").OfType<JObject>().Single();
                 Assert.Equal("g1000000-0000-4000-8000-000000000001", (string)evaluation["caregiverUUID"]);
                 StoredPng(phone, (string)evaluation["nurseSignature"]);
+            }
+        }
+
+        [Fact]
+        public void HouseholdTasksShowTheirChoicesAndKeepThem()
+        {
+            using (var phone = AtRecurringAssessment())
+            {
+                phone.Run("tap Environment", "wait 1", "tab Tasks", "wait 1");
+                phone.Expect("[Label] Vac, Sweep, Dust, Mop");
+                phone.Expect("[Label] Bill Pay");
+                phone.Run("tap Weekly", "type vacSpecific Dust the shelves", "tap Save");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "back", "tap Environment", "wait 1", "tab Tasks", "wait 1");
+                Assert.Contains("[Label] Vac, Sweep, Dust, Mop\n[Image] NU_radio_unchecked.png (tap)\n[Label] Daily (tap)\n[Image] NU_checked_radio.png (tap)\n[Label] Weekly (tap)", phone.Screen());
+                phone.Expect("[Editor vacSpecific] \"Dust the shelves\"");
+            }
+        }
+
+        [Fact]
+        public void PhysiciansAndAHospitalAddedOnDemographicsAreListed()
+        {
+            using (var phone = AtRecurringAssessment())
+            {
+                phone.Run("tap Demographics", "wait 1", "tap addPrimaryPhysician");
+                phone.Expect("== Add Physician (AddPrimaryPhysicians) ==");
+                phone.Run("type entryFName Helen", "type entryLName Ward", "type entryAddressL1 3 Elm Street", "tap Save");
+                phone.Expect("ALERT Message: New Physician added successfully.");
+                phone.Run("answer ok", "wait 1");
+                phone.Expect("[Label] Physician Name : Helen Ward");
+
+                // with a primary physician its "+" is hidden: the second "+" is the other physicians', the third the hospitals'
+                phone.Run("tap +#2");
+                phone.Expect("== Other Physician (AddOtherPhysicians) ==");
+                phone.Run("type entryFName Omar", "type entryLName Shah", "tap Save", "answer ok", "wait 1", "tap +#3");
+                phone.Expect("== Hospital (AddHospitals) ==");
+                phone.Run("type entryCompanyName Memorial Hospital", "tap Save", "answer ok", "wait 1");
+                phone.Expect("[Label] Physician Name : Helen Ward");
+                phone.Expect("[Label] Physician Name : Omar Shah");
+                phone.Expect("[Label] Hospital Name : Memorial Hospital");
             }
         }
 

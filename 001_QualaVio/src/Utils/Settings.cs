@@ -185,11 +185,14 @@ namespace QualaVio.Utils
         }
 
         /// <summary>
-        /// Removes every stored value (sign out).
+        /// Removes every stored value (sign out) but the push token, which is the device's, not the user's:
+        /// the next login sends it again.
         /// </summary>
         public static void ClearAllValues()
         {
+            var deviceToken = DeviceToken;
             AppSettings.Clear();
+            DeviceToken = deviceToken;
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Firebase (Xamarin.Firebase.Common, Iid, Messaging): FirebaseApp.InitializeApp, the
 // instance id and its token (made once per device data folder, kept in `firebase.json` there; a
 // deleted instance id gets a new token at its next read; a new token reaches the app's services), and the messaging service the device delivers
-// push messages to (FirebaseMessagingService.Deliver, the device's `push`).
+// push messages to (FirebaseMessagingService.Deliver, the device's `push`; nothing arrives while the token is deleted).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,6 +64,16 @@ namespace Firebase.Iid
             }
         }
 
+        /// <summary>The device holds a token (none once DeleteInstanceId took it, until the next read makes one).</summary>
+        internal bool HasToken
+        {
+            get
+            {
+                lock (store)
+                    return !string.IsNullOrEmpty(store.Get<string>("token", null));
+            }
+        }
+
         string Value(string key, Func<string> make) => Value(key, make, out _);
 
         string Value(string key, Func<string> make, out bool made)
@@ -123,13 +133,18 @@ namespace Firebase.Messaging
         /// A push message reaches the app: the [Service] of the loaded assemblies that derives from this
         /// class (and takes com.google.firebase.MESSAGING_EVENT) is created and gets it in
         /// OnMessageReceived, on the caller's thread (Firebase's own worker thread on Android).
-        /// False when the app has no such service.
+        /// False when the app has no such service. Without a token (deleted) the message is sent to no one: nothing arrives.
         /// </summary>
         public static bool Deliver(RemoteMessage message)
         {
             var service = Create();
             if (service == null)
                 return false;
+            if (!Firebase.Iid.FirebaseInstanceId.Instance.HasToken)
+            {
+                Console.Error.WriteLine("firebase: the device has no token (deleted): the message is not delivered");
+                return true;
+            }
             service.OnCreate();
             service.OnMessageReceived(message);
             return true;

@@ -39,7 +39,7 @@ namespace QualaVio.Views.Home
         string stringDate = "";
         string calendarSelDate = "";
         List<string> listNew = new List<string>();
-        public static List<Interactions.Interaction_AllClients> list_CI = new List<Interactions.Interaction_AllClients>();
+        public static System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients> list_CI = new System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients>();
         public static string strCaregiverUUID = "";
         public static string strDate = "";
         public static string strStartTime = "", strEndTime = "", strValueOfDate = "";
@@ -940,8 +940,6 @@ namespace QualaVio.Views.Home
                                 itemCount++;
                             }
 
-                            // The same list instance is reassigned, not an ObservableCollection,
-                            // so rows show only after this assignment.
                             clientList1.ItemsSource = list_CI;
                             clientList1.IsVisible = true;
                         }
@@ -1050,7 +1048,7 @@ namespace QualaVio.Views.Home
                     // A new search restarts paging from the first page.
                     strSearchTxt = searchBox.Text;
                     itemCount = 0;
-                    Interactions.list_CG.Clear();
+                    list_CI.Clear();
                     GetAllClientsList();
 
 

@@ -196,9 +196,8 @@ namespace QualaVio.Views.Home
                     Analytics.Client.Track(Settings.MobilePhone, "Geolocation is disabled! When Click on Clockin Button", new Segment.Model.Properties()
                        .Add("User Email", Settings.Email)
                        .Add("Permission Status ", "Denied"));
-                    // Replacing MainPage sends the user home, but the handler then goes on to call
-                    // the service.
                     Application.Current.MainPage = new profileHome ();
+                    return;
                 }
             }
             catch (Exception ex)
@@ -209,8 +208,6 @@ namespace QualaVio.Views.Home
                          .Add("Exception Class ", "Clock-In/Out"));
 
             }
-            // Runs even when permission is denied and MainPage has already been replaced, because
-            // the denial branch does not return.
             await ServiceCallClockIn();
         }
 
@@ -230,6 +227,7 @@ namespace QualaVio.Views.Home
                         .Add("User Email", Settings.Email)
                         .Add("Permission Status ", "Denied"));
                     Application.Current.MainPage = new profileHome ();
+                    return;
                 }
             }
             catch (Exception ex)

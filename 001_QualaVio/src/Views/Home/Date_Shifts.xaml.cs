@@ -617,6 +617,7 @@ namespace QualaVio.Views.Home
                                         // matching shift, so after the loop they hold the last
                                         // card's values.
                                         Application.Current.Properties["agencyId"] = strAgencyuuid[counter];
+                                        Application.Current.Properties["agencyName"] = AgencyName[counter];
                                         Application.Current.Properties["agencyLocation"] = strClientLocation[counter];
                                         if (!string.IsNullOrWhiteSpace(element.employeeUUID))
                                         {

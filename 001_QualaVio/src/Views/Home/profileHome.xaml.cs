@@ -490,6 +490,12 @@ namespace QualaVio.Views.Home
                                 Lbl_newReminders.FontAttributes = FontAttributes.Bold;
                                 openShifts = 1;
                             }
+                            if (!string.IsNullOrWhiteSpace(Cell.unreadMessageCount))
+                            {
+                                // the mail badge counts the unread inbox messages; OnAppearing draws it
+                                Settings.messageBadge = Convert.ToInt32(Cell.unreadMessageCount);
+                                OnAppearing();
+                            }
                             if (!string.IsNullOrWhiteSpace(Cell.scheduleHour))
                             {
                                 lblScheduled.Text = Cell.scheduleHour;

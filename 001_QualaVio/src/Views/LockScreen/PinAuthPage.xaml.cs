@@ -38,7 +38,7 @@ namespace QualaVio.Views.LockScreen
             if (Entry_Passcode.Text != null && Entry_Passcode.Text.Equals(Settings.LockPassword))
             {
                 lbl_Error.IsVisible = false;
-                if (isLocked)
+                if (isLocked && Navigation.NavigationStack.Count > 1)
                 {
                     // Pushed over a page by the inactivity handler: going back shows that page.
                     isLocked = false;
@@ -46,7 +46,8 @@ namespace QualaVio.Views.LockScreen
                 }
                 else
                 {
-                    // Start-up: on to the agencies and the home page.
+                    // Start-up, or the root page of an app reopened while locked: on to the agencies and the home page.
+                    isLocked = false;
                     UserCredentials.MoveNext();
                 }
             }

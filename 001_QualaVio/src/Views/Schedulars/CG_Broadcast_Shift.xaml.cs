@@ -198,10 +198,7 @@ namespace QualaVio.Views.Schedulars
                     data.Add("jwtToken", Settings.SessionId);
                     data.Add("loginUUID", Settings.EmployeUUID);
                     data.Add("caregiverUUID", caregiverUUID);
-                    // The appointment id comes from Client_ShiftDetails, not
-                    // Caregiver_ShiftDetails, using the same Settings.indexOfClientForShifts
-                    // index.
-                    data.Add("appointmentId", Client_ShiftDetails.strAppointmentId[Settings.indexOfClientForShifts]);
+                    data.Add("appointmentId", Caregiver_ShiftDetails.strAppointmentId[Settings.indexOfClientForShifts]);
 
                     var response = await cl.PostAsync("https://api.scheduling.example/WebServices-0.0.1-SNAPSHOT/api/ShiftForNotes/updateCaregiverOfShiftByNotesApp", new StringContent(data.ToString(), Encoding.UTF8, "application/json"));
                     response.EnsureSuccessStatusCode();

@@ -823,7 +823,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
 
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
 
-            root.Children.Add(frame, 0, index);
+            root.Children.Add((View)stackLayout2.Parent, 0, index);
             index++;
 
 
@@ -1049,7 +1049,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
 
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
 
-            root.Children.Add(frame, 0, index);
+            root.Children.Add((View)stackLayout4.Parent, 0, index);
             index++;
 
 

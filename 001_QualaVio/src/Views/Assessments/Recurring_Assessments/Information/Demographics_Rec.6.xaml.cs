@@ -547,6 +547,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 					await this.GetEmergencyContacts(myDeserializedClass.list, this.root, this.i);
 				}
 
+				////Physicians and Hospitals
+				{
+					// Below the contacts: the primary and other physicians, then the hospitals, read
+					// from the same reply, each section with its "+".
+					await this.referrals(JObject.Parse(responseString)["list"]?.ToObject<List<QualaVio.Services.ClientDemographics>>(), this.root, this.rowIndex);
+				}
+
 				// Once a load completes, this page stops listening for "ReloadPage" messages under
 				// the "UpdateUI" key.
 				MessagingCenter.Unsubscribe<string>("UpdateUI", "ReloadPage");

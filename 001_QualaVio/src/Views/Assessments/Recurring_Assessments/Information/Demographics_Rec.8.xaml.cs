@@ -121,10 +121,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 // adds the same control without changing IsVisible.
                 addPrimaryPhysician.IsVisible = false;
                 layout.Children.Add(addPrimaryPhysician);
-                // A recognizer is added to the shared addPrimaryPhysician view each time this
-                // method runs. If the method runs more than once on the same view, the tap handler
-                // fires more than once.
-                addPrimaryPhysician.GestureRecognizers.Add(tappedPrimaryPhysicians);
                 root.Children.Add(layout, 0, indices);
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 indices++;
@@ -316,7 +312,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 lblPrimaryPhysicians.FontAttributes = FontAttributes.Bold;
                 layout.Children.Add(lblPrimaryPhysicians);
                 layout.Children.Add(addPrimaryPhysician);
-                addPrimaryPhysician.GestureRecognizers.Add(tappedPrimaryPhysicians);
                 root.Children.Add(layout, 0, indices);
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 indices++;
@@ -394,9 +389,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 Margin = new Thickness(10, 0, 20, 0)
             };
             otherPhysician.Children.Add(btnaddPrimaryPhy);
-            // The "+" for other physicians reuses tappedPrimaryPhysicians, so both add controls
-            // run the same handler.
-            btnaddPrimaryPhy.GestureRecognizers.Add(tappedPrimaryPhysicians);
+            btnaddPrimaryPhy.GestureRecognizers.Add(tappedOtherPhysicians);
             root.Children.Add(otherPhysician, 0, indices);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             indices++;

@@ -92,6 +92,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             checkBoxBtn.Tapped += CheckBoxBtn_Tapped;
             tappedRadioBtn.Tapped += TappedRadioBtn_Tapped;
             tappedPrimaryPhysicians.Tapped += AddPrimaryPhysician_Clicked;
+            // the primary physician's "+" is one view, placed again on each load of the page
+            addPrimaryPhysician.GestureRecognizers.Add(tappedPrimaryPhysicians);
             tappedOtherPhysicians.Tapped += AddPhysician_Clicked;
             tappedEmergencyContacts.Tapped += ButtonNewContact_Tapped;
             tappedDeletePhysicians.Tapped += DeletePhysician_Tapped;
