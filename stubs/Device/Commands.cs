@@ -248,18 +248,8 @@ quit                          leave";
             var menuPage = chain.OfType<MasterDetailPage>().LastOrDefault();
             var leaf = chain.LastOrDefault(p => !(p is NavigationPage) && !(p is MasterDetailPage) && !(p is FlyoutPage) && !(p is TabbedPage)
                                                 && !(menuPage != null && menuPage.Master == p));
-            var nodes = new List<Node>();
-            if (leaf != null)
-                nodes.AddRange(Ui.Walk(leaf, hidden: hidden));
-            foreach (var page in chain.AsEnumerable().Reverse())
-                foreach (var item in page.ToolbarItems)
-                    nodes.Add(new Node(item, 0));
-            if (menuPage?.Master != null && (withMenu || menuPage.IsPresented))
-                nodes.AddRange(Ui.Walk(menuPage.Master));
-            return new Sight { Chain = chain, Leaf = leaf, Names = Ui.Names(chain), Nodes = nodes };
+            return new Sight { Chain = chain, Leaf = leaf, Names = Ui.Names(chain), Nodes = Ui.Nodes(chain, leaf, withMenu, hidden) };
         }
-
-        static string Norm(string s) => (s ?? "").Replace("\r", "").Replace("\n", " ").Trim();
 
         /// <summary>The node an address names (`Yes#3`, `CheckBox#2`: Ui.Resolve) if accept takes it; else the first node
         /// (tree order) that accept takes and whose name, else text or placeholder, is target (case-insensitive); else
@@ -270,15 +260,15 @@ quit                          leave";
             if (addressed != null)
                 return accept(addressed.Element) ? addressed : null;
             var candidates = view.Nodes.Where(n => accept(n.Element)).ToList();
-            var t = Norm(target);
+            var t = Ui.Norm(target);
             if (t.Length == 0)
                 return null;
-            bool Eq(string a) => string.Equals(Norm(a), t, StringComparison.OrdinalIgnoreCase);
+            bool Eq(string a) => string.Equals(Ui.Norm(a), t, StringComparison.OrdinalIgnoreCase);
             return candidates.FirstOrDefault(n => Eq(Ui.NameOf(n.Element, view.Names)))
                 ?? candidates.FirstOrDefault(n => Eq(Ui.TextOf(n.Element)) || Eq(Ui.PlaceholderOf(n.Element)) || Eq(ImageText(n.Element)))
                 ?? candidates.FirstOrDefault(n => Eq(Ui.Texts(n.Element)))
-                ?? candidates.FirstOrDefault(n => Norm(Ui.TextOf(n.Element)).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0 ||
-                                                  Norm(Ui.PlaceholderOf(n.Element)).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0);
+                ?? candidates.FirstOrDefault(n => Ui.Norm(Ui.TextOf(n.Element)).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0 ||
+                                                  Ui.Norm(Ui.PlaceholderOf(n.Element)).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         static string ImageText(Element e) => Ui.ImageName(e);
@@ -398,15 +388,15 @@ quit                          leave";
         /// <summary>The index of value among the texts: equal, else containing, else a number counted from 1.</summary>
         static int IndexIn(IList<string> texts, string value)
         {
-            var v = Norm(value);
+            var v = Ui.Norm(value);
             for (int i = 0; i < texts.Count; i++)
-                if (string.Equals(Norm(texts[i]), v, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(Ui.Norm(texts[i]), v, StringComparison.OrdinalIgnoreCase))
                     return i;
             var number = Number(v);
             if (number != null)
                 return number.Value >= 1 && number.Value <= texts.Count ? number.Value - 1 : -1;
             for (int i = 0; i < texts.Count; i++)
-                if (Norm(texts[i]).IndexOf(v, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (Ui.Norm(texts[i]).IndexOf(v, StringComparison.OrdinalIgnoreCase) >= 0)
                     return i;
             return -1;
         }
@@ -600,12 +590,12 @@ quit                          leave";
 
         string Tab(List<string> args)
         {
-            var title = Norm(string.Join(" ", args));
+            var title = Ui.Norm(string.Join(" ", args));
             var tabs = HeadlessPlatform.ShownPages.OfType<TabbedPage>().LastOrDefault();
             if (tabs == null)
                 return "this screen has no tabs";
-            var page = tabs.Children.FirstOrDefault(c => string.Equals(Norm(c.Title), title, StringComparison.OrdinalIgnoreCase))
-                ?? tabs.Children.FirstOrDefault(c => Norm(c.Title).IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0);
+            var page = tabs.Children.FirstOrDefault(c => string.Equals(Ui.Norm(c.Title), title, StringComparison.OrdinalIgnoreCase))
+                ?? tabs.Children.FirstOrDefault(c => Ui.Norm(c.Title).IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0);
             if (page == null)
                 return "no tab '" + title + "' (" + string.Join(" | ", tabs.Children.Select(c => c.Title)) + ")";
             tabs.CurrentPage = page;
@@ -649,7 +639,7 @@ quit                          leave";
             foreach (var node in view.Nodes)
                 sb.AppendLine(new string(' ', node.Depth * 2) + node.Element.GetType().Name +
                               (Ui.NameOf(node.Element, names) is string name ? " " + name : "") +
-                              (Ui.TextOf(node.Element) is string text && text.Length > 0 ? " \"" + Norm(text) + "\"" : "") +
+                              (Ui.TextOf(node.Element) is string text && text.Length > 0 ? " \"" + Ui.Norm(text) + "\"" : "") +
                               (node.List != null ? " (item " + (node.ItemIndex + 1) + ")" : ""));
             return sb.ToString();
         }

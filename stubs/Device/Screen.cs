@@ -33,14 +33,7 @@ namespace QualaVio.Device
             var names = Ui.Names(chain);
             var menu = chain.OfType<MasterDetailPage>().LastOrDefault();
             if (addresses)
-            {
-                var nodes = Ui.Walk(leaf).ToList();
-                foreach (var page in chain.AsEnumerable().Reverse())
-                    nodes.AddRange(page.ToolbarItems.Select(item => new Node(item, 0)));
-                if (menu != null && menu.IsPresented && menu.Master != null)
-                    nodes.AddRange(Ui.Walk(menu.Master));
-                names = Ui.Addressed(nodes, names);
-            }
+                names = Ui.Addressed(Ui.Nodes(chain, leaf, false), names);
             var title = string.IsNullOrEmpty(leaf.Title) ? chain.Where(p => !IsMenu(p, chain)).Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "" : leaf.Title;
             sb.AppendLine("== " + (string.IsNullOrEmpty(title) ? "" : title + " ") + "(" + leaf.GetType().Name + ") ==");
 
@@ -78,13 +71,13 @@ namespace QualaVio.Device
             switch (HeadlessPlatform.Focused)
             {
                 case Picker p:
-                    sb.AppendLine("PICKER " + Tag(p, "Picker", names) + (string.IsNullOrEmpty(p.Title) ? "" : " " + p.Title) + ": " + string.Join(" | ", p.Items));
+                    sb.AppendLine("PICKER " + Tag(p, names) + (string.IsNullOrEmpty(p.Title) ? "" : " " + p.Title) + ": " + string.Join(" | ", p.Items));
                     break;
                 case DatePicker dp:
-                    sb.AppendLine("PICKER " + Tag(dp, "DatePicker", names) + " " + dp.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+                    sb.AppendLine("PICKER " + Tag(dp, names) + " " + dp.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                     break;
                 case TimePicker tp:
-                    sb.AppendLine("PICKER " + Tag(tp, "TimePicker", names) + " " + tp.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture));
+                    sb.AppendLine("PICKER " + Tag(tp, names) + " " + tp.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture));
                     break;
             }
             return sb.ToString();
@@ -93,8 +86,9 @@ namespace QualaVio.Device
         static bool IsMenu(Page page, List<Page> chain) =>
             chain.OfType<MasterDetailPage>().Any(m => m.Master == page) || chain.OfType<FlyoutPage>().Any(f => f.Flyout == page);
 
-        static string Tag(Element e, string kind, Dictionary<object, string> names)
+        static string Tag(Element e, Dictionary<object, string> names)
         {
+            var kind = Ui.Kind(e);
             var name = Ui.NameOf(e, names);
             if (name != null && name.StartsWith(kind + "#", StringComparison.Ordinal))
                 return "[" + name + "]";
@@ -121,63 +115,63 @@ namespace QualaVio.Device
             switch (e)
             {
                 case ToolbarItem ti:
-                    return Tag(ti, "ToolbarItem", names) + " " + (string.IsNullOrEmpty(ti.Text) ? Ui.SourceText(ti.IconImageSource) : ti.Text) +
+                    return Tag(ti, names) + " " + (string.IsNullOrEmpty(ti.Text) ? Ui.SourceText(ti.IconImageSource) : ti.Text) +
                            (ti.IsEnabled ? "" : " (disabled)");
                 case Label l:
                     var text = Ui.LabelText(l);
                     if (string.IsNullOrWhiteSpace(text))
                         return null;
-                    return Tag(l, "Label", names) + " " + text.Replace("\r", "").Replace("\n", " / ") + Tap(l);
+                    return Tag(l, names) + " " + text.Replace("\r", "").Replace("\n", " / ") + Tap(l);
                 case Button b:
-                    return Tag(b, "Button", names) + " " + b.Text + Flags(b);
+                    return Tag(b, names) + " " + b.Text + Flags(b);
                 case ImageButton ib:
-                    return Tag(ib, "ImageButton", names) + " " + Ui.SourceText(ib.Source) + Flags(ib);
+                    return Tag(ib, names) + " " + Ui.SourceText(ib.Source) + Flags(ib);
                 case Image img:
                     var source = Ui.SourceText(img.Source);
-                    return Tag(img, "Image", names) + (string.IsNullOrEmpty(source) ? "" : " " + source) + Tap(img);
+                    return Tag(img, names) + (string.IsNullOrEmpty(source) ? "" : " " + source) + Tap(img);
                 case Entry en:
-                    return Tag(en, "Entry", names) + " " + Quote(en.IsPassword ? new string('*', (en.Text ?? "").Length) : en.Text) +
+                    return Tag(en, names) + " " + Quote(en.IsPassword ? new string('*', (en.Text ?? "").Length) : en.Text) +
                            (string.IsNullOrEmpty(en.Placeholder) ? "" : " (" + en.Placeholder + ")") + Flags(en);
                 case Editor ed:
-                    return Tag(ed, "Editor", names) + " " + Quote(ed.Text) + (string.IsNullOrEmpty(ed.Placeholder) ? "" : " (" + ed.Placeholder + ")") + Flags(ed);
+                    return Tag(ed, names) + " " + Quote(ed.Text) + (string.IsNullOrEmpty(ed.Placeholder) ? "" : " (" + ed.Placeholder + ")") + Flags(ed);
                 case SearchBar sb:
-                    return Tag(sb, "SearchBar", names) + " " + Quote(sb.Text) + (string.IsNullOrEmpty(sb.Placeholder) ? "" : " (" + sb.Placeholder + ")");
+                    return Tag(sb, names) + " " + Quote(sb.Text) + (string.IsNullOrEmpty(sb.Placeholder) ? "" : " (" + sb.Placeholder + ")");
                 case Picker p:
-                    return Tag(p, "Picker", names) + " " + Quote(Ui.TextOf(p)) + (string.IsNullOrEmpty(p.Title) ? "" : " (" + p.Title + ")") +
+                    return Tag(p, names) + " " + Quote(Ui.TextOf(p)) + (string.IsNullOrEmpty(p.Title) ? "" : " (" + p.Title + ")") +
                            " " + p.Items.Count + " items" + Flags(p);
                 case DatePicker dp:
-                    return Tag(dp, "DatePicker", names) + " " + dp.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + Flags(dp);
+                    return Tag(dp, names) + " " + dp.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + Flags(dp);
                 case TimePicker tp:
-                    return Tag(tp, "TimePicker", names) + " " + tp.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture) + Flags(tp);
+                    return Tag(tp, names) + " " + tp.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture) + Flags(tp);
                 case CheckBox cb:
-                    return Tag(cb, "CheckBox", names) + " " + (cb.IsChecked ? "on" : "off") + Flags(cb);
+                    return Tag(cb, names) + " " + (cb.IsChecked ? "on" : "off") + Flags(cb);
                 case Switch sw:
-                    return Tag(sw, "Switch", names) + " " + (sw.IsToggled ? "on" : "off") + Flags(sw);
+                    return Tag(sw, names) + " " + (sw.IsToggled ? "on" : "off") + Flags(sw);
                 case RadioButton rb:
-                    return Tag(rb, "RadioButton", names) + " " + (rb.IsChecked ? "on" : "off") + " " + Ui.Texts(rb) + (rb.Content is string s ? s : "") + Flags(rb);
+                    return Tag(rb, names) + " " + (rb.IsChecked ? "on" : "off") + " " + Ui.Texts(rb) + (rb.Content is string s ? s : "") + Flags(rb);
                 case Slider sl:
-                    return Tag(sl, "Slider", names) + " " + sl.Value.ToString(CultureInfo.InvariantCulture);
+                    return Tag(sl, names) + " " + sl.Value.ToString(CultureInfo.InvariantCulture);
                 case Stepper st:
-                    return Tag(st, "Stepper", names) + " " + st.Value.ToString(CultureInfo.InvariantCulture);
+                    return Tag(st, names) + " " + st.Value.ToString(CultureInfo.InvariantCulture);
                 case ActivityIndicator ai:
-                    return ai.IsRunning ? Tag(ai, "Busy", names) : null;
+                    return ai.IsRunning ? Tag(ai, names) : null;
                 case ProgressBar pb:
-                    return Tag(pb, "Progress", names) + " " + pb.Progress.ToString("0.##", CultureInfo.InvariantCulture);
+                    return Tag(pb, names) + " " + pb.Progress.ToString("0.##", CultureInfo.InvariantCulture);
                 case WebView wv:
-                    return Tag(wv, "WebView", names) + " " + (wv.Source is UrlWebViewSource u ? u.Url : "html");
+                    return Tag(wv, names) + " " + (wv.Source is UrlWebViewSource u ? u.Url : "html");
                 case ListView lv:
                     return ListLine(lv, Ui.Cells(lv).Select(c => Ui.Texts(c.Item1)).ToList(), names);
                 case ItemsView iv:
                     var views = Ui.ItemViews(iv);
                     if (views.Count == 0 && iv.EmptyView is string emptyText)
-                        return Tag(iv, "List", names) + " 0 items: " + emptyText;
+                        return Tag(iv, names) + " 0 items: " + emptyText;
                     return ListLine(iv, views.Select(v => Ui.Texts(v.Item1)).ToList(), names);
                 case TextCell tc:
-                    return Tag(tc, "Cell", names) + " " + tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " " + tc.Detail);
+                    return Tag(tc, names) + " " + tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " " + tc.Detail);
                 case SwitchCell sc:
-                    return Tag(sc, "SwitchCell", names) + " " + (sc.On ? "on" : "off") + " " + sc.Text;
+                    return Tag(sc, names) + " " + (sc.On ? "on" : "off") + " " + sc.Text;
                 case EntryCell ec:
-                    return Tag(ec, "EntryCell", names) + " " + ec.Label + " " + Quote(ec.Text);
+                    return Tag(ec, names) + " " + ec.Label + " " + Quote(ec.Text);
             }
             if (Ui.IsThirdParty(e))
                 return ThirdPartyLine(e, names);
@@ -185,7 +179,7 @@ namespace QualaVio.Device
         }
 
         static string ListLine(Element list, List<string> items, Dictionary<object, string> names) =>
-            Tag(list, "List", names) + " " + items.Count + (items.Count == 1 ? " item" : " items") +
+            Tag(list, names) + " " + items.Count + (items.Count == 1 ? " item" : " items") +
             (items.Count == 0 ? "" : ": " + string.Join(" | ", items.Select(t => string.IsNullOrWhiteSpace(t) ? "(blank)" : t)));
 
         static string ThirdPartyLine(Element e, Dictionary<object, string> names)
@@ -195,17 +189,17 @@ namespace QualaVio.Device
             switch (type.Name)
             {
                 case "SignaturePadView":
-                    return Tag(e, "SignaturePad", names) + " " + (Prop("IsBlank") == "True" ? "blank" : "signed");
+                    return Tag(e, names) + " " + (Prop("IsBlank") == "True" ? "blank" : "signed");
                 case "SfSchedule":
                     var appointments = type.GetProperty("Appointments")?.GetValue(e) as System.Collections.ICollection;
                     var month = type.GetProperty("VisibleMonth")?.GetValue(e) is DateTime m ? m.ToString("yyyy-MM", CultureInfo.InvariantCulture) : "";
                     var selected = type.GetProperty("SelectedDate")?.GetValue(e) is DateTime d ? " selected " + d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : "";
-                    return Tag(e, "Schedule", names) + " " + month + (appointments == null ? "" : ", " + appointments.Count + " appointments") + selected;
+                    return Tag(e, names) + " " + month + (appointments == null ? "" : ", " + appointments.Count + " appointments") + selected;
                 default:
                     var text = Prop("Text");
                     var hint = Prop("Watermark");
                     var count = type.GetProperty("Items")?.GetValue(e) is System.Collections.ICollection items ? " " + items.Count + " items" : "";
-                    return Tag(e, type.Name, names) + " " + Quote(text) + (string.IsNullOrEmpty(hint) ? "" : " (" + hint + ")") + count + Flags(e);
+                    return Tag(e, names) + " " + Quote(text) + (string.IsNullOrEmpty(hint) ? "" : " (" + hint + ")") + count + Flags(e);
             }
         }
     }

@@ -327,6 +327,22 @@ namespace QualaVio.Device
             return ns.StartsWith("Syncfusion", StringComparison.Ordinal) || ns.StartsWith("SignaturePad", StringComparison.Ordinal);
         }
 
+        /// <summary>The nodes the commands look at: the leaf page's elements, the pages' toolbar items (innermost page
+        /// first), and the side menu's elements when it is open (always with withMenu).</summary>
+        public static List<Node> Nodes(List<Page> chain, Page leaf, bool withMenu, bool hidden = false)
+        {
+            var nodes = new List<Node>();
+            if (leaf != null)
+                nodes.AddRange(Walk(leaf, hidden: hidden));
+            foreach (var page in chain.AsEnumerable().Reverse())
+                foreach (var item in page.ToolbarItems)
+                    nodes.Add(new Node(item, 0));
+            var menu = chain.OfType<MasterDetailPage>().LastOrDefault();
+            if (menu?.Master != null && (withMenu || menu.IsPresented))
+                nodes.AddRange(Walk(menu.Master));
+            return nodes;
+        }
+
         // ---- addresses: the n-th match (`Yes#3`, `lblName#2`) and an unnamed control by kind and position (`CheckBox#3`) ----
 
         /// <summary>The element's kind as the screen tags it (`[Image]`, `[List]`, `[SignaturePad]`...); a layout's type name.</summary>
@@ -366,9 +382,10 @@ namespace QualaVio.Device
             return e.GetType().Name;
         }
 
-        static bool Same(string a, string b) => string.Equals(Clean(a), Clean(b), StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(Clean(a));
+        static bool Same(string a, string b) => string.Equals(Norm(a), Norm(b), StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(Norm(a));
 
-        static string Clean(string s) => (s ?? "").Replace("\r", "").Replace("\n", " ").Trim();
+        /// <summary>The text on one line, trimmed.</summary>
+        public static string Norm(string s) => (s ?? "").Replace("\r", "").Replace("\n", " ").Trim();
 
         /// <summary>An image's (image button's, toolbar icon's) file name without extension, else null.</summary>
         public static string ImageName(Element e)
@@ -403,10 +420,10 @@ namespace QualaVio.Device
         /// </summary>
         public static Node Resolve(IList<Node> nodes, Dictionary<object, string> names, string target)
         {
-            var m = System.Text.RegularExpressions.Regex.Match(Clean(target), @"^(.+)#(\d+)$");
+            var m = System.Text.RegularExpressions.Regex.Match(Norm(target), @"^(.+)#(\d+)$");
             if (!m.Success || !int.TryParse(m.Groups[2].Value, out var n) || n < 1)
                 return null;
-            var word = Clean(m.Groups[1].Value);
+            var word = Norm(m.Groups[1].Value);
             var shown = nodes.Where(x => Shown(x.Element)).ToList();
             Node Nth(Func<Element, bool> match)
             {
@@ -430,7 +447,7 @@ namespace QualaVio.Device
             var byKind = new Dictionary<string, List<Element>>();
             void Add(Dictionary<string, List<Element>> map, string key, Element e)
             {
-                key = Clean(key).ToLowerInvariant();
+                key = Norm(key).ToLowerInvariant();
                 if (key.Length == 0)
                     return;
                 if (!map.TryGetValue(key, out var list))
@@ -447,7 +464,7 @@ namespace QualaVio.Device
                 Add(byKind, e.GetType().Name, e);
             }
             List<Element> Of(Dictionary<string, List<Element>> map, string key) =>
-                map.TryGetValue(Clean(key).ToLowerInvariant(), out var list) ? list : new List<Element>();
+                map.TryGetValue(Norm(key).ToLowerInvariant(), out var list) ? list : new List<Element>();
             foreach (var e in shown)
             {
                 if (!Acts(e))
@@ -460,7 +477,7 @@ namespace QualaVio.Device
                     continue;
                 }
                 // an input's own text changes as it is typed into, an image's with its state: not an address
-                var text = Clean(e is InputView || e is Picker || e is DatePicker || e is TimePicker ? PlaceholderOf(e) : TextOf(e) ?? PlaceholderOf(e));
+                var text = Norm(e is InputView || e is Picker || e is DatePicker || e is TimePicker ? PlaceholderOf(e) : TextOf(e) ?? PlaceholderOf(e));
                 if (text.Length > 0 && text.Length <= 40 && text.IndexOfAny(new[] { '"', '#' }) < 0 && Of(byName, text).Count == 0)
                 {
                     if (Of(byText, text).Count > 1)

@@ -23,8 +23,7 @@ namespace QualaVio.Server
             rules["CareContactInformation/getCareClientContactInfoByUUID"] = req => ListReply("list", ClientByUuid(Store.Get(req, "uuid")).Select(c =>
             {
                 var x = (JObject)c.DeepClone();
-                if (!(x["aboutReferrals"] is JArray))
-                    x["aboutReferrals"] = new JArray();
+                Linked(x, "aboutReferrals");
                 return x;
             }));
             // a client's other contacts: an add names the client in UUID, an edit names the contact in UUID and the client in careClientUUID

@@ -94,13 +94,12 @@ namespace QualaVio.Server
                 r["ScheduleDisscuseWithClient"] = ClientShifts(c).Any() ? "Yes" : "No";
                 r["ClientConsentFormSigned"] = (r["signature"] as JArray)?.Count > 0 ? "Yes" : "No";
             });
-            foreach (var route in new[] { "getMedicaidServiceAgreement" })
-                rules["NotesReportsWS/" + route] = req =>
-                {
-                    var reply = ReportList(req, (c, r) => Agreement(c, r));
-                    reply.Body["ssn"] = ClientByUuid(Store.Get(req, "careclientUUID")).Select(c => Store.Get(c, "ssn")).FirstOrDefault() ?? "";
-                    return reply;
-                };
+            rules["NotesReportsWS/getMedicaidServiceAgreement"] = req =>
+            {
+                var reply = ReportList(req, (c, r) => Agreement(c, r));
+                reply.Body["ssn"] = ClientByUuid(Store.Get(req, "careclientUUID")).Select(c => Store.Get(c, "ssn")).FirstOrDefault() ?? "";
+                return reply;
+            };
 
             // the extended care plan's client block: admission, physician, hospital, discharge plan, goals, payers
             rules["ReportWS/getCarePlanInfoForReport"] = req => ListReply("list", ClientByUuid(Store.Get(req, "careClientUuid")).Select(c =>
