@@ -44,10 +44,9 @@ namespace QualaVio.Server
             };
 
             // the pharmacies picked for the client carry only their uuid: their names and addresses are the referrals'
-            rules["CareClientMedicationPharmacyInformationWS/getCareClientMedicationPharmacyInformation"] = req =>
+            Mended("CareClientMedicationPharmacyInformationWS/getCareClientMedicationPharmacyInformation", body =>
             {
-                var reply = Generic("CareClientMedicationPharmacyInformationWS", "getCareClientMedicationPharmacyInformation", req);
-                foreach (var p in (reply.Body["list"] as JArray ?? new JArray()).OfType<JObject>().SelectMany(r => (r["pharmacyList"] as JArray ?? new JArray()).OfType<JObject>()))
+                foreach (var p in (body["list"] as JArray ?? new JArray()).OfType<JObject>().SelectMany(r => (r["pharmacyList"] as JArray ?? new JArray()).OfType<JObject>()))
                 {
                     var referral = store.Records("referrals").OfType<JObject>().FirstOrDefault(x => Store.Eq(Store.Get(x, "uuid"), Store.Get(p, "pharmacyUUID")));
                     if (referral == null)
@@ -57,8 +56,7 @@ namespace QualaVio.Server
                     foreach (var f in new[] { "AddressLine1", "AddressLine2", "City", "State", "Country", "Zip" })
                         p[f] = Store.Get(referral, f);
                 }
-                return reply;
-            };
+            });
         }
 
         /// <summary>Saves a form whose list gains the posted entries: the earlier entries of the client's (and visit's) record are kept.</summary>

@@ -68,33 +68,23 @@ namespace QualaVio.Server
             // these pages take any isOther they read back as an "Other" row: the backend sends it for those rows only
             foreach (var route in new[] { "CardioWS/getCareClientCardiovascularInformation", "CardioWS/getCareClientPulmonaryInformationBO", "HeadSkinWS/getCareClientNoseThroatInformation",
                                           "HeadSkinWS/getCareClientEyesInformaion" })
-            {
-                string controller = route.Split('/')[0], action = route.Split('/')[1];
-                rules[route] = req =>
+                Mended(route, body =>
                 {
-                    var reply = Generic(controller, action, req);
-                    foreach (var p in reply.Body.Descendants().OfType<JProperty>().Where(p => Store.Eq(p.Name, "isOther") && Store.Eq(Store.Str(p.Value), "no")).ToList())
+                    foreach (var p in body.Descendants().OfType<JProperty>().Where(p => Store.Eq(p.Name, "isOther") && Store.Eq(Store.Str(p.Value), "no")).ToList())
                         p.Remove();
-                    return reply;
-                };
-            }
+                });
             // Glucose and PulseOx read some answers back under other names than they post them
             foreach (var route in new[] { "VitalWS/getCareClientGlucoseInformation", "VitalWS/getCareClientPulseOxygenInformation" })
-            {
-                string controller = route.Split('/')[0], action = route.Split('/')[1];
-                rules[route] = req =>
+                Mended(route, body =>
                 {
-                    var reply = Generic(controller, action, req);
-                    foreach (var r in (reply.Body["list"] as JArray ?? new JArray()).OfType<JObject>())
+                    foreach (var r in (body["list"] as JArray ?? new JArray()).OfType<JObject>())
                     {
                         foreach (var m in (r["managedBy"] as JArray ?? new JArray()).OfType<JObject>())
                             m["manage"] = Store.Get(m, "managed");
                         foreach (var name in ReadNames.Where(n => r.Property(n[0], StringComparison.OrdinalIgnoreCase) != null))
                             r[name[1]] = r.GetValue(name[0], StringComparison.OrdinalIgnoreCase).DeepClone();
                     }
-                    return reply;
-                };
-            }
+                });
             // Pain posts its one record in a DataList too: the visit's record
             rules["PainModuleWS/addCareClientPainInformation"] = req => SaveVital(GenericCollection("PainModuleWS", "addCareClientPainInformation"), req, false);
             rules["PreviousNotesWS/getVitalsPreviousAlertValue"] = req =>

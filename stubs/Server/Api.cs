@@ -150,6 +150,18 @@ namespace QualaVio.Server
 
         // ---- the generic store ----
 
+        /// <summary>The route answers from the generic store, and fix mends its reply's body.</summary>
+        void Mended(string route, Action<JObject> fix)
+        {
+            string controller = route.Split('/')[0], action = route.Split('/')[1];
+            rules[route] = req =>
+            {
+                var reply = Generic(controller, action, req);
+                fix(reply.Body);
+                return reply;
+            };
+        }
+
         Reply Generic(string controller, string action, JToken body)
         {
             string route = controller + "/" + action;
