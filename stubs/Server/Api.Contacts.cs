@@ -40,10 +40,9 @@ namespace QualaVio.Server
             };
         }
 
-        /// <summary>The client card: the client's address and phone, the other contacts stored for it and its plans of care.</summary>
+        /// <summary>The client card: the client's address and phone, its other contacts (Api.ReportData.cs) and its plans of care.</summary>
         JObject ClientCard(JObject c)
         {
-            string uuid = Store.Get(c, "uuid");
             var address = new JObject
             {
                 ["EmailId"] = Store.Get(c, "email"),
@@ -54,14 +53,17 @@ namespace QualaVio.Server
                 ["State"] = Store.Get(c, "state"),
                 ["Country"] = Store.Get(c, "country"),
             };
-            var others = (c["OtherContact"] as JArray ?? new JArray()).DeepClone() as JArray;
-            foreach (var o in store.Records("careothercontact/careothercontact").OfType<JObject>()
-                         .Where(o => new[] { "careClientUUID", "uuid", "clientUuid" }.Any(f => Store.Eq(Store.Get(o, f), uuid))))
-                others.Add(o.DeepClone());
             return new JObject
             {
                 ["addressArray"] = new JArray(address),
-                ["OtherContact"] = others,
+                ["OtherContact"] = new JArray(OtherContacts(c).Select(o =>
+                {
+                    // the card reads two of the roles under its own names
+                    var card = (JObject)o.DeepClone();
+                    card["AvailableOnCarePlan"] = Store.Get(o, "carePlan");
+                    card["Invoice"] = Store.Get(o, "emailInvoice");
+                    return card;
+                })),
                 ["planOfCare"] = (c["planOfCare"] as JArray ?? new JArray()).DeepClone(),
             };
         }

@@ -2,7 +2,10 @@
 // added for a client (Referrals/addReferralByApp) is kept with the agency's referrals and linked to the
 // client's record under the names the page reads from the client's contact information: the primary
 // physician (primaryPhysicanUUID, physicianName, physicianOfficePhone, physicianAddressLine1), the other
-// physicians (physicianList) and the hospitals (hospitalList).
+// physicians (physicianList) and the hospitals (hospitalList); a pharmacy is kept with the referrals only.
+// The pickers ask for the referrals of one type (getReferralHospitals: "physician", "hospital", "pharmacies";
+// getReferralIndividual: the referral sources, "Individual"), and Disaster Level for the client's hospitals.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -43,7 +46,7 @@ namespace QualaVio.Server
                     client["physicianOfficePhone"] = Store.Get(req, "phoneNo");
                     client["physicianAddressLine1"] = Store.Get(req, "addressLine1");
                 }
-                else
+                else if (Store.Eq(Store.Get(req, "type"), "physician"))
                 {
                     link["PhysicianUUID"] = uuid;
                     link["PhysicianName"] = name;
@@ -52,7 +55,31 @@ namespace QualaVio.Server
                 }
                 return reply;
             };
+            // a physician is offered under its name (the pickers' physicianName)
+            rules["Referrals/getReferralHospitals"] = req => ListReply("referralList", Referrals(Store.Get(req, "type")).Select(r =>
+            {
+                var o = (JObject)r.DeepClone();
+                o["physicianName"] = (Store.Get(r, "firstName") + " " + Store.Get(r, "LastName")).Trim();
+                return o;
+            }));
+            rules["Referrals/getReferralIndividual"] = req => ListReply("dataList", Referrals("Individual"));
+
+            // the disaster plan saved for the client, each with the client's hospitals to prefer (one row of them alone when none is saved)
+            rules["ConsentsWS/getDisasterInformation"] = req =>
+            {
+                var hospitals = new JArray(ClientByUuid(Store.Get(req, "careClientUUID")).SelectMany(c => (c["hospitalList"] as JArray ?? new JArray()).OfType<JObject>())
+                    .Select(h => new JObject { ["UUID"] = Store.Get(h, "HospitalUUID"), ["CompanyName"] = Store.Get(h, "HospitalName") }));
+                var saved = ((JArray)Generic("ConsentsWS", "getDisasterInformation", req).Body["list"]).OfType<JObject>().ToList();
+                var rows = saved.Count > 0 || hospitals.Count == 0 ? saved : new List<JObject> { new JObject() };
+                foreach (var r in rows)
+                    r["referralHospitals"] = hospitals.DeepClone();
+                return ListReply("list", rows);
+            };
         }
+
+        /// <summary>The agency's referrals of a type ("hospital" is the "hospitals" added).</summary>
+        IEnumerable<JObject> Referrals(string type) =>
+            store.Records("referrals").OfType<JObject>().Where(r => Store.Eq(Store.Get(r, "type").TrimEnd('s'), type.TrimEnd('s')));
 
         /// <summary>The client's list of linked referrals of that name, made when it has none.</summary>
         static JArray Linked(JObject client, string list)

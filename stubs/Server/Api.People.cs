@@ -28,6 +28,7 @@ namespace QualaVio.Server
             }));
             // a client's other contacts: an add names the client in UUID, an edit names the contact in UUID and the client in careClientUUID
             // (both beside a null "uuid"); each record keeps its own uuid and the client's careClientUUID, which getCareOtherContact reads by
+            // (the seed's contacts sit in the same collection, careothercontact/careothercontact)
             rules["CareOtherContact/addCareOtherContact"] = req =>
             {
                 var c = (JObject)req.DeepClone();

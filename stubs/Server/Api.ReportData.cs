@@ -38,12 +38,12 @@ namespace QualaVio.Server
             });
             rules["NotesReportsWS/getServiceWaiversData"] = req => ReportList(req, (c, r) =>
             {
-                // the hoyer lift waiver the mobility ADL page checked; the funds and vehicle waivers from the client (no page asks them)
+                // the hoyer lift waiver the mobility ADL page checked; the funds, vehicle and mileage waivers from the client (no page asks them)
                 var adl = LastSaved("CareClientMobilityWS", "addCareClientMobilityADLInformation", c);
                 string Accepts(bool yes) => yes ? "accepts" : "declines";
                 r["fundsWaiver"] = Accepts(YesNo(Store.Get(c, "aideAccessToFunds")) == "Yes");
                 r["vehiclwWaiver"] = Accepts(YesNo(Store.Get(c, "aideAccessToVehicle")) == "Yes");
-                r["mileageWaiver"] = Accepts(YesNo(Store.Get(c, "aideAccessToVehicle")) == "Yes");
+                r["mileageWaiver"] = Accepts(YesNo(Store.Get(c, "aideMileageTransport")) == "Yes");
                 r["hoyerLiftWaiver"] = Accepts((adl?["hoyerLiftWaiverList"] as JArray)?.Count > 0);
             });
             rules["NotesReportsWS/getVitalsWaiverConsentPlanForReport"] = req => ReportList(req, (c, r) =>
@@ -84,15 +84,15 @@ namespace QualaVio.Server
             });
             rules["NotesReportsWS/getAdmissionToSerivces"] = req => ReportList(req, (c, r) =>
             {
-                var start = LastSaved("SVStartSupervisoryVisit", "addSVStartSupervisoryVisit", c);
+                // the answers the Appearance page saved (CareClientAppearanceWS/addCareClientAppearance), under the report's names
+                var appearance = LastSaved("CareClientAppearanceWS", "addCareClientAppearance", c);
                 r["StartOfCase"] = r["DateOfAdmission"];
                 r["ServiceType"] = string.Join(", ", ServicesOf(c));
                 r["MobilePhone"] = Store.Get(c, "mobilePhone");
-                r["ClientContactNumberForProvider"] = Store.Get(c, "mobilePhone");
-                r["ProviderAssessmentCompletedByRn"] = start == null ? "No" : "Yes";
-                r["PlanOfCareDiscussesWithClient"] = (c["planOfCare"] as JArray)?.Count > 0 ? "Yes" : "No";
-                r["ScheduleDisscuseWithClient"] = ClientShifts(c).Any() ? "Yes" : "No";
-                r["ClientConsentFormSigned"] = (r["signature"] as JArray)?.Count > 0 ? "Yes" : "No";
+                foreach (var name in new[] { "ClientGeneralAppearance", "ClientAdequate", "ClientAppropriateDecisions", "ClientReceiveNursingCare", "ProviderAssessmentCompletedByRn",
+                    "PlanOfCareDiscussesWithClient", "ScheduleDisscuseWithClient", "FollowUp62Days", "ClientContactNumberForProvider", "ClientConsentFormSigned", "ClientPicture" })
+                    r[name] = Store.Get(appearance, name);
+                r["ClientUnderstaningFrequencyServices"] = Store.Get(appearance, "understaningFrequencyServices");
             });
             rules["NotesReportsWS/getMedicaidServiceAgreement"] = req =>
             {
@@ -141,7 +141,7 @@ namespace QualaVio.Server
             }).Where(l => l.Count > 0));
 
             // the supervisory visit report: the visit's saved sections (start, recent events, Dx/med review,
-            // needs/progress, communication, body review), the client's diagnoses, disaster plan and payers
+            // needs/progress, satisfaction, communication, body review), the client's diagnoses, disaster plan and payers
             rules["SVVisitReportWS/getSVVisitReportData"] = req => ReportList(req, (c, r) =>
             {
                 string appointment = Store.Get(req, "appointmentId");
@@ -152,11 +152,31 @@ namespace QualaVio.Server
                 r["sVStartData"] = new JArray(Visit("SVStartSupervisoryVisit", "addSVStartSupervisoryVisit"));
                 r["recentEventData"] = new JArray(Visit("RecentEventsWS", "addRecentEvents"));
                 r["DxOrMedReview"] = new JArray(Visit("DxOrMedReviewWS", "addDxOrMedReview"));
-                r["ClientNeedsOrProgressInformation"] = new JArray(Visit("NeedsOrProgressForSVWS", "addNeedsOrProgress"));
+                // needs/progress: its answers, the goals and teaching the same page saved, and the care plan's effects
+                var needs = Visit("NeedsOrProgressForSVWS", "addNeedsOrProgress");
+                r["ClientNeedsOrProgressInformation"] = new JArray(needs);
+                r["goalsAndTeaching"] = new JArray(needs.Select(n => new JObject
+                {
+                    ["Goals"] = Store.Get(n, "goals"),
+                    ["TeachingProvided"] = Store.Get(n, "teachingProvided"),
+                    ["VerbalizedUnderstanding"] = Store.Get(n, "verbalizedUnderstanding"),
+                    ["IsClientParticipatesInCarePlan"] = Store.Get(n, "isClientParticipatesInCarePlan"),
+                    ["OverallNeedsAreBeingMet"] = Store.Get(n, "overallNeedsAreBeingMet"),
+                }));
+                r["carePlanEffectList"] = new JArray(needs.SelectMany(n => (n["carePlanEffectList"] as JArray ?? new JArray()).OfType<JObject>())
+                    .Select(e => new JObject { ["CurrentCarePlanEffect"] = Store.Get(e, "effect") }));
                 r["SatisfactionInformation"] = new JArray(Visit("SatisfactionInformation", "addSatisfactionInformation"));
                 r["communicationData"] = new JArray(Visit("CommunicationInfoemationForSVWS", "addCommunication"));
-                r["SvBodyReview"] = new JArray(Visit("SupervisoryVisitBodyReviewWS", "addSupervisoryVisitBodyReview")
-                    .SelectMany(b => b.Properties().Where(p => p.Value is JArray).SelectMany(p => ((JArray)p.Value).OfType<JObject>())));
+                // the body review of the visit (Api.Visits.cs): its notes, and each answer under its body system's name
+                var review = BodyReviewAnswers(req);
+                r["bodyReview"] = Store.Get(review, "bodyReview");
+                r["SvBodyReview"] = new JArray((review?["list"] as JArray ?? new JArray()).OfType<JObject>().Select(a => new JObject
+                {
+                    ["Id"] = Store.Get(a, "bodyReviewId"),
+                    ["BodyReview"] = Store.Get(store.Records("bodyReviews").OfType<JObject>().FirstOrDefault(b => Store.Eq(Store.Get(b, "id"), Store.Get(a, "bodyReviewId"))), "bodyReview"),
+                    ["IsBodyReview"] = Store.Get(a, "isBodyReview"),
+                    ["ReviewNotes"] = Store.Get(a, "reviewNotes"),
+                }));
                 var dx = Diagnoses(c).ToList();
                 r["daignosis"] = new JArray(dx.Select(d => new JObject { ["Diagnosis"] = Store.Get(d, "diagnosis"), ["ICD10"] = Store.Get(d, "iCD10"), ["DxSource"] = Store.Get(d, "dxSource") }));
                 r["primaryDx"] = dx.Select(d => Store.Get(d, "diagnosis")).FirstOrDefault() ?? "";
@@ -164,6 +184,40 @@ namespace QualaVio.Server
                 r["DischargePlanning"] = discharge == null ? new JArray() : new JArray(DischargePlan(discharge));
                 Disaster(c, r);
             });
+
+            // the signature saved for the visit (ClientSignatureWS/addClientSignature): its date, the nurse who took it and the nurse's access type
+            Mended("ClientSignatureWS/getClientSignature", body =>
+            {
+                foreach (var g in (body["list"] as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    var nurse = EmployeeByUuid(Store.Get(g, "nurseUUID"));
+                    var link = (nurse?["agencies"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(l => Store.Eq(UuidIn(nurse, l), Store.Get(g, "nurseUUID")));
+                    g["signatureDate"] = Dates.Parse(Store.Get(g, "createdOn")) is DateTime d ? Dates.Format(d) : "";
+                    g["nurseName"] = nurse == null ? "" : Store.Get(nurse, "firstName") + " " + Store.Get(nurse, "lastName");
+                    g["designation"] = Store.Get(link, "AccessType");
+                }
+            });
+
+            // the client's schedule (the extended care plan, the service agreement, the Schedule page): the week of its shifts,
+            // then the schedule the Schedule page saved (the last entry's fields win)
+            rules["Medicaid/getMedicaidScheduledByApp"] = req => ListReply("dataList",
+                ClientByUuid(Store.Get(req, "careClientUUID")).Where(c => ClientShifts(c).Any()).Select(Week)
+                    .Concat(((JArray)Generic("Medicaid", "getMedicaidScheduledByApp", req).Body["dataList"]).OfType<JObject>()));
+        }
+
+        /// <summary>The client's week from its shifts, as the schedule reads it: each weekday's times, the days a week, the week's hours and the shifts' notes.</summary>
+        JObject Week(JObject c)
+        {
+            // one shift of each weekday and times: a shift repeated week after week is in the week once
+            string Day(JObject s) => Dates.Parse(Store.Get(s, "fromDate"))?.DayOfWeek.ToString();
+            var shifts = ClientShifts(c).GroupBy(s => Day(s) + " " + Store.Get(s, "startTime") + " " + Store.Get(s, "endTime")).Select(g => g.First()).ToList();
+            var week = new JObject();
+            foreach (var day in WeekDays)
+                week[day] = string.Join(", ", shifts.Where(s => Day(s) == day).Select(s => Store.Get(s, "startTime") + " - " + Store.Get(s, "endTime")));
+            week["frequency"] = WeekDays.Count(d => Store.Get(week, d) != "").ToString(CultureInfo.InvariantCulture);
+            week["totalHour"] = shifts.Sum(Hours).ToString("0.##", CultureInfo.InvariantCulture);
+            week["ServiceNotes"] = string.Join(", ", shifts.Select(s => Store.Get(s, "notes")).Where(n => n != "").Distinct());
+            return week;
         }
 
         /// <summary>"102" with one report row of the request's client (its name, agency, signatures, payers), filled by <paramref name="fill"/>.</summary>
@@ -214,7 +268,8 @@ namespace QualaVio.Server
             var payers = Payers(c).Select(p => Store.Get((JObject)p, "PayerName")).ToList();
             r["PayerSource"] = string.Join(", ", payers);
             r["CarePlanType"] = new JArray(payers.Select(p => new JObject { ["CarePlanName"] = p }));
-            r["billingFrequency"] = "Weekly";
+            // how often the agency bills (seed agency "billingFrequency")
+            r["billingFrequency"] = Store.Get(Agency(Store.Get(c, "agencyUUID")), "billingFrequency");
             r["DoesClientAllowAideAccessToFunds"] = YesNo(Store.Get(c, "aideAccessToFunds"));
             r["DoesClientAllowAideAccessToClientVehicle"] = YesNo(Store.Get(c, "aideAccessToVehicle"));
             r["serviceProviderList"] = new JArray(services.Select((s, i) => new JObject { ["Id"] = (i + 1).ToString(CultureInfo.InvariantCulture), ["Services"] = s }));
@@ -307,21 +362,22 @@ namespace QualaVio.Server
         };
 
         /// <summary>
-        /// The client's contacts: the seed's ("OtherContact") and those the contacts page added
-        /// (CareOtherContact/addCareOtherContact: the client's uuid under careClientUUID).
+        /// The client's contacts, the seed's and those the contacts page added, as CareOtherContact/getCareOtherContact
+        /// answers them (CareOtherContact/addCareOtherContact: the client's uuid under careClientUUID).
         /// </summary>
-        IEnumerable<JObject> Contacts(JObject c)
-        {
-            string uuid = Store.Get(c, "uuid");
-            var added = store.Records(GenericCollection("CareOtherContact", "addCareOtherContact")).OfType<JObject>()
-                .Where(o => Store.Eq(Store.Get(o, "careClientUUID"), uuid));
-            return (c["OtherContact"] as JArray ?? new JArray()).OfType<JObject>().Concat(added).Select(o => new JObject
+        IEnumerable<JObject> OtherContacts(JObject c) =>
+            store.Records(GenericCollection("CareOtherContact", "addCareOtherContact")).OfType<JObject>()
+                .Where(o => Store.Eq(Store.Get(o, "careClientUUID"), Store.Get(c, "uuid")));
+
+        /// <summary>The client's contacts under the reports' names.</summary>
+        IEnumerable<JObject> Contacts(JObject c) =>
+            OtherContacts(c).Select(o => new JObject
             {
                 ["FirstName"] = Store.Get(o, "FirstName"),
                 ["LastName"] = Store.Get(o, "LastName"),
                 ["Family"] = Store.Get(o, "RelationShip"),
                 ["MobilePhone"] = Store.Get(o, "MobilePhone"),
-                ["EmailId"] = Store.Get(o, "EmailId") != "" ? Store.Get(o, "EmailId") : Store.Get(o, "email"),
+                ["EmailId"] = Store.Get(o, "email"),
                 ["Address"] = Store.Get(o, "address"),
                 ["City"] = Store.Get(o, "city"),
                 ["State"] = Store.Get(o, "state"),
@@ -332,7 +388,6 @@ namespace QualaVio.Server
                 ["FinancialPOA"] = Store.Get(o, "FinancialPOA"),
                 ["HealthPOA"] = Store.Get(o, "HealthPOA"),
             });
-        }
 
         /// <summary>The agency's address in parts ("100 Main Street, Springfield, IL 62701"), as the reports read it.</summary>
         static JObject AgencyAddress(JObject agency)

@@ -15,7 +15,7 @@ namespace QualaVio.Server
             rules["Shift/getAllAssessorShiftForApp"] = req =>
             {
                 var e = EmployeeByEmail(Store.Get(req, "emailId"));
-                return ListReply("list", e == null ? new JObject[0] : InRange(ShiftsOf(Store.Get(e, "uuid")), req).Select(AssessorView));
+                return ListReply("list", e == null ? new JObject[0] : InRange(Shifts.Where(s => UuidsOf(e).Any(u => Store.Eq(Store.Get(s, "loginUUID"), u))), req).Select(AssessorView));
             };
             rules["ShiftForNotes/getShiftForClientByDates"] = req => ListReply("list", InRange(Shifts.Where(s => Store.Eq(Store.Get(s, "uuid"), Store.Get(req, "uuid"))), req).Select(ClientView));
             rules["ShiftForNotes/getCareClientShiftByDateForAssessor"] = rules["ShiftForNotes/getShiftForClientByDates"];
@@ -131,6 +131,9 @@ namespace QualaVio.Server
         IEnumerable<JObject> Shifts => store.Records("shifts").OfType<JObject>();
 
         IEnumerable<JObject> ShiftsOf(string employeeUuid) => Shifts.Where(s => Store.Eq(Store.Get(s, "loginUUID"), employeeUuid));
+
+        /// <summary>The employee's uuids: its own and its uuid in each of its agencies.</summary>
+        IEnumerable<string> UuidsOf(JObject employee) => Agencies(employee).Select(x => UuidIn(employee, x.link)).Append(Store.Get(employee, "uuid")).Distinct();
 
         static DateTime ShiftDay(JObject s) => (Dates.Parse(Store.Get(s, "fromDate")) ?? DateTime.MinValue).Date;
 
@@ -256,10 +259,13 @@ namespace QualaVio.Server
             if (Busy(cg, from.Value, to.Value, null))
                 return Code("109", "Caregiver is not available");
             string id = store.NextId();
+            // the shift is the employee's in the agency it is made for (clientLocationId): its uuid there
+            var nurse = EmployeeByUuid(Store.Get(req, "loginUUID"));
+            var link = Agencies(nurse).FirstOrDefault(x => Store.Eq(Store.Get(x.agency, "ClientLocationId"), Store.Get(req, "clientLocationId"))).link;
             store.Records("shifts").Add(new JObject
             {
                 ["appointmentId"] = id, ["shiftId"] = id, ["uuid"] = Store.Get(req, "uuid"),
-                ["caregiverUUID"] = Store.Eq(cg, "openShift") ? "" : cg, ["loginUUID"] = Store.Get(req, "loginUUID"),
+                ["caregiverUUID"] = Store.Eq(cg, "openShift") ? "" : cg, ["loginUUID"] = link == null ? Store.Get(req, "loginUUID") : UuidIn(nurse, link),
                 ["fromDate"] = Dates.Format(from.Value), ["toDate"] = Dates.Format(to.Value),
                 ["startTime"] = from.Value.ToString("HH:mm", CultureInfo.InvariantCulture), ["endTime"] = to.Value.ToString("HH:mm", CultureInfo.InvariantCulture),
                 ["status"] = "Pending", ["visitType"] = "", ["notes"] = "",
@@ -367,9 +373,9 @@ namespace QualaVio.Server
             return Messages.Where(m => ids.Any(i => Store.Eq(i, Store.Get(m, "toIdentifier"))));
         }
 
-        /// <summary>Messages the employee sent.</summary>
+        /// <summary>Messages the employee sent, from any of its agencies.</summary>
         IEnumerable<JObject> Outbox(JObject employee) =>
-            employee == null ? Enumerable.Empty<JObject>() : Messages.Where(m => Store.Eq(Store.Get(m, "sendBy"), Store.Get(employee, "uuid")));
+            employee == null ? Enumerable.Empty<JObject>() : Messages.Where(m => UuidsOf(employee).Any(u => Store.Eq(Store.Get(m, "sendBy"), u)));
 
         static bool IsViewed(JObject m) => Store.Get(m, "isView") == "1" || Store.Eq(Store.Get(m, "isView"), "true");
 

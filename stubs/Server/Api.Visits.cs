@@ -68,7 +68,7 @@ namespace QualaVio.Server
             // supervisory body review: every body system of the agency with the answer of this visit (posted by bodyReviewId)
             rules["SupervisoryVisitBodyReviewWS/getSupervisoryVisitBodyReviewByAppointmentId"] = req =>
             {
-                var saved = store.Records("bodyReviewAnswers").OfType<JObject>().LastOrDefault(a => Store.Matches(a, req, "client", "appointment"));
+                var saved = BodyReviewAnswers(req);
                 var answers = (saved?["list"] as JArray ?? new JArray()).OfType<JObject>().ToList();
                 return ListReply("list", store.Records("bodyReviews").OfType<JObject>().Select(b =>
                 {
@@ -82,7 +82,7 @@ namespace QualaVio.Server
             };
             rules["SupervisoryVisitBodyReviewWS/addSupervisoryVisitBodyReview"] = req =>
             {
-                store.Records("bodyReviewAnswers").OfType<JObject>().LastOrDefault(a => Store.Matches(a, req, "client", "appointment"))?.Remove();
+                BodyReviewAnswers(req)?.Remove();
                 var a = (JObject)req.DeepClone();
                 a["createdOn"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
                 store.Records("bodyReviewAnswers").Add(a);
@@ -188,6 +188,10 @@ namespace QualaVio.Server
                 return Ok("Data saved successfully");
             };
         }
+
+        /// <summary>The body review answers saved for the client's visit (list of bodyReviewId, isBodyReview, reviewNotes), or null.</summary>
+        JObject BodyReviewAnswers(JObject req) =>
+            store.Records("bodyReviewAnswers").OfType<JObject>().LastOrDefault(a => Store.Matches(a, req, "client", "appointment"));
 
         /// <summary>The wound assessment saved for the client's visit, or null.</summary>
         JObject WoundAnswers(JObject req) =>

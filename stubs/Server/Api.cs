@@ -91,8 +91,6 @@ namespace QualaVio.Server
             ["CareClientMedicationListInformationWS/updateClientMedications"] = R(collection: "medications"),
             ["CareClientMedicationListInformationWS/getCareClientMedicationListInformation"] = R(collection: "medications"),
             ["Referrals/addReferralByApp"] = R(collection: "referrals", append: true),
-            ["Referrals/getReferralHospitals"] = R("referralList", "referrals"),
-            ["Referrals/getReferralIndividual"] = R("dataList", "referrals"),
             ["TrainingEmployeeEvalutionWS/getTrainingInformation"] = R(flat: true),
         };
 

@@ -2,7 +2,7 @@
 // containers and block blobs under /<account>/<container>/<blob>, kept in memory and, when the server
 // has a data file, in a "blobs" folder beside it. Stored blobs are also served by any path ending with
 // their name (e.g. /media/<name>), which is how the app fetches pictures back. The seed's files (the
-// attachments of seeded messages) are put in on start when missing.
+// attachments of seeded messages, the agencies' logos) are put in on start when missing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,9 +51,11 @@ namespace QualaVio.Server
         static Blob NewBlob(byte[] data, string type, DateTime modified) =>
             new Blob { Data = data, ContentType = type, Modified = modified, ETag = "\"0x" + modified.Ticks.ToString("X") + data.Length.ToString("X") + "\"" };
 
-        /// <summary>Stores a file as a blob unless one of that name is already there (the seed's files).</summary>
+        /// <summary>Stores a file as a blob unless one of that name is already there (the seed's files; an image's text is its base64).</summary>
         public void Seed(string container, string name, string type, byte[] data)
         {
+            if (type.StartsWith("image/"))
+                data = Convert.FromBase64String(System.Text.Encoding.UTF8.GetString(data));
             lock (sync)
             {
                 if (blobs.ContainsKey(container + "/" + name))

@@ -60,7 +60,7 @@ namespace QualaVio.Tests
                 phone.Run("tap Calendar");
                 phone.Expect("== Calendar (Calendar_Page) ==");
                 var month = phone.Screen();
-                var seeded = new[] { 0, 0, 1, -2, 3, -1 }.Count(d => DateTime.Today.AddDays(d).Month == DateTime.Today.Month);
+                var seeded = new[] { 0, 0, 1, -2, 3, -1, 2 }.Count(d => DateTime.Today.AddDays(d).Month == DateTime.Today.Month);
                 Assert.Contains("[Schedule schedule] " + DateTime.Today.ToString("yyyy-MM") + ", " + seeded + " appointments", month);
 
                 phone.Run("item schedule " + Today);
@@ -71,6 +71,17 @@ namespace QualaVio.Tests
 
                 phone.Run("tap Direction");
                 phone.Expect("OPEN http://maps.google.com/?daddr=39.7990,-89.6440");
+            }
+        }
+
+        // the seeded shift of Dora Fox under the assessor's second agency is on the calendar with that agency's name
+        [Fact]
+        public void SecondAgencysShiftShowsOnTheCalendarWithItsAgency()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + DateTime.Today.AddDays(2).ToString("yyyy-MM-dd"));
+                phone.Expect("[Label] Dora Fox-Supervisory Visit\n[Label] Willow Creek Home Health");
             }
         }
 

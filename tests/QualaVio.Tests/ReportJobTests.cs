@@ -139,12 +139,40 @@ namespace QualaVio.Tests
                 phone.Expect("ALERT Message: Signature saved successfully");
                 phone.Run("answer Ok", "back", "tap Reports", "tap Appendix L");
                 var digital = Saved(phone, "Appendix_L.pdf");
-                Assert.Contains(" image ", Poppler("pdfimages", "-list \"" + digital + "\""));
+                // the pictures besides the agency's logo (the seeded 80x40 placeholder)
+                string Pictures(string pdf) => Regex.Replace(Poppler("pdfimages", "-list \"" + pdf + "\""), @".* image +80 +40 .*", "");
+                Assert.Contains(" image ", Pictures(digital));
 
                 phone.Run("tab Physical Signature", "tap Appendix L");
                 var physical = Saved(phone, "Appendix_L.pdf");
-                Assert.DoesNotContain(" image ", Poppler("pdfimages", "-list \"" + physical + "\""));
+                Assert.DoesNotContain(" image ", Pictures(physical));
                 Assert.Contains("Lee, Ann", PdfText(physical));
+            }
+        }
+
+        [Fact]
+        public void J41_TheSupervisoryVisitReportHoldsTheBodyReviewAndEveryNeedsAnswerSaved()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Supervisory Visit", "tap Body Review", "wait 1",
+                          "tap Yes#1", "type entryMobilityYesNo \"Uses walker since fall\"", "tap No#2", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully");
+                phone.Run("answer Ok", "tap Needs/Progress", "wait 1", "tap Yes#1", "tap Yes#2", "tap No#3", "type entryWeight \"Lost 3 lbs\"", "tap Yes#4",
+                          "tap No#5", "type entrySocialClients \"Wants more visits\"", "tap Yes#6", "tap Avoid hospitalizations", "tap Avoid injury",
+                          "tap Stabilize", "tap Being met", "type entryNotes \"Taught fall prevention\"", "tap Yes#7", "tap Yes#8", "tap No#9", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully");
+                phone.Run("answer Ok", "back", "tap Reports", "wait 1", "tap Supervisory Visit");
+                var text = PdfText(Saved(phone, "Supervisory_Visit.pdf"));
+                foreach (var drawn in new[]
+                {
+                    "Body Systems Review Mobility: Yes Uses walker since fall Mental: No",
+                    "Goals: Being met Teaching Provided: Taught fall prevention Verbalized Understanding: Yes Client Participates in Care Plan: Yes Overall Needs Are Being Met: No",
+                    "Appears in Good Hygiene: Yes Residence Clean, Pest Free, Safe for Ambulation: Yes Weight Remained Stable: No Weight Detail: Lost 3 lbs",
+                    "Nutritional Need Being Met: Yes Social and Psychological Need Being Met: No Social and Psychological Details: Wants more visits",
+                    "Current Care Plan Meets the Need: Yes Condition or Disease: Stabilize Current Care Plan Effect: Avoid hospitalizations Current Care Plan Effect: Avoid injury",
+                })
+                    Assert.Contains(drawn, text);
             }
         }
 

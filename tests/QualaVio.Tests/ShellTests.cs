@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using QualaVio.Device;
 using Xunit;
@@ -226,6 +227,33 @@ namespace QualaVio.Tests
             phone.Expect("== Home (ContentPage) ==");
             phone.Run("menu Settings");
             phone.Expect("[Switch notificationSwitch] off");
+        }
+
+        // Issue 27: the side menu in Swahili: Switch Agency lists both agencies, Sign Out clears the session.
+        [Fact]
+        public void SideMenuInSwahili()
+        {
+            // the chosen language lives in statics that outlive the phone in this process: they are put back after
+            var culture = Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo;
+            var resources = typeof(QualaVio.App).Assembly.GetType("QualaVio.AppResources").GetProperty("Culture", BindingFlags.NonPublic | BindingFlags.Static);
+            var resourceCulture = resources.GetValue(null);
+            try
+            {
+                Home().Run("menu Settings", "tap Display Language", "pick pickersLang Swahili", "menu Badilisha Wakala");
+                var screen = phone.Screen();
+                Assert.Contains("[Label] Sunrise Home Care (tap)", screen);
+                Assert.Contains("[Label] Willow Creek Home Health (tap)", screen);
+                phone.Run("menu Ondoka");
+                phone.Expect("== (Mobile_Login) ==");
+                phone.Dispose();
+                phone = DeviceTest.Start(data);
+                phone.Expect("== (Mobile_Login) ==");
+            }
+            finally
+            {
+                Xamarin.Forms.Platform.Android.UiThread.Invoke(() => Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = culture);
+                resources.SetValue(null, resourceCulture);
+            }
         }
 
         // J45: empty feedback is refused; feedback with a screenshot is sent and listed in past feedback.

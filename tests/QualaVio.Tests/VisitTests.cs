@@ -73,7 +73,7 @@ namespace QualaVio.Tests
                 phone.Run("back", "tap Signature", "sign signPad_1", "sign signPad_2", "tap SAVE");
                 phone.Expect("ALERT Message: Signature saved successfully .");
                 phone.Run("answer Ok");
-                Assert.Equal(2, phone.Server.Blobs.Names.Count(n => n.EndsWith(".png")));
+                Assert.Equal(2, phone.Server.Blobs.Names.Count(n => n.EndsWith(".png") && !n.EndsWith("-logo.png")));   // besides the seeded agencies' logos
             }
         }
 
@@ -171,6 +171,29 @@ namespace QualaVio.Tests
                 phone.Expect("[Label] Physician Name : Helen Ward");
                 phone.Expect("[Label] Physician Name : Omar Shah");
                 phone.Expect("[Label] Hospital Name : Memorial Hospital");
+            }
+        }
+
+        [Fact]
+        public void EachReferralPickerAndSectionListsOnlyItsOwnType()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Recurring Assessment", "wait 1", "tap Medication", "wait 1", "tap +", "wait 1", "type entryCompanyName \"Corner Pharmacy\"", "tap btnSave", "answer Ok", "wait 1",
+                          "back", "tap Demographics", "wait 1", "tap addPrimaryPhysician", "type entryFName Paul", "type entryLName Grant", "tap Save", "answer ok", "wait 1",
+                          "tap +#2", "type entryFName Omar", "type entryLName Shah", "tap Save", "answer ok", "wait 1",
+                          "tap +#3", "type entryCompanyName \"Memorial Hospital\"", "tap Save", "answer ok", "wait 1");
+                Assert.Equal(2, phone.Screen().Split("Physician Name :").Length - 1);
+                phone.Expect("[SfComboBox pickOthersPhy] \"\" 0 items");
+                phone.Expect("[Label] Hospital Name : Memorial Hospital");
+                phone.Run("back", "tap Medication", "wait 1");
+                phone.Expect("[SfComboBox pickPharmacy] \"\" 2 items");
+
+                // Bob Roy's pickers offer the two physicians; none of Ann Lee's referrals is linked to him
+                phone.Run("back", "back", "back", "tap Bob Roy-Assessment", "tap Recurring Assessment", "wait 1", "tap Demographics", "wait 1");
+                phone.Expect("[SfComboBox pickPrimaryPhy] \"\" 2 items");
+                Assert.DoesNotContain("Physician Name", phone.Screen());
+                Assert.DoesNotContain("Hospital Name", phone.Screen());
             }
         }
 

@@ -43,12 +43,14 @@ namespace QualaVio.Utils
         }
 
         /// <summary>
-        /// Stores a picture under a new GUID name and returns that name.
+        /// Stores a picture under a new GUID name and returns that name. A seekable stream is
+        /// rewound first, so a picture handed again after an earlier upload is stored whole.
         /// </summary>
         public async Task<string> UploadFileAsync(Stream stream)
         {
             string name = Guid.NewGuid().ToString();
             CloudBlockBlob blob = GetContainer().GetBlockBlobReference(name);
+            if (stream.CanSeek) stream.Position = 0;
             await blob.UploadFromStreamAsync(stream);
             return name;
         }

@@ -203,9 +203,8 @@ namespace QualaVio.Views.Home
 
 
 
-                // Menu titles come from the resource file in the current Multilingual culture. The
-                // string compares in ListView_ItemSelected only match when the resolved title
-                // equals that English text.
+                // Menu titles come from the resource file in the current Multilingual culture.
+                // ListView_ItemSelected compares them with the same resource strings.
                 var rm = new ResourceManager("QualaVio.AppResources", typeof(TranslateExtension).Assembly);
                 CultureInfo ci = CrossMultilingual.Current.CurrentCultureInfo;
 
@@ -713,7 +712,7 @@ namespace QualaVio.Views.Home
                 {
                     Application.Current.MainPage = new profileHome();
                 }
-                else if (item.Title == "Sign Out")
+                else if (item.Title == rm.GetString("Left_Logout", ci))
                 {
                     var analytics = Segment.Analytics.Client;
                     analytics.Track(Settings.MobilePhone, "Click on Sign Out", new Model.Properties { { "User Email", Settings.Email } });
@@ -759,7 +758,7 @@ namespace QualaVio.Views.Home
                         Tint = Color.White
                     };
                 }
-                else if (item.Title.Equals("Give Ratings") && Device.OS.Equals(TargetPlatform.Android))
+                else if (item.Title.Equals(rm.GetString("Left_Ratings", ci)) && Device.OS.Equals(TargetPlatform.Android))
                 {
                     DependencyService.Get<IRateYourApp>().RateMyApp();
                 }
@@ -790,7 +789,7 @@ namespace QualaVio.Views.Home
 
                     }
                 }
-                else if (item.Title == "Switch Agency")
+                else if (item.Title == rm.GetString("Left_SwitchAgency", ci))
                 {
                     try
                     {

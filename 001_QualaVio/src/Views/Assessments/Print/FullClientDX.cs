@@ -90,9 +90,9 @@ namespace QualaVio.Views.Assessments.Print
                 HttpClient client = new HttpClient();
 
 
-                // The logo is drawn only when agency data came back with a logo, and only the
-                // first agency entry is used. The footer address needs only the agency data.
-                if (agencyAddressCall.Count > 0 && !string.IsNullOrWhiteSpace(agencyAddressCall[0].LogoImage))
+                // The logo is drawn only when agency data came back, and only the first agency
+                // entry is used. The same check guards the footer address.
+                if (agencyAddressCall.Count > 0)
                 {
                     Stream imgStream = await client.GetAsync(agencyAddressCall[(0)].LogoImage).Result.Content.ReadAsStreamAsync();
 

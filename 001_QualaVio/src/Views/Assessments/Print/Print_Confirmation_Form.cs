@@ -94,16 +94,12 @@ namespace QualaVio.Views.Assessments.Print
                         // if no value was ever stored the indexer throws.
                         Application.Current.Properties["agencyLogo"] = agencyDetail[0].LogoImage;
                     }
-                    // The logo URL, when the agency has one, is fetched over HTTP for every page. A
-                    // failed request or unreadable image throws and abandons the whole document
-                    // through the outer catch.
-                    PdfBitmap image = null;
-                    if (!string.IsNullOrWhiteSpace(Application.Current.Properties["agencyLogo"] as string))
-                    {
-                        var stream1 = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
-                        image = new PdfBitmap(stream1);
-                        g.DrawImage(image, 20, 30, 80, 40);
-                    }
+                    // The logo URL is fetched over HTTP for every page. A failed request or
+                    // unreadable image throws and abandons the whole document through the outer
+                    // catch.
+                    var stream1 = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
+                    PdfBitmap image = new PdfBitmap(stream1);
+                    g.DrawImage(image, 20, 30, 80, 40);
 
                     var size = simpleTNR.MeasureString("Private Pay Document Confirmation Form");
                     // Right-aligns the title 20 points from the right edge. On a page 595 points
@@ -242,13 +238,9 @@ namespace QualaVio.Views.Assessments.Print
                         Application.Current.Properties["agencyLogo"] = agencyDetail[0].LogoImage;
                     }
 
-                    PdfBitmap image = null;
-                    if (!string.IsNullOrWhiteSpace(Application.Current.Properties["agencyLogo"] as string))
-                    {
-                        var stream1 = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
-                        image = new PdfBitmap(stream1);
-                        g.DrawImage(image, 20, 30, 80, 40);
-                    }
+                    var stream1 = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
+                    PdfBitmap image = new PdfBitmap(stream1);
+                    g.DrawImage(image, 20, 30, 80, 40);
 
                     // This width is measured but unused. The title is placed at half the page
                     // width minus 70, which centers it only approximately.
@@ -351,7 +343,7 @@ namespace QualaVio.Views.Assessments.Print
                     g.DrawString("Client Name", boldTNR, PdfBrushes.Black, new PointF(450, 572));
 
                     // Draws the logo a second time at the same position as the header logo.
-                    if (image != null) g.DrawImage(image, 20, 30, 80, 40);
+                    g.DrawImage(image, 20, 30, 80, 40);
 
                     // The designation caption is skipped when empty, leaving that slot blank
                     // rather than printing " Signature" alone.

@@ -88,14 +88,12 @@ namespace QualaVio.Views.Assessments.Print
                     }
 
                     // The logo key must already be in Application properties, either set earlier
-                    // or by the lookup above (a blank logo is not drawn); if it is absent or the download fails, the exception
+                    // or by the lookup above; if it is absent or the download fails, the exception
                     // leaves this loop and is caught by the outer handler, so no page after that
                     // point is drawn.
-                    if (!string.IsNullOrWhiteSpace(Application.Current.Properties["agencyLogo"] as string))
-                    {
-                        PdfBitmap jpegImage123 = new PdfBitmap(await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync());
-                        g.DrawImage(jpegImage123, 20f, 30f, 80, 40);
-                    }
+                    PdfBitmap jpegImage123 = new PdfBitmap(await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync());
+
+                    g.DrawImage(jpegImage123, 20f, 30f, 80, 40);
                     SizeF w = simpleTNR.MeasureString("Financial Agreement");
                     // The title is right-aligned by measuring its width and placing it 20 points
                     // in from the right edge; with zero margins, ClientSize.Width is the full page
