@@ -28,6 +28,12 @@ namespace QualaVio.Tests
             // a new start is a new process: the statics the last phone left set (the lock flag of its OnStop, the badge count) go with the old one
             QualaVio.Views.LockScreen.PinAuthPage.isLocked = false;
             QualaVio.App.bagdgeNo = 0;
+            // and the visit hubs' counters of saved sections and their shared list of ticks, which the hubs stop writing past a count
+            QualaVio.Views.Assessments.AssessmentsView.AllTabsList = new List<QualaVio.Models.OtherModels.AddCheckTabs>();
+            QualaVio.Views.Assessments.AssessmentsView.SupervisoryCount = QualaVio.Views.Assessments.AssessmentsView.SkilledVitalsCount = 0;
+            QualaVio.Views.Assessments.Recurring_Assessments.HomePages.RecurringAssessment_Home.ExamTabCount = 0;
+            QualaVio.Views.Assessments.Recurring_Assessments.HomePages.RecurringAssessment_Home.ConsentsCount = 0;
+            QualaVio.Views.Assessments.Recurring_Assessments.HomePages.Examination_Home.vitalsCount = 0;
             var phone = Phone.Create(data ?? NewData());
             // and the app's local store (a static) opens in this phone's data folder
             typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());
