@@ -11,6 +11,23 @@ using Xunit;
 
 namespace QualaVio.Tests
 {
+    /// <summary>
+    /// The test process as the app's own: its Android head is loaded from the start (DependencyService looks for
+    /// the [assembly: Dependency] classes once, in the assemblies loaded then); and its clock reads seven in the
+    /// morning, so that today's seeded shifts (9:00 and later) are still to come whatever the hour the tests run.
+    /// </summary>
+    static class TestProcess
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start()
+        {
+            typeof(QualaVio.Droid.MainActivity).Assembly.GetName();
+            int hours = (7 - DateTime.UtcNow.Hour + 36) % 24 - 12;
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours));
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
     /// <summary>Each test: a fresh data folder (QUALAVIO_DATA) and the headless Forms platform.</summary>
     public abstract class AppTest : IDisposable
     {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using QualaVio.Device;
 using Xunit;
@@ -34,6 +36,11 @@ namespace QualaVio.Tests
             QualaVio.Views.Assessments.Recurring_Assessments.HomePages.RecurringAssessment_Home.ExamTabCount = 0;
             QualaVio.Views.Assessments.Recurring_Assessments.HomePages.RecurringAssessment_Home.ConsentsCount = 0;
             QualaVio.Views.Assessments.Recurring_Assessments.HomePages.Examination_Home.vitalsCount = 0;
+            // and DependencyService forgets the interfaces it found no class for before a MainActivity registered the head's
+            var lookups = (System.Collections.IDictionary)typeof(Xamarin.Forms.DependencyService)
+                .GetField("DependencyImplementations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (var type in lookups.Keys.Cast<Type>().Where(t => lookups[t] == null).ToList())
+                lookups.Remove(type);
             var phone = Phone.Create(data ?? NewData());
             // and the app's local store (a static) opens in this phone's data folder
             typeof(QualaVio.LocalDB.DBConnection).GetProperty("DefaultManager").SetValue(null, new QualaVio.LocalDB.DBConnection());

@@ -21,13 +21,9 @@ namespace QualaVio.Tests
     {
         readonly string data = DeviceTest.NewData();
 
-        // ReportTests registers its own ISave for the whole process (and its reports found no IFileStore, which
-        // DependencyService then keeps); the phone saves and uploads through the head's, as its MainActivity registers them
-        public ReportJobTests()
-        {
+        // ReportTests registers its own ISave for the whole process; the phone saves through the head's, as its MainActivity registers it
+        public ReportJobTests() =>
             Xamarin.Forms.DependencyService.Register<QualaVio.Interfaces.ISave, QualaVio.Droid.Dependency.SaveAndroid>();
-            Xamarin.Forms.DependencyService.Register<QualaVio.Interfaces.IFileStore, QualaVio.Droid.Dependency.FileStore>();
-        }
 
         public void Dispose()
         {
