@@ -88,6 +88,10 @@ namespace QualaVio.Server
                 ? links.OfType<JObject>().Select(l => (l, Agency(Store.Get(l, "agencyUUID")))).Where(x => x.Item2 != null)
                 : Enumerable.Empty<(JObject, JObject)>();
 
+        /// <summary>The employee's agency where its uuid is <paramref name="uuid"/> (default when none).</summary>
+        (JObject link, JObject agency) AgencyAt(JObject employee, string uuid) =>
+            Agencies(employee).FirstOrDefault(x => Store.Eq(UuidIn(employee, x.link), uuid));
+
         // ---- sign-in ----
 
         Reply SendOtp(JObject req)
@@ -243,7 +247,7 @@ namespace QualaVio.Server
         {
             string uuid = Store.Get(req, "uuid");
             var e = EmployeeByUuid(uuid);
-            var chosen = Agencies(e).FirstOrDefault(x => Store.Eq(UuidIn(e, x.link), uuid));
+            var chosen = AgencyAt(e, uuid);
             if (chosen.agency == null)
                 return ListReply("dataList", new JObject[0]);
             var day = (Dates.Parse(Store.Get(req, "date")) ?? DateTime.Today).Date;

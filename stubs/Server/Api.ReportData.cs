@@ -191,7 +191,7 @@ namespace QualaVio.Server
                 foreach (var g in (body["list"] as JArray ?? new JArray()).OfType<JObject>())
                 {
                     var nurse = EmployeeByUuid(Store.Get(g, "nurseUUID"));
-                    var link = Agencies(nurse).FirstOrDefault(x => Store.Eq(UuidIn(nurse, x.link), Store.Get(g, "nurseUUID"))).link;
+                    var link = AgencyAt(nurse, Store.Get(g, "nurseUUID")).link;
                     g["signatureDate"] = Dates.Parse(Store.Get(g, "createdOn")) is DateTime d ? Dates.Format(d) : "";
                     g["nurseName"] = nurse == null ? "" : Store.Get(nurse, "firstName") + " " + Store.Get(nurse, "lastName");
                     g["designation"] = Store.Get(link, "AccessType");

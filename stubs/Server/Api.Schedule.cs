@@ -15,7 +15,8 @@ namespace QualaVio.Server
             rules["Shift/getAllAssessorShiftForApp"] = req =>
             {
                 var e = EmployeeByEmail(Store.Get(req, "emailId"));
-                return ListReply("list", e == null ? new JObject[0] : InRange(Shifts.Where(s => UuidsOf(e).Any(u => Store.Eq(Store.Get(s, "loginUUID"), u))), req).Select(AssessorView));
+                var uuids = e == null ? new List<string>() : UuidsOf(e).ToList();
+                return ListReply("list", InRange(Shifts.Where(s => uuids.Any(u => Store.Eq(Store.Get(s, "loginUUID"), u))), req).Select(AssessorView));
             };
             rules["ShiftForNotes/getShiftForClientByDates"] = req => ListReply("list", InRange(Shifts.Where(s => Store.Eq(Store.Get(s, "uuid"), Store.Get(req, "uuid"))), req).Select(ClientView));
             rules["ShiftForNotes/getCareClientShiftByDateForAssessor"] = rules["ShiftForNotes/getShiftForClientByDates"];
@@ -374,8 +375,11 @@ namespace QualaVio.Server
         }
 
         /// <summary>Messages the employee sent, from any of its agencies.</summary>
-        IEnumerable<JObject> Outbox(JObject employee) =>
-            employee == null ? Enumerable.Empty<JObject>() : Messages.Where(m => UuidsOf(employee).Any(u => Store.Eq(Store.Get(m, "sendBy"), u)));
+        IEnumerable<JObject> Outbox(JObject employee)
+        {
+            var uuids = employee == null ? new List<string>() : UuidsOf(employee).ToList();
+            return Messages.Where(m => uuids.Any(u => Store.Eq(Store.Get(m, "sendBy"), u)));
+        }
 
         static bool IsViewed(JObject m) => Store.Get(m, "isView") == "1" || Store.Eq(Store.Get(m, "isView"), "true");
 
