@@ -1,9 +1,9 @@
 // Stand-in for the app's backend: a client's physicians and hospitals on the Demographics page. A referral
-// added for a client (Referrals/addReferralByApp) is kept with the agency's referrals and linked to the
+// added for a client (Referrals/addReferralByApp) is kept with the referrals of the client's agency and linked to the
 // client's record under the names the page reads from the client's contact information: the primary
 // physician (primaryPhysicanUUID, physicianName, physicianOfficePhone, physicianAddressLine1), the other
 // physicians (physicianList) and the hospitals (hospitalList); a pharmacy is kept with the referrals only.
-// The pickers ask for the referrals of one type (getReferralHospitals: "physician", "hospital", "pharmacies";
+// The pickers ask for their agency's referrals of one type (getReferralHospitals: "physician", "hospital", "pharmacies";
 // getReferralIndividual: the referral sources, "Individual"), and Disaster Level for the client's hospitals.
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +21,10 @@ namespace QualaVio.Server
                 var client = ClientByUuid(Store.Get(req, "careClientUUID")).FirstOrDefault();
                 if (client == null)
                     return reply;
-                string uuid = Store.Get(store.Records("referrals").OfType<JObject>().Last(), "uuid");
+                var referral = store.Records("referrals").OfType<JObject>().Last();
+                string uuid = Store.Get(referral, "uuid");
+                referral["agencyUUID"] = Store.Get(client, "agencyUUID");
+                referral["clientLocationId"] = Store.Get(client, "clientLocationId");
                 string name = (Store.Get(req, "firstName") + " " + Store.Get(req, "LastName")).Trim();
                 var link = new JObject
                 {
@@ -56,13 +59,13 @@ namespace QualaVio.Server
                 return reply;
             };
             // a physician is offered under its name (the pickers' physicianName)
-            rules["Referrals/getReferralHospitals"] = req => ListReply("referralList", Referrals(Store.Get(req, "type")).Select(r =>
+            rules["Referrals/getReferralHospitals"] = req => ListReply("referralList", Referrals(Store.Get(req, "type"), req).Select(r =>
             {
                 var o = (JObject)r.DeepClone();
                 o["physicianName"] = (Store.Get(r, "firstName") + " " + Store.Get(r, "LastName")).Trim();
                 return o;
             }));
-            rules["Referrals/getReferralIndividual"] = req => ListReply("dataList", Referrals("Individual"));
+            rules["Referrals/getReferralIndividual"] = req => ListReply("dataList", Referrals("Individual", req));
 
             // the disaster plan saved for the client, each with the client's hospitals to prefer (one row of them alone when none is saved)
             rules["ConsentsWS/getDisasterInformation"] = req =>
@@ -77,9 +80,10 @@ namespace QualaVio.Server
             };
         }
 
-        /// <summary>The agency's referrals of a type ("hospital" is the "hospitals" added).</summary>
-        IEnumerable<JObject> Referrals(string type) =>
-            store.Records("referrals").OfType<JObject>().Where(r => Store.Eq(Store.Get(r, "type").TrimEnd('s'), type.TrimEnd('s')));
+        /// <summary>The referrals of a type ("hospital" is the "hospitals" added) of the agency asked for (its clientLocationId or agencyUUID).</summary>
+        IEnumerable<JObject> Referrals(string type, JObject req) =>
+            store.Records("referrals").OfType<JObject>().Where(r => Store.Eq(Store.Get(r, "type").TrimEnd('s'), type.TrimEnd('s'))
+                && new[] { "clientLocationId", "agencyUUID" }.All(f => Store.Get(req, f) == "" || Store.Eq(Store.Get(r, f), Store.Get(req, f))));
 
         /// <summary>The client's list of linked referrals of that name, made when it has none.</summary>
         static JArray Linked(JObject client, string list)

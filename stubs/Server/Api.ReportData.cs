@@ -48,15 +48,8 @@ namespace QualaVio.Server
             });
             rules["NotesReportsWS/getVitalsWaiverConsentPlanForReport"] = req => ReportList(req, (c, r) =>
             {
-                r["vitalSignData"] = new JArray(new JObject
-                {
-                    ["BloodPressure"] = new JArray(Saved("VitalWS", "addCareClientBloodPressureInformation", c)),
-                    ["PulseReading"] = new JArray(Saved("VitalWS", "addcareClientPulseInformation", c)),
-                    ["RespirationsReading"] = new JArray(Saved("VitalWS", "addCareClientRespirationsInformation", c)),
-                    ["TemperatureReading"] = new JArray(Saved("VitalWS", "addCareClientTemperatureInformation", c)),
-                    ["GlucoseInformation"] = new JArray(Saved("VitalWS", "addCareClientGlucoseInformation", c)),
-                    ["WeightInformation"] = new JArray(),
-                });
+                // this report prints a checked "no corresponding diagnosis" as the page words it
+                r["vitalSignData"] = new JArray(VitalSigns(c, null));
                 r["photoList"] = new JArray();
             });
             rules["NotesReportsWS/getPlaceOnClientRefrigerator"] = req => ReportList(req, (c, r) =>
@@ -182,7 +175,26 @@ namespace QualaVio.Server
                 r["primaryDx"] = dx.Select(d => Store.Get(d, "diagnosis")).FirstOrDefault() ?? "";
                 var discharge = LastSaved("ConsentsWS", "addDischargeInformation", c);
                 r["DischargePlanning"] = discharge == null ? new JArray() : new JArray(DischargePlan(discharge));
+                // the visit's vitals: the latest record of each vital page, under the report's names, and its blood pressure reading
+                var vitals = new JObject();
+                foreach (var v in VisitVitals)
+                {
+                    var saved = Visit(v[0].Split('/')[0], v[0].Split('/')[1]).LastOrDefault();
+                    if (saved != null)
+                        foreach (var n in v.Skip(1).Select(n => n.Split('=')))
+                            vitals[n[1]] = Store.Get(saved, n[0]);
+                }
+                var bp = Visit("VitalWS", "addCareClientBloodPressureInformation").LastOrDefault();
+                if (Store.Get(bp, "bPReadingSys") + Store.Get(bp, "bPReadingDia") != "")
+                    vitals["BloodPressureInformation"] = new JArray(new JObject { ["BPReadingSys"] = Store.Get(bp, "bPReadingSys"), ["BPReadingDia"] = Store.Get(bp, "bPReadingDia") });
+                if (vitals.Count > 0)
+                    r["vitalsData"] = new JArray(vitals);
+                // the client's monitoring schedules, when a vital page saved one (this report compares "no corresponding DX" with "true")
+                var signs = VitalSigns(c, "true");
+                if (signs.Values().Any(s => s.HasValues))
+                    r["vitalSignData"] = new JArray(signs);
                 Disaster(c, r);
+                SupervisorySections(c, r);
             });
 
             // the signature saved for the visit (ClientSignatureWS/addClientSignature): its date, the nurse who took it and the nurse's access type
@@ -218,6 +230,58 @@ namespace QualaVio.Server
             week["totalHour"] = shifts.Sum(Hours).ToString("0.##", CultureInfo.InvariantCulture);
             week["ServiceNotes"] = string.Join(", ", shifts.Select(s => Store.Get(s, "notes")).Where(n => n != "").Distinct());
             return week;
+        }
+
+        /// <summary>(route, name the page saves = name the supervisory visit report reads) of the visit's vitals.</summary>
+        static readonly string[][] VisitVitals =
+        {
+            new[] { "VitalWS/addCareClientBloodPressureInformation", "refused=bPRefused", "refusedReason=bPRefusedReason", "notes=bPNotes" },
+            new[] { "VitalWS/addcareClientPulseInformation", "CurrentPulseReading=CurrentPulseReading", "RefusedForCurrentPulseReading=pulseRefused", "refusedReason=pulseRefusedReason", "Notes=pulseNotes" },
+            new[] { "VitalWS/addCareClientPulseOxygenInformation", "PulseOxygenReading=PulseOxygenReading", "RefusedOxygenReading=refusedOxygenReading", "refusedReason=refusedPulseOxygenReason", "Notes=pulseOxygenNotes" },
+            new[] { "VitalWS/addCareClientRespirationsInformation", "CurrentRespirationsReading=CurrentRespirationsReading", "RefusedForRespirationReading=respirationRefused", "refusedReason=respirationRefusedReason", "Notes=respirationNotes" },
+            new[] { "VitalWS/addCareClientTemperatureInformation", "CurrentTemperatureReading=CurrentTemperatureReading", "RefusedCurrentTemperatureReading=temperatureRefused", "refusedReason=temperatureRefusedReason", "Notes=temperatureNotes" },
+            new[] { "VitalWS/addCareClientGlucoseInformation", "currentGlucoseReading=CurrentGlucoseReading", "refused=glucoseRefused", "refusedReason=glucoseRefusedReason", "notes=glucoseNotes" },
+            new[] { "CareClientWeightWS/addCareClientWeightInformation", "weightReading=WeightReading", "refused=weightRefused", "refusedReason=weightRefusedReason", "notes=weightNotes" },
+            new[] { "DigestionWS/addCareClientDigestionGastrointestinalInformation", "dateOfLastBM=DateOfLastBM" },
+        };
+
+        /// <summary>
+        /// (report list, route, name the page saves = name the reports read) of the vitals' monitoring schedules: the Glucose and
+        /// Weight pages save their diagnoses under other names (the supervisory visit report's, then the vitals consent plan's).
+        /// </summary>
+        static readonly string[][] VitalSchedules =
+        {
+            new[] { "BloodPressure", "VitalWS/addCareClientBloodPressureInformation" },
+            new[] { "PulseReading", "VitalWS/addcareClientPulseInformation" },
+            new[] { "RespirationsReading", "VitalWS/addCareClientRespirationsInformation" },
+            new[] { "TemperatureReading", "VitalWS/addCareClientTemperatureInformation" },
+            new[] { "GlucoseInformation", "VitalWS/addCareClientGlucoseInformation", "isCorrespondingDiagnosis=NoCurrespondingDXForGlucose",
+                    "firstCorrespondingDiagnosis=FirstCurrespondingDXForGlucose", "secondCorrespondingDiagnosis=SecondCurrespondingDXForGlucose" },
+            new[] { "WeightInformation", "CareClientWeightWS/addCareClientWeightInformation", "isCorrespondingDiagnosis=NoCurrespondingDXForWeight",
+                    "firstCorrespondingDiagnosis=FirstCurrespondingDXForWeight", "secondCorrespondingDiagnosis=SecondCurrespondingDXForWeight", "isCorrespondingDiagnosis=NoCurrespondingDXFoWeight" },
+        };
+
+        /// <summary>
+        /// The client's monitoring schedules: the latest record each vital page saved, with its answers under the reports' names,
+        /// a checked "no corresponding diagnosis" (the page saves the box's wording) as <paramref name="noDx"/> unless null.
+        /// </summary>
+        JObject VitalSigns(JObject c, string noDx)
+        {
+            var signs = new JObject();
+            foreach (var v in VitalSchedules)
+            {
+                var saved = LastSaved(v[1].Split('/')[0], v[1].Split('/')[1], c);
+                signs[v[0]] = new JArray();
+                if (saved == null)
+                    continue;
+                var sign = (JObject)saved.DeepClone();
+                foreach (var n in v.Skip(2).Select(n => n.Split('=')))
+                    sign[n[1]] = Store.Get(saved, n[0]);
+                foreach (var p in sign.Properties().Where(p => noDx != null && p.Name.StartsWith("noC", StringComparison.OrdinalIgnoreCase) && Store.Str(p.Value) != "").ToList())
+                    p.Value = noDx;
+                ((JArray)signs[v[0]]).Add(sign);
+            }
+            return signs;
         }
 
         /// <summary>"102" with one report row of the request's client (its name, agency, signatures, payers), filled by <paramref name="fill"/>.</summary>
@@ -318,7 +382,7 @@ namespace QualaVio.Server
             return a && b && to > from ? (to - from).TotalHours : 0;
         }
 
-        static string YesNo(string value) => value == "" ? "No" : value.StartsWith("y", StringComparison.OrdinalIgnoreCase) || value.StartsWith("t", StringComparison.OrdinalIgnoreCase) ? "Yes" : value;
+        static string YesNo(string value) => value.StartsWith("y", StringComparison.OrdinalIgnoreCase) || value.StartsWith("t", StringComparison.OrdinalIgnoreCase) ? "Yes" : "No";
 
         /// <summary>The client's shifts (seed "shifts"), by date.</summary>
         IEnumerable<JObject> ClientShifts(JObject c) =>

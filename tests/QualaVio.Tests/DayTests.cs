@@ -74,7 +74,9 @@ namespace QualaVio.Tests
             }
         }
 
-        // the seeded shift of Dora Fox under the assessor's second agency is on the calendar with that agency's name
+        // the seeded shift of Dora Fox under the assessor's second agency is on the calendar with that agency's name;
+        // with that agency chosen, a shift is created for her from its call type and plan of care, and her visit's
+        // Pharmacy picker offers none of the first agency's pharmacies (the page goes on to Add Pharmacy)
         [Fact]
         public void SecondAgencysShiftShowsOnTheCalendarWithItsAgency()
         {
@@ -82,6 +84,15 @@ namespace QualaVio.Tests
             {
                 phone.Run("tap Calendar", "item schedule " + DateTime.Today.AddDays(2).ToString("yyyy-MM-dd"));
                 phone.Expect("[Label] Dora Fox-Supervisory Visit\n[Label] Willow Creek Home Health");
+
+                phone.Run("tap Home", "menu Switch Agency", "tap Willow Creek Home Health", "wait 1", "tap Contacts", "item clientList1 Fox", "tap Last Shift", "tap CREATE SHIFT",
+                          "date startDatePicker " + Today, "time startTimePicker 20:00", "date endDatePicker " + Today, "time endTimePicker 21:00",
+                          "pick pickerPOC Private Pay", "pick pickerCallT Personal Care", "tap SAVE");
+                phone.Expect("ALERT Message: You have successfully created a shift for Fox, Dora with Price, Owen starting from 08:00 PM.");
+                phone.Run("answer Ok", "tap Home", "tap Calendar", "item schedule " + Today);
+                phone.Expect("[Label] Dora Fox (tap)\n[Label] Willow Creek Home Health (tap)");
+                phone.Run("tap Dora Fox", "tap Recurring Assessment", "wait 1", "tap Medication", "wait 1");
+                phone.Expect("== Add Pharmacy (AddPharmacies) ==");
             }
         }
 

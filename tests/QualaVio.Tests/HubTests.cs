@@ -139,6 +139,12 @@ namespace QualaVio.Tests
             var pharmacy = phone.Server.Records("referrals").OfType<Newtonsoft.Json.Linq.JObject>().Single(r => (string)r["companyName"] == "Main Street Pharmacy");
             var url = (string)pharmacy["imageUrl"];
             Assert.Contains(phone.Server.Blobs.Names, n => n.EndsWith("/" + url.Substring(url.LastIndexOf('/') + 1)));
+            Assert.Equal("1001", (string)pharmacy["clientLocationId"]);
+
+            // the client card names the contact's ticked role alone
+            phone.Run("tap Home", "tap Contacts", "item clientList1 Roy", "tap Client's Info", "tap Contact Information", "tap Other Contacts");
+            phone.Expect("[Label] Emergency (tap)");
+            Assert.DoesNotContain("Physician", phone.Screen());
         }
 
         [Fact]

@@ -173,6 +173,23 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void J41_TheSupervisoryVisitReportHoldsTheVitalsSavedOnTheVisit()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Supervisory Visit", "tap Vitals", "wait 1",
+                          "tap Blood Pressure", "wait 1", "type mmBP 128", "type hgBp 82", "tap Daily", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully");
+                phone.Run("answer Ok", "tap Pulse", "wait 1", "type mmBP 72", "tap Weekly", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully");
+                phone.Run("answer Ok", "back", "back", "tap Reports", "wait 1", "tap Supervisory Visit");
+                var text = PdfText(Saved(phone, "Supervisory_Visit.pdf"));
+                foreach (var drawn in new[] { "Vitals Blood Pressure: 128/82 Pulse: 72", "Vital Signs Monitoring Blood Pressure Schedule: Daily Pulse Schedule: Weekly" })
+                    Assert.Contains(drawn, text);
+            }
+        }
+
+        [Fact]
         public async Task J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
         {
             using (var phone = Reports(data))

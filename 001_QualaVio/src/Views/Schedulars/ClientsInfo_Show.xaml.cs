@@ -313,9 +313,8 @@ namespace QualaVio.Views.Schedulars
                                         responsibility.Add("Payer");
                                     }
                                 }
-                                // Unlike the other roles, any non-blank Physician value counts,
-                                // not only "yes".
-                                if (!String.IsNullOrWhiteSpace(contactObj.Physician))
+                                // As with the other roles, only a "yes" Physician value counts.
+                                if (!String.IsNullOrWhiteSpace(contactObj.Physician) && contactObj.Physician.Equals("yes"))
                                 {
                                     responsibility.Add("Physician");
                                 }
