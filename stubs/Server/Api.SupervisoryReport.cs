@@ -40,40 +40,26 @@ namespace QualaVio.Server
                 && Store.Eq(Store.Get(m, "deviceId"), Store.Get(d, "deviceId")) && Store.Eq(Store.Get(m, "uses"), "Yes"))).Select(d => new JObject { ["DeviceName"] = Store.Get(d, "deviceName") }));
 
             // the catheter and toileting answers of the Genitourinary page
-            r["catherProgram"] = new JArray(new[] { genitourinary }.Where(g => g != null).Select(g => new JObject
-            {
-                ["IsRequireCatheter"] = Store.Get(g, "isRequireCatheter"),
-                ["CatheterType"] = Store.Get(g, "catheterType"),
-                ["CareSchedule"] = Store.Get(g, "careSchedule"),
-                ["Toileting"] = Store.Get(g, "toileting"),
-                ["AssistLevelForToileting"] = Store.Get(g, "assistLevelForToileting"),
-            }));
+            r["catherProgram"] = Entry(genitourinary, "IsRequireCatheter", "CatheterType", "CareSchedule", "Toileting", "AssistLevelForToileting");
 
             // the bowel program of the Gastrointestinal page
-            r["bowelProgram"] = new JArray(new[] { gastro }.Where(g => g != null).Select(g => new JObject
-            {
-                ["BMMonitoringSchedule"] = Store.Get(g, "bMMonitoringSchedule"),
-                ["BowelProgramSchedule"] = Store.Get(g, "bowelProgramSchedule"),
-            }));
+            r["bowelProgram"] = Entry(gastro, "BMMonitoringSchedule", "BowelProgramSchedule");
 
             // the treatments the Treatment page listed (when the client receives treatment)
             var treatment = Last("CareClientTreatmentWS", "addCareClientTreatment");
             r["Treatment"] = new JArray((Store.Eq(Store.Get(treatment, "isReceivingMedicalTreatment"), "Yes") ? treatment["treatmentTypeList"] as JArray ?? new JArray() : new JArray())
-                .OfType<JObject>().Select(t => new JObject { ["CompanyName"] = Store.Get(t, "companyName"), ["TreatmentType"] = Store.Get(t, "treatmentType"), ["Frequency"] = Store.Get(t, "frequency") }));
+                .OfType<JObject>().SelectMany(t => Entry(t, "CompanyName", "TreatmentType", "Frequency")));
 
             // the wound answers of the Skin page
-            r["wound"] = new JArray(new[] { skin }.Where(s => s != null).Select(s => new JObject
-            {
-                ["DoesHaveWound"] = Store.Get(s, "doesHaveWound"),
-                ["DecubitisLevel"] = Store.Get(s, "decubitisLevel"),
-                ["LocationOfWound"] = Store.Get(s, "locationOfWound"),
-                ["TreatmentPlan"] = Store.Get(s, "treatmentPlan"),
-                ["WoundTreatingBy"] = Store.Get(s, "woundTreatingBy"),
-            }));
+            r["wound"] = Entry(skin, "DoesHaveWound", "DecubitisLevel", "LocationOfWound", "TreatmentPlan", "WoundTreatingBy");
 
             // the photos the Goals page (Consents) ticked
             r["photoList"] = Names(Last("ConsentsWS", "addGoalsInformation")?["photoList"], "photoType", "PhatoType");
         }
+
+        /// <summary>The answers a page saved under the report's names (the page saves them in camel case), as one report entry; none when it saved nothing.</summary>
+        static JArray Entry(JObject saved, params string[] names) =>
+            new JArray(new[] { saved }.Where(s => s != null).Select(s => new JObject(names.Select(n => new JProperty(n, Store.Get(s, n))))));
 
         /// <summary>The names a page saved in a list (field of each entry), as report entries { key: name }; "No Medical ..." boxes are not limitations.</summary>
         static JArray Names(JToken list, string field, string key = "LimitationName") =>
