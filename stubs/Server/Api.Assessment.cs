@@ -2,7 +2,7 @@
 // (issue 18). A diagnosis or surgery added joins the client's list; each save of the events is kept
 // for the past physician appointments; the nutrition assessment's questions (seed
 // "nutritionQuestions") come with the visit's answers; the client's pharmacies are named from the
-// referrals they were picked from.
+// referrals they were picked from; the Transportation tab's rules come back under the name it reads.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -42,6 +42,15 @@ namespace QualaVio.Server
                 reply.Body["notes"] = saved == null ? "" : Store.Get(saved, "notes");
                 return reply;
             };
+
+            // the Transportation tab reads each rule it saved back as "rule"
+            Mended("CareClientMobilityInformationWS/getCareClientMobilityInformation", body =>
+            {
+                foreach (var saved in (body["dataList"] as JArray ?? new JArray()).OfType<JObject>())
+                    foreach (var (list, name) in new[] { ("medicaidTransportationRulesList", "medicaidTransportationRules"), ("privatePayTransportationRulesList", "privatePayTransportationRule") })
+                        foreach (var rule in (saved[list] as JArray ?? new JArray()).OfType<JObject>())
+                            rule["rule"] = Store.Get(rule, name);
+            });
 
             // the pharmacies picked for the client carry only their uuid: their names and addresses are the referrals'
             Mended("CareClientMedicationPharmacyInformationWS/getCareClientMedicationPharmacyInformation", body =>

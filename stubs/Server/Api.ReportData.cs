@@ -38,12 +38,13 @@ namespace QualaVio.Server
             });
             rules["NotesReportsWS/getServiceWaiversData"] = req => ReportList(req, (c, r) =>
             {
-                // the hoyer lift waiver the mobility ADL page checked; the funds, vehicle and mileage waivers from the client (no page asks them)
+                // the hoyer lift waiver the mobility ADL page checked; the funds, vehicle and mileage waivers the Transportation tab answered (its mileage rule ticked: accepts)
                 var adl = LastSaved("CareClientMobilityWS", "addCareClientMobilityADLInformation", c);
+                var transport = Transport(c);
                 string Accepts(bool yes) => yes ? "accepts" : "declines";
-                r["fundsWaiver"] = Accepts(YesNo(Store.Get(c, "aideAccessToFunds")) == "Yes");
-                r["vehiclwWaiver"] = Accepts(YesNo(Store.Get(c, "aideAccessToVehicle")) == "Yes");
-                r["mileageWaiver"] = Accepts(YesNo(Store.Get(c, "aideMileageTransport")) == "Yes");
+                r["fundsWaiver"] = Accepts(YesNo(Store.Get(transport, "doesClientAllowAideAccessToFunds")) == "Yes");
+                r["vehiclwWaiver"] = Accepts(YesNo(Store.Get(transport, "doesClientAllowAideAccessToClientVehicle")) == "Yes");
+                r["mileageWaiver"] = Accepts((transport?["privatePayTransportationRulesList"] as JArray)?.Count > 0);
                 r["hoyerLiftWaiver"] = Accepts((adl?["hoyerLiftWaiverList"] as JArray)?.Count > 0);
             });
             rules["NotesReportsWS/getVitalsWaiverConsentPlanForReport"] = req => ReportList(req, (c, r) =>
@@ -334,8 +335,8 @@ namespace QualaVio.Server
             r["CarePlanType"] = new JArray(payers.Select(p => new JObject { ["CarePlanName"] = p }));
             // how often the agency bills (seed agency "billingFrequency")
             r["billingFrequency"] = Store.Get(Agency(Store.Get(c, "agencyUUID")), "billingFrequency");
-            r["DoesClientAllowAideAccessToFunds"] = YesNo(Store.Get(c, "aideAccessToFunds"));
-            r["DoesClientAllowAideAccessToClientVehicle"] = YesNo(Store.Get(c, "aideAccessToVehicle"));
+            r["DoesClientAllowAideAccessToFunds"] = YesNo(Store.Get(Transport(c), "doesClientAllowAideAccessToFunds"));
+            r["DoesClientAllowAideAccessToClientVehicle"] = YesNo(Store.Get(Transport(c), "doesClientAllowAideAccessToClientVehicle"));
             r["serviceProviderList"] = new JArray(services.Select((s, i) => new JObject { ["Id"] = (i + 1).ToString(CultureInfo.InvariantCulture), ["Services"] = s }));
             // the agency's call types and their bill rates (seed "callTypes")
             r["callType"] = new JArray(store.Records("callTypes").OfType<JObject>().Where(t => Store.Eq(Store.Get(t, "clientLocationId"), Store.Get(c, "clientLocationId"))).Select(t => new JObject
@@ -404,6 +405,9 @@ namespace QualaVio.Server
                 .Where(s => Store.Matches(s, new JObject { ["careClientUuid"] = Store.Get(c, "uuid") }) && Store.Scope(s).ContainsKey("client")).ToArray();
 
         JObject LastSaved(string controller, string action, JObject c) => Saved(controller, action, c).LastOrDefault();
+
+        /// <summary>The client's answers the Transportation tab (Household_Mobility) saved last.</summary>
+        JObject Transport(JObject c) => LastSaved("CareClientMobilityInformationWS", "addCareClientMobilityInformation", c);
 
         /// <summary>The diagnoses the Diagnoses page saved for the client.</summary>
         IEnumerable<JObject> Diagnoses(JObject c) =>

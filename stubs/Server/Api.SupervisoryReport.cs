@@ -61,9 +61,13 @@ namespace QualaVio.Server
         static JArray Entry(JObject saved, params string[] names) =>
             new JArray(new[] { saved }.Where(s => s != null).Select(s => new JObject(names.Select(n => new JProperty(n, Store.Get(s, n))))));
 
-        /// <summary>The names a page saved in a list (field of each entry), as report entries { key: name }; "No Medical ..." boxes are not limitations.</summary>
+        /// <summary>
+        /// The names a page saved in a list (field of each entry), as report entries { key: name }; "No Medical ..." boxes are not
+        /// limitations. An "Other" with its typed name in isOther (the Genitourinary page) prints the typed name.
+        /// </summary>
         static JArray Names(JToken list, string field, string key = "LimitationName") =>
-            new JArray((list as JArray ?? new JArray()).OfType<JObject>().Select(o => Store.Get(o, field))
+            new JArray((list as JArray ?? new JArray()).OfType<JObject>()
+                .Select(o => Store.Get(o, field) == "Other" && !new[] { "", "no", "yes" }.Contains(Store.Get(o, "isOther").ToLowerInvariant()) ? Store.Get(o, "isOther") : Store.Get(o, field))
                 .Where(n => n != "" && !n.StartsWith("No Medical")).Select(n => new JObject { [key] = n }));
     }
 }

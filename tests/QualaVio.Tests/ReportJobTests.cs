@@ -190,6 +190,21 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void J41_TheServiceAgreementPrintsTheAnswersOfTheTransportationTab()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Recurring Assessment", "wait 1", "tap Environment", "wait 1",
+                          "tab Transportation", "wait 1", "tap Yes#7", "tap No#8", "tap Save");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "back", "back", "tap Reports", "wait 1", "tap Service Agreement");
+                var text = PdfText(Saved(phone, "Service_Agreement.pdf"));
+                Assert.Contains("Yes I authorize Sunrise Home Care staff to assist me with the use of my funds", text);
+                Assert.Contains("No I do not authorize Sunrise Home Care staff access to my personal vehicle", text);
+            }
+        }
+
+        [Fact]
         public async Task J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
         {
             using (var phone = Reports(data))

@@ -731,17 +731,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                             genitour.limitationName = denturesLimit[i];
                             genitour.occassional = "no";
                             genitour.total = "no";
-                            // otherLimitation is the Entry from the most recent
-                            // createCheckboxGroup call. createUI's last such call builds the
-                            // "noSurgery" group, so this reads the entry under that group.
-                            if (otherLimitation.Text == null)
+                            // The typed name is in the entry under the limitations group
+                            // (limitLayout's second child), the one its "Other" box shows.
+                            Entry typedOther = (Entry)limitLayout.Children[1];
+                            if (typedOther.Text == null)
                             {
                                 genitour.isOther = "no";
 
                             }
                             else
                             {
-                                genitour.isOther = otherLimitation.Text;
+                                genitour.isOther = typedOther.Text;
                             }
                             dataJson.isCorrespondingLimitation = "Yes";
                             genitours.Add(genitour);
