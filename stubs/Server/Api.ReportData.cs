@@ -335,8 +335,9 @@ namespace QualaVio.Server
             r["CarePlanType"] = new JArray(payers.Select(p => new JObject { ["CarePlanName"] = p }));
             // how often the agency bills (seed agency "billingFrequency")
             r["billingFrequency"] = Store.Get(Agency(Store.Get(c, "agencyUUID")), "billingFrequency");
-            r["DoesClientAllowAideAccessToFunds"] = YesNo(Store.Get(Transport(c), "doesClientAllowAideAccessToFunds"));
-            r["DoesClientAllowAideAccessToClientVehicle"] = YesNo(Store.Get(Transport(c), "doesClientAllowAideAccessToClientVehicle"));
+            var transport = Transport(c);
+            r["DoesClientAllowAideAccessToFunds"] = YesNo(Store.Get(transport, "doesClientAllowAideAccessToFunds"));
+            r["DoesClientAllowAideAccessToClientVehicle"] = YesNo(Store.Get(transport, "doesClientAllowAideAccessToClientVehicle"));
             r["serviceProviderList"] = new JArray(services.Select((s, i) => new JObject { ["Id"] = (i + 1).ToString(CultureInfo.InvariantCulture), ["Services"] = s }));
             // the agency's call types and their bill rates (seed "callTypes")
             r["callType"] = new JArray(store.Records("callTypes").OfType<JObject>().Where(t => Store.Eq(Store.Get(t, "clientLocationId"), Store.Get(c, "clientLocationId"))).Select(t => new JObject
