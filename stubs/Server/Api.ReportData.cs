@@ -212,10 +212,16 @@ namespace QualaVio.Server
             });
 
             // the client's schedule (the extended care plan, the service agreement, the Schedule page): the week of its shifts,
-            // then the schedule the Schedule page saved (the last entry's fields win)
+            // then the schedules the Schedule page saved (the last entry's fields win), each with its days a week and its authorized hours' sum
             rules["Medicaid/getMedicaidScheduledByApp"] = req => ListReply("dataList",
                 ClientByUuid(Store.Get(req, "careClientUUID")).Where(c => ClientShifts(c).Any()).Select(Week)
-                    .Concat(((JArray)Generic("Medicaid", "getMedicaidScheduledByApp", req).Body["dataList"]).OfType<JObject>()));
+                    .Concat(((JArray)Generic("Medicaid", "getMedicaidScheduledByApp", req).Body["dataList"]).OfType<JObject>().Select(s =>
+                    {
+                        s["frequency"] = WeekDays.Count(d => Store.Get(s, d) != "").ToString(CultureInfo.InvariantCulture);
+                        s["totalHour"] = WeekDays.Sum(d => double.TryParse(Store.Get(s, d + "Auth"), NumberStyles.Float, CultureInfo.InvariantCulture, out var h) ? h : 0)
+                            .ToString("0.##", CultureInfo.InvariantCulture);
+                        return s;
+                    })));
         }
 
         /// <summary>The client's week from its shifts, as the schedule reads it: each weekday's times, the days a week, the week's hours and the shifts' notes.</summary>
