@@ -194,9 +194,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.BillingFinancial
                             {
                                 mondayAuthHours.Text = shift.MondayAuth;
                             }
-                            if (!string.IsNullOrWhiteSpace(shift.ThursdayAuth))
+                            if (!string.IsNullOrWhiteSpace(shift.TuesdayAuth))
                             {
-                                tuesdayAuthHours.Text = shift.ThursdayAuth;
+                                tuesdayAuthHours.Text = shift.TuesdayAuth;
                             }
                             if (!string.IsNullOrWhiteSpace(shift.WednesdayAuth))
                             {
