@@ -215,13 +215,8 @@ namespace QualaVio.Server
             // then the schedules the Schedule page saved (the last entry's fields win), each with its days a week and its authorized hours' sum
             rules["Medicaid/getMedicaidScheduledByApp"] = req => ListReply("dataList",
                 ClientByUuid(Store.Get(req, "careClientUUID")).Where(c => ClientShifts(c).Any()).Select(Week)
-                    .Concat(((JArray)Generic("Medicaid", "getMedicaidScheduledByApp", req).Body["dataList"]).OfType<JObject>().Select(s =>
-                    {
-                        s["frequency"] = WeekDays.Count(d => Store.Get(s, d) != "").ToString(CultureInfo.InvariantCulture);
-                        s["totalHour"] = WeekDays.Sum(d => double.TryParse(Store.Get(s, d + "Auth"), NumberStyles.Float, CultureInfo.InvariantCulture, out var h) ? h : 0)
-                            .ToString("0.##", CultureInfo.InvariantCulture);
-                        return s;
-                    })));
+                    .Concat(((JArray)Generic("Medicaid", "getMedicaidScheduledByApp", req).Body["dataList"]).OfType<JObject>()
+                    .Select(s => Totals(s, WeekDays.Sum(d => double.TryParse(Store.Get(s, d + "Auth"), NumberStyles.Float, CultureInfo.InvariantCulture, out var h) ? h : 0)))));
         }
 
         /// <summary>The client's week from its shifts, as the schedule reads it: each weekday's times, the days a week, the week's hours and the shifts' notes.</summary>
@@ -233,10 +228,17 @@ namespace QualaVio.Server
             var week = new JObject();
             foreach (var day in WeekDays)
                 week[day] = string.Join(", ", shifts.Where(s => Day(s) == day).Select(s => Store.Get(s, "startTime") + " - " + Store.Get(s, "endTime")));
-            week["frequency"] = WeekDays.Count(d => Store.Get(week, d) != "").ToString(CultureInfo.InvariantCulture);
-            week["totalHour"] = shifts.Sum(Hours).ToString("0.##", CultureInfo.InvariantCulture);
+            Totals(week, shifts.Sum(Hours));
             week["ServiceNotes"] = string.Join(", ", shifts.Select(s => Store.Get(s, "notes")).Where(n => n != "").Distinct());
             return week;
+        }
+
+        /// <summary>A schedule's days a week (the days with times) and its week's hours, as the reports read them.</summary>
+        static JObject Totals(JObject schedule, double hours)
+        {
+            schedule["frequency"] = WeekDays.Count(d => Store.Get(schedule, d) != "").ToString(CultureInfo.InvariantCulture);
+            schedule["totalHour"] = hours.ToString("0.##", CultureInfo.InvariantCulture);
+            return schedule;
         }
 
         /// <summary>(route, name the page saves = name the supervisory visit report reads) of the visit's vitals.</summary>
