@@ -42,7 +42,7 @@ namespace QualaVio.LocalDB
             store.DefineTable<SelectedTaskName>();
 
             //Initializes the SyncContext using the default IMobileServiceSyncHandler
-            this.client.SyncContext.InitializeAsync(store);
+            Task.Run(() => this.client.SyncContext.InitializeAsync(store)).GetAwaiter().GetResult();
 
             this.notificationTable = client.GetSyncTable<NotificationTable>();
             this._checkedtabsTable = client.GetSyncTable<CheckedTabs_Table>();
