@@ -439,10 +439,10 @@ namespace QualaVio.Models.OtherModels
             List<string> limitations = new List<string>();
             for (int i = 0; i < checkLayout.Children.Count; i++)
             {
-                // Expects the layout built by createCheckboxGroupOne: each child is a row whose
-                // first child is a StackLayout holding the checkbox image and label. Any other
-                // shape throws an InvalidCastException or an index error here, and nothing in the
-                // method catches it.
+                // Expects the layout built by Treatments_Treat.createCheckboxGroup: each child is a
+                // row whose first child is a StackLayout holding the checkbox image and label. Any
+                // other shape throws an InvalidCastException or an index error here, and nothing
+                // in the method catches it.
                 StackLayout st = (StackLayout)((StackLayout)checkLayout.Children[i]).Children[0];
                 Image image = (Image)st.Children[0];
                 Label label = (Label)st.Children[1];
@@ -707,6 +707,7 @@ namespace QualaVio.Models.OtherModels
         public async Task<Exam_Cardio_Model> GetCardioSelectedValueSob(StackLayout checkLayout)
         {
             Exam_Cardio_Model cardio = new Exam_Cardio_Model();
+            List<CardioSOB> activities = new List<CardioSOB>();
             // Uses the same pairs of row and sub-grid as GetSelectedValueMultiple.
             StackLayout stackLayout = (StackLayout)checkLayout.Children[0];
             for (int i = 0; i < stackLayout.Children.Count; i++)
@@ -717,10 +718,8 @@ namespace QualaVio.Models.OtherModels
                 Image image = (Image)subLayout.Children[0];
                 Label label = (Label)subLayout.Children[1];
 
-                // A new list is made on every pair, and the target field is assigned after each
-                // pair. The field therefore ends up holding only the outcome of the last pair,
-                // with zero or one entry.
-                List<CardioSOB> activities = new List<CardioSOB>();
+                // The list collects every ticked pair, and the target field is assigned after each
+                // pair. The field therefore ends up holding one entry per ticked main item.
                 if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     CardioSOB cardioSOB = new CardioSOB();
@@ -764,6 +763,7 @@ namespace QualaVio.Models.OtherModels
         public async Task<Exam_Pulmonary_Model> GetPulmonarySelectedValueSob(StackLayout checkLayout)
         {
             Exam_Pulmonary_Model cardio = new Exam_Pulmonary_Model();
+            List<PulmonarySOB> activities = new List<PulmonarySOB>();
             StackLayout stackLayout = (StackLayout)checkLayout.Children[0];
             for (int i = 0; i < stackLayout.Children.Count; i++)
             {
@@ -773,9 +773,8 @@ namespace QualaVio.Models.OtherModels
                 Image image = (Image)subLayout.Children[0];
                 Label label = (Label)subLayout.Children[1];
 
-                // Follows the same per-pair logic as the cardio reader: each pass replaces the
-                // assigned array, so only the last pair's result remains.
-                List<PulmonarySOB> activities = new List<PulmonarySOB>();
+                // Follows the same logic as the cardio reader: the assigned array holds every
+                // ticked pair so far.
                 if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     PulmonarySOB cardioSOB = new PulmonarySOB();
