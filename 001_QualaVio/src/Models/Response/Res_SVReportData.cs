@@ -439,10 +439,9 @@ namespace QualaVio.Models.Response
         public string FallsSinceLastVisit { get; set; }
         public string HasBeenRehab { get; set; }
         /// <summary>
-        /// No setter, so Newtonsoft.Json can't fill it by default and it stays null even when the
-        /// key is sent.
+        /// Has a setter, so Newtonsoft.Json fills it when the key is sent.
         /// </summary>
-        public string RehabDetails { get; }
+        public string RehabDetails { get; set; }
         public string HasDiasasterLevelChanged { get; set; }
         public string HospitalizationDetail { get; set; }
         public string HospitalizationSinceLastVisit { get; set; }
