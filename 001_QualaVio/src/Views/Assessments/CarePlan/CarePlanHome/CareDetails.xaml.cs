@@ -323,11 +323,14 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                 catch (Exception) { }
                 requestBody.carePlanType = typeOfCarePlan;
                 requestBody.categoryNotes = reqCategorySave.ToArray();
-                // Any failure here, including a non-success HTTP status, is swallowed by the catch
-                // below, and no alert is shown to the user.
+                // Any failure here, including a non-success HTTP status, is caught below and
+                // reported to the user with an alert.
                 await AddClientsCareTasks(requestBody);
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                await DisplayAlert("Error", "Data not saved. Try Again!", "Ok");
+            }
             overlay.IsVisible = false;
         }
         async Task AddClientsCareTasks(Req_CarePlanRequest data)
