@@ -43,18 +43,19 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
 
                 Req_QuestionList list = new Req_QuestionList();
 
-                // The position comes from questionIds but is then used as a position in
-                // addQuestionList. questionIds only grows from taps in this handler.
-                // addQuestionList is also filled at load with saved answers, and those never enter
-                // questionIds.
-                int index = questionIds.IndexOf(g.ClassId);
-                // Zero counts the same as "not found" here. In both cases the ClassId is appended
-                // to questionIds and the edits go to the new entry in list, not to an existing row
-                // of addQuestionList.
-                if(index <= 0)
+                // The position is looked up in addQuestionList, which also holds the saved answers
+                // loaded at start. questionIds only grows from taps in this handler.
+                int index = addQuestionList.FindIndex(x => x.questionId == g.ClassId);
+                // When the id is not found, the ClassId is appended to questionIds and the edits go
+                // to the new entry in list. Otherwise list is the existing row of addQuestionList.
+                if(index < 0)
                 {
                     questionIds.Add(g.ClassId);
                     list.questionId = g.ClassId;
+                }
+                else
+                {
+                    list = addQuestionList[index];
                 }
 
                 // The tapped button is identified only by its current image file name, so the
@@ -116,10 +117,10 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                     ic.Source = "all_unselected.png";
                     // Clearing all removes the whole entry rather than setting the days to "no".
                     // The entry is then absent from the save request.
-                    if (index > 0)
+                    if (index >= 0)
                     {
                         questionIds.Remove(g.ClassId);
-                        addQuestionList.RemoveAt(index);
+                        addQuestionList.RemoveAll(x => x.questionId == g.ClassId);
                     }
                     else
                     {
@@ -399,8 +400,8 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                     }
                 }
 
-                // Only an id that was not in questionIds before this tap adds the new entry. When
-                // index is 0, list is filled but discarded.
+                // Only an id that had no entry in addQuestionList before this tap adds the new
+                // entry.
                 if (index < 0)
                 {
                     addQuestionList.Add(list);
@@ -927,7 +928,7 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
 
         /// <summary>
         /// Collects the current choices and notes into one request. The overlay stays up until the
-        /// request ends, and every exception, including network failure, is swallowed without a
+        /// request ends, and every exception, including network failure, shows a not-saved
         /// message.
         /// </summary>
         async void ButtonSave_Clicked(object sender, EventArgs e)
@@ -1108,7 +1109,7 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                 await AddClientsCareTasks(full_data);
             } catch(Exception)
             {
-
+                await DisplayAlert("Error", "Data not saved. Try Again!", "Ok");
             }
             overlay.IsVisible = false;
         }
@@ -1116,7 +1117,7 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
         /// <summary>
         /// Posts the request and reports the outcome by response code. Nothing is caught here: HTTP
         /// errors, failed status codes and a null responseCode propagate to the caller's catch,
-        /// which shows no message.
+        /// which shows a not-saved message.
         /// </summary>
         async Task AddClientsCareTasks(Req_CarePlanRequest data)
         {
