@@ -87,10 +87,12 @@ namespace QualaVio.Views.Assessments.CarePlan
 			catch (HttpRequestException ex)
 			{
 				Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS ServicesList/getServicePlanForCareClient", new Segment.Model.Properties().Add("User Email", Utils.Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message).Add("Message", "Care Plan Type URL Not Found"));
+				await DisplayAlert("Error", "Unable to load Plan of Care Types. Please try again.", "Ok");
 			}
 			catch (Exception ex)
 			{
 				Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS ServicesList/getServicePlanForCareClient", new Segment.Model.Properties().Add("User Email", Utils.Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message));
+				await DisplayAlert("Error", "Unable to load Plan of Care Types. Please try again.", "Ok");
 			}
 			// Runs after both catch blocks, so the overlay is hidden on success and on failure
 			// alike.
