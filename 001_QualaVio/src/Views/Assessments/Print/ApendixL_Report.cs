@@ -60,6 +60,9 @@ namespace QualaVio.Views.Assessments.Print
                 {
                     foreach (var str in dataList)
                     {
+                        stream = new MemoryStream();
+                        strAgencyName = "";
+                        strAddress = "";
                         PdfDocument document = new PdfDocument();
                         // Zero margins make every hard-coded coordinate below a distance from the
                         // page edge. Changing the margins would shift the whole layout.
