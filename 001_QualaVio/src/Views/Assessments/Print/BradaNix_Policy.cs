@@ -595,11 +595,14 @@ namespace QualaVio.Views.Assessments.Print
                             // All signature dates and client names go into one paragraph, so
                             // several signature entries run on together.
                             paragraph = section1.AddParagraph();
-                            // If item.signature is null, the loop throws. The empty catch swallows
-                            // it and the page just has no client signature, unlike the nurse
-                            // block, which checks for null.
+                            // If item.signature is null, the loop throws. The catch reports it to
+                            // analytics and the page just has no client signature, unlike the nurse
+                            // block, which checks for null. An entry that throws is reported and
+                            // skipped; the remaining entries are still drawn.
                             foreach (var sign in item.signature)
                             {
+                                try
+                                {
                                 var signList = sign;
                                 // The client signature image is drawn only for digital signing.
                                 // When flagPhysical is true there is space left for a wet
@@ -631,10 +634,16 @@ namespace QualaVio.Views.Assessments.Print
                                                                   + "\t\t                " + item.LastName + ", " +
                                                                   item.FirstName).CharacterFormat.FontSize = 10;
                                 }
+                                }
+                                catch (Exception ex)
+                                {
+                                    Analytics.Client.Track(Settings.Email, "Exception", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception Message", ex.Message }, { "Exception ", ex.StackTrace }, { "Exception Class", "BradaNix_Report" } });
+                                }
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            Analytics.Client.Track(Settings.Email, "Exception", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception Message", ex.Message }, { "Exception ", ex.StackTrace }, { "Exception Class", "BradaNix_Report" } });
                         }
 
                         paragraph = section1.AddParagraph();
@@ -689,15 +698,13 @@ namespace QualaVio.Views.Assessments.Print
                                     }
 
 
-                                    // This branch is controlled by nurseName but it parses
-                                    // signDate. If signDate is blank, Parse throws, and the empty
-                                    // catch drops the rest of this block.
+                                    // This branch is controlled by nurseName; a blank signDate
+                                    // prints the name with an empty date. An unreadable signDate
+                                    // throws, and the catch reports it and drops the rest of this
+                                    // block.
                                     if (!string.IsNullOrWhiteSpace(signList.nurseName))
                                     {
-                                        var dob = DateTime.Parse(signList.signDate);
-                                        var day = dob.DayOfWeek;
-                                        day.ToString();
-                                        var date = dob.ToString("MM-dd-yyyy");
+                                        var date = string.IsNullOrWhiteSpace(signList.signDate) ? "" : DateTime.Parse(signList.signDate).ToString("MM-dd-yyyy");
                                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabAlignment.Right, TabLeader.NoLeader);
                                         paragraph.AppendText("\t"+date 
                                                                       + "\t\t                " + signList.nurseName)
@@ -706,8 +713,9 @@ namespace QualaVio.Views.Assessments.Print
                                 }
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            Analytics.Client.Track(Settings.Email, "Exception", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception Message", ex.Message }, { "Exception ", ex.StackTrace }, { "Exception Class", "BradaNix_Report" } });
                         }
 
                         //caregiver
