@@ -111,15 +111,25 @@ namespace QualaVio.Views.Assessments.Print
 
                         if (!string.IsNullOrWhiteSpace(dataItem.LogoImage))
                         {
-                            // .Result blocks on the request, and a failed or unreachable logo URL
-                            // throws to the outer catch, which abandons all remaining clients. A
-                            // blank LogoImage just omits the logo.
-                            var streamImg = await cl.GetAsync(dataItem.LogoImage).Result.Content.ReadAsStreamAsync();
-                            var picture = paragraph.AppendPicture(streamImg);
-                            picture.HorizontalAlignment = ShapeHorizontalAlignment.Left;
-                            picture.Height = 60;
-                            picture.Width = 80;
-                            picture.TextWrappingStyle = TextWrappingStyle.Square;
+                            // A failed or unreachable logo URL, like a blank LogoImage, just omits
+                            // the logo.
+                            try
+                            {
+                                var logoResponse = await cl.GetAsync(dataItem.LogoImage);
+                                if (logoResponse.IsSuccessStatusCode)
+                                {
+                                    var streamImg = await logoResponse.Content.ReadAsStreamAsync();
+                                    var picture = paragraph.AppendPicture(streamImg);
+                                    picture.HorizontalAlignment = ShapeHorizontalAlignment.Left;
+                                    picture.Height = 60;
+                                    picture.Width = 80;
+                                    picture.TextWrappingStyle = TextWrappingStyle.Square;
+                                }
+                            }
+                            catch (Exception)
+                            {
+
+                            }
                         }
 
                         //1 Paragraph Started
@@ -444,15 +454,11 @@ namespace QualaVio.Views.Assessments.Print
                                     }
                                     if (!string.IsNullOrWhiteSpace(signList.nurseName))
                                     {
-                                        // This runs whenever nurseName is set, even if signDate is
-                                        // blank. DateTime.Parse then throws, the catch below
-                                        // swallows it, and any remaining signatures are skipped,
-                                        // leaving the staff line partly filled.
-                                        var dtResult = DateTime.Parse(signList.signDate);
-
-                                        var weekday = dtResult.DayOfWeek.ToString();
-
-                                        var result = dtResult.ToString("MM-dd-yyyy");
+                                        // This runs whenever nurseName is set; a blank signDate
+                                        // prints the name with an empty date. An unreadable
+                                        // signDate throws, the catch below swallows it, and any
+                                        // remaining signatures are skipped.
+                                        var result = string.IsNullOrWhiteSpace(signList.signDate) ? "" : DateTime.Parse(signList.signDate).ToString("MM-dd-yyyy");
 
                                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                                         paragraph.AppendText("\t" + result + "\t\t                " + signList.nurseName).CharacterFormat.FontSize = 10;
