@@ -44,9 +44,9 @@ namespace QualaVio.Views.Assessments.Print
         /// <summary>
         /// A null list does nothing, and so does an empty one. Each record produces its own PDF
         /// under the same local name, "Client_Refrigerator.pdf", and that file is read back for
-        /// upload before the next record is built. Any exception that escapes a section stops all
-        /// remaining records. It is reported to Segment and not rethrown, so the caller always sees
-        /// the task complete.
+        /// upload before the next record is built. Any exception that escapes a section drops that
+        /// record only. It is reported to Segment and not rethrown, the next record is built, and
+        /// the caller always sees the task complete.
         /// </summary>
         public async Task ClientRef(List<GetClientRefList> dataList)
         {
@@ -56,6 +56,8 @@ namespace QualaVio.Views.Assessments.Print
                 {
                     foreach (GetClientRefList item2 in dataList)
                     {
+                        try
+                        {
                         #region Create Pdf
 
                         MemoryStream stream1 = new MemoryStream();
@@ -87,8 +89,8 @@ namespace QualaVio.Views.Assessments.Print
                         // straight with the header.
                         if (!string.IsNullOrWhiteSpace(item2.LogoImage))
                         {
-                            // A failed logo download or an unreadable image throws to the outer
-                            // catch, which drops this record and every record after it, not just
+                            // A failed logo download or an unreadable image throws to the
+                            // record's catch, which drops this whole record, not just
                             // the logo.
                             var stream = await client.GetAsync(item2.LogoImage).Result.Content.ReadAsStreamAsync();
                             IWPicture picture = para.AppendPicture(stream);
@@ -145,7 +147,7 @@ namespace QualaVio.Views.Assessments.Print
                             Admission.CharacterFormat.FontSize = 10;
                             // DateTime.Parse follows the device culture, so the same admissionDate
                             // string can read differently on different phones. A string it cannot
-                            // parse throws and ends the whole run. The printed form is always
+                            // parse throws and drops this record. The printed form is always
                             // month-day-year with dashes, whatever the input format.
                             var AdmissionDate = DateTime.Parse(item2.admissionDate);
                             var Admission_Date = AdmissionDate.ToString("MM-dd-yyyy");
@@ -962,6 +964,16 @@ namespace QualaVio.Views.Assessments.Print
                         // clientIndex, strReportId and isClientReport are passed through from the
                         // constructor.
                         postPdfOnDashboard.uploadPDFUrl(pdfLink, "Client_Refrigerator_" + Settings.AssessmentDate + ".pdf", strReportId, isClientReport);
+                        }
+                        catch (Exception recordException)
+                        {
+                            var recordProperties = new Properties()
+                                .Add("User Email", Settings.Email)
+                                .Add("Exception Message", recordException.Message)
+                                .Add("Exception ", recordException.StackTrace)
+                                .Add("Exception Class", "ClientRefrigerator_Report/Print");
+                            Segment.Analytics.Client.Track(Settings.Email, "Exception", recordProperties);
+                        }
                     } 
                 }
             }
