@@ -475,14 +475,13 @@ namespace QualaVio.Views.Assessments.Print
                                         picture.Width = 70f;
 
                                     }
-                                    // The date is parsed whenever nurseName is present, whether or
-                                    // not signDate is. A null or unreadable signDate throws into
-                                    // the catch below, which ends the loop for the remaining
-                                    // signatures.
+                                    // The date is parsed only when signDate is present; otherwise
+                                    // the name prints with an empty date. An unreadable signDate
+                                    // throws into the catch below, which ends the loop for the
+                                    // remaining signatures.
                                     if (!string.IsNullOrWhiteSpace(signList.nurseName))
                                     {
-                                        DateTime dateValue = DateTime.Parse(signList.signDate);
-                                        string strEndTime = dateValue.ToString("MM-dd-yyyy");
+                                        string strEndTime = string.IsNullOrWhiteSpace(signList.signDate) ? "" : DateTime.Parse(signList.signDate).ToString("MM-dd-yyyy");
                                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                                         IWTextRange chContact23 = paragraph.AppendText("\t" + strEndTime + "\t\t                " + signList.nurseName);
                                         chContact23.CharacterFormat.FontSize = 10;
