@@ -88,7 +88,10 @@ namespace QualaVio.Views.Assessments.Print
 						{
 							// The logo is placed only when a URL is given, and the form is still
 							// built without it.
-							var stream1 = await cl.GetAsync(PsearchLists.LogoImage).Result.Content.ReadAsStreamAsync();
+							var logoResponse = await cl.GetAsync(PsearchLists.LogoImage);
+							if (logoResponse.IsSuccessStatusCode)
+							{
+							var stream1 = await logoResponse.Content.ReadAsStreamAsync();
 							var picture = paragraph.AppendPicture(stream1);
 
 							// Square wrapping lets the following title flow beside the centered 80
@@ -97,6 +100,7 @@ namespace QualaVio.Views.Assessments.Print
 							picture.Height = 60;
 							picture.Width = 80;
 							picture.TextWrappingStyle = TextWrappingStyle.Square;
+							}
 						}
 
 						paragraph = section3.AddParagraph();
