@@ -266,9 +266,9 @@ namespace QualaVio.Views.Assessments.Print
                                     Label6Answer.CharacterFormat.TextColor = Color.Black;
                                 }
 
-                                // This test compares a bool with the string "No", so its outcome
-                                // does not depend on the answer text itself.
-                                if (!string.IsNullOrWhiteSpace(item.IsFamilyPresentAndParticipatingInThePlanningProcess).Equals("No"))
+                                // The family member name is shown only when the answer is present
+                                // and is not "No".
+                                if (!string.IsNullOrWhiteSpace(item.IsFamilyPresentAndParticipatingInThePlanningProcess) && item.IsFamilyPresentAndParticipatingInThePlanningProcess != "No")
                                 {
                                     IWTextRange label7 = paragraph.AppendText(item.NameOfFamilyMember);
                                     label7.CharacterFormat.FontSize = 10;
@@ -554,12 +554,11 @@ namespace QualaVio.Views.Assessments.Print
                                     }
                                     if (!string.IsNullOrWhiteSpace(signList.nurseName))
                                     {
-                                        // This parses signDate whenever nurseName is present, even
-                                        // if signDate is blank. A parse failure lands in the catch
-                                        // below, so the nurse date and the rest of that signature
-                                        // loop are skipped without any report.
-                                        DateTime dateTime = DateTime.Parse(signList.signDate);
-                                        var date = dateTime.ToString("MM-dd-yyyy");
+                                        // A blank signDate prints the name with an empty date. An
+                                        // unreadable signDate lands in the catch below, so the
+                                        // nurse date and the rest of that signature loop are
+                                        // skipped without any report.
+                                        var date = string.IsNullOrWhiteSpace(signList.signDate) ? "" : DateTime.Parse(signList.signDate).ToString("MM-dd-yyyy");
                                         paragraph.ParagraphFormat.Tabs.AddTab(300f, TabJustification.Right, TabLeader.NoLeader);
                                         IWTextRange nurseDate = paragraph.AppendText("\t" + date + "\t\t                " + signList.nurseName);
                                         nurseDate.CharacterFormat.FontSize = 10;
