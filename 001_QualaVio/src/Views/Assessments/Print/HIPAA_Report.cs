@@ -20,9 +20,9 @@ namespace QualaVio.Views.Assessments.Print
 {
     /// <summary>
     /// Builds a two-section privacy notice per client record, renders it to PDF, saves it on the
-    /// device and posts the stored file's link to the client's dashboard record. Any exception
-    /// anywhere in the run ends the whole batch and is only sent as an analytics event, so records
-    /// after the failing one are not produced.
+    /// device and posts the stored file's link to the client's dashboard record. A record that
+    /// throws is skipped and the rest of the batch is still produced; the failures are then sent
+    /// as an analytics event and rethrown to the caller.
     /// </summary>
     public class HIPAA_Report
     {
@@ -43,11 +43,14 @@ namespace QualaVio.Views.Assessments.Print
         /// </summary>
         public async Task Hippa_Report(List<GetAdvanceDirList> dataList)
         {
+            List<Exception> failures = new List<Exception>();
             try
             {
                 if (dataList != null)
                 {
                     foreach (var data in dataList)
+                    {
+                    try
                     {
 
                     // The stream gets the finished PDF and is rewound before it is handed to the
@@ -136,8 +139,8 @@ namespace QualaVio.Views.Assessments.Print
                     dob.CharacterFormat.FontSize = 10;
                                 // DateTime.Parse uses the current culture, so the same stored
                                 // string can read differently on devices with different regional
-                                // settings. A value that does not parse throws and ends the batch
-                                // through the outer catch.
+                                // settings. A value that does not parse throws and ends this
+                                // record only; the rest of the batch continues.
                                 DateTime dt1 = DateTime.Parse(data.DateOfAdmission);
                                 var day = dt1.DayOfWeek;
                                 var labelMonth = dt1.ToString("MM-dd-yyyy");
@@ -598,7 +601,7 @@ namespace QualaVio.Views.Assessments.Print
                         dob1.CharacterFormat.FontSize = 10;
 
                         // DOB is parsed the same way as the admission date, so an unparseable
-                        // value here also aborts the whole run.
+                        // value here also ends this record.
                         DateTime dt1 = DateTime.Parse(data.dOB);
                         var day = dt1.DayOfWeek;
                                 var labelMonth1 = dt1.ToString("MM-dd-yyyy");
@@ -863,14 +866,12 @@ namespace QualaVio.Views.Assessments.Print
                     picture.Height = 50;
                     picture.Width = 70;
                     }
-                    // The nurse line depends on nurseName but parses signDate. An entry with a
-                    // name and no usable date throws, and the catch below drops the rest of the
-                    // nurse line.
+                    // The nurse line depends on nurseName; a blank signDate prints the name with
+                    // an empty date. An entry with an unreadable date throws, and the catch below
+                    // drops the rest of the nurse line.
                     if (!string.IsNullOrWhiteSpace(signList.nurseName))
                     {
-                                DateTime dt1 = DateTime.Parse(signList.signDate);
-                                var day = dt1.DayOfWeek;
-                                var labelMonth1 = dt1.ToString("MM-dd-yyyy");
+                                var labelMonth1 = string.IsNullOrWhiteSpace(signList.signDate) ? "" : DateTime.Parse(signList.signDate).ToString("MM-dd-yyyy");
                                paragraph.ParagraphFormat.Tabs.AddTab(300, Syncfusion.DocIO.DLS.TabJustification.Right, Syncfusion.DocIO.DLS.TabLeader.NoLeader);
                         paragraph.AppendText("\t" + labelMonth1 + "\t\t                " + signList.nurseName).CharacterFormat.FontSize = 10;
                     }
@@ -954,13 +955,20 @@ namespace QualaVio.Views.Assessments.Print
                     // This call is not awaited.
                     postPdf.uploadPDFUrl(strMedia1, "HIPAA_Notice_" + Settings.AssessmentDate + ".pdf", strReportId, isClientReport);
                     }
+                    catch (Exception recordEx)
+                    {
+                        failures.Add(recordEx);
+                    }
+                    }
                 
                 }
+                if (failures.Count > 0)
+                    throw new AggregateException(failures);
             }
             catch (Exception e)
             {
                 // Exceptions are recorded as an analytics "Exception" event keyed by the user
-                // email. They are not rethrown, so callers cannot tell a failed run from a
+                // email. They are then rethrown, so callers can tell a failed run from a
                 // successful one.
                 Segment.Client _client = Analytics.Client;
                 string id = Utils.Settings.Email;
@@ -973,6 +981,7 @@ namespace QualaVio.Views.Assessments.Print
                               { "Exception Class", "Hippa_Report/Hippa_Report"}
                               };
                                    _client.Track(id, eventName, properties);
+                throw;
                 
             }
             }
