@@ -473,6 +473,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                     );
                     if (obj.responseCode.Equals("102"))
                     {
+                        svStartList.Clear();
                         foreach (var items in obj.list)
                         {
                             if (obj.list != null)
@@ -483,8 +484,8 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                             }
                             if (items.sVStartData != null)
                             {
-                                // Start data is appended to svStartList and never cleared here, so
-                                // entries from earlier taps on this page stay in the list.
+                                // Start data is appended to svStartList, which is cleared above
+                                // on each successful fetch.
                                 foreach (var startData in items.sVStartData)
                                 {
                                     svStartList.Add(startData);
@@ -1768,8 +1769,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
 
         /// <summary>
         /// Client's Responsibilities writes clientResponseList, which Supervision of Services also
-        /// uses. This method does not clear the list first, so a failed fetch reuses what either
-        /// report left.
+        /// uses. This method clears the list first, so a failed fetch builds an empty report.
         /// </summary>
         async Task PrintClientResponsbility()
         {
@@ -1780,6 +1780,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                                     "Click on Client's Responsibilities",
                                     new Segment.Model.Properties() { { "User Email", Settings.Email } }
                 );
+                clientResponseList.Clear();
                 using (var cl = new HttpClient())
                 {
                     JObject json = new JObject();
