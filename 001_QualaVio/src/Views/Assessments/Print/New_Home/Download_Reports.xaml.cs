@@ -262,10 +262,10 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                     }
                 }
 
-                // Unchecking a heading empties the whole selection, including reports chosen under
-                // other categories.
+                // Unchecking a heading drops any URL that no checked report box still holds, so
+                // reports chosen under other categories stay selected.
                 if (!checkBox.IsChecked)
-                    AllReportsList.Clear();
+                    AllReportsList.RemoveAll(url => !AllCheckBoxes.Any(cb => cb.IsChecked && cb.StyleId == url));
 
             }
             catch (Exception ex)
