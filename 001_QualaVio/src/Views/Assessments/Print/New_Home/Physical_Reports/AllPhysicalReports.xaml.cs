@@ -185,7 +185,6 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                             }
                         }
 
-                        indicatorLayout.IsVisible = false;
                     }
                     else if (res.responseCode.Equals("104"))
                     {
@@ -195,6 +194,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                     {
                         await DisplayAlert("Message", "Data not found, Please try again later.", "Ok");
                     }
+                    indicatorLayout.IsVisible = false;
 
                 }
             }
@@ -562,6 +562,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
 
                     if (res.responseCode.Equals("102"))
                     {
+                        svStartList.Clear();
                         foreach (GetSVDataList dat in res.list)
 
                         {
@@ -2101,7 +2102,6 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                         { "User Email",Settings.Email},
                     { "Response Code ",res.responseCode},
                     { "Response Message ",res.responseMessage },
-                    { "Response ",content }
                     });
                     if (res.responseCode.Equals("102"))
                     {
@@ -2163,7 +2163,6 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                         { "User Email",Settings.Email},
                     { "Response Code ",res.responseCode},
                     { "Response Message ",res.responseMessage },
-                    { "Response ",content }
                     });
                     if (res.responseCode.Equals("102"))
                     {
