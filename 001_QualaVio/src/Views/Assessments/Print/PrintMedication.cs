@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using QualaVio.Interfaces;
@@ -51,6 +52,8 @@ namespace QualaVio.Views.Assessments.Print
             // in Segment. The caller never sees it, and no PDF is saved for that entry.
             try
             {
+                foreach (var value in dataList)
+                {
                 // The PDF is written into this stream. It is rewound after the save so ISave reads
                 // the file from its first byte.
                 MemoryStream stream = new MemoryStream();
@@ -83,8 +86,6 @@ namespace QualaVio.Views.Assessments.Print
                 // blocks on .Result, and a failed request throws into the outer catch.
                 HttpClient cl = new HttpClient();
 
-                foreach (var value in dataList)
-                {
                     
                     // The logo is fetched only when a URL is present. Otherwise the header starts
                     // directly with the title.
@@ -92,14 +93,19 @@ namespace QualaVio.Views.Assessments.Print
                     {
 
                         // The downloaded image is drawn at a fixed 80 x 60 points whatever its
-                        // real size, so any other aspect ratio will look stretched.
-                        Stream image = await cl.GetAsync(value.LogoImage).Result.Content.ReadAsStreamAsync();
+                        // real size, so any other aspect ratio will look stretched. An error
+                        // status leaves the logo out.
+                        HttpResponseMessage logoResponse = cl.GetAsync(value.LogoImage).Result;
+                        if (logoResponse.IsSuccessStatusCode)
+                        {
+                        Stream image = await logoResponse.Content.ReadAsStreamAsync();
                         IWPicture picture;
                         picture = paragraph.AppendPicture(image);
                         picture.HorizontalAlignment = ShapeHorizontalAlignment.Center;
                         picture.Height = 60;
                         picture.Width = 80;
                         picture.TextWrappingStyle = Syncfusion.DocIO.DLS.TextWrappingStyle.Square;
+                        }
 
 
                     }
@@ -322,12 +328,11 @@ namespace QualaVio.Views.Assessments.Print
                     allergiesText.CharacterFormat.Bold = true;
                     allergiesText.CharacterFormat.TextColor = Color.Black;
 
-                    // A null AllergyInformation prints "NKA" right after the "Allergies:" label.
+                    // A null or empty AllergyInformation prints "NKA" right after the "Allergies:" label.
                     // Otherwise each category gets its own line, and a blank category shows "NKA".
-                    if (value.AllergyInformation != null)
+                    if (value.AllergyInformation != null && value.AllergyInformation.Any())
                     {
-                        // Only the first AllergyInformation entry is read. An empty, non-null list
-                        // throws at this index into the outer catch.
+                        // Only the first AllergyInformation entry is read.
                         if (value.AllergyInformation[0].otherAllergies != null)
                         { 
                         List<string> arrallergy = new List<string>();
@@ -498,11 +503,11 @@ namespace QualaVio.Views.Assessments.Print
                     }
 
 
-                    // The vitals heading appears when there is a temperature value or when any
-                    // refusal reason except pulse-ox is set. If the only data is a pulse,
-                    // respiration, BP, glucose, weight or pulse-ox value, or a bare Refused flag,
-                    // the heading and every line under it are skipped.
-                    if (!string.IsNullOrWhiteSpace(value.temprature) || !string.IsNullOrWhiteSpace(value.pulseRefusedReason) || !string.IsNullOrWhiteSpace(value.respirationRefusedReason) || !string.IsNullOrWhiteSpace(value.bPRefusedReason) || !string.IsNullOrWhiteSpace(value.glucoseRefusedReason) || !string.IsNullOrWhiteSpace(value.weightRefusedReason))
+                    // The vitals heading appears when there is any vital reading or when any
+                    // refusal reason except temperature and pulse-ox is set. If the only data is
+                    // a temperature or pulse-ox refusal reason or a bare Refused flag, the heading
+                    // and every line under it are skipped.
+                    if (!string.IsNullOrWhiteSpace(value.temprature) || !string.IsNullOrWhiteSpace(value.pulse) || !string.IsNullOrWhiteSpace(value.respiration) || !string.IsNullOrWhiteSpace(value.bPReadingSys) || !string.IsNullOrWhiteSpace(value.glucose) || !string.IsNullOrWhiteSpace(value.weight) || !string.IsNullOrWhiteSpace(value.PulseOxygenReading) || !string.IsNullOrWhiteSpace(value.pulseRefusedReason) || !string.IsNullOrWhiteSpace(value.respirationRefusedReason) || !string.IsNullOrWhiteSpace(value.bPRefusedReason) || !string.IsNullOrWhiteSpace(value.glucoseRefusedReason) || !string.IsNullOrWhiteSpace(value.weightRefusedReason))
                     {
                         paragraph = section.AddParagraph();
                         paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
