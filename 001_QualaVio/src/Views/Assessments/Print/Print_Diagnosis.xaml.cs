@@ -94,7 +94,7 @@ namespace QualaVio.Views.Assessments.Print
             if (agencyAddressCall.Count > 0)
             {
                 g.DrawString(agencyAddressCall[0].FullAddress == null ? "" : agencyAddressCall[0].FullAddress, simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
-                g.DrawString(agencyAddressCall[1].ContactNo == null ? "" : agencyAddressCall[1].ContactNo, simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
+                g.DrawString(agencyAddressCall[0].ContactNo == null ? "" : agencyAddressCall[0].ContactNo, simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
                 // The logo URL is passed through app properties to the image download further
                 // down. That download reads this key, so this assignment has to come first.
                 Application.Current.Properties["agencyLogo"] = agencyAddressCall[0].LogoImage;
@@ -111,8 +111,9 @@ namespace QualaVio.Views.Assessments.Print
 
             string fullDx = "";
             // Each summary is drawn in a box the page width less 30 wide and 30 tall. The boxes
-            // start 12 points apart at y 102, 114 and 126.
+            // start 12 points apart at y 102, 114 and 126, moved down by any wrapped lines above.
             SizeF size = new SizeF(page.Graphics.ClientSize.Width - 30, 30);
+            float dxExtra = 0;
             var getfullDX = await getData.GetClientsDiagnosis(clientIndex);
             if(getfullDX.Count != 0)
             {
@@ -152,15 +153,21 @@ namespace QualaVio.Views.Assessments.Print
                 }
                     if(listPrimeryDX.Count > 0)
                     {
-                        g.DrawString("Primary Dx: " + string.Join(", ", listPrimeryDX), simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 102), size));
+                        string primaryText = "Primary Dx: " + string.Join(", ", listPrimeryDX);
+                        g.DrawString(primaryText, simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 102 + dxExtra), size));
+                        dxExtra += ExtraLineHeight(simpleTNR_Twelve, primaryText, size);
                     }
                     if(listSecondaryDX.Count > 0)
                     {
-                        g.DrawString("Secondary Dx: " + string.Join(", ", listSecondaryDX), simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 114), size));
+                        string secondaryText = "Secondary Dx: " + string.Join(", ", listSecondaryDX);
+                        g.DrawString(secondaryText, simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 114 + dxExtra), size));
+                        dxExtra += ExtraLineHeight(simpleTNR_Twelve, secondaryText, size);
                     }
                     if(listTertiaryDX.Count > 0)
                     {
-                        g.DrawString("Tertiary Dx: " + string.Join(", ", listTertiaryDX), simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 126), size));
+                        string tertiaryText = "Tertiary Dx: " + string.Join(", ", listTertiaryDX);
+                        g.DrawString(tertiaryText, simpleTNR_Twelve, PdfBrushes.Black, new RectangleF(new PointF(20, 126 + dxExtra), size));
+                        dxExtra += ExtraLineHeight(simpleTNR_Twelve, tertiaryText, size);
                     }
             }
 
@@ -248,7 +255,7 @@ namespace QualaVio.Views.Assessments.Print
             g.DrawImage(myimage, 20, 30, 80, 40);
 
             //Draw the data grid
-            pdfGrid.Draw(page, new PointF(40, 146));
+            pdfGrid.Draw(page, new PointF(40, 146 + dxExtra));
 
             //get Digital Signature
             GetClientsData.Print_Signature_Digital signD = await getData.GetSignatureData(clientIndex);
@@ -315,6 +322,13 @@ namespace QualaVio.Views.Assessments.Print
             // Runs whether the try completed or failed.
             indicator.IsRunning = false;
             indicator.IsVisible = false;
+        }
+
+        private static float ExtraLineHeight(PdfFont font, string text, SizeF layoutSize)
+        {
+            // The 30 tall box holds two lines, so a summary wider than the box takes one more line.
+            SizeF line = font.MeasureString(text);
+            return line.Width > layoutSize.Width ? line.Height : 0;
         }
        
         /// <summary>
