@@ -309,10 +309,10 @@ namespace QualaVio.Views.Assessments.Print
                     { "Exception ", ex.StackTrace },
                     { "Exception Class", "Print_FinancialAgreement/printFinancialAgreement" }
                 });
+                throw;
             }
-            // On any failure the exception is only tracked, so the caller still gets this stream,
-            // which may be empty or hold a partial save; callers cannot tell success from failure
-            // by the return type alone.
+            // On any failure the exception is tracked and then passed on to the caller, so this
+            // stream is only returned when the document was saved.
             return stream;
         }   
     }
