@@ -117,19 +117,18 @@ namespace QualaVio.Views.Assessments.Print
 
                 System.Net.Http.HttpClient cl = new System.Net.Http.HttpClient();
 
-                // The agency lookup has to finish before the logo download, because entry 2 is
-                // stored as the logo URL that the download reads back.
+                // The agency lookup has to finish before the logo download, because the first
+                // entry's logo is stored as the URL that the download reads back.
                 agencyAddressCall = await getClientsData.GetClientsAgencyAddress(clientIndex);
-                // The branch reads entries 0, 1 and 2, so a list with one or two entries throws
-                // here and the outer catch ends the whole document.
+                // The branch reads the address, contact number and logo of the first entry.
                 if (agencyAddressCall.Count > 0)
                 {
-                    g.DrawString(agencyAddressCall[0]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
-                    g.DrawString(agencyAddressCall[1]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
+                    g.DrawString(agencyAddressCall[0]?.FullAddress ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
+                    g.DrawString(agencyAddressCall[0]?.ContactNo ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
                     // The logo URL is stored in the application-wide Properties dictionary. When
                     // this branch is skipped, line 81 reads whatever value was stored there
                     // earlier, and throws if the key was never set.
-                    Application.Current.Properties["agencyLogo"] = agencyAddressCall[2];
+                    Application.Current.Properties["agencyLogo"] = agencyAddressCall[0].LogoImage;
                 }
                 // The logo stream is read once here and decoded into one PdfBitmap that the
                 // headers of all four pages reuse.
@@ -552,7 +551,7 @@ namespace QualaVio.Views.Assessments.Print
                     g.DrawString("Frequency:", simpleTNR, PdfBrushes.Black, new PointF(410, 430));
                     // The frequency is printed with " days per week" appended. A value of 5 prints
                     // as "5 days per week".
-                    g.DrawString(scheduledata.frequency + " days per week", simpleTNR, PdfBrushes.Black, new PointF(460, 430));
+                    g.DrawString(scheduledata?.frequency + " days per week", simpleTNR, PdfBrushes.Black, new PointF(460, 430));
 
                     g.DrawString("Duration:", simpleTNR, PdfBrushes.Black, new PointF(410, 442));
                     g.DrawString("See Schedule Snapshot", simpleTNR, PdfBrushes.Black, new PointF(460, 442));
@@ -560,7 +559,7 @@ namespace QualaVio.Views.Assessments.Print
                     g.DrawString("Times:", simpleTNR, PdfBrushes.Black, new PointF(410, 454));
                     g.DrawString("See Schedule Snapshot", simpleTNR, PdfBrushes.Black, new PointF(460, 454));
 
-                    g.DrawString("Total Hours Per Week: " + scheduledata.totalHour, simpleTNR, PdfBrushes.Black, new PointF(410, 466));
+                    g.DrawString("Total Hours Per Week: " + scheduledata?.totalHour, simpleTNR, PdfBrushes.Black, new PointF(410, 466));
 
                 g.DrawRectangle(new PdfSolidBrush(lightGrary), new RectangleF(20, 514, page.Graphics.ClientSize.Width - 30, 16));
 
@@ -776,8 +775,8 @@ namespace QualaVio.Views.Assessments.Print
 
                     if (agencyAddressCall.Count > 0)
                     {
-                        g5.DrawString(agencyAddressCall[0]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
-                        g5.DrawString(agencyAddressCall[1]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
+                        g5.DrawString(agencyAddressCall[0]?.FullAddress ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
+                        g5.DrawString(agencyAddressCall[0]?.ContactNo ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
                     }
                     // Pages 2 to 4 position the title using the first page's width. This works
                     // because all pages share the document's page settings.
@@ -977,8 +976,8 @@ namespace QualaVio.Views.Assessments.Print
                 g2.DrawImage(image, 20, 30, 80, 40);
                 if (agencyAddressCall.Count > 0)
                 {
-                    g2.DrawString(agencyAddressCall[0]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
-                    g2.DrawString(agencyAddressCall[1]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
+                    g2.DrawString(agencyAddressCall[0]?.FullAddress ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
+                    g2.DrawString(agencyAddressCall[0]?.ContactNo ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
 
                 }
                 g2.DrawString("Client Care Plan", simpleTNR_15,
@@ -1006,35 +1005,35 @@ namespace QualaVio.Views.Assessments.Print
                                                        PdfBrushes.Black,
                                                        new PointF(page.Graphics.ClientSize.Width / 2 - 70, 96));
                 
-                // The special procedures result is read without a null check, so a null result
-                // ends the whole document.
+                // When the special procedures result is null, every special procedure line is
+                // left out.
                 var spclProcedures = await getClientsData.GetClientSpecialProcedure(clientIndex);
 
-                if (!string.IsNullOrWhiteSpace(spclProcedures.cathetorType))
+                if (!string.IsNullOrWhiteSpace(spclProcedures?.cathetorType))
                 {
                     g2.DrawString("Catheter Care:  " + spclProcedures.cathetorType, simpleTNR,
                                         PdfBrushes.Black,
                                         new PointF(20, 112));
                 }
-                if (!string.IsNullOrWhiteSpace(spclProcedures.cathetorSchedule))
+                if (!string.IsNullOrWhiteSpace(spclProcedures?.cathetorSchedule))
                 {
                     g2.DrawString("Care Schedule:  " + spclProcedures.cathetorSchedule, simpleTNR,
                                         PdfBrushes.Black,
                                         new PointF(20, 124));
                 }
-                if (!string.IsNullOrWhiteSpace(spclProcedures.bowelProgram))
+                if (!string.IsNullOrWhiteSpace(spclProcedures?.bowelProgram))
                 {
                     g2.DrawString("Bowel Program: " + spclProcedures.bowelProgram, simpleTNR,
                                         PdfBrushes.Black,
                                         new PointF(275, 112));
                 }
-                if (!string.IsNullOrWhiteSpace(spclProcedures.performedBy))
+                if (!string.IsNullOrWhiteSpace(spclProcedures?.performedBy))
                 {
                     g2.DrawString("Who Performs: " + spclProcedures.performedBy, simpleTNR,
                                         PdfBrushes.Black,
                                         new PointF(275, 124));
                 }
-                if (!string.IsNullOrWhiteSpace(spclProcedures.bowelSchedule))
+                if (!string.IsNullOrWhiteSpace(spclProcedures?.bowelSchedule))
                 {
                     g2.DrawString("Schedule:  " + spclProcedures.bowelSchedule, simpleTNR,
                                         PdfBrushes.Black,
@@ -1445,8 +1444,8 @@ namespace QualaVio.Views.Assessments.Print
                 g2.DrawImage(image, 20, 30, 80, 40);
                 if (agencyAddressCall.Count > 0)
                 {
-                    g2.DrawString(agencyAddressCall[0]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
-                    g2.DrawString(agencyAddressCall[1]?.ToString() ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
+                    g2.DrawString(agencyAddressCall[0]?.FullAddress ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(150, 800));
+                    g2.DrawString(agencyAddressCall[0]?.ContactNo ?? "", simpleTNR_Twelve, PdfBrushes.Black, new PointF(275, 814));
                 }
                 var centerFont = simpleTNR.MeasureString("Client Care Plan");
 
