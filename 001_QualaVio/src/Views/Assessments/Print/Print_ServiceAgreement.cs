@@ -48,8 +48,8 @@ namespace QualaVio.Views.Assessments.Print
 
         /// <summary>
         /// Any exception, such as a failed download, a missing property key or an unparsable DOB,
-        /// is swallowed by the outer catch. If the failure comes before Save, the caller gets an
-        /// empty stream rather than an error.
+        /// is rethrown by the outer catch, so the caller gets the error rather than an empty
+        /// stream.
         /// </summary>
         public async Task<MemoryStream> printServiceAgreement()
         {
@@ -301,6 +301,7 @@ namespace QualaVio.Views.Assessments.Print
             }
             catch (Exception e)
             {
+                throw;
             }
             return stream;
         }
