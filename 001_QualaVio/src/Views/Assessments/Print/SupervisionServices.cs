@@ -85,17 +85,22 @@ namespace QualaVio.Views.Assessments.Print
                         HttpClient cl = new HttpClient();
                         if (!string.IsNullOrWhiteSpace(dt.LogoImage))
                         {
-                            // .Result blocks until the response arrives. A failed request or an
-                            // unreadable body throws out to the outer catch, and no PDF is
-                            // produced for this entry or any later one.
-                            Stream imageStreamSource = await cl.GetAsync(dt.LogoImage).Result.Content.ReadAsStreamAsync();
-                            var picture = paragraph.AppendPicture(imageStreamSource);
-                            picture.HorizontalAlignment = ShapeHorizontalAlignment.Left;
-                            picture.Height = 60;
-                            picture.Width = 80;
-                            // Square wrapping lets the heading paragraph that follows flow beside
-                            // the logo.
-                            picture.TextWrappingStyle = TextWrappingStyle.Square;
+                            // .Result blocks until the response arrives. An error status leaves
+                            // the logo out. A request that throws or an unreadable body throws
+                            // out to the outer catch, and no PDF is produced for this entry or
+                            // any later one.
+                            HttpResponseMessage logoResponse = cl.GetAsync(dt.LogoImage).Result;
+                            if (logoResponse.IsSuccessStatusCode)
+                            {
+                                Stream imageStreamSource = await logoResponse.Content.ReadAsStreamAsync();
+                                var picture = paragraph.AppendPicture(imageStreamSource);
+                                picture.HorizontalAlignment = ShapeHorizontalAlignment.Left;
+                                picture.Height = 60;
+                                picture.Width = 80;
+                                // Square wrapping lets the heading paragraph that follows flow beside
+                                // the logo.
+                                picture.TextWrappingStyle = TextWrappingStyle.Square;
+                            }
                         }
 
                         paragraph = section.AddParagraph();
