@@ -88,13 +88,16 @@ namespace QualaVio.Views.Assessments.Print
                         // paragraph stays empty and the title still starts on its own line.
                         if (!string.IsNullOrWhiteSpace(patientDetail.LogoImage))
                         {
-                            Stream imageStreamSource = await
-                                client.GetAsync(patientDetail.LogoImage).Result.Content.ReadAsStreamAsync();
-                            IWPicture picture3 = paragraph.AppendPicture(imageStreamSource);
-                            picture3.HorizontalAlignment = ShapeHorizontalAlignment.Center;
-                            picture3.Height = 60;
-                            picture3.Width = 80;
-                            picture3.TextWrappingStyle = TextWrappingStyle.Square;
+                            HttpResponseMessage logoResponse = await client.GetAsync(patientDetail.LogoImage);
+                            if (logoResponse.IsSuccessStatusCode)
+                            {
+                                Stream imageStreamSource = await logoResponse.Content.ReadAsStreamAsync();
+                                IWPicture picture3 = paragraph.AppendPicture(imageStreamSource);
+                                picture3.HorizontalAlignment = ShapeHorizontalAlignment.Center;
+                                picture3.Height = 60;
+                                picture3.Width = 80;
+                                picture3.TextWrappingStyle = TextWrappingStyle.Square;
+                            }
                         }
                         paragraph = section.AddParagraph();
                         paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
