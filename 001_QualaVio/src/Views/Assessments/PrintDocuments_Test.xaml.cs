@@ -45,7 +45,7 @@ namespace QualaVio.Views.Assessments
                 //Create font
                 PdfFont font = new PdfStandardFont(PdfFontFamily.Helvetica, 11);
 
-                graphics.DrawString("Type of Services Provided:", font, PdfBrushes.White, new PointF(10, 20));
+                graphics.DrawString("Type of Services Provided:", font, PdfBrushes.Black, new PointF(10, 20));
                 // Label rows sit 12 points apart (32, 44, 56) to fit the 11-point font. A larger
                 // font needs wider spacing or the rows overlap.
                 graphics.DrawString("Client Name:", font, PdfBrushes.Black, new PointF(10, 32));
