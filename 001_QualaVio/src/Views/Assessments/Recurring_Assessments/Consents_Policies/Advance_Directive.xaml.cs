@@ -228,13 +228,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             catch (Exception e1)
             {
                 // Any failure in building the request, posting it or parsing the reply ends here.
-                // It is tracked, and no alert is shown.
+                // It is tracked, the form is shown again and an alert is shown.
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS ConsentsWS/addAdvanceDirectiveInformation", new Properties
                             {
                                 {"User Email", Settings.Email},
                                 {"Exception ", e1.StackTrace },
                                 {"Exception Message", e1.Message}
                             });
+
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
@@ -434,8 +439,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
         }
 
         /// <summary>
-        /// A non-success status throws from EnsureSuccessStatusCode before createUI runs. In that
-        /// case the spinner stays as the page content.
+        /// If the request fails or returns a non-success status, the form is built with no saved
+        /// answers.
         /// </summary>
         public async Task ServiceCallGetData()
         {
@@ -452,9 +457,21 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 JObject jObject = new JObject();
                 jObject.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
 
-                var response = await client.PostAsync(url, new StringContent(jObject.ToString(), Encoding.UTF8, content));
+                HttpResponseMessage response;
 
-                response.EnsureSuccessStatusCode();
+                try
+                {
+                    response = await client.PostAsync(url, new StringContent(jObject.ToString(), Encoding.UTF8, content));
+
+                    response.EnsureSuccessStatusCode();
+                }
+                catch (Exception)
+                {
+                    indicator.IsVisible = false;
+                    indicator.IsRunning = false;
+                    createUI(documentsList);
+                    return;
+                }
 
                 Response_Consent_AdvDirective responses = JsonConvert.DeserializeObject<Response_Consent_AdvDirective>(await response.Content.ReadAsStringAsync());
 
