@@ -336,6 +336,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 Analytics.Client.Track(Settings.MobilePhone,"Exception of WS ConsentsWS/addDisasterInformation", new Properties().Add("User Email",Settings.Email)
                     .Add("Exception ", ex.StackTrace)
                     .Add("Exception Message ", ex.Message));
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
 
         }
@@ -344,9 +345,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
-            // Nothing here catches exceptions. A failed request or a non-2xx status leaves the
-            // spinner on screen, and since the constructor does not await this task, the error is
-            // not observed.
+            // A failed request or a non-2xx status is caught below, which logs it and builds the
+            // form with the empty defaults, since the constructor does not await this task.
+            try
+            {
             using (HttpClient clientG = new HttpClient())
             {
                 var contentType = "application/json";
@@ -390,6 +392,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 // defaults.
                 createUI();
 
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                if (buttonSave == null)
+                {
+                    createUI();
+                }
+                Content = new ScrollView { Content = root };
+                Analytics.Client.Track(Settings.MobilePhone,"Exception of WS ConsentsWS/getDisasterInformation", new Properties().Add("User Email",Settings.Email)
+                    .Add("Exception ", ex.StackTrace)
+                    .Add("Exception Message ", ex.Message));
             }
         }
         void createUI()
