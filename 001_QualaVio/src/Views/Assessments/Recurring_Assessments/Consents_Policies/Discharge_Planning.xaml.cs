@@ -81,9 +81,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
 
         /// <summary>
         /// Builds the discharge-planning form for the client at position clientIndex in the
-        /// Date_Shifts lists. ServiceCallGetData is started without being awaited, so the
-        /// constructor returns while the page still shows only the spinner. The form is built once
-        /// the service replies.
+        /// Date_Shifts lists. ServiceCallGetData is started through LoadDataSafely without being
+        /// awaited, so the constructor returns while the page still shows only the spinner. The
+        /// form is built once the service replies or fails.
         /// </summary>
         public Discharge_Planning(int clientIndex)
         {
@@ -101,7 +101,23 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             tappedRadio.Tapped += TappedRadio_Tapped;
 
             checkBoxBtn.Tapped += CheckBoxBtn_Tapped;
-            ServiceCallGetData();
+            LoadDataSafely();
+        }
+
+        private async void LoadDataSafely()
+        {
+            try
+            {
+                await ServiceCallGetData();
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false; indicator.IsRunning = false;
+                if (buttonSave == null)
+                    createUI();
+                Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/getDischargeInformation", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data could not be loaded", "Ok");
+            }
         }
         private async void ButtonSave_Clicked(object sender, EventArgs e)
         {
@@ -142,7 +158,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
         /// Loads the saved discharge answers, fills the str* fields, then builds the form. Until
         /// the reply arrives, the page content is only the activity indicator. No exception is
         /// caught here. A non-success HTTP status throws at EnsureSuccessStatusCode before createUI
-        /// runs, so the form is never built in that case.
+        /// runs; LoadDataSafely then builds the form blank.
         /// </summary>
         public async Task ServiceCallGetData()
         {
@@ -554,8 +570,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
 
         /// <summary>
         /// Collects the form into a request, posts it, and on code "102" counts the consents tab as
-        /// done. Failures anywhere in this method are only tracked. No alert is shown to the nurse
-        /// on that path.
+        /// done. Failures anywhere in this method are tracked, the form is shown again and the
+        /// nurse is told that the data was not saved.
         /// </summary>
         public async Task ServiceSaveData()
         {
@@ -720,6 +736,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             catch (Exception ex)
             {
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/addDischargeInformation", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                indicator.IsVisible = false; indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
