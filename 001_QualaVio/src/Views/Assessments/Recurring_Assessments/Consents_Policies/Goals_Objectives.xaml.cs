@@ -72,7 +72,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             Analytics.Client.Screen(QualaVio.Utils.Settings.MobilePhone, "Goals Screen", new Segment.Model.Properties().Add("type", "QualaVio App"));
             dBConnection = QualaVio.LocalDB.DBConnection.DefaultManager;
             // The constructor does not wait for this call. The page shows the spinner until the
-            // response arrives and the form is built.
+            // response arrives and the form is built, or until a failed load is reported.
             ServiceCallGetData();
         }
         public async Task ServiceCallGetData()
@@ -81,6 +81,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             indicator.IsVisible = true;
             indicator.IsRunning = true;
             List<string> photoTypes = new List<string>();
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 var contentType = "application/json";
@@ -121,6 +123,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 // four unchecked boxes.
                 createUI(photoTypes);
 
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/getGoalsInformation", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message));
+                await DisplayAlert("Message", "Data could not be loaded", "Ok");
             }
         }
         private void createUI(List<string> photoTypes)
@@ -259,8 +269,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
         }
         public async Task ServiceSaveData(Object dataJson)
         {
-            // The spinner replaces the form while the request runs. The form is put back only
-            // after a response is read.
+            // The spinner replaces the form while the request runs. The form is put back after a
+            // response is read, or in the catch below when the save fails.
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
@@ -326,6 +336,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             catch (Exception ex)
             {
                 Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/addGoalsInformation", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
@@ -343,7 +357,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                     await DisplayAlert("Alert", "Can't be null", "Ok");
                     entry.Focus();
                     entry.BackgroundColor = Color.Red;
-                    entry.TextColor = Color.Transparent;
+                    entry.TextColor = Color.White;
                 }
                 else
                 {
