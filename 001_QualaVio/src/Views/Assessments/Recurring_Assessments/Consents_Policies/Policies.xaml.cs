@@ -219,7 +219,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                     var response = await httpClient.PostAsync(sValue, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, content));
                     var data = JObject.Parse(JsonConvert.SerializeObject(dataJson));
                     // A non-success status throws here and lands in the outer catch, which
-                    // restores the page and logs the exception without showing an alert.
+                    // restores the page, logs the exception and shows an alert.
                     response.EnsureSuccessStatusCode();
 
                     var resContent = await response.Content.ReadAsStringAsync();
@@ -286,6 +286,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 Content = new ScrollView { Content = root };
 
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS ConsentsWS/addPoliciesInformation", new Properties() { { "User Email", Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data not saved", "Ok");
                 return;
             }
         }
@@ -379,7 +380,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             {
                 strHabits.Clear();
                 strHabits.Add("All Schedule changes must go through the Homecare agency Coordinators. Schedules cannot be changed with the aide directly.,Unchecked");
-                strHabits.Add("Alides are not allowed to give clients any personal information such as cell phone number, email, address, etc. All communication should go through the Homecare agency Coordinators.,Unchecked");
+                strHabits.Add("Aides are not allowed to give clients any personal information such as cell phone number email address etc. All communication should go through the Homecare agency Coordinators.,Unchecked");
                 strHabits.Add("Homecare agency reserves the right to conduct unannounced supervisory visits any time services are being provided.,Unchecked");
                 strHabits.Add("Clients should keep Care Coordinators informed of any complaints or concerns so that the issues may be addressed in a timely manner.,Unchecked");
                 strHabits.Add("Clients are not allowed to give any ides cash tips or to loan any aide money. Clients will not borrow any money or items from aides.,Unchecked");
