@@ -190,7 +190,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
         public async Task ServiceSaveData()
         {
             // The indicator replaces the whole page while the request runs. The form comes back on
-            // the response path further down.
+            // the response path further down, or in the outer catch.
             this.Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
@@ -200,8 +200,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                 // clientIndex must be a valid index into both careClientuuid and strAppointmentId,
                 // which are read as parallel lists.
                 dataJson.careClientUUID = Home.Date_Shifts.careClientuuid[clientIndex];
-                // If the "nurseId" property is missing, this throws. The outer catch then only
-                // records it in analytics and no request is sent.
+                // If the "nurseId" property is missing, this throws. The outer catch then records
+                // it and tells the user, and no request is sent.
                 dataJson.nurseUUID = Application.Current.Properties["nurseId"].ToString();
                 dataJson.appointmentId = Home.Date_Shifts.strAppointmentId[clientIndex];
 				try
@@ -227,8 +227,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                     path = "https://api.homecare.example/WebServices-0.0.1-SNAPSHOT/api/ConsentsWS/addTeachingInformation";
                     var response = await client.PostAsync(path, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(dataJson), Encoding.UTF8, contentType));
                     var json = JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(dataJson));
-                    // A non-2xx status throws here. The outer catch records it, and no message is
-                    // shown to the user.
+                    // A non-2xx status throws here. The outer catch records it and tells the user.
                     response.EnsureSuccessStatusCode();
                     var result = await response.Content.ReadAsStringAsync();
                     Response_Status repsonse_Status = Newtonsoft.Json.JsonConvert.DeserializeObject<Response_Status>(result);
@@ -286,7 +285,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             }
             catch (Exception ex)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView { Content = root };
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/addTeachingInformation", new Dictionary<string, object> { { "User Email", Utils.Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
@@ -377,11 +380,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
 
         public async Task ServiceCallGetData()
         {
-            // The indicator is shown until the response arrives. If the request throws, nothing
-            // here restores the form.
+            // The indicator is shown until the response arrives. If the request throws, the catch
+            // below restores the form and tells the user.
             this.Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 string contentType = "application/json";
@@ -409,6 +414,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
                         edtrNotes.Text = item.notes;
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView { Content = root };
+                Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS ConsentsWS/getTeachingInformation", new Dictionary<string, object> { { "User Email", Utils.Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data could not be loaded", "Ok");
             }
         }
 
