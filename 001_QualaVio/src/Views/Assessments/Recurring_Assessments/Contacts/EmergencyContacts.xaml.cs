@@ -781,7 +781,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
             }
             else
             {
-                await CallAddEmergencyContacts();
+                try
+                {
+                    await CallAddEmergencyContacts();
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("Message", "Unable to save the contact. Please try again.", "Ok");
+                }
 
             }
             // This runs after both the alert path and the request, restoring the form in either
