@@ -150,9 +150,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
                 }
                 catch (Exception ex)
                 {
-                    // When building the request throws, the text fields are sent as empty strings
-                    // instead of what was typed. contactId and the UUIDs keep whatever was
-                    // assigned before the throw.
+                    // When building the request throws, the text fields are cleared, nothing is
+                    // sent, and the form is shown again with a message.
                     dataJsonArray.phySicianName = "";
                     dataJsonArray.addressLine1 = "";
                     dataJsonArray.addressLine2 = "";
@@ -162,6 +161,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
                     dataJsonArray.zipCode = "";
                     dataJsonArray.officePhone = "";
                     dataJsonArray.physicianFax = "";
+                    indicator.IsVisible = false;
+                    indicator.IsRunning = false;
+                    Content = new ScrollView() { Content = root };
+                    await DisplayAlert("Message", "Unable to save. Please try again.", "Ok");
+                    return;
                 }
 
                 // A new HttpClient is created for each save, and the using block disposes it when
@@ -212,7 +216,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
             }
             catch (Exception ex)
             {
-
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView() { Content = root };
+                await DisplayAlert("Message", "Unable to save. Please try again.", "Ok");
             }
         }
         private void CheckBox_Tapped(object sender, EventArgs e)
