@@ -93,15 +93,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
 
         DBConnection dBConnection;
         /// <summary>
-        /// Neither task is awaited, so this catch only sees exceptions thrown before each method's
-        /// first await. Both run again every time the page appears.
+        /// The data load is awaited before the pickers are filled, so saved choices are known
+        /// first. Both run again every time the page appears.
         /// </summary>
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             try
             {
-                SetPickersData();
-                GetClientsCardioData();
+                await GetClientsCardioData();
+                await SetPickersData();
                 base.OnAppearing();
             }
             catch (Exception exc)
@@ -135,8 +135,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
         private async void Addbtn_Clicked(object sender, EventArgs e)
         {
 
-            // The spinner replaces the whole page, and the form comes back only at the end of
-            // AddClientsCardioData.
+            // The spinner replaces the whole page, and the form comes back at the end of
+            // AddClientsCardioData, or in the catch below when saving fails.
             this.Content = indicator;
             indicator.IsRunning = true;
             indicator.IsVisible = true;
@@ -196,6 +196,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                         {
                             cardioData.firstCorrespondingSurgery = surgeryPicker1.SelectedItem.ToString();
                         }
+                    }
+                    catch (Exception) { }
+                    try
+                    {
                         if (!string.IsNullOrWhiteSpace(surgeryPicker2.SelectedItem.ToString()))
                         {
                             cardioData.secondCorrespondingSurgery = surgeryPicker2.SelectedItem.ToString();
@@ -285,7 +289,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
 
                 await AddClientsCardioData(cardioData);
             }
-            catch (Exception exc) { }
+            catch (Exception exc)
+            {
+                this.Content = new ScrollView { Content = root };
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                await DisplayAlert("Message", "Data could not be saved", "Ok");
+            }
         }
 
         // Add Cardio Data
