@@ -102,15 +102,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
         /// </summary>
         DBConnection dBConnection;
         /// <summary>
-        /// Neither call is awaited, so they interleave. SetPickersData reads firstDXText and the
-        /// other saved texts, which GetClientsPulmonaryData fills, so preselection uses whatever
-        /// those fields hold when it reaches that point.
+        /// The saved record is loaded first. SetPickersData then reads firstDXText and the other
+        /// saved texts, which GetClientsPulmonaryData has filled, so preselection uses them.
         /// </summary>
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
-            SetPickersData();
-            GetClientsPulmonaryData();
             base.OnAppearing();
+            try
+            {
+                await GetClientsPulmonaryData();
+                await SetPickersData();
+            }
+            catch (Exception) { }
         }
 
         /// <summary>
@@ -131,7 +134,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
 
         /// <summary>
         /// Builds the save model from the current state of the form. Any exception, including from
-        /// the post, ends in the empty catch and nothing is sent or shown.
+        /// the post, ends in the catch, which restores the form and shows an error.
         /// </summary>
         private async void Addbtn_Clicked(object sender, EventArgs e)
         {
@@ -144,7 +147,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                 pulmonaryData.careClientUuid = Date_Shifts.careClientuuid[clientIndex];
                 pulmonaryData.appointmentId = Date_Shifts.strAppointmentId[clientIndex];
                 // The indexer throws when no "nurseId" property is stored; the outer catch
-                // swallows that.
+                // handles that.
                 pulmonaryData.nurseUuid = Application.Current.Properties["nurseId"].ToString();
                
                 
@@ -162,12 +165,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                     try
                     {
                         // A picker with no selection has a null SelectedItem, so ToString() throws
-                        // and the catch ends the block. The second picker is read only when the
-                        // first one has a value.
+                        // and the catch skips that picker only. Each picker is read on its own.
                         if (!string.IsNullOrWhiteSpace(dxPicker1.SelectedItem.ToString()))
                         {
                             pulmonaryData.firstCorrespondingDXForPulmonary = dxPicker1.SelectedItem.ToString();
                         }
+                    }
+                    catch (Exception)
+                    {
+
+                    }
+                    try
+                    {
                         if (!string.IsNullOrWhiteSpace(dxPicker2.SelectedItem.ToString()))
                         {
                             pulmonaryData.secondCorrespondingDXForPulmonary = dxPicker2.SelectedItem.ToString();
@@ -196,6 +205,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                         {
                             pulmonaryData.firstCorrespondingSurgery = surgeryPicker1.SelectedItem.ToString();
                         }
+                    }
+                    catch (Exception)
+                    {
+
+                    }
+                    try
+                    {
                         if (!string.IsNullOrWhiteSpace(surgeryPicker2.SelectedItem.ToString()))
                         {
                             pulmonaryData.secondCorrespondingSurgery = surgeryPicker2.SelectedItem.ToString();
@@ -341,13 +357,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                 }
 
                 // Exceptions from the post, including a non-success HTTP status, surface here and
-                // reach the empty catch above.
+                // reach the catch below.
                 await AddClientPulmonaryData(pulmonaryData);
 
             }
             catch (Exception)
             {
-
+                Content = new ScrollView { Content = root };
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                await DisplayAlert("Message", "Data could not be saved", "Ok");
             }
         }
 
