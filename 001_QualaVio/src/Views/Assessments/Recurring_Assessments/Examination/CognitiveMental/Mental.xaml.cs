@@ -560,12 +560,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
         /// <summary>
         /// Collects the page state into a Mental_Request and posts it. On response code "102" the
         /// Mental tab is marked done, both in memory and in the local database. Every failure,
-        /// including a non-success HTTP status, ends in the catch, which only logs to analytics.
+        /// including a non-success HTTP status, ends in the catch, which logs to analytics, puts
+        /// the form back and shows "Data not saved".
         /// </summary>
         public async Task ServiceSaveData()
         {
             // The page shows only the spinner until the reply arrives, and root is put back in the
-            // response path.
+            // response path or in the catch.
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
@@ -579,8 +580,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 dataJson.isCorrespondingDiagnosis = strDX;
                 dataJson.appointmentId = Date_Shifts.strAppointmentId[clientIndex];
                 // Notes are set before the pickers because SelectedItem is null when nothing is
-                // picked, and ToString then throws. That skips the second diagnosis as well but
-                // keeps the notes.
+                // picked, and ToString then throws. Each picker has its own catch, so an empty
+                // first picker does not skip the second.
                 try
                 {
                     if (!string.IsNullOrWhiteSpace(otherNotes.Text))
@@ -588,6 +589,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                         dataJson.notes = otherNotes.Text;
                     }
                     dataJson.firstCorrespondingDiagnosis = dxPicker1.SelectedItem.ToString();
+                }
+                catch (Exception) { }
+                try
+                {
                     dataJson.secondCorrespondingDiagnosis = dxPicker2.SelectedItem.ToString();
                 }
                 catch (Exception) { }
@@ -781,6 +786,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     { "Exception ", er.StackTrace },
                     { "Exception Message ", er.Message }
                 });
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
         public class MentalTasks
@@ -799,6 +808,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (var client = new HttpClient())
             {
                 var jcontent = "application/json";
@@ -949,10 +960,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                                         strWatchfulFreq = mentalTask.taskFrequency;
                                         strWatchfulSpecific = mentalTask.taskSpecifics;
                                     }
-                                    // These are read inside the task loop, so diagnoses, notes,
-                                    // assist level and the no-diagnosis flag load only for entries
-                                    // with at least one task. handlingMoney here overwrites the
-                                    // value taken above, even when blank.
+                                }
+                            }
+                                    // These are read once per entry, whether or not it has tasks.
+                                    // handlingMoney here overwrites the value taken above, even
+                                    // when blank.
                                     if (!string.IsNullOrWhiteSpace(list.firstCorrespondingDiagnosis))
                                     {
                                         strFirstDX = list.firstCorrespondingDiagnosis;
@@ -965,15 +977,31 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                                     strAssistValue = list.assistLevel;
                                     strHandlingMoney = list.handlingMoney;
                                     strDX = list.isCorrespondingDiagnosis;
-                                }
-                            }
                         }
                     }
                     catch (Exception) { }
                 }
                 // The pickers are filled before createUI adds them to the page.
                 await SetPickersData();
+                if (!string.IsNullOrWhiteSpace(strFirstDX))
+                {
+                    dxPicker1.SelectedItem = strFirstDX;
+                }
+                if (!string.IsNullOrWhiteSpace(strSecondDX))
+                {
+                    dxPicker2.SelectedItem = strSecondDX;
+                }
                 createUI(checkBoxOrientations, checkBoxGriefs, checkBoxMemory, checkBoxNBehaviour, checkBoxLimitations, checkBoxPersonality, radioTasks);
+            }
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await SetPickersData();
+                createUI(new List<string>(), new List<string>(), new List<string>(), new List<string>(), new List<string>(), new List<string>(), new List<string>());
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
         /// <summary>
