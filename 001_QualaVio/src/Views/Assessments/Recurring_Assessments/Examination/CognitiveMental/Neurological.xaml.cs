@@ -170,8 +170,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     stackLayout.GestureRecognizers.Add(radioBtn);
                     stackLayout.Children.Add(label);
 
-                    gridCheckbox.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    gridCheckbox.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    if (i == 0)
+                    {
+                        gridCheckbox.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                        gridCheckbox.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    }
                     // Items fill two columns, and a new row starts after every second item. For
                     // example, three items take cells (0,0), (1,0) and (0,1).
                     if (i % 2 == 0)
@@ -515,7 +518,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 }
                 catch (Exception d)
                 {
-
+                    indicator.IsVisible = false;
+                    indicator.IsRunning = false;
+                    Content = new ScrollView
+                    {
+                        Content = root
+                    };
+                    await DisplayAlert("Message", "Data not saved", "Ok");
                 }
             }
             catch (Exception e)
@@ -532,6 +541,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (var client = new HttpClient())
             {
 
@@ -615,6 +626,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 }
 
                 createUI(listSelectedLimitation);
+            }
+            }
+            catch (Exception e)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+                createUI(new List<string>());
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
         #endregion
