@@ -528,6 +528,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
             catch (Exception es)
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS CareClientSpeechInformationWS/addCareClientSpeechInformation", new Properties() { { "User Email", Settings.Email }, { "Exception ", es.StackTrace }, { "Exception Message ", es.Message } });
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView
+                {
+                    Content = root
+                };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
 
         }
@@ -542,6 +549,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (var httpClient = new HttpClient())
             {
                 var contentType = "application/json";
@@ -612,6 +621,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 // anything.
                 await SetPickersData();
                 createUI(checkBoxSpeech);
+            }
+            }
+            catch (Exception es)
+            {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception of WS CareClientSpeechInformationWS/getCareClientSpeechInformation", new Properties() { { "User Email", Settings.Email }, { "Exception ", es.StackTrace }, { "Exception Message ", es.Message } });
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
 
