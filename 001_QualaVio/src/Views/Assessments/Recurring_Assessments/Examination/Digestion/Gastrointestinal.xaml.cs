@@ -305,6 +305,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             }
             catch (Exception ex)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView { Content = root };
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS DigestionWS/addCareClientDigestionGastrointestinalInformation",
                               new Segment.Model.Properties()
                                   .Add("User Email", Settings.Email).Add("Exception Message ", ex.Message)
@@ -317,6 +320,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             this.Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
 
@@ -358,13 +363,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                                 {
                                     if (!string.IsNullOrWhiteSpace(dataList.limitationList[i].isOther))
                                     {
-                                        // strOther takes the name of every entry that has any
-                                        // isOther value, and the last one read is kept. An entry
-                                        // flagged "yes" is then renamed "Other" so it matches the
-                                        // checkbox label built in createUI.
-                                        strOther = dataList.limitationList[i].limitationName;
+                                        // strOther takes the name of each entry flagged "yes",
+                                        // and the last one read is kept. Such an entry is then
+                                        // renamed "Other" so it matches the checkbox label built
+                                        // in createUI.
                                         if (dataList.limitationList[i].isOther.Equals("yes"))
                                         {
+                                            strOther = dataList.limitationList[i].limitationName;
                                             dataList.limitationList[i].limitationName = "Other";
                                         }
                                     }
@@ -435,6 +440,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 // createUI is async void and is not awaited, so this can run while createUI is
                 // still waiting for the surgery list. The pickers are fields created with the
                 // page, so filling them does not depend on createUI finishing.
+                await SetPickersData();
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                createUI(new List<string>(), new List<string>());
                 await SetPickersData();
             }
         }
@@ -591,6 +604,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             if (!string.IsNullOrWhiteSpace(strLastDateBM))
             {
                 entryDateP.Text = strLastDateBM;
+                dateLastBM.Date = DateTime.ParseExact(strLastDateBM, "MM-dd-yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
             entryDateP.Focused += Text_OnFocused;
             stackLayout_PCAStaff.Children.Add(entryDateP);
