@@ -1005,6 +1005,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
 
             }
 
+            // Runs again now that the saved selections are loaded, so they reach the pickers.
+            await SetPickersData();
+
             //Earsheading
             var headeingEars = addElements.addLabels("Ears", "#000000", 10);
             headeingEars.FontSize = headeingEars.FontSize + 3;
@@ -1562,8 +1565,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             earCheckedList = noseTCheckedList;
 
             // ClassId "limitations". Its Entry carries the free-text Other value that save reads
-            // through GetOtherLimitations.
+            // through GetOtherLimitations. The builder makes that Entry itself, so the loaded Other
+            // text is placed in it here.
             noseLimitationsLayout = checkbox.createCheckboxGroupLimitationThree(list, earCheckedList, new Entry(), checkBoxclicked, "limitations");
+            if (!string.IsNullOrWhiteSpace(otherNoseLimitText) && noseLimitationsLayout.Children.Count > 1)
+            {
+                Entry otherNoseEntry = (Entry)noseLimitationsLayout.Children[1];
+                otherNoseEntry.Text = otherNoseLimitText;
+                otherNoseEntry.IsVisible = true;
+            }
 
 
 
