@@ -66,11 +66,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             subCheckBoxclicked.Tapped += subCheckBoxclicked_Tapped;
             checkBoxclicked.Tapped += CheckBoxclicked_Tapped;
             tappedRadioBtn.Tapped += TappedRadio_Tapped;
-            SetPickersData();
-            // Neither call is awaited, so both run at the same time. SetPickersData preselects
-            // from firstDx, twoDx, firstSurgery and twoSurgery, which GetClientsEyesInfo fills. A
-            // picker is preselected only if its field is already set when SetPickersData reaches
-            // it.
+            // GetClientsEyesInfo fills firstDx, twoDx, firstSurgery and twoSurgery and then calls
+            // SetPickersData, so the pickers are preselected from the loaded values.
             GetClientsEyesInfo();
         }
 
@@ -248,6 +245,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 .Add("Exception Message ", ex.Message)
                 .Add("Exception  ", ex.StackTrace));
 
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
             }
         }
 
@@ -443,6 +446,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
 
                 }
 
+
+                await SetPickersData();
 
                 //limitations
                 label = addElements.addLabels("Limitations", "#000000", 10);
