@@ -23,7 +23,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
         /// Loads the client's saved head/neck and skin findings, then builds the whole form in the
         /// grid "root", one auto-height row per element, with "index" as the next free row. The
         /// spinner replaces the page content until the form is ready. On any exception the failure
-        /// is only tracked, so the spinner stays and no form is shown.
+        /// is tracked, the spinner stops and the user is told the form could not be loaded.
         /// </summary>
         private async Task GetExam_Head_Skin()
 
@@ -180,9 +180,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 list.Add("Headache - Sporadic");
                 list.Add("Other");
                 checkedList.Clear();
-                // checkedList now refers to the same list object as headLimitCheckedList, so the
-                // checkedList.Clear() calls further down also empty headLimitCheckedList. Anything
-                // that reads the loaded head limitations must do so before the skin section runs.
+                // checkedList now refers to the same list object as headLimitCheckedList, so it is
+                // replaced with a new list before the skin section reuses it.
                 checkedList = headLimitCheckedList;
                 headLimitationLayout = checkbox.createCheckboxGroupLimitationTwo(list, checkedList, otherLimitation, checkBoxclicked, "headLimitations");
                 // Four rows are added for the three children placed below. The fourth row is not
@@ -238,7 +237,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
 
                 list = new List<string>();
                 list.Add("No Medical Skin Problems");
-                checkedList.Clear();
+                checkedList = new List<string>();
                 if(noLimitationSkin)
                 {
                     checkedList.Add("No Medical Skin Problems");
@@ -260,8 +259,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 list.Add("Lesions/Growths");
                 list.Add("Other");
                 checkedList.Clear();
-                // The same aliasing applies here: checkedList becomes skinLimitCheckedList, so the
-                // Clear() before the wound question empties the loaded skin limitations as well.
+                // The same aliasing applies here: checkedList becomes skinLimitCheckedList, so it
+                // is replaced with a new list before the wound question.
                 checkedList = skinLimitCheckedList;
                 skinLimitationLayout = checkbox.createCheckboxGroupLimitationTwo(list, checkedList, otherLimitation, checkBoxclicked, "limitations");
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
@@ -306,7 +305,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 list.Clear();
                 list.Add("Yes");
                 list.Add("No");
-                checkedList.Clear();
+                checkedList = new List<string>();
                 if(!string.IsNullOrWhiteSpace(anyWounds))
                 {
                     checkedList.Add(anyWounds);
@@ -445,12 +444,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             catch (Exception e)
             {
                 // A failure of the request, of deserialization, or of building the form all end up
-                // here. It is only tracked, with no message to the user and no retry.
+                // here. It is tracked, the spinner stops and a message is shown, with no retry.
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS HeadSkinWS/getCareClientHeadNeckInformation", new Properties {
                         { "User Email",Settings.Email},
                         { "Exception Message ",e.Message},
                         { "Exception ",e.StackTrace}
                     });
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                await DisplayAlert("Error", "Unable to load the form. Please try again.", "OK");
             }
         }
     }
