@@ -359,11 +359,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             }
             catch (Exception exx)
             {
-                Image img = (Image)sender;
-                if (img.ClassId.Equals("diagnosis"))
+                Element img = sender as Element;
+                if (img?.ClassId == "diagnosis")
                 {
                     
-                }else if (img.ClassId.Equals("devices"))
+                }else if (img?.ClassId == "devices")
                 {
                    
                 }
@@ -602,11 +602,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                     stackLayoutZeroTwo.Children.Add(label);
 
                     grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                    // Three column definitions are added on every pass. Only columns 0 to 2
-                    // receive children; the extra star columns still take a share of the width.
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    // Three column definitions are added on the first pass only, one for each of
+                    // columns 0 to 2 that receive children.
+                    if (j == 0)
+                    {
+                        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    }
 
                     // Three per row. For example, 5 items fill row 0 with three and row 1 with
                     // two.
