@@ -106,8 +106,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
         }
 
         /// <summary>
-        /// Reads the current form into one model and posts it. Any exception is swallowed, so a
-        /// failed save gives no message unless AddMobilityADLData showed one. The form is put back
+        /// Reads the current form into one model and posts it. Any exception is caught and shown
+        /// as a "Data not saved" message. The form is put back
         /// in both cases.
         /// </summary>
         private async void Addbtn_Clicked(object sender, EventArgs e)
@@ -206,6 +206,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             }
             catch (Exception ex)
             {
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
             // The form is restored here as well, so it comes back when the post throws before
             // AddMobilityADLData reaches its own restore.
@@ -217,7 +218,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
 
         /// <summary>
         /// Posts the model as JSON. A non-2xx status makes EnsureSuccessStatusCode throw, and the
-        /// exception reaches the caller's catch with no alert shown. A body without ResponseCode
+        /// exception reaches the caller's catch, which shows the alert. A body without ResponseCode
         /// throws at the Equals below, in the same way.
         /// </summary>
         public async Task AddMobilityADLData(Exam_MobilityADL_Model data1)
@@ -531,6 +532,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.Children.Add(ansL, 0, index++);
             root.Children.Add(groomingAssistLayout, 0, index++);
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            root.Children.Add(canDoGroomingLayout, 0, index++);
 
             // Notes
             ansL = addElements.addLabels("Notes", "#000000", 10);
@@ -577,6 +580,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.Children.Add(ansL, 0, index++);
             root.Children.Add(upperAssistLayout, 0, index++);
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            root.Children.Add(canDoUpperLayout, 0, index++);
 
             // Notes
             ansL = addElements.addLabels("Notes", "#000000", 10);
@@ -624,6 +629,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.Children.Add(ansL, 0, index++);
             root.Children.Add(bathingAssistLayout, 0, index++);
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            root.Children.Add(canDoBathingLayout, 0, index++);
 
             // Notes
             ansL = addElements.addLabels("Notes", "#000000", 10);
