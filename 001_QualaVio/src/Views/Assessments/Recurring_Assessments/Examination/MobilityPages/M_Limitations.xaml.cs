@@ -80,7 +80,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             InitializeComponent();
 
             dBConnection = DBConnection.DefaultManager;
-            ServiceCallGetData();
+            ServiceCallGetData().ContinueWith(t => Device.BeginInvokeOnMainThread(async () =>
+            {
+                var loadError = t.Exception;
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not loaded", "Ok");
+            }), TaskContinuationOptions.OnlyOnFaulted);
 
             // Every row reuses these recognizer instances, so attaching the handlers after the
             // load has started still reaches all rows.
@@ -267,6 +274,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
 
                         strSurgeryDX1 = a.firstCorrespondingSurgeryForMobility;
                         strSurgeryDX2 = a.secondCorrespondingSurgeryForMobility;
+                        strFirstDX = a.firstCorrespondingDXForMobility;
+                        strSecondDX = a.secondCorrespondingDXForMobility;
+                        strNODX = a.noCorrespondingDXForMobility;
+                        strNODXSurgery = a.noCorrespondingSurgeryForMobility;
                      
                     }
                 }
@@ -774,8 +785,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             }
 
             list.Clear();
-            // The "no surgery" box always starts unchecked.
-            list.Add("No corresponding Surgery for Mobility,Unchecked");
+            // The checked state follows strNODXSurgery, as the "no diagnosis" box follows strNODX.
+            if (string.IsNullOrWhiteSpace(strNODXSurgery))
+            {
+                list.Add("No corresponding Surgery for Mobility,Unchecked");
+            }
+            else
+            {
+                list.Add("No corresponding Surgery for Mobility,Checked");
+            }
             var stacklayout9 = createCheckboxSubGroup(list, null, checkBoxclicked, "noDXSurgery",false,false);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.Children.Add(stacklayout9, 0, index);
@@ -887,14 +905,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                 {
                     dataJson.rangeOfMotionRLE = strRLE;
                 }
+                if (!string.IsNullOrWhiteSpace(strLLE))
+                {
+                    dataJson.rangeOfMotionLLE = strLLE;
+                }
 
                 if (!string.IsNullOrWhiteSpace(strBodyMotion))
                 {
                     var addBodyMotionMobi = new AddBodyLimitations();
                     addBodyMotionMobi.limitationName = strBodyMotion;
-                    // The contents of OtherMotion, not which radio is selected, decide isOther.
-                    // When text is present it is sent in place of the radio label.
-                    if (string.IsNullOrWhiteSpace(OtherMotion.Text))
+                    // The "Other" radio together with text in OtherMotion decides isOther.
+                    // When both hold, the text is sent in place of the radio label.
+                    if (!strBodyMotion.Equals("Other") || string.IsNullOrWhiteSpace(OtherMotion.Text))
                     {
                         addBodyMotionMobi.isOther = "No";
                         addBodyMotionMobi.limitationName = strBodyMotion;
@@ -1066,7 +1088,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                             }
 
 
-                            if (!string.IsNullOrWhiteSpace(pickerDMEList.SelectedItem.ToString()))
+                            if (pickerDMEList.SelectedItem != null && !string.IsNullOrWhiteSpace(pickerDMEList.SelectedItem.ToString()))
                             {
                                 mobiData.deviceUse = pickerDMEList.SelectedItem.ToString();
                             }
@@ -1148,9 +1170,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             }
             catch (Exception ex)
             {
-                // Network errors, non-2xx statuses and bad responses all end here and are only
-                // logged.
+                // Network errors, non-2xx statuses and bad responses all end here. They are
+                // logged, the form is shown again and the user is told the data was not saved.
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS CareClientMobilityWS/addCareClientMobilityInformation", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email }, { "Exception Message ", ex.Message }, { "Exception ", ex.StackTrace } });
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
