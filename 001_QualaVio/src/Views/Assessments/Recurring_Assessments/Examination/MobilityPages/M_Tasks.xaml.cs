@@ -218,6 +218,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                     strReporting = await radioGroup.GetSelectedValue(gridReporting);
                     strIncident = await radioGroup.GetSelectedValue(gridIncident);
                     strBowel = await radioGroup.GetSelectedValue(gridBowel);
+                    mobilityTaskList.Clear();
 
 
                     // Only tasks with a selected frequency are sent. A task with no radio selected
@@ -278,7 +279,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strBathing;
                         dob.taskName = "Bathing";
-                        dob.taskSpecifics = bathingSpecifics.Text.ToString();
+                        dob.taskSpecifics = bathingSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strDressing))
@@ -286,7 +287,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strDressing;
                         dob.taskName = "Dressing";
-                        dob.taskSpecifics = dressingSpecifics.Text.ToString();
+                        dob.taskSpecifics = dressingSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strGrooming))
@@ -294,7 +295,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strGrooming;
                         dob.taskName = "Grooming";
-                        dob.taskSpecifics = groomingSpecifics.Text.ToString();
+                        dob.taskSpecifics = groomingSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strNails))
@@ -302,7 +303,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strNails;
                         dob.taskName = "Nail Care";
-                        dob.taskSpecifics = nailCareSpecifics.Text.ToString();
+                        dob.taskSpecifics = nailCareSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strFAid))
@@ -310,7 +311,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strFAid;
                         dob.taskName = "First Aid";
-                        dob.taskSpecifics = firstAidSpecifics.Text.ToString();
+                        dob.taskSpecifics = firstAidSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strUnivPrecautions))
@@ -318,7 +319,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strUnivPrecautions;
                         dob.taskName = "Universal Precautions";
-                        dob.taskSpecifics = universalPrecautionsSpecifics.Text.ToString();
+                        dob.taskSpecifics = universalPrecautionsSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strIntake))
@@ -326,7 +327,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strIntake;
                         dob.taskName = "Intake and Output";
-                        dob.taskSpecifics = intakeOPSpecifics.Text.ToString();
+                        dob.taskSpecifics = intakeOPSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strReporting))
@@ -334,7 +335,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strReporting;
                         dob.taskName = "Reporting change in condition";
-                        dob.taskSpecifics = reportingConditionSpecifics.Text.ToString();
+                        dob.taskSpecifics = reportingConditionSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strIncident))
@@ -342,7 +343,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strIncident;
                         dob.taskName = "Reporting falls/incidents";
-                        dob.taskSpecifics = reportingFallsSpecifics.Text.ToString();
+                        dob.taskSpecifics = reportingFallsSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                     if (!string.IsNullOrWhiteSpace(strBowel))
@@ -350,7 +351,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                         AddMobilityTasksList dob = new AddMobilityTasksList();
                         dob.taskFrequency = strBowel;
                         dob.taskName = "Special Needs(ex Bowel Program)";
-                        dob.taskSpecifics = specialNeedsSpecifics.Text.ToString();
+                        dob.taskSpecifics = specialNeedsSpecifics.Text;
                         mobilityTaskList.Add(dob);
                     }
                 }
@@ -453,6 +454,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             {
                 // Failures inside the save end up here, including network errors, a non-success
                 // status and a missing nurseId. Each is recorded with its message and stack trace.
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
                 Client client = Analytics.Client;
                 var userID = Settings.MobilePhone;
                 string eventname = "Exception of WS CareClientMobilityWS/addCareClientMobilityTaskScheduleInformation";
@@ -476,6 +483,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (HttpClient httpClient = new HttpClient())
             {
                 const string contentType = "application/json";
@@ -605,6 +614,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                 } 
                 // This runs whether or not the response code was "102", so the form appears after
                 // any HTTP exchange that got a 2xx status.
+                createUI();
+            }
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
                 createUI();
             }
         }
