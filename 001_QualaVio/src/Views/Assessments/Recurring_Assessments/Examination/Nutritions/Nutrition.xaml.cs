@@ -167,8 +167,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
             });
             list = new List<string>();
             // Not awaited: the constructor returns while the request runs. The form fields stay
-            // null until createUI is called from ServiceCallGetData.
-            ServiceCallGetData();
+            // null until createUI is called from ServiceCallGetData, or below if that call fails.
+            ServiceCallGetData().ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (root.Children.Count == 0)
+                        {
+                            createUI(new List<string>(), new List<string>(), new List<string>());
+                        }
+                    });
+                }
+            });
         }
 
         private void OnClick(object sender, EventArgs e)
@@ -248,6 +260,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
                 // free-text fields are sent as empty strings and taskList is not assigned.
                 try
                 {
+                    nutriTaskList.Clear();
                     dataJson.tubeFeedingSchedule = tubeSchedule.Text;
                     dataJson.supplementsTaken = supplementsTaken.Text;
                     dataJson.nutritionNeeds = nutritionalNeeds.Text;
@@ -512,6 +525,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
             }
             catch (Exception err_5334)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS " + Webservices_Consts.urlAddNutritionInfomation, new Segment.Model.Properties() {
                     { "User Email", Settings.Email },
                     { "Exception ", err_5334.StackTrace },
@@ -590,9 +607,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
 
                                     if (!string.IsNullOrWhiteSpace(list.prescribedDietList[i].isOther))
                                     {
-                                        strPrescrDiet = list.prescribedDietList[i].dietName;
-                                        if (list.prescribedDietList[i].isOther.Equals("yes"))
+                                        if (list.prescribedDietList[i].isOther.Equals("yes", StringComparison.OrdinalIgnoreCase))
                                         {
+                                            strPrescrDiet = list.prescribedDietList[i].dietName;
                                             limitations.Add("Other");
                                         }
                                     }
@@ -607,9 +624,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
                                     suggestDiet.Add(list.suggestedDietList[i].dietName);
                                     if (!string.IsNullOrWhiteSpace(list.suggestedDietList[i].isOther))
                                     {
-                                        strAdditionalDiet = list.suggestedDietList[i].dietName;
-                                        if (list.suggestedDietList[i].isOther.Equals("yes"))
+                                        if (list.suggestedDietList[i].isOther.Equals("yes", StringComparison.OrdinalIgnoreCase))
                                         {
+                                            strAdditionalDiet = list.suggestedDietList[i].dietName;
                                             suggestDiet.Add("Other");
                                         }
                                     }
