@@ -236,16 +236,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
                         url = "https://api.care.example/WebServices-0.0.1-SNAPSHOT/api/CareClientNutritionalAssessmentWS/addCareClientNutritionalAssessment";
                         var request = await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(dataJson), System.Text.Encoding.UTF8, myContent));
                         var json = JObject.Parse(JsonConvert.SerializeObject(dataJson));
-                        // EnsureSuccessStatusCode throws on any non-2xx reply, so the outer catch
-                        // runs instead of the Conflict and "Data not saved" branches below. Those
-                        // branches are reached only if this call is removed.
-                        request.EnsureSuccessStatusCode();
+                        // Non-2xx replies fall through to the Conflict and "Data not saved"
+                        // branches below.
                         Response_Status result = Newtonsoft.Json.JsonConvert.DeserializeObject<Response_Status>(await request.Content.ReadAsStringAsync());
                         
                         Analytics.Client.Track(Settings.MobilePhone, "Response of WS CareClientNutritionalAssessmentWS/addCareClientNutritionalAssessment", new Segment.Model.Properties()
                                     .Add("User Email", Settings.Email)
-                                    .Add("Response Code", result.responseCode)
-                                    .Add("Response Message", result.responseMessage)
+                                    .Add("Response Code", result?.responseCode)
+                                    .Add("Response Message", result?.responseMessage)
                                     .Add("Request Json", json)
                                 );
                         if (request.IsSuccessStatusCode)
