@@ -118,7 +118,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
 
         /// <summary>
         /// Builds one Exam_Pain_Model from the form and posts it. Any failure lands in the catch,
-        /// which puts the form back without telling the user. This includes a missing "nurseId"
+        /// which puts the form back and tells the user the data was not saved. This includes a missing "nurseId"
         /// property or a non-success HTTP status from AddClientPainData.
         /// </summary>
         private async void Addbtn_Clicked(object sender, EventArgs e)
@@ -240,6 +240,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
             {
                 Content = new ScrollView() { Content = root };
                 indicator.IsRunning = false; indicator.IsVisible = false;
+                await DisplayAlert("Message", "Data could not be saved", "Ok");
             }
 
 
@@ -745,9 +746,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 StackLayout selectedCheckBox = (StackLayout)sender;
 
 
-                // Expects the tapped row to sit two levels below a StackLayout. When that cast
+                // Expects the tapped row to sit directly in a StackLayout. When that cast
                 // fails, the catch block below handles the tap instead.
-                StackLayout wholeLayout = (StackLayout)selectedCheckBox.Parent.Parent;
+                StackLayout wholeLayout = (StackLayout)selectedCheckBox.Parent;
                 StackLayout subLayout = new StackLayout { };
                 Image imgCheck = (Image)selectedCheckBox.Children[0];
                 Label checkBoxLable = (Label)selectedCheckBox.Children[1];
@@ -830,14 +831,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                             // catch before any panel changes, leaving only the checkbox image
                             // toggled.
                             int index_NoPain = root.Children.IndexOf(parentLayout);
-                            var child_Layout_General = (StackLayout)(root.Children[index_NoPain + 1]);
-                            var child_Layout_Specific = (StackLayout)(root.Children[index_NoPain + 2]);
-                            var child_Layout_Clinic = (StackLayout)(root.Children[index_NoPain + 3]);
-                            var child_Layout_Wound = (StackLayout)(root.Children[index_NoPain + 4]);
+                            var child_Layout_General = (StackLayout)(root.Children[index_NoPain + 2]);
+                            var child_Layout_Specific = (StackLayout)(root.Children[index_NoPain + 5]);
+                            var child_Layout_Clinic = (StackLayout)(root.Children[index_NoPain + 10]);
+                            var child_Layout_Wound = (StackLayout)(root.Children[index_NoPain + 10]);
 
-                            child_Layout_General.IsVisible = true;
+                            child_Layout_General.IsVisible = false;
                             child_Layout_Specific.IsVisible = false;
-                            child_Layout_Clinic.IsVisible = true;
+                            child_Layout_Clinic.IsVisible = false;
                             child_Layout_Wound.IsVisible = false;
 
                         }
@@ -854,10 +855,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                             checkBoxLable.FontAttributes = FontAttributes.Bold;
 
                             int index_NoPain = root.Children.IndexOf(parentLayout);
-                            var child_Layout_General = (StackLayout)(root.Children[index_NoPain + 1]);
-                            var child_Layout_Specific = (StackLayout)(root.Children[index_NoPain + 2]);
-                            var child_Layout_Clinic = (StackLayout)(root.Children[index_NoPain + 3]);
-                            var child_Layout_Wound = (StackLayout)(root.Children[index_NoPain + 4]);
+                            var child_Layout_General = (StackLayout)(root.Children[index_NoPain + 2]);
+                            var child_Layout_Specific = (StackLayout)(root.Children[index_NoPain + 5]);
+                            var child_Layout_Clinic = (StackLayout)(root.Children[index_NoPain + 10]);
+                            var child_Layout_Wound = (StackLayout)(root.Children[index_NoPain + 10]);
 
                             child_Layout_General.IsVisible = false;
                             child_Layout_Specific.IsVisible = false;
