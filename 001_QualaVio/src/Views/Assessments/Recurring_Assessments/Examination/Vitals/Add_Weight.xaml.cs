@@ -391,8 +391,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 List<string> list = new List<string>();
                 GetClientsData getClientsData = new GetClientsData();
                 // This await runs before Content is set below. The form appears only after the
-                // diagnosis list arrives.
-                list = await getClientsData.GetDiagnosisName(clientIndex);
+                // diagnosis list arrives. A failed lookup (the load's catch also builds this form)
+                // counts as no diagnoses.
+                try { list = await getClientsData.GetDiagnosisName(clientIndex); } catch (Exception) { }
                 // With no diagnoses, both the checkbox and the pickers stay hidden, whatever
                 // strNoDX holds.
                 if (list.Count <= 0)
@@ -603,8 +604,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
         /// <summary>
         /// This handler serves both the "refused" and "noDX" checkbox groups. The refused-state
-        /// lines at the top of each branch run whichever group was tapped; only the ClassId test
-        /// tells the groups apart.
+        /// lines run only for the "refused" group; only the ClassId test tells the groups apart.
         /// </summary>
         private void CheckBoxclicked_Tapped(object sender, EventArgs e)
         {
@@ -619,12 +619,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 // nothing.
                 if (checkboxImage.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
-                    entryWeight.IsEnabled = false;
-                    entryWeight.Text = "";
-
                     checkboxImage.Source = "NU_check_box_Checked.png";
-                    strRefused = "Refused";
-                    entry_Refused.IsVisible = true;
 
                     // The stored value is the whole label text. On reload, any non-blank
                     // isCorrespondingDiagnosis counts as checked.
@@ -633,21 +628,30 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                         strNoDX = label.Text;
                         stackDxLayout.IsVisible = false;
                     }
+                    else
+                    {
+                        entryWeight.IsEnabled = false;
+                        entryWeight.Text = "";
+                        strRefused = "Refused";
+                        entry_Refused.IsVisible = true;
+                    }
 
                 }
                 else if (checkboxImage.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
-                    entryWeight.IsEnabled = true;
-
                     checkboxImage.Source = "NU_check_box_Unchecked.png";
-                    strRefused = "";
-                    entry_Refused.Text = "";
-                    entry_Refused.IsVisible = false;
 
                     if (stackLayout.ClassId.Equals("noDX"))
                     {
                         strNoDX = "";
                         stackDxLayout.IsVisible = true;
+                    }
+                    else
+                    {
+                        entryWeight.IsEnabled = true;
+                        strRefused = "";
+                        entry_Refused.Text = "";
+                        entry_Refused.IsVisible = false;
                     }
                 }
             }
@@ -722,8 +726,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 JObject dataJson = new JObject();
 
                 dataJson.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
-                // The indexer throws if "nurseId" is absent. The outer catch then only tracks the
-                // exception.
+                // The indexer throws if "nurseId" is absent. The outer catch then tracks the
+                // exception, restores the form and tells the user.
                 dataJson.Add("nurseUUID", Xamarin.Forms.Application.Current.Properties["nurseId"].ToString());
                 try
                 {
@@ -789,15 +793,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 {
                     dataJson.Add("refusedReason", entry_Refused.Text);
                 }
-                // isCorrespondingDiagnosis is added before the pickers are read. A picker with no
-                // selection has a null SelectedItem, and ToString() on it throws. For example, if
-                // the first picker is set and the second is empty, the payload carries
-                // isCorrespondingDiagnosis and firstCorrespondingDiagnosis only.
+                // isCorrespondingDiagnosis is always added. A picker with no selection leaves its
+                // key out. For example, if the first picker is set and the second is empty, the
+                // payload carries isCorrespondingDiagnosis and firstCorrespondingDiagnosis only.
                 try
                 {
                     dataJson.Add("isCorrespondingDiagnosis", strNoDX);
-                    dataJson.Add("firstCorrespondingDiagnosis", dxPicker1.SelectedItem.ToString());
-                    dataJson.Add("secondCorrespondingDiagnosis", dxPicker2.SelectedItem.ToString());
+                    if (dxPicker1.SelectedItem != null) dataJson.Add("firstCorrespondingDiagnosis", dxPicker1.SelectedItem.ToString());
+                    if (dxPicker2.SelectedItem != null) dataJson.Add("secondCorrespondingDiagnosis", dxPicker2.SelectedItem.ToString());
                 }
                 catch (Exception)
                 {
@@ -898,6 +901,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                          .Add("User Email", Utils.Settings.Email)
                          .Add("Exception ", e.StackTrace)
                          .Add("Exception Message", e.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not added please try again later.", "Ok");
             }
         }
 
@@ -1006,6 +1013,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                         .Add("User Email", Utils.Settings.Email)
                         .Add("Exception ", e.StackTrace)
                         .Add("Exception Message", e.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                createUI();
+                SetPickersData();
+                await DisplayAlert("Message", "Earlier data could not be loaded.", "Ok");
             }
         }
 
