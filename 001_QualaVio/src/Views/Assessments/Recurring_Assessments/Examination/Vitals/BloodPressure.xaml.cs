@@ -100,7 +100,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             {
 
                 // The spinner replaces the whole page while loading. If anything below throws,
-                // only the analytics event is sent and the spinner stays as the content.
+                // the spinner is stopped, the form is built from the empty defaults if it was not
+                // built yet, the analytics event is sent and a message is shown.
                 Content = indicator;
                 indicator.IsVisible = true;
                 indicator.IsRunning = true;
@@ -231,6 +232,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             }
             catch (Exception ex)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView() { Content = root };
+                if (root.Children.Count == 0)
+                {
+                    createUI(new List<string>());
+                    await SetPickersData();
+                }
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS VitalWS/getCareClientBloodPressureInformation", new Properties()
                 {
                     { "User Email", Utils.Settings.Email },
@@ -238,6 +247,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                     { "Exception Message", ex.Message }
 
                 });
+                await DisplayAlert("Message", "Data could not be loaded, Please try again later.", "Ok");
             }
         }
 
@@ -412,7 +422,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             };
             check.CheckedChanged += CheckBoxAlertMe_CheckedChanged;
             speech.Children.Add(check);
-            subStack.Children.Add(speech);
             knowslabel = addElements.addLabels("Alert Family", "#000000", 8);
             knowslabel.FontAttributes = FontAttributes.Bold;
             knowslabel.VerticalOptions = LayoutOptions.Center;
@@ -533,7 +542,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 li.Add(strArms);
             }
             gridArms = radioGroup.createRadioGroupVertical(list, li, tappedRadioBtn, "armsLevel");
-            rootGrid.Children.Add(gridArms, 1, 0);
             gridArms.Margin = new Thickness(10, 0, 0, 10);
             gridArms.Margin = new Thickness(10, 0, 0, 10);
             rootGrid.Children.Add(gridArms, 2, 0);
@@ -665,7 +673,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
             List<string> list1 = new List<string>();
             GetClientsData data = new GetClientsData();
-            list1 = await data.GetDiagnosisName(clientIndex);
+            // A failed lookup (the load's catch also builds this form) counts as no diagnoses.
+            try { list1 = await data.GetDiagnosisName(clientIndex); } catch (Exception) { }
 
             // When the client has no diagnoses, both the "no diagnosis" check box and the two
             // pickers are hidden.
