@@ -347,7 +347,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                                     stack.IsVisible = true;
                                     dxListPicker.IsVisible = true;
                                     stackDxLayout.IsVisible = true;
-                                    ((Image)((StackLayout)((Grid)((StackLayout)((StackLayout)stackDxLayout.Parent).Children[0]).Children[0]).Children[0]).Children[0]).Source = "NU_check_box_Unchecked";
+                                    ((Image)((StackLayout)((Grid)((StackLayout)((StackLayout)stackDxLayout.Parent).Children[0]).Children[0]).Children[0]).Children[0]).Source = "NU_check_box_Unchecked.png";
                                 }
                                 else if (label.Text == "No")
                                 {
@@ -356,7 +356,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                                     stack.IsVisible = false;
                                     dxListPicker.IsVisible = false;
                                     stackDxLayout.IsVisible = false;
-                                    ((Image)((StackLayout)((Grid)((StackLayout)((StackLayout)stackDxLayout.Parent).Children[0]).Children[0]).Children[0]).Children[0]).Source = "NU_check_box_Checked";
+                                    ((Image)((StackLayout)((Grid)((StackLayout)((StackLayout)stackDxLayout.Parent).Children[0]).Children[0]).Children[0]).Children[0]).Source = "NU_check_box_Checked.png";
                                     strFirstDX = "";
                                     strSecondDX = "";
                                     dxPicker1.SelectedItem = "";
@@ -670,11 +670,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 try
                 {
                     dataJson.isCorrespondingDiagnosis = strNoDX;
-                    // If either picker has no selection, ToString throws and the catch skips the
-                    // rest of this block. strNoDX is assigned first and is always set, and the
-                    // second diagnosis is lost whenever the first is missing.
-                    dataJson.firstCorrespondingDiagnosis = dxPicker1.SelectedItem.ToString();
-                    dataJson.secondCorrespondingDiagnosis = dxPicker2.SelectedItem.ToString();
+                    // A picker with no selection leaves its diagnosis null. strNoDX is assigned
+                    // first and is always set.
+                    dataJson.firstCorrespondingDiagnosis = dxPicker1.SelectedItem?.ToString();
+                    dataJson.secondCorrespondingDiagnosis = dxPicker2.SelectedItem?.ToString();
                 }
                 catch (Exception)
                 {
@@ -851,7 +850,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
         //Service Call (Getting data)
         public async Task ServiceCallGetData()
         {
-            // This method has no catch, so a failed request leaves the spinner in place.
+            // A failed request is tracked and the form is then built empty.
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
@@ -871,17 +870,28 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
                 string urlWithParams = "https://api.garsania.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/VitalWS/getCareClientGlucoseInformation";
 
-                var res = await client.PostAsync(urlWithParams, buffer);
-                // A non-success status throws here, and the form is never built.
-                res.EnsureSuccessStatusCode();
+                Vitals_Glucose_Response response = null;
+                try
+                {
+                    var res = await client.PostAsync(urlWithParams, buffer);
+                    // A non-success status throws here and is tracked below.
+                    res.EnsureSuccessStatusCode();
 
-                Vitals_Glucose_Response response = JsonConvert.DeserializeObject<Vitals_Glucose_Response>(await res.Content.ReadAsStringAsync());
-                string responseCode = response.responseCode;
+                    response = JsonConvert.DeserializeObject<Vitals_Glucose_Response>(await res.Content.ReadAsStringAsync());
+                }
+                catch (Exception e)
+                {
+                    Analytics.Client.Track(Settings.MobilePhone, "Exception of WS VitalWS/getCareClientGlucoseInformation", new Properties()
+                       .Add("User Email", Settings.Email)
+                       .Add("Exception ", e.StackTrace)
+                       .Add("Exception Message", e.Message));
+                }
+                string responseCode = response?.responseCode ?? "";
 
                 Analytics.Client.Track(Settings.MobilePhone, "Response of WS VitalWS/getCareClientGlucoseInformation", new Properties()
                    .Add("User Email", Settings.Email)
-                   .Add("Response Code", response.responseCode)
-                   .Add("Response Message", response.responseMessage));
+                   .Add("Response Code", response?.responseCode)
+                   .Add("Response Message", response?.responseMessage));
 
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
@@ -1373,7 +1383,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             list.Clear();
 
             if (string.IsNullOrWhiteSpace(strNoDX))
-                list.Add("No corresponding Diagnosis for Glucose,Checked");
+                list.Add("No corresponding Diagnosis for Glucose,Unchecked");
             else
                 list.Add("No corresponding Diagnosis for Glucose,Checked");
 
@@ -1424,8 +1434,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             Models.OtherModels.GetClientsData getClients = new Models.OtherModels.GetClientsData();
 
             // If the client has no diagnoses, the no-diagnosis checkbox and both pickers are
-            // hidden, whatever was loaded.
-            getClientsData = await getClients.GetDiagnosisName(clientIndex);
+            // hidden, whatever was loaded. A failed lookup (the load also builds this form after
+            // a failed request) counts as no diagnoses.
+            try { getClientsData = await getClients.GetDiagnosisName(clientIndex); } catch (Exception) { }
 
             // An empty result from GetDiagnosisName hides the section. A count of zero is the only
             // case checked.
