@@ -71,21 +71,21 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                         // drives the branches.
                         var respCode = parsed.responseCode;
 
-                        // Sends the full response body and request JSON to analytics for every
-                        // successful call.
+                        // Sends the response size and request JSON to analytics for every
+                        // successful call. The returned data is not sent.
                         Analytics.Client.Track(Utils.Settings.MobilePhone, "Response", new Properties() {
                                 { "User Email", Utils.Settings.Email },
                                 { "Response WS", "/PreviousNotesWS/getVitalsPreviousAlertValue"},
                                 { "Request Status", response.StatusCode},
-                                { "Response", result},
+                                { "Response", result.Length},
                                 { "Req Json", ReqJson},
                                 });
 
                         // Clears earlier rows so a second load would not duplicate the list.
                         PastNotesList.Children.Clear();
                         // Each record becomes one bordered frame; a null list makes this foreach
-                        // throw, which lands in the catch with the overlay hidden and no alert
-                        // shown.
+                        // throw, which lands in the catch with the overlay hidden, an alert shown
+                        // and the page closed.
                         foreach (PastVitalAlertsList task in parsed.list)
                         {
                             Frame mainFrame = new Frame
@@ -268,8 +268,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
             catch (Exception e)
             {
                 // The overlay must be hidden here too, since an exception skips the line above;
-                // nothing else tells the user the load failed.
+                // the user is then told the load failed and the page is closed.
                 overlay.IsVisible = false;
+
+                await DisplayAlert("Message", "Unable to load data", "Ok");
 
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Properties() {
                                         { "User Email", Utils.Settings.Email },
@@ -278,6 +280,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                                         { "Exception Class", "Past_PulseOXAlerts/GetPastAlertsHistory" },
                                         { "Exception WS", "https://api.careservice.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api//PreviousNotesWS/getVitalsPreviousAlertValue" }
                                     });
+
+                await Navigation.PopAsync();
             }
         }
     }
