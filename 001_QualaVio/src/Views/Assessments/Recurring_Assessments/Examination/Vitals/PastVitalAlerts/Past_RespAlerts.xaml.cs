@@ -62,15 +62,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                         // drawn.
                         var JsonResponse = JsonConvert.DeserializeObject<JsonResponse_PastVitalAlerts>(json_response);
                         var Status = JsonResponse.responseCode;
-                        // Logs the full response body to analytics before the cards are built. Any
-                        // data the service returns, including createdBy, goes to Segment.
+                        // Logs the response size to analytics before the cards are built. The
+                        // data the service returns, including createdBy, is not sent to Segment.
                         Segment.Analytics.Client.Track(Settings.MobilePhone, "Response",
                             new Segment.Model.Properties()
                             {
                                 { "User Email", Settings.Email},
                                 { "Response WS" , "/PreviousNotesWS/getVitalsPreviousAlertValue" },
                                 { "Request Status" , Response.StatusCode },
-                                { "Response" , json_response },
+                                { "Response" , json_response.Length },
                                 { "Req Json" , json },
                             });
                         // Clears earlier cards so that a second load does not show duplicates. An
