@@ -849,6 +849,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (var client = new HttpClient())
             {
                 const string contentType = "application/json";
@@ -937,6 +939,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 // when nothing came back.
                 createUI(checkBoxSpeech);
                 await SetPickersData();
+            }
+            }
+            catch (Exception x)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                createUI(new List<string>());
+                await SetPickersData();
+                Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS VitalWS/getcareClientPulseInformation", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception ", x.StackTrace }, { "Exception Message", x.Message } });
             }
         }
 
@@ -1221,7 +1233,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             index = index + 1;
             List<string> pickerList = new List<string>();
             
-            List<string> dxList = await new GetClientsData().GetDiagnosisName(clientIndex);
+            // A failed lookup (the load's catch also builds this form) counts as no diagnoses.
+            List<string> dxList = new List<string>();
+            try { dxList = await new GetClientsData().GetDiagnosisName(clientIndex); } catch (Exception) { }
             // With no diagnoses for the client, both the "no diagnosis" checkbox and the pickers
             // are hidden.
             if(dxList.Count<=0)
