@@ -81,7 +81,27 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             list = new List<string>();
             // The load is started without being awaited, so the constructor returns while the page
             // shows the activity indicator. The form is built only after the response arrives.
-            ServiceCallGetData();
+            LoadData();
+        }
+
+        private async void LoadData()
+        {
+            try
+            {
+                await ServiceCallGetData();
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+                createUI(new List<string>());
+                await SetPickersData();
+                await DisplayAlert("Message", "Data not found", "Ok");
+            }
         }
 
         /// <summary>
@@ -356,7 +376,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             checkBoxAbnormalType.Clear();
             if (!string.IsNullOrWhiteSpace(strAbnormalType))
             {
-                if (strAbnormalType.Equals("Abnormal"))
+                if ("Abnormal".Equals(strAbnormalWNL))
                     mainSL4.IsVisible = true;
                 checkBoxAbnormalType.Add(strAbnormalType);
             }
@@ -474,7 +494,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
             // With no diagnoses for the client, both the checkbox and the pickers are hidden, so
             // strNoDX keeps whatever was loaded.
-            var list1 = await new GetClientsData().GetDiagnosisName(clientIndex);
+            // A failed lookup (the load's catch also builds this form) counts as no diagnoses.
+            var list1 = new List<string>();
+            try { list1 = await new GetClientsData().GetDiagnosisName(clientIndex); } catch (Exception) { }
             if (list1.Count <= 0)
             {
                 noDxSL.IsVisible = false;
@@ -1253,7 +1275,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             }
             catch (Exception ex)
             {
-
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+                await DisplayAlert("Message", "Data could not be saved.", "Ok");
             }
         }
 
