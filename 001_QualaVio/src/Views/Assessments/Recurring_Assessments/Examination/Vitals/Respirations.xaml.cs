@@ -208,6 +208,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (var _httpClient = new HttpClient())
             {
                 string content_type = "application/json";
@@ -220,8 +222,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 var response = await _httpClient.PostAsync("https://api.caregiver-service.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/VitalWS/getCareClientRespirationsInformation", httpContent);
 
 
-                // Throws on any non-2xx status, so the form below is built only after a successful
-                // HTTP response.
+                // Throws on any non-2xx status, so stored values below are loaded only after a
+                // successful HTTP response.
                 response.EnsureSuccessStatusCode();
                 var result = await response.Content.ReadAsStringAsync();
                 Response_Respirations clients = JsonConvert.DeserializeObject<Response_Respirations>(result);
@@ -309,6 +311,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 // pickers, so the order in which they finish does not affect placement.
                 createUI(checkBoxSpeech);
 
+                await SetPickersData();
+            }
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                createUI(new List<string>());
                 await SetPickersData();
             }
         }
@@ -477,7 +487,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             };
             alertMe.CheckedChanged += CheckBoxAlertMe_CheckedChanged;
             alertLayout.Children.Add(alertMe);
-            limitedFrame.Children.Add(alertLayout);
 
 
             Label btnAlertFamily = addElements.addLabels("Alert Family", "#000000", 8);
@@ -763,7 +772,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             // When the client has no diagnoses, both the checkbox and the pickers are hidden.
             // Saving then sends the loaded strNoDX unchanged, and SetPickersData fills the pickers
             // with an empty list.
-            diagnosisList = await new GetClientsData().GetDiagnosisName(clientIndex);
+            // A failed lookup (the load's catch also builds this form) counts as no diagnoses.
+            try { diagnosisList = await new GetClientsData().GetDiagnosisName(clientIndex); } catch (Exception) { }
 
             if (diagnosisList.Count <= 0)
             {
@@ -1564,14 +1574,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 }
                 try
                 {
-                    // The order inside this try matters. The two string fields are set first, so
-                    // they survive if a picker has no selection and SelectedItem.ToString()
-                    // throws. When the first picker is empty, the second diagnosis is skipped as
-                    // well.
+                    // A picker with no selection leaves its diagnosis null, and the other picker
+                    // is still read.
                     data.NoCorrespondingDXForRespirations = strNoDX;
                     data.RefusedForRespirationReading = strRefused;
-                    data.FirstCorrespondingDXForRespirations = dxPicker1.SelectedItem.ToString();
-                    data.SecondCorrespondingDXForRespirations = dxPicker2.SelectedItem.ToString();
+                    data.FirstCorrespondingDXForRespirations = dxPicker1.SelectedItem?.ToString();
+                    data.SecondCorrespondingDXForRespirations = dxPicker2.SelectedItem?.ToString();
 
                 }
                 catch (Exception)
@@ -1751,6 +1759,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                         "Exception Message",e.Message
                     }
                 });
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
         /// <summary>
