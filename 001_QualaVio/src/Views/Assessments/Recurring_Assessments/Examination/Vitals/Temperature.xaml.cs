@@ -104,8 +104,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
         /// <summary>
         /// Loads saved data for this client and appointment. The spinner replaces the form while
         /// the request runs. Field strings are filled before createUI, because every control takes
-        /// its initial value from them. An exception here leaves the spinner showing, since this
-        /// method catches nothing.
+        /// its initial value from them. An exception here hides the spinner and builds the form
+        /// blank if it was not built yet.
         /// </summary>
         public async Task ServiceCallGetData()
         {
@@ -114,6 +114,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             indicator.IsRunning = true;
 
             string webURL = "https://api.vitals.example/WebServices-0.0.1-SNAPSHOT/api/VitalWS/getCareClientTemperatureInformation";
+            try
+            {
             using (var httpClient1 = new System.Net.Http.HttpClient())
             {
                 string json_type = "application/json";
@@ -209,6 +211,23 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 createUI(checkBoxSpeech);
 
                 await SetPickersData();
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView() { Content = root };
+                if (root.Children.Count == 0)
+                {
+                    createUI(new List<string>());
+                    await SetPickersData();
+                }
+                Analytics.Client.Track(Settings.MobilePhone, "Exception of WS VitalWS/getCareClientTemperatureInformation", new Properties() {
+                        {"User Email",Settings.Email },
+                        {"Exception Message",ex.Message },
+                        {"Exception ",ex.StackTrace },
+                    });
             }
         }
 
@@ -362,9 +381,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             };
             checkBoxAlertMe.CheckedChanged += CheckBoxAlertMe_CheckedChanged;
             alertCheckBox.Children.Add(checkBoxAlertMe);
-            // The Alert Me and Alert Family row is placed inside alertStack2 here and added to
-            // root again below.
-            alertStack2.Children.Add(alertCheckBox);
+            // The Alert Me and Alert Family row is added to root below.
 
             lbl_Monitoring = addElements.addLabels("Alert Family", "#000000", 8);
             lbl_Monitoring.FontAttributes = FontAttributes.Bold;
@@ -583,7 +600,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             // When the client has no diagnoses, both the no-DX checkbox and the pickers are
             // hidden. Save then sends empty diagnosis names, because no picker item can be
             // selected.
-            dxList = await dxData.GetDiagnosisName(this.clientIndex);
+            // A failed lookup (the load's catch also builds this form) counts as no diagnoses.
+            try { dxList = await dxData.GetDiagnosisName(this.clientIndex); } catch (Exception) { }
             if (dxList.Count <= 0)
             {
                 noDXChecked.IsVisible = false;
