@@ -77,10 +77,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
             try
             {
                 // Seven is the number of vital tiles on this page. Once the shared count reaches
-                // it, the whole Vitals tab is recorded as checked for the visit. This runs on
-                // every appearance while the count stays at seven or more, so the counters grow
-                // and another entry is stored each time.
-                if (HomePages.Examination_Home.vitalsCount >= 7)
+                // it, the whole Vitals tab is recorded as checked for the visit. This is done only
+                // while no Vitals entry for this appointment is in the shared list yet.
+                if (HomePages.Examination_Home.vitalsCount >= 7
+                    && AssessmentsView.AllTabsList?.Any(t => t.tabName == "Vitals"
+                        && Equals(t.appointemtnId, Home.Date_Shifts.strAppointmentId[clientIndex])) != true)
                 {
                     HomePages.RecurringAssessment_Home.ExamTabCount = HomePages.RecurringAssessment_Home.ExamTabCount + 1;
                     AssessmentsView.SupervisoryCount = AssessmentsView.SupervisoryCount + 1;
