@@ -1043,6 +1043,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.History
                 if (SelectedDate >= DateTime.Now)
                 {
                     DisplayAlert("Alert", "Selected date should not be greater than to current date.", "Ok");
+                    CustomPicker picker = (CustomPicker)sender;
+                    picker.DateSelected -= DatePicker_DateSelected;
+                    picker.Date = e.OldDate;
+                    picker.DateSelected += DatePicker_DateSelected;
                 }
                 else
                 {
