@@ -78,7 +78,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
         /// <summary>
         /// This method loads the saved mobility answers for the client at clientIndex and then
         /// builds the form. EnsureSuccessStatusCode throws on a non-success status, and then
-        /// nothing after it in this method runs.
+        /// only the catch below runs: it stops the indicator and tells the user.
         /// </summary>
         public async Task ServiceCallGetData()
         {
@@ -86,6 +86,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (var cl = new HttpClient())
             {
                 var json_contentmessage = "application/json";
@@ -146,6 +148,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                 // the default, all-unchecked rule entries.
                 createUI(medicaid, privatepay);
 
+            }
+            }
+            catch (Exception ex)
+            {
+                Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS CareClientMobilityInformationWS/getCareClientMobilityInformation", new Segment.Model.Properties().Add("User Email", Utils.Settings.Email).Add("Exception ", ex.StackTrace).Add("Response Message ", ex.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Unable to load data.", "Ok");
             }
 
         }
@@ -226,7 +237,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             stack1.Children.Add(label);
             stack1.Children.Add(gridDialPhone);
             gridInner.Children.Add(stack1, 1, 0);
-            stack.Children.Add(gridInner);
 
             stack1 = new StackLayout();
             gridInner = new Grid
@@ -301,7 +311,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             stack1.Children.Add(label);
             stack1.Children.Add(gridPhoneAssist);
             gridInner.Children.Add(stack1, 0, 1);
-            stack.Children.Add(gridInner);
 
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(frame, 0, index);
@@ -374,7 +383,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             stack1.Children.Add(label);
             stack1.Children.Add(gridVehicleUsed);
             gridInner.Children.Add(stack1, 1, 0);
-            stack2.Children.Add(gridInner);
 
             gridInner = new Grid
             {
@@ -429,7 +437,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             stack1.Children.Add(label);
             stack1.Children.Add(gridDriveSafety);
             gridInner.Children.Add(stack1, 1, 0);
-            stack2.Children.Add(gridInner);
 
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(frame2, 0, index);
@@ -870,8 +877,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                     url = "https://api.careclient.example/WebServices-0.0.1-SNAPSHOT/api/CareClientMobilityInformationWS/addCareClientMobilityInformation";
                     var result = await client.PostAsync(url, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(jsonArray), Encoding.UTF8, json_contentmessage));
                     JObject jObject = JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(jsonArray));
-                    // A non-success status throws here before the body is read, so neither the
-                    // analytics event nor an alert happens for that response.
+                    // A non-success status throws here before the body is read, so the response
+                    // event is not sent and the catch below shows the failure alert.
                     result.EnsureSuccessStatusCode();
                     var jsonString = await result.Content.ReadAsStringAsync();
                     var response = Newtonsoft.Json.JsonConvert.DeserializeObject<Response_Status>(jsonString);
@@ -927,6 +934,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             catch (Exception ex)
             {
                 Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS CareClientMobilityInformationWS/addCareClientMobilityInformation", new Segment.Model.Properties().Add("User Email", Utils.Settings.Email).Add("Exception ", ex.StackTrace).Add("Response Message ", ex.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Unable to save data.", "Ok");
 
             }
         }
