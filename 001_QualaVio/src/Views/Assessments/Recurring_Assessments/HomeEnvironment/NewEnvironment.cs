@@ -457,11 +457,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
                     Content = stack1;
                 }
             } catch (Exception exception) {
+                activityIndicator.IsRunning = false;
+                activityIndicator.IsVisible = false;
+                Content = stack1;
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS HSARecords/getHSADetails", new Segment.Model.Properties() {
                     {"User Email", Settings.Email },
                     {"Exception ", exception.StackTrace },
                     {"Exception Message ", exception.Message }
                 });
+                await DisplayAlert("Message", "Data not found.", "Ok");
             }
         }
 
@@ -558,13 +562,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
 					// and No on question 9 give strAnswer "~2~1", which is sent as "2~1". An
 					// answer other than "2" or "1" leaves the group unselected and adds nothing to
 					// the three lists.
-					if (jobList.answer.Equals ("2")) {
+					if ("2".Equals (jobList.answer)) {
 						radioList.Add ("Yes");
 						strAnswer += "~2";
 						strQId += "~" + jobList.queId;	
                         strAssessId += "~" + assesId;
 					}
-					else if (jobList.answer.Equals ("1")) {
+					else if ("1".Equals (jobList.answer)) {
 						radioList.Add ("No");
 						strAnswer += "~1";
                         strQId += "~" + jobList.queId;
@@ -631,7 +635,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
 			activityIndicator.IsVisible = true;
 
 			// A blank editor leaves strTotalLiving at the value loaded from the server.
-			if (!string.IsNullOrWhiteSpace (entryNotes.Text)) {
+			if (entryNotes != null && !string.IsNullOrWhiteSpace (entryNotes.Text)) {
 				strTotalLiving = entryNotes.Text;
 			}
 
