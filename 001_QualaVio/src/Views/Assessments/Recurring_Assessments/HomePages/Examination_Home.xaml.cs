@@ -531,9 +531,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                             if (val.appointemtnId.Equals(Date_Shifts.strAppointmentId[clientIndex]))
                             {
                                 // Each rule below matches by substring with Contains and is tested
-                                // on its own rather than as else-if. One entry can tick more than
-                                // one box when its name holds several of the keywords, and the
-                                // order of the rules does not matter.
+                                // on its own rather than as else-if, so the order of the rules does
+                                // not matter. Names that hold another tab's keyword
+                                // (Nutrition_Assessment, Environment_Tasks, Medication_Tasks) are
+                                // kept off the box that keyword ticks.
                                 if (val.tabName.Contains("Neurology") && val.isTabChecked == true)
                                 {
                                     cognitive_mentalImages_tab1.Source = "tab_checked.png";
@@ -582,7 +583,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                                 {
                                     Mobility_Images_tab1.Source = "tab_checked.png";
                                 }
-                                if (val.tabName.Contains("Tasks") && val.isTabChecked == true)
+                                if (val.tabName.Contains("Tasks") && !val.tabName.Contains("Environment_Tasks") && !val.tabName.Contains("Medication_Tasks") && val.isTabChecked == true)
                                 {
                                     Mobility_Images_tab2.Source = "tab_checked.png";
                                 }
@@ -591,7 +592,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                                     Mobility_Images_tab3.Source = "tab_checked.png";
                                 }
 
-                                if (val.tabName.Contains("Nutrition") && val.isTabChecked == true)
+                                if (val.tabName.Contains("Nutrition") && !val.tabName.Contains("Nutrition_Assessment") && val.isTabChecked == true)
                                 {
                                     Activities_Images_tab1.Source = "tab_checked.png";
                                 }
