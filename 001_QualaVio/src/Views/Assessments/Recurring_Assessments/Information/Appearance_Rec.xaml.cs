@@ -181,7 +181,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             if (string.IsNullOrWhiteSpace(validationTxt)) { await DisplayAlert("Alert", "Please select any choice.", "Ok"); Content = new ScrollView { Content = root }; indicator.IsRunning = false; indicator.IsVisible = false; }
             else
             {
-                await addClientsAppearance(oJsonObject);
+                try
+                {
+                    await addClientsAppearance(oJsonObject);
+                }
+                catch (Exception ex)
+                {
+                    Content = new ScrollView { Content = root }; indicator.IsRunning = false; indicator.IsVisible = false;
+                    await DisplayAlert("Alert", "Unable to save data.", "Ok");
+                }
             }
         }
         /// <summary>
@@ -242,14 +250,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             oJsonObject.Add("careCientUuid", Date_Shifts.careClientuuid[clientIndex]); oJsonObject.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
             oJsonObject.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
 
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 string strRequestBody = "application/json";
                 HttpResponseMessage responseNew = await client.PostAsync("https://api.homecare.example/WebServices-0.0.1-SNAPSHOT/api/CareClientAppearanceWS/getCareClientAppearance",
                                                                           new StringContent(oJsonObject.ToString(), Encoding.UTF8, strRequestBody));
 
-                // On a non-success status this throws before the form is built, and the page keeps
-                // showing the indicator.
+                // On a non-success status this throws before the form is built, and the catch
+                // below stops the indicator.
                 responseNew.EnsureSuccessStatusCode();
                 try
                 {
@@ -315,6 +325,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 // Runs whether or not the load returned "102". It also stops the indicator, which
                 // stays as Content until the form replaces it below.
                 await SetPickersData();
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsRunning = false; indicator.IsVisible = false;
+                await DisplayAlert("Alert", "Unable to load data.", "Ok");
+                return;
             }
             // One try covers the whole build. An exception stops it part-way and leaves the
             // indicator as the page Content.
@@ -574,9 +591,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 Label l18 = addElements.addLabels("Set as Profile Picture", "#000000", 8);
                 l18.FontAttributes = FontAttributes.Bold; l18.VerticalTextAlignment = TextAlignment.Center;
                 stackProfilePic.Children.Add(l18);
+                listPicker1.Clear();
                 if (!string.IsNullOrWhiteSpace(strProfilePic))
                 {
-                    listPicker1.Clear();
                     listPicker1.Add(strProfilePic);
                     stackProfilePic.IsVisible = true;
                 }
@@ -858,7 +875,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                             }
                             else
                             {
-                                PhotoImage.IsVisible = false; PhotoImage.Source = null;
+                                PhotoImage.IsVisible = false; PhotoImage.Source = null; photoStream = null;
                             }
 
                         }
