@@ -202,9 +202,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     req_ProvidedServices.agencyServicesProviderList = addClientServices;             
                     string json = JsonConvert.SerializeObject(req_ProvidedServices);
                     var request = await cl.PostAsync(url, new StringContent(json, System.Text.Encoding.UTF8, contentType));
-                    // As in GetServices, a failed status throws before the alerts, so "Data not
-                    // saved." is shown only if this call succeeds, which never makes
-                    // IsSuccessStatusCode false.
+                    // As in GetServices, a failed status throws before the alerts, so the failure
+                    // message is shown by the catch below and the else branch is never reached.
                     request.EnsureSuccessStatusCode();
                     var response = await request.Content.ReadAsStringAsync();
                     var res = JsonConvert.DeserializeObject<Response_WoundCare>(response);
@@ -233,6 +232,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 catch (Exception ex)
                 {
                     overlay.IsVisible = false;
+                    await DisplayAlert("Message", "Data not saved.", "Ok");
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties
                     {
                         { "Exception ", ex.StackTrace },
