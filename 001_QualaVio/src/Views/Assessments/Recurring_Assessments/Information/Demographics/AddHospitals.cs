@@ -103,6 +103,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
 
                     Device.BeginInvokeOnMainThread(async () =>
                     {
+                        try
+                        {
                         // Two separate MemoryStreams are made from the same bytes: one for the
                         // upload and one created fresh each time the Image asks for its source, so
                         // reading one does not move the other.
@@ -123,6 +125,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                         // The handler unsubscribes itself after one upload, so a later pick needs
                         // another tap on the photo.
                         MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
+                        catch (Exception)
+                        {
+                            indicatorLayout.IsVisible = false;
+                        }
 
                     });
                 });
@@ -199,7 +206,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                     string requestJson = JsonConvert.SerializeObject(json);
 
                     // The body is parsed before the status check, so an error response that is not
-                    // JSON throws here and goes to the catch, and no failure alert is shown.
+                    // JSON throws here and goes to the catch, which shows the failure alert.
                     JsonResponse v = JsonConvert.DeserializeObject<JsonResponse>(await response.Content.ReadAsStringAsync());
                     Analytics.Client.Track(Settings.MobilePhone, $"Response of WS Referrals/addReferralByApp", new Properties
                     {
@@ -247,6 +254,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                     {"Exception Message ",ex.Message },
                     {"Exception",ex.StackTrace }
                 });
+                await DisplayAlert("Message", "Hospitals not created, Please try again later", "ok");
             }
         }
 
