@@ -122,6 +122,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
 
                     Device.BeginInvokeOnMainThread(async () =>
                     {
+                        try
+                        {
                         photoStream = new MemoryStream(args);
                         // A fresh stream is made for each read because the image source may call
                         // the factory more than once, and photoStream is also consumed by the
@@ -138,6 +140,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                         // One-shot handler: it unsubscribes after the first image, and the next
                         // tap subscribes again.
                         MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
+                        catch (Exception)
+                        {
+                            indicatorLayout.IsVisible = false;
+                            MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
                     });
 
                 });
@@ -178,8 +186,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                     var md = "application/json";
 
                     JObject JSONobject = new JObject();
-                    // Throws if index is outside careClientuuid; the outer catch logs it and hides
-                    // the overlay.
+                    // Throws if index is outside careClientuuid; the outer catch logs it, hides
+                    // the overlay and tells the user.
                     JSONobject.Add("careClientUUID", Date_Shifts.careClientuuid[index]);
                     JSONobject.Add("loginUUID", Settings.EmployeUUID);
                     JSONobject.Add("type", "physician");
@@ -265,6 +273,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
             {
                 indicatorLayout.IsVisible = false;
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception WS", "Referrals/addReferralByApp" }, { "Exception Message ", ex.Message }, { "Exception", ex.StackTrace } });
+                await DisplayAlert("Message", "Physician not added", "ok");
 
             }
 
