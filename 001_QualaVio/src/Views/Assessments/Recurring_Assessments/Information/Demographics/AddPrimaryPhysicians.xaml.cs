@@ -95,6 +95,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
+                        try
+                        {
                         photoStream = new MemoryStream(args);
 
                         // The image source gets a factory that builds a fresh stream on each call.
@@ -109,6 +111,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                         // Unsubscribing after the first image means a later message from another
                         // page cannot replace this photo.
                         MessagingCenter.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
+                        catch (Exception)
+                        {
+                            indicatorLayout.IsVisible = false;
+                            MessagingCenter.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
                     });
                 });
             }
@@ -212,6 +220,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
             {
                 indicatorLayout.IsVisible = false;
                 Analytics.Client.Track(((QualaVio.Utils.Settings.MobilePhone)), "Exception", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email },{ "Exception WS", "Referrals/addReferralByApp" }, { "Exception Message ", EXCEP.Message }, { "Exception", EXCEP.StackTrace } });
+                await DisplayAlert("Message", "Physician not added", "ok");
             }
         }
 
