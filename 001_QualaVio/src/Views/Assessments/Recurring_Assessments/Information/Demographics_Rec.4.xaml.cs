@@ -69,13 +69,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     CareClientOtherContacts ressults = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
                     await Navigation.PushAsync(new AddAddress(93, ressults, 0, "", q, 1, indices, true, false, strPhysWord, true));//to call AddAddress
                 }
+                var selectedContact = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
                 // The shared guidResult is cleared so the next reader does not get this contact
                 // again.
                 DBHelper._sqlite.CareClientAddresses.guidResult = null;//for clearing guid result
 
                 for (int j = 0; j < root.Children.Count; j++)
                 {
-                    var otherCareContactAlso = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
+                    var otherCareContactAlso = selectedContact;
                     ((Layout<View>)root.Children[j]).Children[1] = addElements.createPickerFrameA("Contact Type", "", 5, otherCareContactAlso?.ContactType == null ? "" : otherCareContactAlso.ContactType, indices);
                     ((Layout<View>)root.Children[j]).Children[2] = addElements.createEnterFrame("First name", 1, otherCareContactAlso?.FirstName == null ? "" : otherCareContactAlso.FirstName);
                     ((Layout<View>)root.Children[j]).Children[3] = addElements.createEnterFrame(strMiddleName, 2, otherCareContactAlso?.MiddleName == null ? "" : otherCareContactAlso.MiddleName);
