@@ -24,8 +24,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 		/// <summary>
 		/// Rebuilds the whole client view from the contact-info service. The spinner replaces the
 		/// page content while the grid is rebuilt, and the content becomes a scroll view over the
-		/// grid only when the response code is "102" and the list is non-null. `check` is not read
-		/// here.
+		/// grid only when the response code is "102" and the list is non-null, or when the load
+		/// fails. `check` is not read here.
 		/// </summary>
 		public async void webService(Boolean check)
 		{
@@ -38,6 +38,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 			this.root.Children.Clear();
 			this.root.RowSpacing = 0;
 
+			try
+			{
 			using (var httpClient = new HttpClient())
 			{
 				var json = new JObject();
@@ -49,9 +51,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 				var content = new StringContent(json.ToString(), Encoding.UTF8, "application/json");
 				var response = await httpClient.PostAsync("https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/CareContactInformation/getCareClientContactInfoByUUID", content);
 
-				// A non-success status throws here, before the spinner is stopped at the end of
-				// the method. Because the method is async void, the exception is not returned to
-				// any caller.
+				// A non-success status throws here. The catch at the end of the method puts the
+				// grid back as the content, and the spinner is then stopped.
 				response.EnsureSuccessStatusCode();
 				var responseString = await response.Content.ReadAsStringAsync();
 
@@ -558,8 +559,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 				// the "UpdateUI" key.
 				MessagingCenter.Unsubscribe<string>("UpdateUI", "ReloadPage");
 			}
+			}
+			catch (Exception)
+			{
+				this.Content = new ScrollView() { Content = this.root };
+			}
 
-			// The spinner is only stopped when no exception escapes above this line.
+			// The catch above lets no exception escape, so the spinner is always stopped here.
 			this.indicator.IsRunning = false;
 			this.indicator.IsVisible = false;
 		}
