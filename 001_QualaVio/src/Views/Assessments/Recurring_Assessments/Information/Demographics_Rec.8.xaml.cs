@@ -28,8 +28,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         try
         {
             // The inner catch keeps the page building after a network, status or parse failure.
-            // When that happens, clientsReferralList keeps whatever it held before, which may be
-            // an empty list or the previous client's referrals.
+            // When that happens, clientsReferralList is emptied and the user is told that the
+            // referrals could not be loaded.
             try
             {
                 using (var client = new HttpClient())
@@ -66,8 +66,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 
                     if (response.IsSuccessStatusCode)
                     {
-                        // The list is cleared only after a successful response, so a failed call
-                        // leaves the earlier referrals in place. A null referralList throws after
+                        // The list is refilled only after a successful response, and a failed call
+                        // empties it in the catch below. A null referralList throws after
                         // the clear, which leaves the list empty.
                         clientsReferralList.Clear();
                         foreach (var referral in result.referralList)
@@ -79,6 +79,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             }
             catch (Exception)
             {
+                clientsReferralList.Clear();
+                await DisplayAlert("Referrals", "Referrals could not be loaded. Please try again.", "OK");
             }
 
             var lblPhysicians =
