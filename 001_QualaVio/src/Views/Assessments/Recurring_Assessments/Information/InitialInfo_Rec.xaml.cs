@@ -306,7 +306,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                         deviceName.ClassId = model11.deviceId;
                                         temp.Clear();
                                         temp2.Clear();
-                                        if (model11.listDevideCategoyMappingWithNurseBO != null)
+                                        if (model11.listDevideCategoyMappingWithNurseBO != null && model11.listDevideCategoyMappingWithNurseBO.Length > 0)
                                         {
                                             // Only the first saved mapping prefills the boxes. Any
                                             // value other than exactly "Yes" shows unchecked, and
