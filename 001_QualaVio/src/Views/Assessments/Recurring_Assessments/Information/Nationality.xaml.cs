@@ -89,8 +89,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             {
                 { "User Email", Settings.Email }
             });
-            // Everything below, including the request, sits in a catch that discards the
-            // exception. The form is restored after it either way.
+            // Everything below, including the request, sits in a catch that tells the user the
+            // data was not saved. The form is restored after it either way.
             try
             {
                 bool isJsonNotNull = false;
@@ -268,8 +268,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
             }
             catch (Exception ex)
             {
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
-            // Runs after the save, after the validation alert, and after a swallowed exception, so
+            // Runs after the save, after the validation alert, and after a caught exception, so
             // the spinner is always taken down here.
             Content = new ScrollView() { Content = root };
             indicator.IsRunning = false;
@@ -982,7 +983,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         alcoholAmount = new Entry { Placeholder = "Enter Here", Text = alcoholAmountText };
                         layStack = createLayout(dt, alcoholAmount);
                         grid1.Children.Add(layStack, 1, 0);
-                        grid1.Children.Add(layStack, 1, 0);
                         backDrinkStack.Children.Add(grid1);
                         grid1 = new Grid() {  ColumnSpacing = 5, Margin = new Thickness(0, 15, 0, 0) };
                         grid1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
@@ -1010,6 +1010,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         alcoholChk.GestureRecognizers.Remove(tappedRadioBtn);
                         ((Image)alcoholChk.Children[0]).Source = "NU_check_box_Checked.png";
                         StackLayout drinkLayout = new StackLayout { Orientation = StackOrientation.Vertical };
+                        layStack = createLayout(dt, alcoholLastUse);
+                        grid1.Children.Add(layStack, 1, 0);
                         backDrinkStack.Children.Add(chbxAlcohol);
                         root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                         root.Children.Add(frameDrink, 0, i);
@@ -1046,7 +1048,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         drugAmount = new Entry { Placeholder = "Enter Here", Text = drugAmountText };
                         layStack = createLayout(dt, drugAmount);
                         grid1.Children.Add(layStack, 1, 0);
-                        backSstack.Children.Add(grid1);
                         grid1 = new Grid() { ColumnSpacing = 5, Margin = new Thickness(0, 15, 0, 0) };
                         grid1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                         grid1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
@@ -1078,6 +1079,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         theCheckDrugs.GestureRecognizers.Remove(tappedRadioBtn);
                         ((Image)theCheckDrugs.Children[0]).Source = "NU_check_box_Checked.png";
                         StackLayout lastUseDrug = new StackLayout { Orientation = StackOrientation.Vertical };
+                        layStack = createLayout(dt, drugLastUse);
+                        grid1.Children.Add(layStack, 1, 0);
                         lastUseDrug.Children.Add(checkboxGridD);
                         backSstack.Children.Add(checkboxGridD);
                         root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
