@@ -139,19 +139,25 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
 
 
 
-                        // The preview gets its own MemoryStream over the same bytes, because the
-                        // image source may read its stream while the upload reads photoStream.
-                        photoStream = new MemoryStream(args);
-                        UserProfile.Source = ImageSource.FromStream(() => new MemoryStream(args));
-                        indicatorLayout.IsVisible = true;
-                        // The overlay stays up during the upload; if UploadFileAsync throws inside
-                        // this async lambda, the outer catch does not run and the overlay stays
-                        // visible.
-                        string url = await BlobTesting.Instance.UploadFileAsync(photoStream);
-                        profileURL = "https://media.storage.example/media/" + url;
+                        try
+                        {
+                            // The preview gets its own MemoryStream over the same bytes, because the
+                            // image source may read its stream while the upload reads photoStream.
+                            photoStream = new MemoryStream(args);
+                            UserProfile.Source = ImageSource.FromStream(() => new MemoryStream(args));
+                            indicatorLayout.IsVisible = true;
+                            // The overlay stays up during the upload; if UploadFileAsync throws inside
+                            // this async lambda, the catch below hides the overlay.
+                            string url = await BlobTesting.Instance.UploadFileAsync(photoStream);
+                            profileURL = "https://media.storage.example/media/" + url;
                      
-                        indicatorLayout.IsVisible = false;
-                        MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                            indicatorLayout.IsVisible = false;
+                            MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
+                        catch (Exception)
+                        {
+                            indicatorLayout.IsVisible = false;
+                        }
                     });
                 });
             }
@@ -244,8 +250,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     var reqJson = JsonConvert.SerializeObject(jsonobject);
 
                     // The body is parsed before the status check, so an error reply that is not
-                    // JSON throws here and lands in the catch, which hides the overlay and logs
-                    // the exception.
+                    // JSON throws here and lands in the catch, which hides the overlay, logs the
+                    // exception and tells the user.
                     var result = JsonConvert.DeserializeObject<JsonResponse>(await request.Content.ReadAsStringAsync());
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response of WS Referrals/addReferralByApp", new Dictionary<string, object>
               {
@@ -291,6 +297,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 {"Exception Message ", es.Message},
                 {"Exception", es.StackTrace}
     });
+                await DisplayAlert("Message", "Pharmacy not created, Please try again later", "ok");
             }
         }
 
