@@ -885,7 +885,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 Button button = (Button)sender;
 
                 Med_List addList = new Med_List();
-                strFrequencyValue = stepperFrequency.Value + "";
+                strFrequencyValue = lblFrequencyValue.Text;
                 // In edit mode the id comes from the button's ClassId, which BtnUpdate_Clicked
                 // sets from the medication being edited.
                 if (isEdit)
@@ -1194,6 +1194,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 entryDateP.Text = "";
 
                 buttonAddNewMed.Text = "Add Another";
+                buttonAddNewMed.ClassId = null;
 
                 lblFrequencyValue.Text = $"{viewParentG.Children.Count}";
 
@@ -1330,9 +1331,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                         }
                         else
                         {
-                            // A success status with any code other than "102" is routed to the
-                            // catch below, which only logs it to analytics and shows no alert.
-                            throw new Exception();
+                            // A success status with any code other than "102" shows the retry
+                            // alert and keeps medicationList.
+                            await DisplayAlert("Message", "Data not added, Please try again.", "Ok");
                         }
                     }
                     else
@@ -1774,7 +1775,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     await AddClientsMedicData(signatureImageURL);
 
                 Button button = (Button)sender;
-                await RemovePreviousView(button);
+                if (medicationList.Count == 0)
+                    await RemovePreviousView(button);
             }
             catch (Exception ex)
             {
@@ -1826,9 +1828,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     Frame frame1 = (Frame)timeLayoutMain.Children[0];
                     StackLayout getOldStack1 = (StackLayout)frame1.Content;
 
-                    // The first slot frame is removed because the loop below rebuilds one frame
+                    // All slot frames are removed because the loop below rebuilds one frame
                     // per saved time, starting at row 0.
-                    timeLayoutMain.Children.Remove(frame1); //Remove it first! ReAdd it in While
+                    timeLayoutMain.Children.Clear(); //Remove them first! ReAdd in While
 
                     try
                     {
@@ -1848,10 +1850,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                             entryNoDays.Text = allMedicalList[currentView - 1].missedDays;
                         }
 
-                        // reasonPicker.SelectedItem is null until the user picks something, so
-                        // this Equals call can throw. The outer catch then silently skips the
-                        // remaining field loads.
-                        if (!string.IsNullOrWhiteSpace(allMedicalList[currentView - 1].missedReason) && !reasonPicker.SelectedItem.Equals("Not Selected"))
+                        // The placeholder "Not Selected" is never loaded as a missed reason.
+                        if (!string.IsNullOrWhiteSpace(allMedicalList[currentView - 1].missedReason) && !allMedicalList[currentView - 1].missedReason.Equals("Not Selected"))
                         {
                             reasonPicker.SelectedItem = allMedicalList[currentView - 1].missedReason;
                         }
@@ -1888,9 +1888,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                             TimePicker timePicker = new TimePicker { Format = "hh:mm tt" };
                             if (!string.IsNullOrWhiteSpace(data1.timeofDay))
                             {
-                                // Stored times are in "hh:mm tt" form. If TimeSpan.Parse rejects
+                                // Stored times are in "hh:mm tt" form. If DateTime.Parse rejects
                                 // one, the catch around the loop stops the rebuild at that entry.
-                                timePicker.Time = TimeSpan.Parse(data1.timeofDay, System.Globalization.CultureInfo.InvariantCulture);
+                                timePicker.Time = DateTime.Parse(data1.timeofDay, System.Globalization.CultureInfo.CurrentCulture).TimeOfDay;
                             }
                             stackTimeLayout.Children.Add(timePicker);
                             stackTimeOpt.Children.Add(stackTimeLayout);
@@ -2443,7 +2443,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                         }
                         else
                         {
-                            throw new Exception();
+                            await DisplayAlert("Message", "Data not added, Please try again.", "Ok");
                         }
                     }
                     else
