@@ -63,6 +63,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
         int i = 0;
         DBConnection dBConnection;
         int clientIndex;
+        bool addPharmaciesShown = false;
 
         protected override void OnAppearing()
         {
@@ -494,7 +495,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                                         // Saved pharmacies are seeded into the request list, so
                                         // saving again without changes sends them again.
                                         reqPhy.pharmacyUUID = pharma.pharmacyUUID;
-                                        reqPharmacyData.Add(reqPhy);
+                                        if (reqPharmacyData.Where(arg => arg.pharmacyUUID.Equals(pharma.pharmacyUUID)).ToList().Count == 0)
+                                        {
+                                            reqPharmacyData.Add(reqPhy);
+                                        }
 
 
                                         if (AllFilteredPharmacyList.Where(arg => arg.UUID.Equals(pharma.UUID)).ToList().Count > 0)
@@ -613,6 +617,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 e4 = new Entry { Placeholder = "Enter Here" };
                 stackMedication.Children.Add(checkMedication);
                 addElements.createLayout(headingAlleries, stackMedication, root, i);
+                i = i + 1;
 
                 var headingFood = addElements.addLabels("Food Allergies", "#000000", 10);
                 headingFood.VerticalTextAlignment = TextAlignment.Center;
@@ -626,6 +631,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 stackMedication.Children.Add(checkMedication);
 
                 addElements.createLayout(headingFood, stackMedication, root, i);
+                i = i + 1;
 
                 var headingEnviron = addElements.addLabels("Environmental Allergies", "#000000", 10);
                 headingEnviron.VerticalTextAlignment = TextAlignment.Center;
@@ -639,6 +645,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 stackMedication.Children.Add(checkMedication);
 
                 addElements.createLayout(headingEnviron, stackMedication, root, i);
+                i = i + 1;
 
                 var headingAssist = addElements.addLabels("Medication Assist Level", "#000000", 10);
                 headingAssist.VerticalTextAlignment = TextAlignment.Center;
@@ -795,8 +802,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                         .Add("User Email", Settings.Email)
                         .Add("Response Code ", data.responseCode)
                         .Add("Response", responseString));
-                    // "102" means the agency list came back. "104" opens AddPharmacies instead of
-                    // this form. Any other code builds nothing.
+                    // "102" means the agency list came back. "104" opens AddPharmacies the first
+                    // time and builds this form after that. Any other code builds nothing.
                     if (data.responseCode.Equals("102"))
                     {
                         AllPharmacyList.Clear();
@@ -823,15 +830,27 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     }
                     else if (data.responseCode.Equals("104"))
                     {
-                        await Navigation.PushAsync(new AddPharmacies(clientIndex));
+                        if (!addPharmaciesShown)
+                        {
+                            addPharmaciesShown = true;
+                            await Navigation.PushAsync(new AddPharmacies(clientIndex));
+                        }
+                        else
+                        {
+                            await ServiceCallGetData();
+                        }
                     }
                 }
             }
             catch (Exception expGet)
             {
-                // Any failure in loading also opens AddPharmacies, including a non-success HTTP
-                // status raised by EnsureSuccessStatusCode.
-                await Navigation.PushAsync(new AddPharmacies(clientIndex));
+                // Any failure in loading also opens AddPharmacies once, including a non-success
+                // HTTP status raised by EnsureSuccessStatusCode.
+                if (!addPharmaciesShown)
+                {
+                    addPharmaciesShown = true;
+                    await Navigation.PushAsync(new AddPharmacies(clientIndex));
+                }
                 Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
                     .Add("User Email", Settings.Email)
                     .Add("Exception WS", "Referrals/getReferralHospitals")
@@ -1205,7 +1224,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     .Add("User Email", Settings.Email)
                     .Add("Exception ", expAdd.StackTrace)
                     .Add("Exception Message", expAdd.Message));
-
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
     }
