@@ -82,6 +82,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 var contentType = "application/json";
@@ -91,8 +93,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 };
                 var response = await client.PostAsync("https://api.service.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMadicationTaskInformationWS/getCareClientMadicationTaskInformation", new StringContent(jsonDoctor.ToString(), Encoding.UTF8, contentType));
 
-                // A non-2xx status throws here. Nothing below runs then, including createUI, and
-                // the indicator stays as the page content.
+                // A non-2xx status throws here. The catch below then builds the form without
+                // saved values in place of the indicator.
                 response.EnsureSuccessStatusCode();
                 // This didn't throw, all went well
                 var content = await response.Content.ReadAsStringAsync();
@@ -153,6 +155,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 // createUI runs even when the response code is not "102". That yields a form with
                 // no radio preselected and all four acknowledgements unchecked.
                 createUI(checkBoxTurms);
+            }
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                if (index == 0)
+                {
+                    createUI(new List<string>());
+                }
+                else
+                {
+                    Content = new ScrollView { Content = root };
+                }
             }
         }
 
