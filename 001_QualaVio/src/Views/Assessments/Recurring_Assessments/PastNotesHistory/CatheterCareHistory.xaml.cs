@@ -40,9 +40,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                     // throws inside the try, which only hides the overlay and tracks an exception.
                     batteryObj.Add("careClientUuid", QualaVio.Views.Home.Date_Shifts.careClientuuid[clientIndex]);
                     batteryObj.Add("loginUUID", QualaVio.Utils.Settings.EmployeUUID);
-                    // This parsed object is only used as the "Req Json" value in analytics. The
-                    // request body itself is batteryObj.ToString().
-                    JObject o = JObject.Parse(JsonConvert.SerializeObject(batteryObj));
                     HttpResponseMessage message = await client.PostAsync("https://api.carenotes.example/CareServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(batteryObj.ToString(), Encoding.UTF8, mediaType));
 
                     if (message.IsSuccessStatusCode)
@@ -54,15 +51,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                         QualaVio.Models.Response.JsonResponse_CatheterHistory responseInfo = JsonConvert.DeserializeObject<QualaVio.Models.Response.JsonResponse_CatheterHistory>(response);
 
                         string responseCode = responseInfo.responseCode;
-                        // Sends the full response body and request JSON, keyed by the stored
-                        // mobile phone number.
+                        // Sends the response code, keyed by the stored mobile phone number.
                         Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Response", new Segment.Model.Properties()
                         {
                             { "User Email", QualaVio.Utils.Settings.Email },
                             { "Response WS", "/PreviousNotesWS/getAssessorModuleRevisionHistory" },
                             { "Request Status", message.StatusCode },
-                            { "Response",response },
-                            { "Req Json",o },
+                            { "Response",responseCode },
                         });
 
                         // Cleared first so the page shows only this response's records.
@@ -184,8 +179,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                         {
                             { "User Email", QualaVio.Utils.Settings.Email },
                             { "Response WS", "/PreviousNotesWS/getAssessorModuleRevisionHistory" },
-                            { "Request Status", message.StatusCode },
-                            { "Req Json",o }
+                            { "Request Status", message.StatusCode }
                         });
                         await Navigation.PopAsync();
                     }
