@@ -45,10 +45,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                     };
                     HttpContent content = new StringContent(json.ToString(), Encoding.UTF8, mediaType);
 
-                    // This re-parses the request object only to attach it to analytics events. It
-                    // is not what gets sent; the request body is the StringContent built above.
-                    var jsonPost = Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(json));
-
                     var response = await client.PostAsync("https://api.careservice.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", content);
 
                     if (response.IsSuccessStatusCode)
@@ -65,14 +61,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                         // root.list whatever code the service returns.
                         string resCode = root.responseCode;
 
-                        // The full response body and the request JSON, including the client and
-                        // login UUIDs, are sent to analytics on every successful call.
+                        // The web service name and request status are sent to analytics on every
+                        // successful call.
                         Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() {
                     { "User Email",Settings.Email },
                     { "Response WS","/PreviousNotesWS/getAssessorModuleRevisionHistory" },
-                    { "Request Status",response.StatusCode },
-                    { "Response",data },
-                    { "Req Json",jsonPost }
+                    { "Request Status",response.StatusCode }
                     });
 
 
@@ -264,12 +258,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                             Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() {
                         { "User Email",Settings.Email },
                         { "Response WS","/PreviousNotesWS/getAssessorModuleRevisionHistory" },
-                        { "Request Status",response.StatusCode },
-                        {"Req Json",jsonPost }
+                        { "Request Status",response.StatusCode }
                         });
                             // Popping while the constructor's fire-and-forget call is still
                             // running means the page can close before it finished appearing. The
-                            // overlay is hidden afterwards at line 274, on a page that is no
+                            // overlay is hidden afterwards at line 279, on a page that is no
                             // longer shown.
                             await Navigation.PopAsync();
                         }
@@ -287,7 +280,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
             }
             catch (Exception ex)
             {
-                // The overlay is hidden again here because the exception skipped line 274. Without
+                // The overlay is hidden again here because the exception skipped line 279. Without
                 // this, the loading screen would cover the page indefinitely.
                 overlay.IsVisible = false;
 
