@@ -356,11 +356,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                             }
 
                             exsitingDxStack.Children.Add(frame);
+                            exsitingDxStack.IsVisible = true;
                             // Clearing source and unsetting its radio images makes the
                             // required-source check apply again to the next entry.
                             diagnosisName.Text = null;
                             icd10Code.Text = null;
                             source = "";
+                            strDisgnosisType = "";
                             await radioGroup.UnsetAllValues(sourceRadio);
                             sourceRadio.BackgroundColor = Color.White;
                             await radioGroup.UnsetAllValues(diagnosisType);
