@@ -95,7 +95,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                     List<TreatmentsType> treatList = new List<TreatmentsType>();
                     List<string> checkSelected = await checkboxGroups.GetTreatmentSelectedValue(treatmentOptions);
                     List<string> alreadyAdded = new List<string>();
-                    if(treatmentsList.Count > 0)
+                    if(checkSelected.Count > 0)
                         {
                         // Company and frequency come only from treatmentsList, which is filled
                         // only by the load and by the Add buttons. Text typed into the entries
@@ -104,10 +104,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                         // details, and Dialysis and Hospice are checked. The request then carries
                         // Dialysis with its details and Hospice with an empty company and
                         // frequency.
-                        foreach (TreatmentsType data in treatmentsList)
+                        foreach (TreatmentsType data in Enumerable.Reverse(treatmentsList))
                             {
                             TreatmentsType treat = new TreatmentsType();
-                            if(checkSelected.IndexOf(data.treatmentType) >= 0)
+                            if(checkSelected.IndexOf(data.treatmentType) >= 0 && alreadyAdded.IndexOf(data.treatmentType) < 0)
                                 {
                                 treat.companyName = data.companyName;
                                 treat.frequency = data.frequency;
@@ -527,8 +527,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
             button.Text = "Added";
             button.IsEnabled = false;
 
-            // Entries are appended, never replaced. SaveBtn_Clicked sends every entry whose type
-            // is still checked.
+            // Entries are appended, never replaced. SaveBtn_Clicked sends the latest entry of each
+            // type that is still checked.
             treatmentsList.Add(treatment);
         }
         /// <summary>
