@@ -43,7 +43,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments
             }
             else if (viewType.Equals("MobilityLimitation"))
             {
-                WSUrl = "/CareClientMobilityWS/getCareClientMobilityPastNotes";
+                WSUrl = "CareClientMobilityWS/getCareClientMobilityPastNotes";
             }
             else if (viewType.Equals("BloodPressure"))
             {
