@@ -20,6 +20,7 @@ namespace QualaVio.Views
             try
             {
                 DependencyService.Get<IAudioRecorder>().StopRecording();
+                boxtop.AbortAnimation("animate");
                 pausebutton.IsVisible = false;
                 savegrid.IsVisible = true;  
              
@@ -78,6 +79,7 @@ namespace QualaVio.Views
         {
             DependencyService.Get<IAudioRecorder>().StopRecording();
             
+            boxtop.AbortAnimation("animate");
             savegrid.IsVisible = true;
             stopgrid.IsVisible = false;
         }
