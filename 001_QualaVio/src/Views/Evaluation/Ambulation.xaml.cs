@@ -82,7 +82,7 @@ namespace QualaVio.Views.Evaluation
                     jsonData.Add("appointmentId", Views.Home.Date_Shifts.strAppointmentId[clientIndex]);
                     wsURL = "https://api.service-host.example/WebServices-0.0.1-SNAPSHOT/api/SkillsObservationWS/getAmbulation";
                     var response = await httpClient.PostAsync(wsURL, new StringContent(jsonData.ToString(), Encoding.UTF8, contentType));
-                    // A non-success status throws here and skips building the form.
+                    // A non-success status throws here; the catch then builds the form.
                     response.EnsureSuccessStatusCode();
 
                     var jsonResponse = await response.Content.ReadAsStringAsync();
@@ -117,11 +117,15 @@ namespace QualaVio.Views.Evaluation
             }
             catch (Exception ex)
             {
-                // If the request fails before createUI runs, root has no rows and the page shows
-                // empty.
+                // If the request fails before createUI runs, the form is built here with nothing
+                // preselected.
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 Content = new ScrollView { Content = root };
+                if (index == 0)
+                {
+                    createUI(listNew);
+                }
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS SkillsObservationWS/getAmbulation", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
             }
         }
@@ -374,8 +378,8 @@ namespace QualaVio.Views.Evaluation
 
                     JObject jsonData = JObject.Parse(JsonConvert.SerializeObject(dataJson));
 
-                    // A non-success status throws here, so the outer catch runs and the user sees
-                    // no alert.
+                    // A non-success status throws here, so the outer catch runs and shows the
+                    // failure alert.
                     response.EnsureSuccessStatusCode();
 
                     var jsonResponse = await response.Content.ReadAsStringAsync();
@@ -407,6 +411,7 @@ namespace QualaVio.Views.Evaluation
                 indicator.IsRunning = false;
                 Content = new ScrollView { Content = root };
                 Analytics.Client.Track(Settings.MobilePhone, "Exception ", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception", ex.StackTrace }, { "Response WS", "SkillsObservationWS/addAmbulation" }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
