@@ -93,8 +93,8 @@ namespace QualaVio.Views.Evaluation
                         }
                     }
 
-                    // Called only after a load attempt that reached this point, so the preselected
-                    // values are in place. Each row uses the running index, and each group passes
+                    // Called after the load attempt, so any preselected values that arrived are in
+                    // place. Each row uses the running index, and each group passes
                     // its own tag to createRadioGroup.
                     createUI();
                 }
@@ -104,6 +104,11 @@ namespace QualaVio.Views.Evaluation
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 this.Content = new ScrollView { Content = root };
+                if (index == 0)
+                {
+                    createUI();
+                }
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
 
@@ -247,9 +252,19 @@ namespace QualaVio.Views.Evaluation
             }
         }
 
-        private void Addbtn_Clicked(object sender, EventArgs e)
+        private async void Addbtn_Clicked(object sender, EventArgs e)
         {
-            ServiceSaveData();
+            try
+            {
+                await ServiceSaveData();
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                this.Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
+            }
         }
 
         public async Task ServiceSaveData()
