@@ -111,8 +111,8 @@ namespace QualaVio.Views.Evaluation
                     jsonObject.Add("caregiverEvaluationId", Settings.CaregiverEvaluationId);
 
                     HttpResponseMessage response = await cl.PostAsync(Constants.baseUrl + Constants.housekeepingGet, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, mediaType));
-                    // A non-2xx status throws into the catch, so createUI is never called on that
-                    // path.
+                    // A non-2xx status throws into the catch, which builds the form with nothing
+                    // preselected.
                     response.EnsureSuccessStatusCode();
                     var data = JsonConvert.DeserializeObject<Response_House>(await response.Content.ReadAsStringAsync());
                     var responseCode = data.responseCode;
@@ -131,8 +131,7 @@ namespace QualaVio.Views.Evaluation
                     {
                         // Each entry overwrites the fields, so only the last entry in dataList
                         // counts. An empty list leaves every field at "". A null list throws here
-                        // and lands in the catch, which shows root before createUI has added any
-                        // rows.
+                        // and lands in the catch, which builds the form from the current fields.
                         foreach (var data1 in data.dataList)
                         {
                             strLaundry = data1.loundryOrLines;
@@ -154,6 +153,10 @@ namespace QualaVio.Views.Evaluation
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 Content = new ScrollView { Content = root };
+                if (index == 0)
+                {
+                    createUI();
+                }
 
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "" + "Exception of WS " + Constants.housekeepingGet, new Segment.Model.Properties()
                                 .Add("User Email", Settings.Email)
