@@ -128,7 +128,7 @@ namespace QualaVio.Views.Evaluation
                 strImageSignClient = new string[1];
 
                 // If the pad yields no stream, the upload is skipped and strImageSignClient[0]
-                // stays null, but ServiceSaveData still runs and posts a null nurseSignature.
+                // stays null, so the user is asked to sign and nothing is posted.
                 using (var stream = await signaturePadView.GetImageStreamAsync(SignatureImageFormat.Png))
                 {
                     if (stream != null)
@@ -148,6 +148,11 @@ namespace QualaVio.Views.Evaluation
                         indicator.IsVisible = false;
                         indicator.IsRunning = false;
                     }
+                }
+                if (strImageSignClient[0] == null)
+                {
+                    await DisplayAlert("Message", "Please add your signature.", "Ok");
+                    return;
                 }
                 await ServiceSaveData();
             }
