@@ -399,6 +399,8 @@ namespace QualaVio.Views.Evaluation
                 dataJson.notes = "";
             }
 
+            try
+            {
             using (var client = new HttpClient())
             {
                 var contentType = "application/json";
@@ -428,6 +430,19 @@ namespace QualaVio.Views.Evaluation
                 {
                     await DisplayAlert("Message", "Data not saved", "Ok");
                 }
+            }
+            }
+            catch (Exception e1)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+
+                Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS SkillsObservationWS/addNutrition", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", e1.StackTrace).Add("Exception Message", e1.Message));
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
