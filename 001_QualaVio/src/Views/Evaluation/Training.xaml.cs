@@ -232,7 +232,7 @@ namespace QualaVio.Views.Evaluation
 
         /// <summary>
         /// Posts the evaluation with the current topics, signature URL, notes and date. The overlay
-        /// is hidden only on a completed request, so a network or HTTP failure leaves it showing.
+        /// is hidden when the request ends; a network or HTTP failure is reported as not saved.
         /// </summary>
         public async Task ServiceSaveData()
         {
@@ -277,6 +277,8 @@ namespace QualaVio.Views.Evaluation
                 webAddress = "https://api.example/WebServices-0.0.1-SNAPSHOT/api/TrainingEmployeeEvalutionWS/addTrainingInformation";
 
 
+                try
+                {
                 var r = await cl.PostAsync(webAddress, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, ContentType));
 
 
@@ -314,6 +316,11 @@ namespace QualaVio.Views.Evaluation
 
                 }
                 else
+                {
+                    await this.DisplayAlert("Message", "Data not saved", "Ok");
+                }
+                }
+                catch (Exception)
                 {
                     await this.DisplayAlert("Message", "Data not saved", "Ok");
                 }
