@@ -247,7 +247,7 @@ namespace QualaVio.Views.Home
 
 					// The agency is chosen by Settings.indexOfClient, which must be a valid index
 					// into SwitchAgency.agencyData; an out-of-range index throws and lands in the
-					// silent catch.
+					// catch below.
 					jsonRequestPerson.Add ( "clientLocationId" , SwitchAgency.agencyData[Settings.indexOfClient].ClientLocationId );
 					jsonRequestPerson.Add ( "status" , "active" );
 
@@ -289,6 +289,7 @@ namespace QualaVio.Views.Home
 				}
 				catch ( Exception )
 				{
+					await DisplayAlert ( "Error" , "Information cannot be saved. Please try again!" , "Ok" );
 				}
 
 				overlay.IsVisible = false;
