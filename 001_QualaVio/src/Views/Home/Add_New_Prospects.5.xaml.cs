@@ -21,8 +21,8 @@ namespace QualaVio.Views.Home
         async Task CheckCountyInMyZip()
         {
             // The overlay is hidden again only after the try/catch. Any failure, such as a
-            // non-success status, a parse error or a null countyList, is swallowed and the method
-            // falls through to hide it.
+            // non-success status, a parse error or a null countyList, shows a message and the
+            // method falls through to hide it.
             overlay.IsVisible = true;
             loadingLabel.Text = "Fetching nearby counties in your provided Zip Code";
             try
@@ -91,7 +91,7 @@ namespace QualaVio.Views.Home
             }
             catch (Exception ex)
             {
-
+                await DisplayAlert("Message", "Unable to fetch counties. Please try again.", "Ok");
             }
             overlay.IsVisible = false;
             loadingLabel.Text = "Loading...";
@@ -105,8 +105,9 @@ namespace QualaVio.Views.Home
             // flag, so clicking a selected button takes the else branch and deselects it.
             if (btn1.BackgroundColor == Color.White)
             {
-                // The type is recorded before the request is sent, so it stays set even if the
-                // fetch fails.
+                // The type is recorded before the request is sent; a failed fetch puts the
+                // previous type back.
+                string previous_rfr_type = selected_rfr_type;
                 selected_rfr_type = btn1.ClassId;
                 btn1.BackgroundColor = Color.FromHex("#21194c");
                 btn1.TextColor = Color.White;
@@ -170,9 +171,8 @@ namespace QualaVio.Views.Home
                             overlay_referrals.IsVisible = true;
                             lbl_overlay_rfr_head.Text = "Select a " + btn1.Text.ToLower() + " from the list given below";
 
-                            // A non-null but empty dataList leaves the list view and list_CI
-                            // unchanged from the previous selection. When dataList is null, list
-                            // is used instead.
+                            // A non-null dataList, even an empty one, replaces the list view and
+                            // list_CI. When dataList is null, list is used instead.
                             if (result.dataList != null)
                             {
                                 if (result.dataList.Length != 0)
@@ -184,9 +184,9 @@ namespace QualaVio.Views.Home
                                         // for the dataList shape.
                                         x.uuid = x.referralUUID;
                                     }
-                                    clientList1.ItemsSource = result.dataList;
-                                    list_CI = result.dataList.ToList();
                                 }
+                                clientList1.ItemsSource = result.dataList;
+                                list_CI = result.dataList.ToList();
                             }
                             else
                             {
@@ -198,7 +198,10 @@ namespace QualaVio.Views.Home
                 }
                 catch (Exception ex)
                 {
-
+                    selected_rfr_type = previous_rfr_type;
+                    btn1.BackgroundColor = Color.White;
+                    btn1.TextColor = Color.FromHex("#21194c");
+                    await DisplayAlert("Message", "Unable to fetch referrals. Please try again.", "Ok");
                 }
 
                 overlay.IsVisible = false;
