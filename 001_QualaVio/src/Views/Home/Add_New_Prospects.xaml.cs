@@ -75,7 +75,7 @@ namespace QualaVio.Views.Home
             var button = (Button)sender;
             // The two cancel texts differ in case ("CANCEL" and "Cancel"), so both are checked.
             // The comparison is exact, which means a label with any other casing will not match.
-            if (btn_next.Text == "CANCEL" || btn_back.Text == "Cancel")
+            if (btn_next.Text == "CANCEL" || btn_next.Text == "Cancel")
             {
                 await Navigation.PopAsync();
             }
@@ -158,6 +158,7 @@ namespace QualaVio.Views.Home
                 layout_personal.IsVisible = false;
                 boxview_1.Color = Color.FromHex("#5ECB4D");
                 layout_content.Children.Add(layout_address);
+                layout_address.IsVisible = true;
                 layout_content.Children.Remove(layout_personal);
                 // The county buttons are laid out again each time the address step is entered.
                 counties_layout();
