@@ -146,9 +146,12 @@ namespace QualaVio.Views.Home
                                 timeLabel.VerticalTextAlignment = TextAlignment.Center;
                                 timeLabel.HorizontalTextAlignment = TextAlignment.Center;
                                 time.Children.Add(timeLabel);
+                                // Only interactionTime is checked for blank; if interactionDate is
+                                // null or unparsable, only the time is shown.
+                                DateTime parsedInteractionDate;
                                 Label timeValue = new Label()
                                 {
-                                    Text = $"{DateTime.Parse(interaction.interactionDate).ToString("MMM dd,yyyy")} {DateTime.Parse(interaction.interactionTime).ToString("hh:mm tt")}",
+                                    Text = (DateTime.TryParse(interaction.interactionDate, out parsedInteractionDate) ? parsedInteractionDate.ToString("MMM dd,yyyy") + " " : "") + DateTime.Parse(interaction.interactionTime).ToString("hh:mm tt"),
                                 };
                                 timeValue.TextColor = Color.Black;
                                 timeValue.VerticalTextAlignment = TextAlignment.Center;
@@ -272,20 +275,22 @@ namespace QualaVio.Views.Home
                     {
                         record.IsVisible = true;
                     }
-                    // Reached only on a normal return. Any exception skips this line, so the
-                    // spinner keeps covering the page after a failed load.
+                    // Reached only on a normal return. The catch below hides the spinner after a
+                    // failed load.
                     loading.IsVisible = false;
                 }
             }
             catch (Exception ex)
             {
-                // The catch only tracks the exception. The user sees no message, and the page
+                // The catch hides the spinner, tracks the exception and tells the user. The page
                 // keeps whatever cards were added before the failure.
+                loading.IsVisible = false;
                 Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties()
                         .Add("User Email", Utils.Settings.Email)
                         .Add("Exception ", ex.StackTrace)
                          .Add("Exception Message ", ex.Message)
                         .Add("Exception Line ", "225"));
+                await DisplayAlert("Error", "Unable to load interactions. Please try again.", "OK");
             }
 
         }
