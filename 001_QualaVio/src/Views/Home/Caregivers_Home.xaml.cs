@@ -305,7 +305,7 @@ namespace QualaVio.Views.Home
                     // fetch.
                     if (TotalRecords > list_CG.Count && e.ItemIndex == list_CG.Count - 1)
                     {
-                        if (isScroll)
+                        if (isScroll && !loading.IsVisible)
                         {
                             await GetAllCGList();
                         }
