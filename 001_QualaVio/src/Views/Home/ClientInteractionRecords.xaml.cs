@@ -265,8 +265,8 @@ namespace QualaVio.Views.Home
                 {"WS ", "Referrals/getReferralIndividual"},
                     });
                     // Only responseCode "102" fills the lists; any other code leaves the picker
-                    // empty. The loading overlay is hidden only on this non-throwing path, so an
-                    // exception leaves it showing.
+                    // empty. The loading overlay is hidden on this path and also when an
+                    // exception is caught below.
                     if (responseObj.responseCode.Equals("102"))
                     {
                         nameList.Clear();
@@ -294,6 +294,7 @@ namespace QualaVio.Views.Home
                     {"Response ", e.StackTrace},
                 {"Response Message ", e.Message},
                 });
+                loading.IsVisible = false;
             }
         }
 
@@ -345,7 +346,7 @@ namespace QualaVio.Views.Home
 
                     // A non-success status throws here before the response is parsed, so the
                     // exception event is tracked, no analytics response event is sent, and the
-                    // loading overlay stays visible.
+                    // loading overlay is hidden with a message shown to the user.
                     response.EnsureSuccessStatusCode();
 
                     var responseObj = JsonConvert.DeserializeObject<Client_Interactions.ClientInteraction_Response>(await response.Content.ReadAsStringAsync());
@@ -376,6 +377,8 @@ namespace QualaVio.Views.Home
                     {"Response ", e.StackTrace},
                 {"Response Message ", e.Message},
                 });
+                loading.IsVisible = false;
+                await DisplayAlert("Alert", "Unable to save the interaction. Please try again.", "Ok");
             }
         }
 
