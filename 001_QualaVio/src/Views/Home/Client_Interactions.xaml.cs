@@ -71,7 +71,7 @@ namespace QualaVio.Views.Home
         }
         /// <summary>
         /// This is async void, so exceptions cannot reach the caller. Every failure is handled by
-        /// the catch below, which only reports to analytics and shows the user nothing.
+        /// the catch below, which reports to analytics, hides the spinner and shows an alert.
         /// </summary>
         async void GetAllClientsList()
         {
@@ -84,8 +84,7 @@ namespace QualaVio.Views.Home
                     json.Add("jwtToken", Utils.Settings.SessionId);
                     json.Add("careClientUUID", clientId);
                     // This uses Settings.indexOfClient to pick the agency entry. It throws if
-                    // agencyData is null or the index is out of range, which ends in the catch
-                    // with the spinner still showing.
+                    // agencyData is null or the index is out of range, which ends in the catch.
                     json.Add("createdBy", SwitchAgency.agencyData[Utils.Settings.indexOfClient].UUID);
                     string endUrl = "https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/CareClientInteractionWS/getCareClientInteractionByNotesApp";
                     var response = await client.PostAsync(endUrl, new StringContent(json.ToString(), System.Text.Encoding.UTF8, "application/json"));
@@ -103,7 +102,7 @@ namespace QualaVio.Views.Home
                     if (responseObj.responseCode.Equals("102"))
                     {
                         // If responseCode is "102" and dataList is null, this foreach throws and
-                        // the page keeps the spinner. Each item becomes one Frame wrapping a
+                        // ends in the catch. Each item becomes one Frame wrapping a
                         // horizontal StackLayout, and a column is added only for the fields that
                         // are not blank.
                         foreach (var item_client in responseObj.dataList)
@@ -159,11 +158,11 @@ namespace QualaVio.Views.Home
                             timeLabel.HorizontalTextAlignment = TextAlignment.Center;
                             interactionInnerLayout.Children.Add(timeLabel);
                             Label timeValue = new Label();
-                            // The line needs both interactionDate and interactionTime, but only
+                            // The line uses both interactionDate and interactionTime, but only
                             // interactionTime is checked for blank. If interactionDate is null or
-                            // unparsable, DateTime.Parse throws, and the whole load stops inside
-                            // the loop, leaving the entries before it drawn.
-                            timeValue.Text = DateTime.Parse(item_client.interactionDate).ToString("MMM dd,yyyy") + " " + DateTime.Parse(item_client.interactionTime).ToString("hh:mm tt");
+                            // unparsable, only the time is shown.
+                            DateTime parsedInteractionDate;
+                            timeValue.Text = (DateTime.TryParse(item_client.interactionDate, out parsedInteractionDate) ? parsedInteractionDate.ToString("MMM dd,yyyy") + " " : "") + DateTime.Parse(item_client.interactionTime).ToString("hh:mm tt");
                             timeValue.TextColor = Color.Black;
                             timeValue.VerticalTextAlignment = TextAlignment.Center;
                             timeValue.HorizontalTextAlignment = TextAlignment.Center;
@@ -300,9 +299,9 @@ namespace QualaVio.Views.Home
                     {
                         await DisplayAlert("Message", "You don't have any interactions.", "Ok");
                     }
-                    // The spinner is hidden only here, so when any step above throws (HTTP
+                    // The spinner is hidden here on success; when any step above throws (HTTP
                     // failure, non-success status, bad JSON, a date that won't parse), the catch
-                    // below runs and the loading overlay stays on top of the list.
+                    // below hides it instead.
                     loading.IsVisible = false;
                 }
 
@@ -310,7 +309,8 @@ namespace QualaVio.Views.Home
             catch (Exception e)
             {
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties().Add("User Email", Utils.Settings.Email).Add("Exception ", e.StackTrace).Add("Exception Message ", e.Message));
-
+                loading.IsVisible = false;
+                await DisplayAlert("Message", "Unable to load interactions. Please try again.", "Ok");
             }
         }
         private void OnClick(object sender, EventArgs e)
