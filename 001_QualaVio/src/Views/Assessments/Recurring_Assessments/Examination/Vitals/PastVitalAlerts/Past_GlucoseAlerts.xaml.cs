@@ -76,7 +76,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                                 {"User Email",Settings.Email },
                                 { "Response WS","/PreviousNotesWS/getVitalsPreviousAlertValue" },
                                 { "Request Status",postResponse.StatusCode },
-                                { "Response",responseContent },
+                                { "Response",responseContent.Length },
                                 { "Req Json",requestString }
                         });
                         // Clearing before adding makes a reload replace the list rather than

@@ -65,14 +65,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                         var model2 = JsonConvert.DeserializeObject<JsonResponse_PastVitalAlerts>(responseData);
                         // Read but never branched on; success depends only on the HTTP status.
                         var res = model2.responseCode;
-                        // Sends the full raw response body and request to analytics on every
+                        // Sends the response size and the request to analytics on every
                         // successful load.
                         Segment.Analytics.Client.Track(Settings.MobilePhone, "Response",
                             new Segment.Model.Properties {
                                 { "User Email", Settings.Email },
                                 { "Response WS", "/PreviousNotesWS/getVitalsPreviousAlertValue" },
                                 { "Request Status", response.StatusCode },
-                                { "Response", responseData },
+                                { "Response", responseData.Length },
                                 { "Req Json", reqJson }
                             }
                         );

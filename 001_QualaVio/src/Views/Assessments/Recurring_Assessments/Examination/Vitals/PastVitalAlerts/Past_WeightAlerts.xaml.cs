@@ -81,7 +81,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals.Pa
                             {"User Email",Settings.Email },
                             { "Response WS", "/PreviousNotesWS/getVitalsPreviousAlertValue" },
                             { "Request Status",response.StatusCode },
-                            { "Response",responseString},
+                            { "Response",responseString.Length},
                             { "Req Json",payload }
                         });
                         // The list is cleared before cards are added, so running the fetch again
