@@ -265,6 +265,7 @@ namespace QualaVio.Views.Home
                         { "Response Message ", ex.Message }
                     }
                 );
+                loading.IsVisible = false;
             }
             finally
             {
@@ -422,6 +423,7 @@ namespace QualaVio.Views.Home
                         { "Response Message ", ex.Message }
                     }
                 );
+                await DisplayAlert("Alert", "Unable to save the interaction. Please try again.", "Ok");
             }
         }
 

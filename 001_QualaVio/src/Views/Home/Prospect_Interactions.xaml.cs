@@ -88,8 +88,8 @@ namespace QualaVio.Views.Home
         /// </summary>
         private async void GetAllProspects()
         {
-            // The spinner is hidden again only at the end of the success path. When an exception
-            // is caught, it stays visible.
+            // The spinner is hidden again at the end of the success path, or when an exception
+            // is caught.
             loading.IsVisible = true;
             try
             {
@@ -304,7 +304,8 @@ namespace QualaVio.Views.Home
             catch (Exception ex)
             {
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties { { "User Email", Utils.Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message ", ex.Message } });
-
+                loading.IsVisible = false;
+                await DisplayAlert("Message", "Unable to load interactions. Please try again.", "Ok");
             }
         }
 
