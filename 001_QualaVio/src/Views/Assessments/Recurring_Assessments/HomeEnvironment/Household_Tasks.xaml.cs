@@ -130,7 +130,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             list = new List<string>();
 
             // This call is not awaited, so the constructor returns while the load runs. The page
-            // shows the indicator until the response arrives.
+            // shows the indicator until the response arrives or the load fails.
             ServiceCallGetData();
         }
 
@@ -158,6 +158,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (var cl = new HttpClient())
             {
                 var ct = "application/json";
@@ -173,7 +175,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                 var response = await cl.PostAsync(hc, new StringContent(dataToPass.ToString(), Encoding.UTF8, ct));
 
                 // A non-2xx status throws here, before the indicator is hidden or createUI runs.
-                // The exception ends up in the returned Task.
+                // The catch below puts the form back and tells the user.
                 response.EnsureSuccessStatusCode();
 
                 Response_Envirn_Task data = JsonConvert.DeserializeObject<Response_Envirn_Task>(await response.Content.ReadAsStringAsync());
@@ -263,7 +265,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
 
                 createUI();
             }
-
+            }
+            catch (Exception ex)
+            {
+                Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS CareClientTaskInformationForEnvironmentWS/getTaskInformation", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message ", ex.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Unable to load data.", "Ok");
+            }
         }
 
         /// <summary>
@@ -530,8 +540,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
 
                     JObject data1 = JObject.Parse(JsonConvert.SerializeObject(dataJson));
 
-                    // A non-2xx status throws to the outer catch, which only tracks the exception;
-                    // no alert is shown.
+                    // A non-2xx status throws to the outer catch, which tracks the exception and
+                    // shows an alert.
                     response.EnsureSuccessStatusCode();
 
                     Response_Status res = JsonConvert.DeserializeObject<Response_Status>(await response.Content.ReadAsStringAsync());
@@ -599,9 +609,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
             }
             catch (Exception exc)
             {
-                // Only the stack trace and message are tracked, and the user sees no alert on this
-                // path.
+                // The stack trace and message are tracked, the form comes back and the user is told.
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS CareClientTaskInformationForEnvironmentWS/addTaskInformation", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", exc.StackTrace).Add("Exception Message ", exc.Message));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Unable to save data.", "Ok");
             }
         }
 
