@@ -65,6 +65,42 @@ namespace QualaVio.Tests
             }
         }
 
+        /// <summary>Home → today's assessment visit, a diagnosis added on Current Medical → Examination → Vitals.</summary>
+        static Phone AtVitalsWithADiagnosis(string data)
+        {
+            var phone = DeviceTest.LoggedIn(data);
+            phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Bob Roy-Assessment", "tap Recurring Assessment", "wait 1",
+                      "tap Current Medical", "tab Diagnosis", "wait 1", "type diagnosisName Hypertension", "type icd10Code I10", "tap Medicaid", "tap Add Diagnosis",
+                      "answer Ok", "back", "wait 1", "tap Examination", "tap Vitals");
+            return phone;
+        }
+
+        [Fact]
+        public void WeightWithNoCorrespondingDiagnosisKeepsItsReadingAndIsNotRefused()
+        {
+            using (var phone = AtVitalsWithADiagnosis(data))
+            {
+                phone.Run("tap Weight", "wait 1", "type entryWeight 150", "tap No corresponding Diagnosis for Weight", "tap Daily", "tap Save");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "tap Weight", "wait 1");
+                var screen = phone.Screen().Replace("\r", "");
+                Assert.Contains("[Entry entryWeight] \"150\"", screen);
+                Assert.Contains("NU_check_box_Unchecked.png (tap)\n[Label] Refused (tap)", screen);
+            }
+        }
+
+        [Fact]
+        public void GlucoseSecondDiagnosisIsSavedWithoutAFirst()
+        {
+            using (var phone = AtVitalsWithADiagnosis(data))
+            {
+                phone.Run("tap Glucose", "wait 1", "pick dxPicker2 Hypertension", "tap Daily", "tap Save");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "tap Glucose", "wait 1");
+                phone.Expect("[Picker dxPicker2] \"Hypertension\"");
+            }
+        }
+
         [Fact]
         public void CardiovascularExamIsSavedAndInItsPastNotes()
         {
@@ -80,6 +116,41 @@ namespace QualaVio.Tests
                 phone.Run("back", "back", "tap Cardio & Pulmonary");
                 phone.Expect("[Editor otherNotes] \"dizzy on standing\"");
                 Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Dizziness (tap)", phone.Screen().Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void MentalNotesSavedWithoutATaskAreShownAgain()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Cognitive & Mental", "tab Mental", "wait 1", "type otherNotes calm and oriented", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                phone.Run("answer Ok", "back", "tap Cognitive & Mental", "tab Mental", "wait 1");
+                phone.Expect("[Editor otherNotes] \"calm and oriented\"");
+            }
+        }
+
+        [Fact]
+        public void NoseOtherLimitationSurvivesASecondSave()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Head & Skin", "tap Congestion", "tap Other#2", "type Enter Here Nosebleeds", "tap SAVE", "answer Ok",
+                          "back", "tap Head & Skin", "tap SAVE", "answer Ok", "back", "tap Head & Skin");
+                phone.Expect("[Entry] \"Nosebleeds\"");
+            }
+        }
+
+        [Fact]
+        public void DateOfLastBMSurvivesASecondSave()
+        {
+            string day = DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd"), shown = DateTime.Today.AddDays(-3).ToString("MM-dd-yyyy");
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Digestion", "tab Gastrointestinal", "tap entryDateP", "date dateLastBM " + day, "tap Save", "answer Ok",
+                          "back", "tap Digestion", "tab Gastrointestinal", "tap Save", "answer Ok", "back", "tap Digestion", "tab Gastrointestinal");
+                phone.Expect("[Entry entryDateP] \"" + shown + "\"");
             }
         }
     }

@@ -163,8 +163,13 @@ namespace QualaVio.Tests
             // a surgery and the last physician appointment, shown again on the tabs
             phone.Run("tab Surgeries", "wait 1", "type txtSurgery Appendectomy", "date dateSurgery 2015-06-01", "tap btnAdd");
             phone.Expect("ALERT Message: Data saved successfully");
-            phone.Run("answer Ok", "tab Events", "wait 1", "tap Yes", "type phyName Dr Helen Ward", "type causeOfApt Checkup", "tap SAVE");
+            // a future appointment date is refused and is not the date saved
+            phone.Run("answer Ok", "tab Events", "wait 1", "tap Yes", "type phyName Dr Helen Ward", "type causeOfApt Checkup", "date dateOfApt " + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"));
+            phone.Expect("ALERT Alert: Selected date should not be greater than to current date.");
+            phone.Run("answer Ok", "tap SAVE");
             phone.Expect("ALERT Message: Data saved successfully");
+            var events = phone.Server.Records("careclienteventsinformationws/careclienteventsinformationbo").OfType<Newtonsoft.Json.Linq.JObject>().Last();
+            Assert.Equal(DateTime.Today.ToString("MM-dd-yyyy"), (string)events["dateOfAppointment"]);
             phone.Run("answer Ok", "back", "wait 1", "tap History", "tab Surgeries", "wait 1");
             phone.Expect("[List lstSurgeries] 1 item: Appendectomy 2015-06-01");
             phone.Run("tab Events", "wait 1");
@@ -239,6 +244,40 @@ namespace QualaVio.Tests
             phone.Run("answer Ok", "back", "tap Medication", "wait 1", "tab Tasks", "wait 1");
             Assert.Equal("[Image] NU_checked_radio.png (tap)", Before("[Label] Weekly (tap)"));
             phone.Expect("[Editor remindrsSpecific] \"Sunday pill box check\"");
+        }
+
+        [Fact]
+        public void J30_MedicationUpdatedKeepsItsTimeOfDay()
+        {
+            AtHub().Run("tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
+                        "type medicationName Lisinopril", "pick amountUnitPicker Tablet", "tap Oral", "tap Current", "time TimePicker#1 08:30",
+                        "tap buttonAddNewMed", "wait 1", "sign signaturePadView", "tap buttonSave");
+            phone.Expect("ALERT Message: Data saved successfully");
+            phone.Run("answer Ok", "back", "tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
+                      "tap Update Medication#1", "wait 1", "tap buttonAddNewMed", "wait 1", "sign signaturePadView", "tap buttonSave");
+            phone.Expect("ALERT Message: Data saved successfully");
+            var saved = phone.Server.Records("medications").OfType<Newtonsoft.Json.Linq.JObject>().Last();
+            Assert.Equal("08:30 AM", (string)saved["medicationList"][0]["timeofDayList"][0]["timeofDay"]);
+        }
+
+        [Fact]
+        public void J30_PharmacyRemovedAfterTheTabIsShownAgainIsNotSaved()
+        {
+            AtHub().Run("tap Medication", "wait 2", "pick pickPharmacy 1", "tap Medical", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "tab Tasks", "wait 1", "tab Pharmacy", "wait 2", "tap Image#1", "tap Save");
+            phone.Expect("ALERT Message: Data added successfully.");
+            var saved = phone.Server.Records("CareClientMedicationPharmacyInformationWS/CareClientMedicationPharmacyInformation").OfType<Newtonsoft.Json.Linq.JObject>().Last();
+            Assert.Empty(saved["pharmacyList"]);
+        }
+
+        [Fact]
+        public void J33_APolicyExplainedIsTickedAgain()
+        {
+            AtHub().Run("tap Consents", "wait 1", "tap Policies", "wait 1", "tap Image#2", "tap buttonSave");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok", "back", "tap Policies", "wait 1");
+            Assert.Equal("[Image] NU_check_box_Checked.png (tap)", Before("such as cell phone number"));
         }
 
         [Fact]

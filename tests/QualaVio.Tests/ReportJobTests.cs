@@ -190,6 +190,21 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void J41_TheSupervisoryVisitReportDrawnTwiceHoldsTheVisitStartOnce()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + Today, "tap Ann Lee-Supervisory Visit", "tap Supervisory Visit", "tap SV Start", "wait 1",
+                          "tap Visit After Fall", "tap Yes#1", "type entryName \"Jo Carer\"", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully");
+                phone.Run("answer Ok", "back", "tap Reports", "wait 1", "tap Supervisory Visit");
+                Saved(phone, "Supervisory_Visit.pdf");
+                phone.Run("tap Supervisory Visit");
+                Assert.Single(Regex.Matches(PdfText(Saved(phone, "Supervisory_Visit.pdf")), "Caregiver Name: Jo Carer"));
+            }
+        }
+
+        [Fact]
         public void J41_TheServiceAgreementPrintsTheAnswersOfTheTransportationTab()
         {
             using (var phone = DeviceTest.LoggedIn(data))

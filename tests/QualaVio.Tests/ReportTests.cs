@@ -66,6 +66,24 @@ namespace QualaVio.Tests
             Assert.Contains("image", Poppler("CostShareCollection_Policy.pdf", "pdfimages", "-list {0}").Split('\n')[2]);
         }
 
+        [Fact]
+        public async Task ClientResponsibilityPrintsANurseSignedWithoutADateAndTheNext()
+        {
+            Date_Shifts.AgencyName = new[] { "Sunrise Home Care" };
+            await new ClientResponsibility(0, true, "report-3", true).ClientResponse_Report(new List<GetDisasterPlanList.GetDisasterPlanListData>
+            {
+                new GetDisasterPlanList.GetDisasterPlanListData
+                {
+                    FirstName = "Ann", LastName = "Lee", dOB = "1950-03-07", agencyAddress = Agency,
+                    signature = new[] { new GetSignatureListData { nurseName = "Nora Bennett" }, new GetSignatureListData { nurseName = "Sam Ortiz", signDate = "2024-05-01" } }
+                }
+            });
+
+            var text = Text("Client_Responsibility.pdf");
+            Assert.Contains("Nora Bennett", text);
+            Assert.Contains("Sam Ortiz", text);
+        }
+
         string Text(string file) => Poppler(file, "pdftotext", "-raw {0} -").Replace('\n', ' ');
 
         /// <summary>Runs a poppler-utils tool on a PDF the report saved.</summary>

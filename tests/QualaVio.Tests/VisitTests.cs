@@ -125,7 +125,10 @@ namespace QualaVio.Tests
                 phone.Run("answer Ok", "back", "tap Conditions of Home");
                 Assert.Contains("[Label] Kitchen\n[Image] NU_radio_unchecked.png (tap)\n[Label] Satisfactory (tap)\n[Image] NU_checked_radio.png", phone.Screen());
 
-                phone.Run("back", "tap Nurse Signature", "sign signaturePadView", "tap buttonAccept");
+                // an unsigned pad is refused: nothing is posted
+                phone.Run("back", "tap Nurse Signature", "tap buttonAccept");
+                phone.Expect("ALERT Message: Please add your signature.");
+                phone.Run("answer Ok", "sign signaturePadView", "tap buttonAccept");
                 phone.Expect("ALERT Message: Evaluation for employee is completed.");
                 phone.Run("answer Ok");
                 var evaluation = phone.Server.Records("evaluations").OfType<JObject>().Single();
@@ -211,6 +214,18 @@ namespace QualaVio.Tests
                 phone.Run("pick carePlanPicker PERSONAL CARE", "tab Details", "tap Safety");
                 Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Fall risk", phone.Screen());
                 Assert.Contains("[Image] NU_check_box_Unchecked.png (tap)\n[Label] Uses walker", phone.Screen());
+            }
+        }
+
+        [Fact]
+        public void CareTaskDaysTappedOneAfterAnotherAreAllSaved()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Update Care Plan", "pick carePlanPicker PERSONAL CARE", "wait 1", "tap ADL Bathing", "tap Image#3", "tap Image#4", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully");
+                phone.Run("answer Ok", "back", "back", "tap Update Care Plan", "pick carePlanPicker PERSONAL CARE", "wait 1", "tap ADL Bathing");
+                Assert.Contains("[Label] Shower\n[Image] all_unselected.png (tap)\n[Image] monday_selected.png (tap)\n[Image] tuesday_selected.png (tap)", phone.Screen());
             }
         }
     }
