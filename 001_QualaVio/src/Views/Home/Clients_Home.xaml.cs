@@ -21,6 +21,8 @@ namespace QualaVio.Views.Home
         string cgMobileNo = "";
         string clientId = "";
         private bool isSearch;
+        private bool isLoading;
+        private int loadRequest;
 
         public ObservableCollection<Interaction_AllClients> list_CI = new ObservableCollection<Interaction_AllClients>();
 
@@ -39,6 +41,8 @@ namespace QualaVio.Views.Home
         /// </summary>
         private async void GetAllClientsList()
         {
+            int request = ++loadRequest;
+            isLoading = true;
             try
             {
                 using (HttpClient cl = new HttpClient())
@@ -57,6 +61,8 @@ namespace QualaVio.Views.Home
                     response1.EnsureSuccessStatusCode();
 
                     string response11 = await response1.Content.ReadAsStringAsync();
+                    if (request != loadRequest)
+                        return;
 
                     var courses = JsonConvert.DeserializeObject<Interaction_GetResponse>(response11);
 
@@ -71,7 +77,7 @@ namespace QualaVio.Views.Home
                        { "Response Code ", courses.responseCode },
                        { "Response Message ", courses.responseMessage },
                        { "WS ", "CareContactInformation/getCareContactInformationByNameForApp" },
-                       { "Response ", response11 },
+                       { "Response ", response11.Length },
                        { "Req Json ", Newtonsoft.Json.JsonConvert.SerializeObject(reqLog) }
                    });
 
@@ -126,8 +132,8 @@ namespace QualaVio.Views.Home
                         await DisplayAlert("Message", "Data not found", "Ok");
                     }
                 }
-                // The overlay is hidden only after a call that does not throw. On an exception it
-                // stays up over the list.
+                // The overlay is hidden after a call that does not throw. On an exception it is
+                // hidden in the catch.
                 loading.IsVisible = false;
             }
             catch (Exception e)
@@ -138,6 +144,16 @@ namespace QualaVio.Views.Home
                    { "Exception Code ", e.StackTrace },
                    { "Exception Message ", e.Message }
                 });
+                if (request == loadRequest)
+                {
+                    loading.IsVisible = false;
+                    await DisplayAlert("Message", "Unable to load clients. Please try again.", "Ok");
+                }
+            }
+            finally
+            {
+                if (request == loadRequest)
+                    isLoading = false;
             }
         }
 
@@ -220,7 +236,7 @@ namespace QualaVio.Views.Home
                     // The reference check against the last element means only the final row
                     // triggers a load. The TotalRecords comparison stops loading once every record
                     // is held.
-                    if (TotalRecords > list_CI.Count && item != null && e.Item == list_CI[list_CI.Count - 1] && isScroll)
+                    if (!isLoading && TotalRecords > list_CI.Count && item != null && e.Item == list_CI[list_CI.Count - 1] && isScroll)
                     {
                         GetAllClientsList();
                     }
