@@ -294,7 +294,7 @@ namespace QualaVio.Views.Home
             int i = 0, j = 0;
             while (j == 0)
             {
-                if (strAppointmentId[i].Equals(classId))
+                if (classId.Equals(strAppointmentId[i]))
                 {
                     j = 1;
                 }
@@ -379,7 +379,7 @@ namespace QualaVio.Views.Home
             int i = 0, j = 0;
             while (j == 0)
             {
-                if (strAppointmentId[i].Equals(classId))
+                if (classId.Equals(strAppointmentId[i]))
                 {
                     j = 1;
                 }
@@ -405,7 +405,7 @@ namespace QualaVio.Views.Home
                 // end throws and goes to the catch below.
                 while (c == 0)
                 {
-                    if (strAppointmentId[i].Equals(classId))
+                    if (classId.Equals(strAppointmentId[i]))
                     {
                         c = 1; j = i;
 
@@ -447,7 +447,7 @@ namespace QualaVio.Views.Home
             int i = 0, j = 0;
             while (j == 0)
             {
-                if (strAppointmentId[i].Equals(classId))
+                if (classId.Equals(strAppointmentId[i]))
                 {
                     j = 1;
                 }
@@ -606,8 +606,8 @@ namespace QualaVio.Views.Home
                                         imgUrl[counter] = element.imgUrl;
                                         clientIdentifier[counter] = element.clientIdentifier;
                                         shiftNotes[counter] = element.notes;
-                                        patientDeviceToken[counter] = element.patientDeviceType;
-                                        patientDeviceType[counter] = element.patientDeviceToken;
+                                        patientDeviceToken[counter] = element.patientDeviceToken;
+                                        patientDeviceType[counter] = element.patientDeviceType;
                                         employeeUUID[counter] = element.employeeUUID;
                                         employeeName[counter] = element.employeeName;
                                         employeeImageUrl[counter] = element.employeeImageUrl;
@@ -671,9 +671,9 @@ namespace QualaVio.Views.Home
                                             else if (element.status.Equals("Cancel"))
                                             {
                                                 // cancelBy "Caregiver" means the signed-in user
-                                                // cancelled; any other value counts as the client. A
-                                                // null cancelBy throws here.
-                                                if (element.cancelBy.Equals("Caregiver"))
+                                                // cancelled; any other value, null included, counts
+                                                // as the client.
+                                                if ("Caregiver".Equals(element.cancelBy))
                                                 {
                                                     card.BackgroundColor = Color.FromHex("#ff8e7c");
                                                     txtstatus = "Cancelled by you";
@@ -1030,10 +1030,9 @@ namespace QualaVio.Views.Home
                                                     btnClockInOut.Padding = 10;
                                                     btnClockInOut.BorderColor = Color.Black;
                                                     btnClockInOut.TextColor = Color.White;
-                                                    // The clock handler finds the shift by this id. For
-                                                    // facility shifts it holds appointmentId, while
-                                                    // strAppointmentId holds facilityShiftId.
-                                                    btnClockInOut.ClassId = element.appointmentId;
+                                                    // The clock handler finds the shift by this id. It
+                                                    // holds the same id stored in strAppointmentId.
+                                                    btnClockInOut.ClassId = strAppointmentId[counter];
                                                     btnClockInOut.Clicked += ClickedClockInOut;
                                                     dateLayout.Children.Add(btnClockInOut);
 
@@ -1088,11 +1087,10 @@ namespace QualaVio.Views.Home
 
                                         }
                                     }
-                                    else
+                                    else if (element == elements.Last() && layout.Children.Count == 0)
                                     {
-                                        // This runs once for every returned shift outside the
-                                        // selected date, so several such shifts each show the
-                                        // alert and try to pop the page.
+                                        // This runs only once, at the last shift, and only when no
+                                        // shift for the selected date was shown.
                                         await DisplayAlert("Message", "No Appointments for selected date", "ok");
                                         await Navigation.PopAsync();
                                     }
@@ -1178,7 +1176,7 @@ namespace QualaVio.Views.Home
 
                     while (c == 0)
                     {
-                        if (strAppointmentId[i].Equals(classId))
+                        if (classId.Equals(strAppointmentId[i]))
                         {
                             c = 1;
                             j = i;
@@ -1230,11 +1228,10 @@ namespace QualaVio.Views.Home
                         json.Add("appointmentId", strAppointmentId[j]);
 
                         var request = await cl.PostAsync("https://api.shiftservice.example/WebServices-0.0.1-SNAPSHOT/api/EmployeeCheckInWS/addEmployeesAppointmentClockIn", new StringContent(json.ToString(), Encoding.UTF8, MediaType));
-                        request.EnsureSuccessStatusCode();
                         var results = await request.Content.ReadAsStringAsync();
-                        var JsonResponse = JsonConvert.DeserializeObject<ResponseJson_GetClients_AgenciesData>(results);
+                        var JsonResponse = request.IsSuccessStatusCode ? JsonConvert.DeserializeObject<ResponseJson_GetClients_AgenciesData>(results) : null;
 
-                        var values = JsonResponse.responseCode;
+                        var values = JsonResponse?.responseCode;
 
 
                         Client Client2 = Analytics.Client;
