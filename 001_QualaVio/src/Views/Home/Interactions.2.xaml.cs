@@ -103,6 +103,7 @@ namespace QualaVio.Views.Home
 			}
 			catch (Exception tr1)
 			{
+				loading.IsVisible = false;
 				Console.WriteLine("Exception in getting Prospect List:- " + tr1);
 				Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
 				{
@@ -198,6 +199,7 @@ namespace QualaVio.Views.Home
 			}
 			catch (Exception tr1)
 			{
+				loading.IsVisible = false;
 				Console.WriteLine("Exception in getting Prospect List:- " + tr1);
 				Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
 				{
