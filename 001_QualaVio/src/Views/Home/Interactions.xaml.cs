@@ -282,6 +282,8 @@ namespace QualaVio.Views.Home
             catch (Exception ex)
             {
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Properties().Add("User Email", Utils.Settings.Email).Add("Exception Code ", ex.StackTrace).Add("Exception Message ", ex.Message));
+                loading.IsVisible = false;
+                await DisplayAlert("Message", "Unable to load data", "Ok");
             }
         }
 
