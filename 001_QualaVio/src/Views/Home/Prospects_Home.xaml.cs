@@ -33,6 +33,8 @@ namespace QualaVio.Views.Home
 		string strSearchTxt = "";
 		int TotalRecords = 0;
 		bool isSearch = false;
+		int loadVersion = 0;
+		bool isLoading = false;
 
 		protected override void OnAppearing()
 		{
@@ -54,6 +56,8 @@ namespace QualaVio.Views.Home
 		/// <returns>The all prospects list.</returns>
 		private async void GetAllProspectsList()
 		{
+			int version = ++loadVersion;
+			isLoading = true;
 			try
 			{
 				loading.IsVisible = true;
@@ -94,6 +98,11 @@ namespace QualaVio.Views.Home
 										   			{ "Req Json ", reqJson}
 
 										   });
+
+					if (version != loadVersion)
+					{
+						return;
+					}
 
 					if (resul != null)
 					{
@@ -139,11 +148,16 @@ namespace QualaVio.Views.Home
 					}
 				}
 				loading.IsVisible = false;
+				isLoading = false;
 
 			}
 			catch (Exception e)
 			{
-				loading.IsVisible = false;
+				if (version == loadVersion)
+				{
+					loading.IsVisible = false;
+					isLoading = false;
+				}
 				Console.WriteLine("Exception in getting Prospect List:- " + e);
 				Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
 
@@ -230,7 +244,7 @@ namespace QualaVio.Views.Home
 						// reports more rows than are held.
 						if (e.ItemIndex == list_PR.Count - 1)
 						{
-							if (isScroll)
+							if (isScroll && !isLoading)
 							{
 								GetAllProspectsList();
 
