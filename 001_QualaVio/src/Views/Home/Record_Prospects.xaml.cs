@@ -32,6 +32,7 @@ namespace QualaVio.Views.Home
         string clientId = "";
         string strNotes ="";
         string strStage = "";
+        bool isSaving = false;
         Editor lblNotes;
         public Record_Prospects(string clientId)
         {
@@ -155,11 +156,16 @@ namespace QualaVio.Views.Home
             Application.Current.MainPage = new profileHome();
         }
         /// <summary>
-        /// async void: the caller cannot await this, so every failure must be handled here, and the
-        /// Save button stays enabled while the request is in flight.
+        /// async void: the caller cannot await this, so every failure must be handled here. The
+        /// Save button stays enabled, but a tap while a save is in flight is ignored (isSaving).
         /// </summary>
         private async void saveData(string intractionType, string stage)
         {
+            if (isSaving)
+            {
+                return;
+            }
+            isSaving = true;
             
             try
             {
@@ -235,6 +241,10 @@ namespace QualaVio.Views.Home
             {
                 loading.IsVisible = false;
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties { { "User Email", QualaVio.Utils.Settings.Email }, { "Response ", ex.StackTrace }, { "Response Message ", ex.Message } });
+            }
+            finally
+            {
+                isSaving = false;
             }
         }
         async void Handle_Clicked(object sender, System.EventArgs e)
