@@ -51,10 +51,10 @@ namespace QualaVio.Views.Home.Reminders
                     // indexOfClient picks the agency entry whose UUID is sent. An index outside
                     // agencyData throws, and the catch block handles it.
                     o2.Add("loginUUID", SwitchAgency.agencyData[Utils.Settings.indexOfClient].UUID);
-                    // In a custom format string, "/" is replaced by the current culture's date
-                    // separator. The sent text therefore depends on the device culture. The date
+                    // The invariant culture keeps "/" as the date separator, so the sent text
+                    // does not depend on the device culture. The date
                     // comes from device local time.
-                    o2.Add("currentDate", DateTime.Now.ToString("yyyy/MM/dd"));
+                    o2.Add("currentDate", DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture));
 
                     var json = Newtonsoft.Json.JsonConvert.SerializeObject(o2);
                     var content = new StringContent(o2.ToString(), Encoding.UTF8, "application/json");
