@@ -310,7 +310,7 @@ namespace QualaVio.Views.Home
                                         // returns the same set of agencies.
                                         if (Settings.indexOfClient == val) { absoluteLayout.Children.Add(imagetick); }
                                         agencyData.Add(d);
-                                        notesLayout.Children.Add(chachedViewsGrid);
+                                        if (val == 0) { notesLayout.Children.Add(chachedViewsGrid); }
                                         // Row val holds the frame for the val-th sorted agency.
                                         // The Auto row added next sizes that row to its content.
                                         chachedViewsGrid.Children.Add(borderSurveySelectAgency, 0, val);
