@@ -168,7 +168,7 @@ namespace QualaVio.Views.LeftMenus
 					if (ResponseCode == "102")
 					{
 						// A "102" response with a null list throws here and lands in the catch
-						// below, leaving the spinner as the page content.
+						// below.
 						foreach (var company in data.list)
 						{
 							if (company.contactList != null)
@@ -251,6 +251,12 @@ namespace QualaVio.Views.LeftMenus
 					{"Exception ", e.StackTrace},
 					{"Exception Message", e.Message}
 				});
+				overlay.IsVisible = false;
+				indicator.IsVisible = false;
+				indicator.IsRunning = false;
+				scrollView.Content = parentStack;
+				rootContent.Content = scrollView;
+				await DisplayAlert("Error", "Unable to load agencies. Please try again later.", "OK");
 			}
 
 
@@ -280,9 +286,8 @@ namespace QualaVio.Views.LeftMenus
 				{
 
 					// Contacts are matched to the tapped card by company name through ClassId, so
-					// two agencies with the same name show each other's numbers too, and a null
-					// companyName throws here.
-					if (item.companyName.Equals(classId))
+					// two agencies with the same name show each other's numbers too.
+					if (string.Equals(item.companyName, classId))
 					{
 						StackLayout contactStack = new StackLayout
 						{
@@ -320,9 +325,11 @@ namespace QualaVio.Views.LeftMenus
 			}
 			catch (Exception ex)
 			{
-				// Rethrowing with "throw ex" resets the stack trace to this method; since this is
-				// an event handler, the exception propagates to the UI thread uncaught.
-				throw ex;
+				// This is an event handler, so the exception is tracked rather than propagated to
+				// the UI thread.
+				Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties { { "Exception ", ex.StackTrace }, { "Exception Message ", ex.Message },
+					{"Exception Class ", "CallAgency/frame_Tapped" }
+				});
 			}
 
 
