@@ -169,19 +169,19 @@ namespace QualaVio.Views.LeftMenus
 
 
 
-                // These checks catch null only. An entry that was typed in and then cleared holds
-                // an empty string and passes through to the comparisons below.
+                // The old passcode check catches null only. An old entry that was typed in and then
+                // cleared holds an empty string and passes through to the comparisons below.
                 if (Entry_OldPassword.Text == null)
                 {
                     DisplayAlert("Alert", "Please enter old passcode.", "Ok");
                     return;
                 }
-                if (Entry_NewPassword.Text == null)
+                if (string.IsNullOrEmpty(Entry_NewPassword.Text))
                 {
                     DisplayAlert("Alert", "Please enter your new passcode.", "Ok");
                     return;
                 }
-                if (Entry_ConfmPassword.Text == null)
+                if (string.IsNullOrEmpty(Entry_ConfmPassword.Text))
                 {
                     DisplayAlert("Alert", "Please enter your confirm passcode.", "Ok");
                     return;
