@@ -363,7 +363,15 @@ namespace QualaVio.Views.LeftMenus
 
 							MemoryStream msImages = new MemoryStream(args);
 
-							string imagePath = await BlobTesting.Instance.UploadFileAsync(msImages);
+							string imagePath;
+							try
+							{
+								imagePath = await BlobTesting.Instance.UploadFileAsync(msImages);
+							}
+							catch (Exception)
+							{
+								return;
+							}
 
 							string uploadedimageURL = "https://media-storage.example/media/" + imagePath;
 							lbl_loading.Text = AppResources.imageupload_uploading;
