@@ -119,9 +119,10 @@ namespace QualaVio.Views.LeftMenus
                         Settings.FirstName = entryFName.Text;
                         Settings.LastName = entryLName.Text;
 
-                        // The stored image is whatever profileURL holds, which is set only by an
-                        // upload made on this page.
-                        Settings.ProfileImage = profileURL;
+                        // profileURL is set only by an upload made on this page; without one the
+                        // saved image is kept.
+                        if (!string.IsNullOrEmpty(profileURL))
+                            Settings.ProfileImage = profileURL;
                     }
                     else
                     {
@@ -209,19 +210,26 @@ namespace QualaVio.Views.LeftMenus
                 {
                     Device.BeginInvokeOnMainThread(async () => 
                     {
-                        photoStream = new MemoryStream(args);
-                        // The preview gets its own MemoryStream from the factory on each call,
-                        // because photoStream is consumed by the upload and cannot be reread.
-                        UserProfile.Source = ImageSource.FromStream(() => new MemoryStream(args));
-                        indicatorLayout.IsVisible = true;
-                        var uploadedImageUrl = await BlobTesting.Instance.UploadFileAsync(photoStream);
-                        // profileURL changes only once an upload finishes; pressing Update before
-                        // then sends the value held at that moment.
-                        profileURL = "https://media.app.example/media/" + uploadedImageUrl;
-                        indicatorLayout.IsVisible = false;
-                        // The handler removes itself after the first image, so later
-                        // "ImageSelected" messages are ignored until the photo is tapped again.
-                        MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        try
+                        {
+                            photoStream = new MemoryStream(args);
+                            // The preview gets its own MemoryStream from the factory on each call,
+                            // because photoStream is consumed by the upload and cannot be reread.
+                            UserProfile.Source = ImageSource.FromStream(() => new MemoryStream(args));
+                            indicatorLayout.IsVisible = true;
+                            var uploadedImageUrl = await BlobTesting.Instance.UploadFileAsync(photoStream);
+                            // profileURL changes only once an upload finishes; pressing Update before
+                            // then sends the value held at that moment.
+                            profileURL = "https://media.app.example/media/" + uploadedImageUrl;
+                            indicatorLayout.IsVisible = false;
+                            // The handler removes itself after the first image, so later
+                            // "ImageSelected" messages are ignored until the photo is tapped again.
+                            MessagingCenter.Instance.Unsubscribe<byte[]>(this, "ImageSelected");
+                        }
+                        catch (Exception ex)
+                        {
+                            indicatorLayout.IsVisible = false;
+                        }
                     });
                 });
             }
