@@ -50,6 +50,7 @@ namespace QualaVio.Views.Messages
         List<string> sendByList = new List<string>();
         string value1 = "";
         private int indexUser;
+        private int listLoadId;
 
         /// <summary>
         /// Reply constructor. indexUser points into the static arrays of SendMessages_Form, and
@@ -198,6 +199,7 @@ namespace QualaVio.Views.Messages
         {
             try
             {
+                int loadId = ++listLoadId;
                 index = 0;
                 thePicker.Items.Clear();
 
@@ -216,6 +218,10 @@ namespace QualaVio.Views.Messages
                     response1.EnsureSuccessStatusCode();
 
                     var employee1 = JsonConvert.DeserializeObject<JsonResponseAgencyData>(await response1.Content.ReadAsStringAsync());
+                    if (loadId != listLoadId)
+                    {
+                        return;
+                    }
 
                     var employeeResult = employee1.ResponseCode;
 
@@ -296,6 +302,10 @@ namespace QualaVio.Views.Messages
                     ,{"Exception ", e.StackTrace }
                     ,{"Exception Line", "232" }
                 });
+                indicatorLayout.IsVisible = false;
+                actIndicator2.IsVisible = false;
+                actIndicator2.IsRunning = false;
+                await DisplayAlert("Message", "Unable to load the agency list. Please try again.", "Ok");
             }
         }
 
@@ -399,6 +409,7 @@ namespace QualaVio.Views.Messages
         {
             try
             {
+                int loadId = ++listLoadId;
                 index = 0;
                 thePicker.Items.Clear();
 
@@ -421,6 +432,10 @@ namespace QualaVio.Views.Messages
 
                     var employee1 =
                 JsonConvert.DeserializeObject<Res_CGModel>(await response1.Content.ReadAsStringAsync());
+                    if (loadId != listLoadId)
+                    {
+                        return;
+                    }
 
                     var employeeResult = employee1.responseCode;
 
@@ -482,8 +497,8 @@ namespace QualaVio.Views.Messages
             }
             catch (Exception expCGWS)
             {
-                // Only the no-agency case hides the loading overlay and tells the user. Any other
-                // failure is just tracked, and the overlay stays as it was.
+                // The no-agency case gets its own alert. Any other failure hides the loading
+                // overlay and shows a generic alert.
                 if (SwitchAgency.agencyData.Count == 0)
                 {
                     await DisplayAlert("Messages", "You are not connected to any agency, please send us a feedback from left menu", "Ok");
@@ -498,6 +513,13 @@ namespace QualaVio.Views.Messages
                     actIndicator2.IsVisible = false;
                     actIndicator2.IsRunning = false;
 
+                }
+                else
+                {
+                    indicatorLayout.IsVisible = false;
+                    actIndicator2.IsVisible = false;
+                    actIndicator2.IsRunning = false;
+                    await DisplayAlert("Messages", "Unable to load the caregiver list. Please try again.", "Ok");
                 }
 
                 Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
@@ -518,8 +540,8 @@ namespace QualaVio.Views.Messages
             try
             {
                 // SelectedIndex is -1 when nothing is chosen. Indexing the arrays with it then
-                // throws, and the catch only tracks the exception, which leaves the loading
-                // overlay showing.
+                // throws, and the catch hides the loading overlay and tells the user the
+                // message was not sent.
                 int pickerIndex = thePicker.SelectedIndex;
 
                 indicatorLayout.IsVisible = true;
@@ -620,6 +642,10 @@ namespace QualaVio.Views.Messages
                     ,{"Exception ", e.StackTrace }
                     ,{"Exception Line", "532" }
                 });
+                indicatorLayout.IsVisible = false;
+                actIndicator2.IsVisible = false;
+                actIndicator2.IsRunning = false;
+                await DisplayAlert("Message", "Message not send.", "Ok");
             }
         }
 
@@ -725,6 +751,10 @@ namespace QualaVio.Views.Messages
                     ,{"Exception ", e.StackTrace }
                     ,{"Exception Line", "532" }
                 });
+                indicatorLayout.IsVisible = false;
+                actIndicator2.IsVisible = false;
+                actIndicator2.IsRunning = false;
+                await DisplayAlert("Message", "Message not send.", "Ok");
             }
         }
 
@@ -830,6 +860,10 @@ namespace QualaVio.Views.Messages
                     ,{"Exception ", e.StackTrace }
                     ,{"Exception Line", "532" }
                 });
+                indicatorLayout.IsVisible = false;
+                actIndicator2.IsVisible = false;
+                actIndicator2.IsRunning = false;
+                await DisplayAlert("Message", "Message not send.", "Ok");
             }
         }
 
