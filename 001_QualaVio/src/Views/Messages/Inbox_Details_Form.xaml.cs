@@ -51,7 +51,22 @@ namespace QualaVio.Views.Messages
             lblFrom.Text = SendMessages_Form.strArrayCompanyName[z];
             lblEntry.Text = SendMessages_Form.strArrayMessageTitle[z];
             EntryMessage.Text = SendMessages_Form.strArrayMessageDesc[z];
-            CallServiceAsync();
+            LoadDetailsAsync();
+        }
+
+        private async void LoadDetailsAsync()
+        {
+            try
+            {
+                await CallServiceAsync();
+            }
+            catch (Exception)
+            {
+                indicatorLayout.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                activity_indicator.IsVisible = false;
+                await DisplayAlert("Error", "Unable to load the message details.", "OK");
+            }
         }
         #endregion
 
@@ -89,8 +104,8 @@ namespace QualaVio.Views.Messages
         /// <summary>
         /// Shows the loading overlay, then posts the selected message's keys to fetch its
         /// attachments. Any HTTP failure, bad JSON or missing ResponseCode throws out of this
-        /// method. The constructor does not await it, so such faults never reach the page or
-        /// analytics.
+        /// method. The constructor starts it through a wrapper that hides the overlay and shows
+        /// an error message when it throws.
         /// </summary>
         internal async System.Threading.Tasks.Task CallServiceAsync()
         {
