@@ -39,7 +39,11 @@ namespace QualaVio.Views.Messages
 
             UrlTapped.Tapped += Url_Tapped;
             // This is not awaited, so the page shows before the attachment links are added.
-            CallServiceAsync();
+            CallServiceAsync().ContinueWith(t =>
+            {
+                t.Exception.GetBaseException();
+                Device.BeginInvokeOnMainThread(async () => await DisplayAlert("Alert!", "Web service is down, please try again after some time.", "Ok"));
+            }, System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private class JsonResponseComposeMsg
