@@ -55,7 +55,7 @@ namespace QualaVio.Views.Messages
         }
 
 
-        private void btnView(object sender, EventArgs e)
+        private async void btnView(object sender, EventArgs e)
         {
             Button btn = (Button)sender;
 
@@ -79,9 +79,9 @@ namespace QualaVio.Views.Messages
 
                 if (strIsView[target].Equals("Unread"))
                 {
-                    // Not awaited, so exceptions from the mark-as-read call never reach this
-                    // catch; the details page opens only after the service answers "102".
-                    CallServiceReadUnReadAsync(target);
+                    // Exceptions from the mark-as-read call reach this catch; the details page
+                    // opens only after the service answers "102".
+                    await CallServiceReadUnReadAsync(target);
                 }
                 else
                 {
@@ -94,6 +94,10 @@ namespace QualaVio.Views.Messages
             catch (Exception er)
             {
                 er.GetBaseException();
+                overlay.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                activity_indicator.IsVisible = false;
+                loadingLabel.IsVisible = false;
                 DisplayAlert("Message", "Messages not found", "Ok");
             }
         }
@@ -146,6 +150,11 @@ namespace QualaVio.Views.Messages
                 catch (Exception er)
                 {
                     er.GetBaseException();
+                    overlay.IsVisible = false;
+                    activity_indicator.IsRunning = false;
+                    activity_indicator.IsVisible = false;
+                    loadingLabel.IsVisible = false;
+                    await DisplayAlert("Message", "Messages not found", "Ok");
                 }
             }
 			catch (Exception) { }
@@ -191,8 +200,8 @@ namespace QualaVio.Views.Messages
                     new KeyValuePair<string, string>("jwtToken", Utils.Settings.SessionId)
                 });
 
-                // A non-success status throws here with the overlay still shown; OnAppearing and
-                // the delete handler call this without awaiting, so that exception is never
+                // A non-success status throws here with the overlay still shown; the delete
+                // handler calls this without awaiting, so there that exception is never
                 // observed.
                 HttpResponseMessage render = await cl.PostAsync("https://api.msgportal.example/WebServices-0.0.1-SNAPSHOT/api/messages/assessorInboxForApp", parms);
                 render.EnsureSuccessStatusCode();
@@ -389,15 +398,26 @@ namespace QualaVio.Views.Messages
         {
             var item = e.SelectedItem.ToString();
         }
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             // messageListSource is never filled, so clearing it has no effect on the list shown.
             messageListSource.Clear();
 
             base.OnAppearing();
-            // Not awaited, so the page shows at once with the overlay and the list loads in the
-            // background; this runs on every return from the details or compose page.
-            CallServiceAsync(); //Service calling
+            // The page shows at once with the overlay while the list loads; this runs on every
+            // return from the details or compose page.
+            try
+            {
+                await CallServiceAsync(); //Service calling
+            }
+            catch (Exception)
+            {
+                overlay.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                activity_indicator.IsVisible = false;
+                loadingLabel.IsVisible = false;
+                await DisplayAlert("Message", "No Message Found", "Ok");
+            }
         }
 
         void msg_Image_Tapped(System.Object sender, System.EventArgs e)
@@ -497,6 +517,11 @@ namespace QualaVio.Views.Messages
             }
             catch (Exception)
             {
+                overlay.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                activity_indicator.IsVisible = false;
+                loadingLabel.IsVisible = false;
+                await DisplayAlert("Message", "Messages could not be deleted", "Ok");
             }
         }
 
