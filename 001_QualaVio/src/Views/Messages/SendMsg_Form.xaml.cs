@@ -113,8 +113,8 @@ namespace QualaVio.Views.Messages
                         {"Response Message", Sendmsglist.ResponseMessage},
                         {"Response Code", Sendmsglist.ResponseCode}
                     });
-                // "102" is the success code for this service. Any other code shows the "no
-                // messages" alert and leaves the previous list as it is.
+                // "102" is the success code for this service. Any other code hides the list and
+                // shows the "no messages" alert.
                 if (resCode.Equals("102"))
                 {
                     // Arrays are sized to the response, so p runs from 0 to Length - 1 in the loop
@@ -188,15 +188,21 @@ namespace QualaVio.Views.Messages
                     {
                     }
 
-                    // With an empty list the ListView stays hidden and no alert is shown.
+                    // With an empty list the ListView is hidden and no alert is shown.
                     if (Sendmsglist.messageList.Length != 0)
                     {
                         messagesList.IsVisible = true;
                         messagesList.ItemsSource = Sendmsglist.messageList;
                     }
+                    else
+                    {
+                        messagesList.IsVisible = false;
+                        messagesList.ItemsSource = Sendmsglist.messageList;
+                    }
                 }
                 else
                 {
+                    messagesList.IsVisible = false;
                     await DisplayAlert("Message", "No messages found.", "Ok");
                 }
             }
@@ -255,13 +261,31 @@ namespace QualaVio.Views.Messages
 
         /// <summary>
         /// Selections are reset on every appearance, including the return from a details page. The
-        /// reload is started without awaiting it.
+        /// reload runs on every appearance.
         /// </summary>
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             messageListSource.Clear();
             base.OnAppearing();
-            CallSMSAsync();
+            await ReloadAsync();
+        }
+
+        /// <summary>
+        /// Loads the list; a failure puts the page back and tells the user.
+        /// </summary>
+        async Task ReloadAsync()
+        {
+            try
+            {
+                await CallSMSAsync();
+            }
+            catch (Exception)
+            {
+                activity_indicator.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                Content = parentStack;
+                await DisplayAlert("Message", "Unable to load messages. Please try again.", "Ok");
+            }
         }
 
         void msg_Image_Tapped(object sender, EventArgs e)
@@ -399,12 +423,16 @@ namespace QualaVio.Views.Messages
                     activity_indicator.IsVisible = false;
                     activity_indicator.IsRunning = false;
                     Content = parentStack;
-                    // Not awaited; the reload runs on its own after this handler continues.
-                    CallSMSAsync();
+                    // A failed reload gets the load error, not the delete error.
+                    await ReloadAsync();
                 }
             }
             catch (Exception)
             {
+                activity_indicator.IsVisible = false;
+                activity_indicator.IsRunning = false;
+                Content = parentStack;
+                await DisplayAlert("Message", "Unable to delete messages. Please try again.", "Ok");
             }
         }
 
