@@ -60,9 +60,9 @@ namespace QualaVio.Views.Schedulars
             this.selectedClientId = selectedClientId;
             InitializeComponent();
             Segment.Analytics.Client.Screen(Settings.MobilePhone, "Agency Clock-In/Out Screen", new Segment.Model.Properties().Add("type", "QualaVio App"));
-            // Formatting to MM/dd/yyyy and parsing again drops the time part, so the date picker
+            // Taking the Date part drops the time part, so the date picker
             // gets midnight of the shift start day.
-            startDatePicker.Date = DateTime.Parse(DateTime.Parse(Client_ShiftDetails.startTimeDate[Settings.indexOfClientForShifts]).ToString("MM/dd/yyyy"));
+            startDatePicker.Date = DateTime.Parse(Client_ShiftDetails.startTimeDate[Settings.indexOfClientForShifts]).Date;
             // Formatting to HH:mm keeps only hours and minutes in 24-hour form. A start of
             // 14:30:45 becomes TimeSpan 14:30, which the picker shows as 02:30 PM.
             startTimePicker.Time = TimeSpan.Parse(DateTime.Parse(Client_ShiftDetails.startTimeDate[Settings.indexOfClientForShifts]).ToString("HH:mm"));
@@ -174,7 +174,7 @@ namespace QualaVio.Views.Schedulars
                                 btnClockInOut.Text = "Caregiver Clock-Out";
                                 btnClockInOut.TextColor = Color.White;
                                 Title = "Caregiver Clock-Out";
-                                startDatePicker.Date = DateTime.Parse(DateTime.Parse(Client_ShiftDetails.endTimeDate[Settings.indexOfClientForShifts]).ToString("MM/dd/yyyy"));
+                                startDatePicker.Date = DateTime.Parse(Client_ShiftDetails.endTimeDate[Settings.indexOfClientForShifts]).Date;
                                 startTimePicker.Time = TimeSpan.Parse(DateTime.Parse(Client_ShiftDetails.endTimeDate[Settings.indexOfClientForShifts]).ToString("HH:mm"));
                             }
                             else if (String.IsNullOrWhiteSpace(jsonObject.checkInTime))
