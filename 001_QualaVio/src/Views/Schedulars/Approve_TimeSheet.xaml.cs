@@ -500,7 +500,7 @@ namespace QualaVio.Views.Schedulars
                     indicatorLayout.IsVisible = false;
 
                     // The pad is cleared only after a response is handled. If an exception reaches
-                    // the catch below, the drawing and the loading overlay both stay as they were.
+                    // the catch below, the drawing stays as it was.
                     signatureView.Clear();
                 }
 
@@ -513,6 +513,10 @@ namespace QualaVio.Views.Schedulars
                     { "Exception ", ex.StackTrace },
                     {"Exception Function ","Approve_TimeSheet/CallWS_Save"}
                 });
+                actIndicator2.IsRunning = false;
+                actIndicator2.IsVisible = false;
+                indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Signature not uploaded, Please try again.", "Ok");
                 
             }
         }
