@@ -71,6 +71,10 @@ namespace QualaVio.Views.Schedulars
             // strCancelBy is sent as the cancelBy form value, so "Client", "Caregiver" and
             // "UnabletoStaff" must match what the service expects.
             strCancelBy = "Client";
+            // The reason and Save follow this type's own picker, so a reason picked under another
+            // type is not posted as this one's.
+            reasons = reasonsPicker.SelectedItem?.ToString() ?? "";
+            btnSave.IsVisible = reasonsPicker.SelectedItem != null;
             // The list is cleared before refilling, so tapping the button again does not duplicate
             // entries.
             reasonsList.Clear();
@@ -94,6 +98,8 @@ namespace QualaVio.Views.Schedulars
             stackReasonsCG.IsVisible = true;
             stackReasonsStaff.IsVisible = false;
             strCancelBy = "Caregiver";
+            reasons = reasonsPickerCG.SelectedItem?.ToString() ?? "";
+            btnSave.IsVisible = reasonsPickerCG.SelectedItem != null;
             cg_ReasonsList.Clear();
             cg_ReasonsList.Add("No Call No Show");
             cg_ReasonsList.Add("Called In Sick");
@@ -215,8 +221,8 @@ namespace QualaVio.Views.Schedulars
 
         public async Task CallSaveCG()
         {
-            // The loading overlay is cleared only after a response has been parsed. If the post,
-            // the status check or the parse throws, the overlay stays visible.
+            // The loading overlay is cleared after a response has been parsed. If the post,
+            // the status check or the parse throws, the overlay is cleared in the catch below.
             actIndicator2.IsRunning = true;
             actIndicator2.IsVisible = true;
             indicatorLayout.IsVisible = true;
@@ -267,8 +273,8 @@ namespace QualaVio.Views.Schedulars
 
                     var req = new FormUrlEncodedContent(kvOptions);
                     var response = await client.PostAsync("https://api.homecare.example/WebServices-0.0.1-SNAPSHOT/api/Shift/cancelAppointment", req);
-                    // Any non-2xx status throws here and is only reported to analytics. The user
-                    // sees no alert.
+                    // Any non-2xx status throws here, is reported to analytics and the user
+                    // sees an alert.
                     response.EnsureSuccessStatusCode();
 
                     string responseString = await response.Content.ReadAsStringAsync();
@@ -310,6 +316,10 @@ namespace QualaVio.Views.Schedulars
                     {"Exception Line", "252"},
                     {"Exception Class", "CancelCG_Shift"},
                 }); 
+                actIndicator2.IsRunning = false;
+                actIndicator2.IsVisible = false;
+                indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Unable to save. Please try again.", "Ok");
             }
         }
         public class ResponseSaveShift
