@@ -67,6 +67,10 @@ namespace QualaVio.Views.Schedulars
             stackReasonsStaff.IsVisible = false;
 
             strCancelBy = "Client";
+            // The reason and Save follow this type's own picker, so a reason picked under another
+            // type is not posted as this one's.
+            reasons = reasonsPicker.SelectedItem?.ToString() ?? "";
+            btnSave.IsVisible = reasonsPicker.SelectedItem != null;
 
             // The list is rebuilt on every tap, so tapping the same cancel type again does not
             // duplicate the entries.
@@ -89,6 +93,8 @@ namespace QualaVio.Views.Schedulars
             stackReasonsStaff.IsVisible = false;
 
             strCancelBy = "Caregiver";
+            reasons = reasonsPickerCG.SelectedItem?.ToString() ?? "";
+            btnSave.IsVisible = reasonsPickerCG.SelectedItem != null;
 
             cg_ReasonsList.Clear();
 
@@ -242,7 +248,8 @@ namespace QualaVio.Views.Schedulars
                         var response = await client.PostAsync("https://api.homecare.example/WebServices-0.0.1-SNAPSHOT/api/Shift/cancelAppointment", content);
 
                         // A non-success HTTP status throws here, so the body is never parsed and
-                        // the catch below records the exception and hides the loading overlay.
+                        // the catch below records the exception, hides the loading overlay and
+                        // tells the user.
                         response.EnsureSuccessStatusCode();
 
                         var responseString = await response.Content.ReadAsStringAsync();
@@ -276,6 +283,7 @@ namespace QualaVio.Views.Schedulars
                 actIndicator2.IsRunning = false;
                 actIndicator2.IsVisible = false;
                 indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Unable to save. Please try again.", "Ok");
             }
         }
 
