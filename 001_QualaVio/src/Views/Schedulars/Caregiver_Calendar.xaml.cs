@@ -82,8 +82,8 @@ namespace QualaVio.Views.Schedulars
             public string WageName { get; set; }
             public string ImgUrl { get; set; }
             /// <summary>
-            /// Read only when Status is "Cancel"; a null value there throws and is caught by the
-            /// loop's catch, so the remaining shifts are skipped.
+            /// Read only when Status is "Cancel"; a null value there counts as not cancelled by the
+            /// caregiver.
             /// </summary>
             public string CancelBy { get; set; }
         }
@@ -109,8 +109,8 @@ namespace QualaVio.Views.Schedulars
         private DateTime currentMonthEndDate;
         private TapGestureRecognizer checkBoxBtn = new TapGestureRecognizer();
         /// <summary>
-        /// Decides whether CallServiceGetData clears the collection first and whether its outer
-        /// catch hides the loading overlay.
+        /// Decides whether CallServiceGetData clears the collection first; its outer catch sets it
+        /// to false.
         /// </summary>
         private bool firstLoadTime = true;
         /// <summary>
@@ -177,7 +177,7 @@ namespace QualaVio.Views.Schedulars
                 // Setting this again makes the reload start from an empty collection.
                 firstLoadTime = true;
                 DateTime now = DateTime.Now;
-                DateTime monthStartDate = new DateTime(now.Year, now.Month, 1);
+                DateTime monthStartDate = currentMonthStartDate == default(DateTime) ? new DateTime(now.Year, now.Month, 1) : currentMonthStartDate;
                 DateTime monthEndDate = monthStartDate.AddMonths(1).AddDays(-1);
                 DateTime.Parse(monthStartDate.ToString());
                 var sDate = monthStartDate.ToString("MM-dd-yyyy");
@@ -538,7 +538,7 @@ namespace QualaVio.Views.Schedulars
         /// <summary>
         /// Sends one month's date range to the service and fills the schedule. Shifts with a parse
         /// failure are still added, with their default times. A thrown error in any outer step
-        /// hides the overlay only while firstLoadTime is true.
+        /// hides the overlay.
         /// </summary>
         public async Task CallServiceGetData(string sDates, string eDates)
         {
@@ -636,7 +636,7 @@ namespace QualaVio.Views.Schedulars
                     {                                scheduleAppointment.Color = Color.Green;
                                     }
                                     else if (a.Status.Equals("Cancel"))
-                    {                                if (a.CancelBy.Equals("Caregiver"))
+                    {                                if ("Caregiver".Equals(a.CancelBy))
                         {
                             scheduleAppointment.Color = Color.FromHex("#ff8e7c");
                         }
@@ -703,16 +703,16 @@ namespace QualaVio.Views.Schedulars
                 {
                     Console.WriteLine("Exception in Analytics line no 648 in Calendar Screen"+ex1);
 }
-                // Only the first failed load hides the overlay. After that, a failure leaves the
-                // loading overlay showing.
+                // Only the first failed load resets firstLoadTime. Every failure hides the
+                // loading overlay.
                 if (firstLoadTime == true)
                 {
                     firstLoadTime = false;
-                    frame.IsVisible = false;
-                    overlay.IsVisible = false;
-                    indicator.IsVisible = false;
-                    loadingLabel.IsVisible = false;
                 }
+                frame.IsVisible = false;
+                overlay.IsVisible = false;
+                indicator.IsVisible = false;
+                loadingLabel.IsVisible = false;
             }
         }
         private void Image_Edit_Tapped(object sender, EventArgs e)
