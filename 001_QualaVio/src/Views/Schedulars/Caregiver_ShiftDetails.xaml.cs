@@ -175,6 +175,7 @@ namespace QualaVio.Views.Schedulars
                             // matches time order only when the server's date format sorts that
                             // way.
                             List<CaregiverList> list = (resModal.list.OrderBy(o => o.StartAppointmentDate).ToList());
+                            bool anyShown = false;
                             foreach (CaregiverList obj1 in list)
                             {
                                 DateTime dt_start = DateTime.Parse(obj1.StartAppointmentDate);
@@ -186,12 +187,11 @@ namespace QualaVio.Views.Schedulars
                                 startDate = DateTime.Parse(obj1.StartAppointmentDate);
                                 string appointmentDate = startDate.ToString("yyyy-MM-dd");
 
-                                // Any appointment on another day shows the alert and pops the
-                                // page. This happens once per such item, and later items still run
-                                // after the pop.
+                                // An appointment on another day is skipped. If none match, the
+                                // alert shows once after the loop and the page pops.
                                 if (strSelectedDate.Equals(appointmentDate))
                                 {
-
+                                    anyShown = true;
                                     ShiftId[indexVal] = obj1.ShiftId;
                                     strAppointmentId[indexVal] = obj1.Id;
                                     clientLocationId[indexVal] = obj1.ClientLocationId;
@@ -221,9 +221,9 @@ namespace QualaVio.Views.Schedulars
                                     }
                                     else if (obj1.Status.Equals("Cancel"))
                                     {
-                                        // A cancelled shift with a null CancelBy throws here. That
-                                        // ends the loop, and the frames drawn so far remain.
-                                        if (obj1.CancelBy.Equals("Caregiver"))
+                                        // A cancelled shift with a null CancelBy counts as not
+                                        // cancelled by the caregiver.
+                                        if ("Caregiver".Equals(obj1.CancelBy))
                                         {
 
                                             insideFrame.BackgroundColor = Color.FromHex("#ff8e7c");
@@ -355,12 +355,12 @@ namespace QualaVio.Views.Schedulars
                                     layout.Children.Add(insideFrame);
 
                                 }
-                                else
-                                {
-                                    await DisplayAlert("Message","No Appointments for selected date", "ok");
-                                    await Navigation.PopAsync();
-                                }
                                 indexVal++;
+                            }
+                            if (!anyShown && list.Count > 0)
+                            {
+                                await DisplayAlert("Message","No Appointments for selected date", "ok");
+                                await Navigation.PopAsync();
                             }
                         }
                         actIndicator2.IsRunning = false;
@@ -369,6 +369,9 @@ namespace QualaVio.Views.Schedulars
                     }
                     catch (Exception e)
                     {
+                        actIndicator2.IsRunning = false;
+                        actIndicator2.IsVisible = false;
+                        indicatorLayout.IsVisible = false;
                         Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception Message ", e.Message }, { "Exception ", e.StackTrace } });
 
                     }
@@ -376,6 +379,9 @@ namespace QualaVio.Views.Schedulars
             }
             catch (Exception e)
             {
+                actIndicator2.IsRunning = false;
+                actIndicator2.IsVisible = false;
+                indicatorLayout.IsVisible = false;
                 Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties { { "User Email", Settings.Email }, { "Exception Message ", e.Message }, { "Exception ", e.StackTrace } });
 
             }
@@ -422,11 +428,11 @@ namespace QualaVio.Views.Schedulars
                 if (indexFrame.ClassId != null)
                 {
                     // This is a linear search of strAppointmentId for the frame's id. Only drawn
-                    // frames are tappable, and their slots are filled, so a match exists. A null
-                    // slot throws, and the catch reports it.
+                    // frames are tappable, and their slots are filled, so a match exists. The
+                    // slots of shifts on other days stay null and are passed over.
                     while (found == 0)
                     {
-                        if (strAppointmentId[i].Equals(id))
+                        if (id.Equals(strAppointmentId[i]))
                         {
                             found = 1;
                             index_val1 = i;
