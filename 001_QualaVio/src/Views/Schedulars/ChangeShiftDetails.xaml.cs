@@ -356,10 +356,10 @@ namespace QualaVio.Views.Schedulars
                 DateTime endDate = DateTime.Parse(endDatePicker.Date.ToString("MM-dd-yyyy") + " " + endTimePicker.Time.ToString());
 
 
-                // The current time is formatted with HH and tt together and reparsed, so the
-                // comparison is against the current time rebuilt through that string rather than
-                // DateTime.Now; starting in the past is rejected here.
-                if (startDate < DateTime.Parse(DateTime.Now.ToString("MM-dd-yyyy HH:mm tt")))
+                // The current time is formatted to the minute and reparsed, so the comparison is
+                // against the current time rebuilt through that string rather than DateTime.Now;
+                // starting in the past is rejected here.
+                if (startDate < DateTime.Parse(DateTime.Now.ToString("MM-dd-yyyy HH:mm")))
                 {
                     await DisplayAlert("Alert", "Shift Start Date/Time should be a future Date/Time", "Ok");
                     return;
