@@ -205,6 +205,7 @@ namespace QualaVio.Views.Schedulars
                         List<Clients_ShiftsList> lists = jsonResponse.list.OrderBy(o => o.StartAppointmentDate).ToList();
 
                         int i = 0;
+                        bool anyShown = false;
                         foreach (Clients_ShiftsList details in lists)
                         
                         {
@@ -224,6 +225,7 @@ namespace QualaVio.Views.Schedulars
                              // day is not drawn.
                              if (strSelectedDate.Equals(newDate))
                             {
+                                anyShown = true;
                                 ShiftId[i] = details.ShiftId;
                                 strAppointmentId[i] = details.Id;
                                 strCaregiverId[i] = details.EmployeeId;
@@ -255,9 +257,9 @@ namespace QualaVio.Views.Schedulars
                                 }
                                 else if (details.Status.Equals("Cancel"))
                                 {
-                                    // CancelBy is read without a null check. A cancelled shift
-                                    // with no CancelBy throws, which ends this whole load.
-                                    if (details.CancelBy.Equals("Caregiver"))
+                                    // A cancelled shift with no CancelBy counts as cancelled by
+                                    // the client.
+                                    if ("Caregiver".Equals(details.CancelBy))
                                     {
                                         frameNote.BackgroundColor = Color.FromHex("#ff8e7c");
                                         status = "Cancelled by you";
@@ -386,18 +388,16 @@ namespace QualaVio.Views.Schedulars
 
                                 layout.Children.Add(frameNote);
                             }
-                            else
-                            {
-                                // This runs for any shift whose date differs from the chosen day,
-                                // even when other shifts matched. The page is then popped while
-                                // the loop is still running.
-                                await DisplayAlert("Message", "No Appointments for selected date", "ok");
-                                await Navigation.PopAsync();
-
-                            }
                             // i advances for unmatched shifts too, so array slots stay aligned
                             // with the sorted list, even if some slots are left null.
                             i++;
+                        }
+                        // A shift on another day is skipped. If none match, the alert shows once
+                        // after the loop and the page pops.
+                        if (!anyShown && lists.Count > 0)
+                        {
+                            await DisplayAlert("Message", "No Appointments for selected date", "ok");
+                            await Navigation.PopAsync();
                         }
                         
                     }
@@ -409,7 +409,11 @@ namespace QualaVio.Views.Schedulars
             }
             catch (Exception ex)
             {
+                actIndicator2.IsRunning = false;
+                actIndicator2.IsVisible = false;
+                indicatorLayout.IsVisible = false;
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties() { { "User Email", Settings.Email }, {"Exception Message ", ex.Message }, {"Exception ", ex.StackTrace }, });
+                await DisplayAlert("Message", "Unable to load shifts, please try again later.", "Ok");
             }
         }
         /// <summary>
@@ -461,11 +465,12 @@ namespace QualaVio.Views.Schedulars
                 }
                 if (Host.ClassId != null)
                 {
-                    // This is a linear search for the appointment id. If the id is missing, the
-                    // index runs past the end and throws, which the catch below logs.
+                    // This is a linear search for the appointment id; null slots of skipped shifts
+                    // do not match. If the id is missing, the index runs past the end and throws,
+                    // which the catch below logs.
                     while (bb == 0)
                     {
-                        if (strAppointmentId[index].Equals(appointmentId))
+                        if (appointmentId.Equals(strAppointmentId[index]))
                         {
                             bb = 1;
                             index2 = index;
@@ -604,6 +609,11 @@ namespace QualaVio.Views.Schedulars
             catch (Exception ex)
             {
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties() { { "Exception ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "Client_ShiftDetails" }, });
+                actIndicator2.IsRunning = false;
+                actIndicator2.IsVisible = false;
+                indicatorLayout.IsVisible = false;
+                overlay1.IsVisible = true;
+                stackBtns1.IsVisible = true;
             }
         }
         /// <summary>
