@@ -299,7 +299,7 @@ namespace QualaVio.Views.Schedulars
                                 // "HealthPOA" role.
                                 if (!String.IsNullOrWhiteSpace(contactObj.HealthPOA) || !String.IsNullOrWhiteSpace(contactObj.AvailableOnCarePlan))
                                 {
-                                    if (contactObj.HealthPOA.Equals("yes") || contactObj.AvailableOnCarePlan.Equals("yes"))
+                                    if ("yes".Equals(contactObj.HealthPOA) || "yes".Equals(contactObj.AvailableOnCarePlan))
                                     {
                                         responsibility.Add("HealthPOA");
                                     }
@@ -308,7 +308,7 @@ namespace QualaVio.Views.Schedulars
                                 // "Payer" role.
                                 if (!String.IsNullOrWhiteSpace(contactObj.Payer) || !String.IsNullOrWhiteSpace(contactObj.Invoice) || !String.IsNullOrWhiteSpace(contactObj.FinancialPOA))
                                 {
-                                    if (contactObj.Payer.Equals("yes") || contactObj.Invoice.Equals("yes") || contactObj.FinancialPOA.Equals("yes"))
+                                    if ("yes".Equals(contactObj.Payer) || "yes".Equals(contactObj.Invoice) || "yes".Equals(contactObj.FinancialPOA))
                                     {
                                         responsibility.Add("Payer");
                                     }
