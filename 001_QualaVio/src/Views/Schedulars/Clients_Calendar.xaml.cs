@@ -58,8 +58,8 @@ namespace QualaVio.Views.Schedulars
                 // coming back to the page does not add the same shifts twice.
                 firstLoadTime = true;
                 DateTime today = DateTime.Now;
-                DateTime monthStartDate = new DateTime(today.Year, today.Month, 1);
-                // This is the last day of the current month. For example, Jan 1 gives Feb 1 minus
+                DateTime monthStartDate = currentMonthStartDate == default(DateTime) ? new DateTime(today.Year, today.Month, 1) : currentMonthStartDate;
+                // This is the last day of the tracked month. For example, Jan 1 gives Feb 1 minus
                 // one day, which is Jan 31.
                 DateTime monthEndDate = monthStartDate.AddMonths(1).AddDays(-1);
                 DateTime parsedStartDate = DateTime.Parse(monthStartDate.ToString());
@@ -552,7 +552,7 @@ namespace QualaVio.Views.Schedulars
                                     }
                                     else if (responseObject.Status.Equals("Cancel"))
                                     {
-                                        if (responseObject.CancelBy.Equals("Caregiver"))
+                                        if ("Caregiver".Equals(responseObject.CancelBy))
                                         {
                                             Calendardata.Color = Color.FromHex("#ff8e7c");
                                         }
