@@ -165,7 +165,6 @@ namespace QualaVio.Views.Schedulars
                                             FontSize = 15
                                         };
                                         timeStackLayout.Children.Add(caregiverIdEndLabel);
-                                        dateStackLayout.Children.Add(caregiverIdLabel);
 
                                         Label endTime = new Label()
                                         {
@@ -263,10 +262,11 @@ namespace QualaVio.Views.Schedulars
                                 else
                                 {
                                     // The alert is awaited before the pop, so the page leaves only
-                                    // after the user dismisses it. The loop then goes on with any
-                                    // remaining entries.
+                                    // after the user dismisses it. The method then stops, since
+                                    // the page has closed.
                                     await DisplayAlert("Message", "To create a shift, call type and plan of care needs to be defined, please create them from Garsania agency dashboard.", "Ok");
                                     await Navigation.PopAsync();
+                                    return;
                                 }
                             }
                             // Attaching happens even when nothing was added. The empty horizontal
@@ -368,9 +368,13 @@ namespace QualaVio.Views.Schedulars
                     // lastShiftList is empty and indexing it throws. The catch below then logs the
                     // error and hides the overlay, and no request is sent.
                     jObject.Add("startDate", DateTime.Now.ToString("MM-dd-yyyy") + " " + lastShiftList[0].startTime);
-                    // The end time is put on the same calendar day as the start. No day is added
-                    // for a shift that ended after midnight.
-                    jObject.Add("endDate", DateTime.Now.ToString("MM-dd-yyyy") + " " + lastShiftList[0].endTime);
+                    // The end time is put on the same calendar day as the start, or on the next
+                    // day for a shift that ended after midnight.
+                    DateTime endDay = DateTime.Now;
+                    DateTime sTime, eTime;
+                    if (DateTime.TryParse(lastShiftList[0].startTime, out sTime) && DateTime.TryParse(lastShiftList[0].endTime, out eTime) && eTime.TimeOfDay < sTime.TimeOfDay)
+                        endDay = endDay.AddDays(1);
+                    jObject.Add("endDate", endDay.ToString("MM-dd-yyyy") + " " + lastShiftList[0].endTime);
                     jObject.Add("caregiverUUID", lastShiftList[0].caregiveruuid);
                     jObject.Add("callTypeId", lastShiftList[0].callTypeId);
                     jObject.Add("billRate", lastShiftList[0].billRate);
