@@ -211,6 +211,8 @@ namespace QualaVio.Views.Skilled
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
+            try
+            {
 
             Req_SafetyMeasure dataJson = new Req_SafetyMeasure();
             dataJson.jwtToken = Settings.SessionId;
@@ -293,6 +295,14 @@ namespace QualaVio.Views.Skilled
                 }
 
             }
+            }
+            catch (Exception)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
+            }
         }
         public async Task ServiceCallGetData()
         {
@@ -304,6 +314,8 @@ namespace QualaVio.Views.Skilled
             List<string> goalsList = new List<string>();
             List<string> planList = new List<string>();
 
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 var httpContent = "application/json";
@@ -371,6 +383,17 @@ namespace QualaVio.Views.Skilled
                 // The form is built even when the response code is not "102" or dataList is null.
                 // In that case every list is empty and all goals and plans start unchecked.
                 createUI(measureList, goalsList, planList);
+            }
+            }
+            catch (Exception)
+            {
+                // As for an answer other than "102", the form is built with nothing checked.
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                if (root.Children.Count == 0)
+                    createUI(new List<string>(), new List<string>(), new List<string>());
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data could not be loaded", "Ok");
             }
 
 
