@@ -311,7 +311,7 @@ namespace QualaVio.Views.Skilled
                     // giving the JSON body.
                     HttpResponseMessage request = await client.PostAsync("https://api.careservice.example/api/SkilledNursingVisitWS/addSkilledNursingIVTherapy", new StringContent((object)contentObj + "", Encoding.UTF8, contentType));
                     // A non-2xx status throws here and goes to the catch below, which hides the
-                    // overlay without showing an alert.
+                    // overlay and shows an alert.
                     request.EnsureSuccessStatusCode();
 
                     Response_ServicesJson json = JsonConvert.DeserializeObject<Response_ServicesJson>(await request.Content.ReadAsStringAsync());
@@ -391,6 +391,7 @@ namespace QualaVio.Views.Skilled
                 });
 
                 indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
             }
         }
 
