@@ -162,7 +162,7 @@ namespace QualaVio.Views.Skilled
 					{ "Email", Settings.Email},
 				});
 
-				// Not awaited; SaveInfo catches and logs its own exceptions.
+				// Not awaited; SaveInfo catches its own exceptions, logs them and shows an alert.
 				SaveInfo();
 
 			}
@@ -295,6 +295,7 @@ namespace QualaVio.Views.Skilled
 					{"Exception Class ", "Ostomy_Care/SaveButton_Clicked" }
 				});
 				indicatorLayout.IsVisible = false;
+				await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
 			}
 		}
 	}
