@@ -50,7 +50,7 @@ namespace QualaVio.Views.Skilled
         private async void Addbtn_Clicked(object sender, EventArgs e)
         {
             // The page is swapped for the spinner while saving and restored after the try block,
-            // even when the save throws, because the exception is swallowed.
+            // even when the save throws, because the exception is caught there.
             Content = indicator;
             indicator.IsRunning = true;
             indicator.IsVisible = true;
@@ -107,7 +107,7 @@ namespace QualaVio.Views.Skilled
             }
             catch (Exception)
             {
-
+                await DisplayAlert("Message", "Data could not be saved", "Ok");
             }
             Content = new ScrollView { Content = root };
             indicator.IsRunning = false;
@@ -372,7 +372,7 @@ namespace QualaVio.Views.Skilled
 
                 var response = await client.PostAsync(url, new StringContent(requestJson, Encoding.UTF8, contentType));
                 // Errors here are not caught in this method. When it is called from Addbtn_Clicked
-                // they are swallowed there, and no alert is shown.
+                // they are caught there, and an alert is shown.
                 response.EnsureSuccessStatusCode();
 
                 var json = await response.Content.ReadAsStringAsync();
