@@ -83,12 +83,20 @@ namespace QualaVio.Views.Skilled
         public async void ButtonAccept_Clicked(object sender, System.EventArgs e)
         {
             Button btn = (Button)sender;
+            // The client's signature is required; the assessor's pad may be left empty.
+            if (signPad_1.IsBlank)
+            {
+                await DisplayAlert("Alert", "Please take the client's signature", "Ok");
+                return;
+            }
             btn.IsEnabled = false;
             lblLoading.IsVisible = true;
             try
             {
                 strImageSignClient = new string[1];
                 strImageSignClient1 = new string[1];
+                strImagePath = "";
+                strImagePath1 = "";
                 // The stream is disposed by the using block; when the pad is empty this can be
                 // null and the upload is skipped, leaving the path for this signer empty.
                 var image = await signPad_1.GetImageStreamAsync(SignatureImageFormat.Png);
@@ -169,8 +177,8 @@ namespace QualaVio.Views.Skilled
                 body.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
                 body.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
                 body.Add("loginUUID", QualaVio.Utils.Settings.EmployeUUID);
-                // Each URL stays an empty string when its pad produced no image stream, so the
-                // request then carries an empty address for that signer.
+                // Each URL stays an empty string when its pad produced no image stream; the accept
+                // handler calls this method only when the client's pad holds a signature.
                 body.Add("clientSignatureURL", strImagePath);
                 body.Add("nurseSignatureURL", strImagePath1);
                 // Reading this property throws if "nurseId" was never stored in the application
@@ -188,8 +196,8 @@ namespace QualaVio.Views.Skilled
                     var json = JObject.Parse(JsonConvert.SerializeObject(body));
 
                     // A non-success status throws here, so the IsSuccessStatusCode check below is
-                    // only reached on success; the failure goes to the catch block and the user
-                    // sees no alert.
+                    // only reached on success; the failure goes to the catch block, which shows
+                    // an alert.
                     request.EnsureSuccessStatusCode();
 
                     Response_Status serviceResponse = JsonConvert.DeserializeObject<Response_Status>(await request.Content.ReadAsStringAsync());
@@ -286,6 +294,7 @@ namespace QualaVio.Views.Skilled
             exception.Message
         }
     });
+                await DisplayAlert("Message", "Signature not saved, Please try again later.", "Ok");
             }
         }
         #endregion
