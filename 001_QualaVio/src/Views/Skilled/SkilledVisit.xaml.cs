@@ -83,7 +83,7 @@ namespace QualaVio.Views.Skilled
                 else
                 {
                     // Not awaited, so this catch only sees what SaveInfo throws before its first
-                    // await. SaveInfo catches and logs its own later errors.
+                    // await. SaveInfo catches its own later errors and shows an alert.
                     SaveInfo();
                 }
             }
@@ -200,11 +200,10 @@ namespace QualaVio.Views.Skilled
                                 }
                                 if (!string.IsNullOrWhiteSpace(succ.VisitDate))
                                 {
-                                    // Formatting and parsing again drops the time of day, so the
-                                    // picker gets midnight of the visit date. Both parses use the
-                                    // current culture, so the formatted string has to read back
-                                    // under that culture.
-                                    dPicker_VisitDate.Date = DateTime.Parse(DateTime.Parse(succ.VisitDate).ToString("MM/dd/yyyy"));
+                                    // Taking the date part drops the time of day, so the picker
+                                    // gets midnight of the visit date. The parse uses the current
+                                    // culture.
+                                    dPicker_VisitDate.Date = DateTime.Parse(succ.VisitDate).Date;
                                 }
                                 if (!string.IsNullOrWhiteSpace(succ.NurseCompletingVisit))
                                 {
@@ -254,8 +253,14 @@ namespace QualaVio.Views.Skilled
                     locat.Add("visitDate", dPicker_VisitDate.Date.ToString());
                     locat.Add("timeIn", tPicker_In.Time.ToString());
                     locat.Add("timeOut", tPicker_Out.Time.ToString());
-                    // With no nurse selected, SelectedItem is null. This line then throws, the
-                    // error is logged, no alert is shown, and the indicator is hidden.
+                    // With no nurse selected, SelectedItem is null, so an alert is shown and
+                    // nothing is sent.
+                    if (picker_CompVisits.SelectedItem == null)
+                    {
+                        indicatorLayout.IsVisible = false;
+                        await DisplayAlert("Alert", "Please select nurse.", "Ok");
+                        return;
+                    }
                     locat.Add("nurseCompletingVisit", picker_CompVisits.SelectedItem.ToString());
 
                     if (!string.IsNullOrWhiteSpace(edtr_Teaching.Text))
@@ -387,6 +392,7 @@ namespace QualaVio.Views.Skilled
             {
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception", new Segment.Model.Properties() { { "Exception ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "SkilledVisit/SaveInfo" } });
                 indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
             }
         }
     }
