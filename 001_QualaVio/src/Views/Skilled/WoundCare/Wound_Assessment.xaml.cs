@@ -281,12 +281,14 @@ namespace QualaVio.Views.Skilled.WoundCare
 						if (label.Text.Contains("CETN evaluation for"))
 						{
 							entryCETN.IsVisible = true;
-							stack.Children.Add(entryCETN);
+							if (!stack.Children.Contains(entryCETN))
+								stack.Children.Add(entryCETN);
 						}
 						if (label.Text.Contains("Other"))
 						{
 							entryOther.IsVisible = true;
-							stack.Children.Add(entryOther);
+							if (!stack.Children.Contains(entryOther))
+								stack.Children.Add(entryOther);
 						}
 					}
 				}
@@ -326,6 +328,7 @@ namespace QualaVio.Views.Skilled.WoundCare
             {
 				try
 				{
+					AllWoundsInstructions.Clear();
 					// This walks the rows built in GetWoundsInfo. Only instruction rows have a
 					// StackLayout at Children[0]; body-part rows start with a Label or a Picker
 					// and are skipped.
@@ -337,7 +340,7 @@ namespace QualaVio.Views.Skilled.WoundCare
 							if (stackChild1.Children[0].GetType().Equals(typeof(StackLayout)))
 							{
 								var topStackChild = (StackLayout)stackChild1.Children[0];
-								if (topStackChild.Children[0].GetType().Equals(typeof(CheckBox)))
+								if (topStackChild.Children.Count > 0 && topStackChild.Children[0].GetType().Equals(typeof(CheckBox)))
 								{
 									CheckBox checkBox = (CheckBox)topStackChild.Children[0];
 									if (checkBox.IsChecked && topStackChild.Children[1].GetType().Equals(typeof(Label)))
@@ -364,9 +367,8 @@ namespace QualaVio.Views.Skilled.WoundCare
 												model.notes = entryCETN.Text;
 											}
 										}
-										// Entries are appended on each save press.
-										// AllWoundsInstructions is cleared only after a successful
-										// save.
+										// AllWoundsInstructions is cleared before this walk, so
+										// each save press sends only the boxes checked now.
 										AllWoundsInstructions.Add(model);
 									}
 								}
@@ -438,9 +440,8 @@ namespace QualaVio.Views.Skilled.WoundCare
 					if (request.IsSuccessStatusCode)
 					{
 						await DisplayAlert("Message", "Data saved successfully.", "Ok");
-						// Both lists are cleared so a later save on this page starts from fresh
-						// instruction rows. skilledWoundCares is kept.
-						AllWoundsDiesesIds.Clear();
+						// The instruction list is cleared so a later save on this page starts from
+						// fresh instruction rows. AllWoundsDiesesIds and skilledWoundCares are kept.
 						AllWoundsInstructions.Clear();
 						try
 						{
@@ -488,6 +489,7 @@ namespace QualaVio.Views.Skilled.WoundCare
 					{ "Exception Message ", ex.Message },
 					{ "Exception Class ", "Wound_Assessment/SaveWounds" },
 				});
+				await DisplayAlert("Message", "Data not saved.", "Ok");
 			}
         }
 
