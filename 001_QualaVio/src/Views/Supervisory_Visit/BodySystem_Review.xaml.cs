@@ -1216,7 +1216,7 @@ namespace QualaVio.Views.Supervisory_Visit
                         // can carry it as JSON.
                         JObject content = JObject.Parse(JsonConvert.SerializeObject(request));
                         // A non-success status throws at this point and is logged by the outer
-                        // catch.
+                        // catch, which shows the 'not saved' alert.
                         httpResponse.EnsureSuccessStatusCode();
                         var body = await httpResponse.Content.ReadAsStringAsync();
                         Req_BodySystemReview response = JsonConvert.DeserializeObject<Req_BodySystemReview>(body);
@@ -1296,6 +1296,7 @@ namespace QualaVio.Views.Supervisory_Visit
                 // The overlay is hidden on every failure path, so the form becomes usable again
                 // after an error.
                 overlay.IsVisible = false;
+                await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
             }
         }
 
