@@ -211,10 +211,12 @@ namespace QualaVio.Views.Supervisory_Visit
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
-
+            try
+            {
             Req_Communication dataJson = new Req_Communication();
             dataJson.careClientUUID = Date_Shifts.careClientuuid[clientIndex];
-            // Throws if "nurseId" has not been stored in the application properties before saving.
+            // Throws if "nurseId" has not been stored in the application properties before saving;
+            // the catch below then restores the form and shows "Data not saved".
             dataJson.nurseUUID = Application.Current.Properties["nurseId"].ToString();
             // entryNotes is null until createUI has run, so a null editor is sent as an empty
             // narrative.
@@ -313,6 +315,21 @@ namespace QualaVio.Views.Supervisory_Visit
                 {
                     await DisplayAlert("Message", "Data not saved", "Ok");
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+
+                Content = new ScrollView
+                {
+                    Content = root
+                };
+
+                Analytics.Client.Track(Settings.MobilePhone, "Exception of WS CommunicationInfoemationForSVWS/addCommunication", new Properties()
+                    .Add("User Email", Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message));
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
 
         }
