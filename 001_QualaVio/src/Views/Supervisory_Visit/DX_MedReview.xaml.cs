@@ -206,7 +206,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     var response = await httpClient.PostAsync(methodGet, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, contenType));
                     var dynObj = JObject.Parse((JsonConvert.SerializeObject(dataJson)));
                     // A non-success HTTP status throws into the outer catch. That path hides the
-                    // indicator and tracks the exception but shows no alert.
+                    // indicator, tracks the exception and shows an alert.
                     response.EnsureSuccessStatusCode();
                     Response_Status info = JsonConvert.DeserializeObject<Response_Status>(await response.Content.ReadAsStringAsync());
                     string responseCode = info.responseCode;
@@ -277,6 +277,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     { "Exception ", e.StackTrace },
                     { "Exception Message", e.Message },
                 });
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
         /// <summary>
@@ -343,6 +344,8 @@ namespace QualaVio.Views.Supervisory_Visit
                     { "Exception ", ex.StackTrace },
                     { "Exception Message", ex.Message },
                 });
+                createUI();
+                await DisplayAlert("Message", "Earlier answers could not be loaded.", "Ok");
             }
         }
 
