@@ -126,8 +126,8 @@ namespace QualaVio.Views.Supervisory_Visit
                     // builds the form, but with every field at its empty default.
                     if (statusCode.Equals("102"))
                     {
-                        // A null dataList throws into the catch, where createUI is never reached
-                        // and the page stays an empty scroll view. An empty dataList builds a
+                        // A null dataList throws into the catch, which builds a blank form and
+                        // says the answers could not be loaded. An empty dataList builds a
                         // blank form. With several entries, later ones overwrite earlier ones.
                         foreach (var info in jsonObjects.dataList)
                         {
@@ -231,6 +231,11 @@ namespace QualaVio.Views.Supervisory_Visit
                 };
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS RecentEventsWS/getRecentEvents", new
                     Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                if (index == 0)
+                {
+                    createUI();
+                }
+                await DisplayAlert("Message", "Earlier answers could not be loaded.", "Ok");
             }
         }
 
@@ -439,7 +444,7 @@ namespace QualaVio.Views.Supervisory_Visit
                 dateApt.Text = strAppointmentDate;
                 // The saved appointment string must parse with the invariant culture. If it does
                 // not, the exception leaves createUI part-way through. The catch in
-                // ServiceCallGetData then shows only the rows built so far.
+                // ServiceCallGetData then shows only the rows built so far, with a message.
                 dateOfApt.Date = DateTime.Parse(strAppointmentDate, System.Globalization.CultureInfo.InvariantCulture);
             }
             dateApt.Focused += Text_OnFocused;
@@ -1103,7 +1108,7 @@ namespace QualaVio.Views.Supervisory_Visit
         /// <summary>
         /// Collects every answer and detail into Req_RecentEvents and posts it. Only a success code
         /// closes the page. Other codes show "Data not saved" and keep the entries. Exceptions,
-        /// including a non-2xx status or a missing nurseId, only restore the form with no message.
+        /// including a non-2xx status or a missing nurseId, restore the form and show "Data not saved".
         /// </summary>
         public async Task ServiceSaveData()
         {
@@ -1144,10 +1149,13 @@ namespace QualaVio.Views.Supervisory_Visit
 
                 try
                 {
-                    // Reads the hidden picker, not the Entry text. Unless a date was loaded or
-                    // chosen, this is the picker's default date, and it is sent anyway.
-                    strAppointmentDate = dateOfApt.Date.ToString("MM-dd-yyyy");
-                    dataJson.physicianAppointment = strAppointmentDate;
+                    // Reads the hidden picker, not the Entry text. It is sent only when a date was
+                    // loaded or chosen, so the picker's default date is never sent.
+                    if (SelectedDate.HasValue || !string.IsNullOrWhiteSpace(strAppointmentDate))
+                    {
+                        strAppointmentDate = dateOfApt.Date.ToString("MM-dd-yyyy");
+                        dataJson.physicianAppointment = strAppointmentDate;
+                    }
                 }
                 catch (Exception ee)
                 {
@@ -1397,6 +1405,7 @@ namespace QualaVio.Views.Supervisory_Visit
                 };
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS RecentEventsWS/addRecentEvents", new
                         Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception", ex.StackTrace }, { "Exception Message", ex.Message } });
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
