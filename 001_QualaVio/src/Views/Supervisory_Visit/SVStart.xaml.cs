@@ -144,6 +144,11 @@ namespace QualaVio.Views.Supervisory_Visit
                 Content = new ScrollView { Content = root };
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS SVStartSupervisoryVisit/getSVStartSupervisoryVisit",
                     new Properties { { "User Email", Settings.Email }, { "Exception ", ex.StackTrace }, { "Exception Message", ex.Message } });
+                if (index == 0)
+                {
+                    createUI(listNew, new List<SVSDiagnoList>());
+                }
+                await DisplayAlert("Message", "Earlier answers could not be loaded.", "Ok");
             }
         }
 
@@ -255,11 +260,11 @@ namespace QualaVio.Views.Supervisory_Visit
             list.Add("Tertiary DX");
             // The i-th diagnosis is added to the i-th fixed heading. Two entries, "A" and "B",
             // give "Primary DX - A", "Secondary DX - B" and a bare "Tertiary DX". Only three
-            // headings exist, so a fourth diagnosis would index past the list and throw. An empty
+            // headings exist, so diagnoses past the third are not shown. An empty
             // list leaves out the whole diagnosis section, heading included.
             if (dxModelList.Count > 0)
             {
-                for (int i = 0; i < dxModelList.Count; i++)
+                for (int i = 0; i < dxModelList.Count && i < list.Count; i++)
                 {
                     list[i] = list[i] + " - " + dxModelList[i].diagnosis;
                 }
@@ -363,6 +368,10 @@ namespace QualaVio.Views.Supervisory_Visit
             }
             catch (Exception ex)
             {                
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }    
         }
 
@@ -443,8 +452,8 @@ namespace QualaVio.Views.Supervisory_Visit
         }
 
         /// <summary>
-        /// Nothing in this method catches errors. Its caller swallows them, and the spinner is only
-        /// replaced on the paths that reach the response.
+        /// Nothing in this method catches errors. Its caller catches them, restores the form and
+        /// shows a message.
         /// </summary>
         public async Task ServiceSaveData()
         {
