@@ -303,7 +303,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     }
                     // This is reached only when the request and the parsing succeed. A failed
                     // call, a non-success HTTP status, or a null body jumps to the catch, which
-                    // shows root with no rows and no Save button.
+                    // builds the form blank and says the data could not be loaded.
                     createUI(aideNameList, dxList);
                 }
             }
@@ -313,6 +313,11 @@ namespace QualaVio.Views.Supervisory_Visit
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 Content = new ScrollView { Content = root };
+                if (i == 0)
+                {
+                    createUI(aideNameList, new List<SatisfactionList>());
+                }
+                await DisplayAlert("Message", "Data could not be loaded", "Ok");
                 Analytics.Client.Track(Utils.Settings.MobilePhone, "Exception of WS SatisfactionInformation/getSatisfactionInformation", new Segment.Model.Properties()
                 {
                     { "User Email", Utils.Settings.Email },
@@ -745,7 +750,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     { "Exception ", ex.StackTrace },
                     { "Exception Message", ex.Message }
                 }) ;
-               
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
     }
