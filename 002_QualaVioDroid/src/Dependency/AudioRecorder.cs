@@ -124,9 +124,9 @@ namespace QualaVio.Droid.Dependency
                 // Time holds the duration in milliseconds first, then the current position,
                 // updated every 100 ms.
                 Time = _player.Duration;
-                // With looping on, Completion does not fire and IsPlaying stays true, so this loop
-                // runs until playback is stopped elsewhere.
-                _player.Looping = true;
+                // With looping off, Completion fires at the end and resets the player, so this loop
+                // ends when playback finishes.
+                _player.Looping = false;
                 _player.Start();
                 while (_player.IsPlaying)
                 {
