@@ -74,7 +74,6 @@ namespace QualaVio.Droid.Dependency
                 // Request code 5. The user's answer arrives later, so this call returns an empty
                 // string right away.
                 AndroidX.Core.App.ActivityCompat.RequestPermissions(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, new string[] { permission }, 5);
-                Get_SavePath(fileName,stream);
 
                 return content;
             }
