@@ -44,6 +44,9 @@ namespace QualaVio.Droid.Dependency
             // Message and link are sent as one text, separated by a newline.
             intent.PutExtra(Android.Content.Intent.ExtraText, message+"\n" + shareUrl);
             intent.PutExtra(Android.Content.Intent.ExtraSubject, title ?? string.Empty);
+            // Only an existing file is attached, so sharing a missing one (Invite Friends' user.png) still sends the text.
+            if (System.IO.File.Exists(filePath))
+                intent.PutExtra(Android.Content.Intent.ExtraStream, GetUriForFile(_context, "ai.qualavio.app.fileprovider", new Java.IO.File(filePath)));
             Intent shareIntent = Intent.CreateChooser(intent, title ?? string.Empty);
             shareIntent.SetFlags(ActivityFlags.ClearTop);
             // This replaces ClearTop. NewTask is required because the chooser is started from the
