@@ -71,10 +71,9 @@ namespace QualaVio.Droid
 						// pushing and is expected to be cleared by the lock page.
 						if (QualaVio.Views.LockScreen.PinAuthPage.isLocked == false)
 						{
-							// Assumes the Forms root is a MasterDetailPage whose Detail is a
-							// NavigationPage; any other shape throws, the catch swallows it, and
-							// nothing is locked.
-							MasterDetailPage MainMasterDetailPage = (MasterDetailPage)Xamarin.Forms.Application.Current.MainPage;
+							// Locks over the Detail of the MasterDetailPage shown (see Shown); with
+							// none shown (login, the start-up PIN page) nothing is locked.
+							MasterDetailPage MainMasterDetailPage = Shown();
 							NavigationPage navigationPage = (NavigationPage)MainMasterDetailPage.Detail;
 							navigationPage.Navigation.PushAsync(new QualaVio.Views.LockScreen.PinAuthPage());
 							Views.LockScreen.PinAuthPage.isLocked = true;
@@ -96,7 +95,7 @@ namespace QualaVio.Droid
 						{
 							if (QualaVio.Views.LockScreen.PinAuthPage.isLocked == false)
 							{
-								MasterDetailPage MainMasterDetailPage = (MasterDetailPage)Xamarin.Forms.Application.Current.MainPage;
+								MasterDetailPage MainMasterDetailPage = Shown();
 								NavigationPage navigationPage = (NavigationPage)MainMasterDetailPage.Detail;
 								navigationPage.Navigation.PushAsync(new QualaVio.Views.LockScreen.PinAuthPage());
 								Views.LockScreen.PinAuthPage.isLocked = true;
@@ -107,6 +106,16 @@ namespace QualaVio.Droid
 					{
 					}
 				}
+			}
+
+			/// <summary>
+			/// The MasterDetailPage on screen: the root, or the one pushed over a NavigationPage root
+			/// (as a Messages notification leaves it); null for any other shape.
+			/// </summary>
+			public static MasterDetailPage Shown()
+			{
+				Page root = Xamarin.Forms.Application.Current.MainPage;
+				return root as MasterDetailPage ?? (root as NavigationPage)?.CurrentPage as MasterDetailPage;
 			}
 
 			/// <summary>
@@ -186,7 +195,7 @@ namespace QualaVio.Droid
 			LoadApplication(new App());
 			Firebase.FirebaseApp.InitializeApp(this);
 
-			ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.AccessCoarseLocation }, REQUEST_LOCATION);
+			var pendingPermissions = new System.Collections.Generic.List<string> { Android.Manifest.Permission.AccessCoarseLocation };
 
 			// High-accuracy updates every 10 s, never faster than every 5 s; used with
 			// locationCallback outside this class.
@@ -197,12 +206,12 @@ namespace QualaVio.Droid
 
 			locationCallback = new FetchLocationCallBack(this);
 
-			ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.WriteExternalStorage }, REQUEST_STORAGE);
+			pendingPermissions.Add(Android.Manifest.Permission.WriteExternalStorage);
 
 			//for audio recording 
 			if (ContextCompat.CheckSelfPermission(Android.App.Application.Context, Android.Manifest.Permission.RecordAudio) != Permission.Granted)
 			{
-				ActivityCompat.RequestPermissions(this, new string[] { Android.Manifest.Permission.RecordAudio }, 144);
+				pendingPermissions.Add(Android.Manifest.Permission.RecordAudio);
 			}
 
 			getLocationPermission();
@@ -213,9 +222,11 @@ namespace QualaVio.Droid
 			{
 				if (!ActivityCompat.ShouldShowRequestPermissionRationale(this, Android.Manifest.Permission.Camera))
 				{
-					ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.Camera }, MY_PERMISSIONS_REQUEST_Camera);
+					pendingPermissions.Add(Android.Manifest.Permission.Camera);
 				}
 			}
+
+			ActivityCompat.RequestPermissions(this, pendingPermissions.ToArray(), REQUEST_LOCATION);
 
 			try
 			{
@@ -288,7 +299,7 @@ namespace QualaVio.Droid
 		}
 
 		/// <summary>
-		/// Uses the notificationType saved in OnCreate, not the extras of the new intent. Only
+		/// Takes the notificationType from the extras of the new intent. Only
 		/// "Messages" acts: it replaces the root with messages and pushes the profile home over it.
 		/// </summary>
 		private void CreateNotificationFromIntent(Intent intent)
@@ -297,6 +308,15 @@ namespace QualaVio.Droid
 			{
 				if (intent?.Extras != null)
 				{
+					notificationType = "";
+					foreach (var key in intent.Extras.KeySet())
+					{
+						var value = intent.Extras.GetString(key);
+						if (value != null && (value.Contains("Messages") || value.Contains("Reminders") || value.Contains("TodayShift")))
+						{
+							notificationType = value;
+						}
+					}
 					if (notificationType.Equals("Messages"))
 					{
 						Xamarin.Forms.Application.Current.MainPage = new NavigationPage(new Messages_Forms());
@@ -432,7 +452,7 @@ namespace QualaVio.Droid
 		{
 			try
 			{
-				MasterDetailPage MainMasterDetailPage = (MasterDetailPage)Xamarin.Forms.Application.Current.MainPage;
+				MasterDetailPage MainMasterDetailPage = InactivityHandler.Shown();
 				NavigationPage navigationPage = (NavigationPage)MainMasterDetailPage.Detail;
 				if (navigationPage.CurrentPage.Title.Equals("Digital Signature"))
 				{
@@ -648,8 +668,8 @@ namespace QualaVio.Droid
 		internal static Context ActivityContext { get; set; }
 		public static LocationRequest locationRequest;
 		/// <summary>
-		/// Request code 1 covers both the coarse-location permission request and, in
-		/// OnActivityResult, gallery image results.
+		/// Request code 1 covers both the start-up permission request (location, storage, microphone,
+		/// camera) and, in OnActivityResult, gallery image results.
 		/// </summary>
 		const int REQUEST_LOCATION = 1;
 		public static LocationCallback locationCallback;
