@@ -46,6 +46,7 @@ namespace QualaVio.Droid.Notifications
             try
             {
                 Android.Util.Log.Debug(TAG, "From: " + message.From);
+                act1 = "";
 
                 // Notification payloads carry their own title and body; data-only messages take
                 // the body from the "message" key and use a fixed title.
