@@ -333,8 +333,8 @@ namespace QualaVio.Views.Supervisory_Visit
 
                     var json_Send = JObject.Parse(JsonConvert.SerializeObject(dataJson));
 
-                    // A non-success HTTP status throws here. The catch then restores the form and
-                    // logs the error, with no alert shown.
+                    // A non-success HTTP status throws here. The catch then restores the form,
+                    // logs the error and shows "Data not saved".
                     response.EnsureSuccessStatusCode();
                     var responsePost = JsonConvert.DeserializeObject<Response_Status>(await response.Content.ReadAsStringAsync());
 
@@ -401,6 +401,7 @@ namespace QualaVio.Views.Supervisory_Visit
                 Content = new ScrollView { Content = root };
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS NeedsOrProgressForSVWS/getNeedsOrProgress",
                                       new Properties().Add("User Email", Settings.Email).Add("Exception", ex.StackTrace).Add("Exception Message", ex.Message));
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         
         }
@@ -450,7 +451,7 @@ namespace QualaVio.Views.Supervisory_Visit
                     {
                         // When dataList has more than one entry, the last entry's answers win.
                         // Care-plan effects, however, are gathered from every entry. A null
-                        // dataList throws, which skips createUI and leaves an empty page.
+                        // dataList throws, and the catch builds the form blank.
                         foreach (var need in responseGets.dataList)
                         {
                             if (need.carePlanEffectList != null)
@@ -493,14 +494,19 @@ namespace QualaVio.Views.Supervisory_Visit
             }
             catch (Exception ex)
             {
-                // If the failure happened before createUI, root is still empty, so the page shows
-                // an empty scroll view with no SAVE button. A failure partway through createUI
-                // shows whatever rows were added before it.
+                // If the failure happened before createUI, the form is built blank. A failure
+                // partway through createUI shows whatever rows were added before it. Either way
+                // the user is told.
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 Content = new ScrollView { Content = root };
                 Analytics.Client.Track(Settings.MobilePhone, "Exception of WS NeedsOrProgressForSVWS/getNeedsOrProgress",
                                       new Properties().Add("User Email", Settings.Email).Add("Exception ", ex.StackTrace).Add("Exception Message", ex.Message));
+                if (index == 0)
+                {
+                    createUI(listNew);
+                }
+                await DisplayAlert("Message", "Earlier answers could not be loaded.", "Ok");
             }
         }
 
