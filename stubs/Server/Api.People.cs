@@ -15,7 +15,7 @@ namespace QualaVio.Server
         {
             rules["CareContactInformation/getCareContactInformationByNameForApp"] = req => Paged("clients", req, Store.Get(req, "clientLocation"));
             rules["CaregiverContactInformation/getCaregiverContactInformationForApp"] = req => Paged("caregivers", req, Store.Get(req, "clientLocation"));
-            rules["ProspactNewContact/getProspactNewContactListForNotes"] = req => Paged("prospects", req, Store.Get(req, "clientLocationId"));
+            rules["ProspactNewContact/getProspactNewContactListForNotes"] = req => Paged("prospects", req, Store.Get(req, "clientLocationId"), true);
             rules["CareContactInformation/getCareContactInformationByName"] = req => ListReply("list", People("clients", Store.Get(req, "clientLocation"), ""));
             rules["CaregiverContactInformation/getCaregiverContactInformationByName"] = req => ListReply("list", People("caregivers", Store.Get(req, "clientLocation"), ""));
             rules["CaregiverContactInformation/getAvailableCaregiverList"] = AvailableCaregivers;
@@ -97,11 +97,14 @@ namespace QualaVio.Server
                     .Any(f => Store.Get(r, f).IndexOf(search.Trim(), StringComparison.OrdinalIgnoreCase) >= 0))
                 .OrderBy(r => Store.Get(r, "lastName"), StringComparer.OrdinalIgnoreCase).ThenBy(r => Store.Get(r, "firstName"));
 
-        /// <summary>One page of a list: pageNumber is the 1-based position of the first record (the app sends the count it has + 1).</summary>
-        Reply Paged(string collection, JObject req, string location)
+        /// <summary>One page of a list: pageNumber is the 1-based position of the first record (the app sends the count it has + 1),
+        /// or with byPage the 1-based page (Prospects_Home sends the pages it has + 1).</summary>
+        Reply Paged(string collection, JObject req, string location, bool byPage = false)
         {
             var all = People(collection, location, Store.Get(req, "search")).ToList();
             int.TryParse(Store.Get(req, "pageNumber"), out int start);
+            if (byPage)
+                start = (Math.Max(start, 1) - 1) * PageSize + 1;
             var reply = ListReply("list", all.Skip(Math.Max(start, 1) - 1).Take(PageSize));
             reply.Body["totalRecord"] = all.Count;
             return reply;
