@@ -358,6 +358,7 @@ namespace QualaVio.Views.Skilled
 				});
 
 				indicatorLayout.IsVisible = false;
+				await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
 			}
 		}
 	}

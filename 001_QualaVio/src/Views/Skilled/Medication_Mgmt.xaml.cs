@@ -319,7 +319,7 @@ namespace QualaVio.Views.Skilled
                     request.EnsureSuccessStatusCode();
                     var response = await request.Content.ReadAsStringAsync();
                     // If the body does not deserialize or responseCode is null, the outer catch
-                    // logs the error and no alert is shown.
+                    // logs the error and shows an alert.
                     var Respocode = JsonConvert.DeserializeObject<Response_ServicesJson>(response);
 
                     var message = Respocode.responseCode;
@@ -391,6 +391,7 @@ namespace QualaVio.Views.Skilled
                 {"Exception Class ", "WoundCare/SaveInfo"}
             });
                 indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
             }
         }
     }

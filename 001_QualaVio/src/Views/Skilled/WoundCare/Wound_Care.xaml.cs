@@ -368,8 +368,8 @@ namespace QualaVio.Views.Skilled.WoundCare
                     if (request.IsSuccessStatusCode)
                     {
                         // Equals is called on responseCode directly. A response without a code
-                        // throws here, so no alert is shown and the outer catch only hides the
-                        // indicator.
+                        // throws here, and the outer catch hides the indicator and shows an
+                        // alert.
                         if (statusCode.Equals("102"))
                         {
                             await DisplayAlert("Message", "Data saved successfully.", "Ok");
@@ -430,6 +430,7 @@ namespace QualaVio.Views.Skilled.WoundCare
     {"Exception Class ", "WoundCare/SaveInfo"}
     });
                 indicatorLayout.IsVisible = false;
+                await DisplayAlert("Message", "Data not saved, Please try again later.", "Ok");
             }
         }
         /// <summary>
