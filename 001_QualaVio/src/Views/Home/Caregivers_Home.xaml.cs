@@ -22,6 +22,7 @@ namespace QualaVio.Views.Home
         bool isScroll = false, isSearch = false;
         int itemCount = 0, TotalRecords = 0;
         private string selectedCGId = "", cgMobileNo = "", strSearchTxt ="";
+        private int loadRequest;
 
 
 
@@ -73,6 +74,7 @@ namespace QualaVio.Views.Home
 
         async Task GetAllCGList()
         {
+            int request = ++loadRequest;
             try
             {
                 loading.IsVisible = true;
@@ -91,6 +93,8 @@ namespace QualaVio.Views.Home
                     response.EnsureSuccessStatusCode();
 
                     string responseString = await response.Content.ReadAsStringAsync();
+                    if (request != loadRequest)
+                        return;
 
                     Res_CGModel output = JsonConvert.DeserializeObject<Res_CGModel>(responseString);
                     // The request is cloned and the session token removed before logging, so the
@@ -103,7 +107,7 @@ namespace QualaVio.Views.Home
                         .Add("Response Code ", output.responseCode)
                         .Add("Response Message ", output.responseMessage)
                         .Add("WS ", "CaregiverContactInformation/getCaregiverContactInformationForApp")
-                        .Add("Response ", responseString)
+                        .Add("Response ", responseString.Length)
                         .Add("Req Json ",JsonConvert.SerializeObject(logObj))
                         );
 
@@ -174,12 +178,16 @@ namespace QualaVio.Views.Home
             }
             catch (Exception e)
             {
-                loading.IsVisible = false;
                 Console.WriteLine("Exception in getting Caregiver List:- " + e);
                 Analytics.Client.Track(Settings.MobilePhone, "Exception", new Segment.Model.Properties()
                 .Add("User Email", Settings.Email)
                 .Add("Exception Code ", e.StackTrace)
                 .Add("Exception Message ", e.Message));
+                if (request == loadRequest)
+                {
+                    loading.IsVisible = false;
+                    await DisplayAlert("Message", "Unable to load caregivers. Please try again.", "Ok");
+                }
             }
         }
 
