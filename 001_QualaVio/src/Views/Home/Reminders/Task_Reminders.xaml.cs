@@ -129,8 +129,9 @@ namespace QualaVio.Views.Home.Reminders {
                     // into the catch.
                     js.Add("loginUUID", SwitchAgency.agencyData[Settings.indexOfClient].UUID);
 
-                    // The current date is the device's local date, formatted as yyyy/MM/dd.
-                    js.Add("currentDate", DateTime.Now.ToString ("yyyy/MM/dd"));
+                    // The current date is the device's local date, formatted as yyyy/MM/dd. The
+                    // invariant culture keeps "/" as the date separator, whatever the device culture.
+                    js.Add("currentDate", DateTime.Now.ToString ("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture));
 					var req_json = JsonConvert.SerializeObject(js);
 					var content_http = "application/json";
 
