@@ -27,6 +27,7 @@ namespace QualaVio.Views.Home
         string strType = "";
         private string caregiverId = "";
         string strNotes = "";
+        bool isSaving = false;
         Editor lblNotes;
         Picker referralSource, pickerCategory;
         Controls.CustomPicker date_follow;
@@ -336,6 +337,11 @@ namespace QualaVio.Views.Home
 
         async void saveData(string iType)
         {
+            if (isSaving)
+            {
+                return;
+            }
+            isSaving = true;
             try
             {
                 loading.IsVisible = true;
@@ -424,6 +430,10 @@ namespace QualaVio.Views.Home
                     }
                 );
                 await DisplayAlert("Alert", "Unable to save the interaction. Please try again.", "Ok");
+            }
+            finally
+            {
+                isSaving = false;
             }
         }
 

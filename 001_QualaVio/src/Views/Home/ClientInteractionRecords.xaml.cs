@@ -54,6 +54,7 @@ namespace QualaVio.Views.Home
         string strType = "";
         string clientId = "";
         string strNotes = "";
+        bool isSaving = false;
 
         List<String> nameList = new List<String>();
         List<String> agencyUUIdsList = new List<string>();
@@ -300,6 +301,11 @@ namespace QualaVio.Views.Home
 
         async void saveData(String iType)
         {
+            if (isSaving)
+            {
+                return;
+            }
+            isSaving = true;
             try
             {
                 loading.IsVisible = true;
@@ -379,6 +385,10 @@ namespace QualaVio.Views.Home
                 });
                 loading.IsVisible = false;
                 await DisplayAlert("Alert", "Unable to save the interaction. Please try again.", "Ok");
+            }
+            finally
+            {
+                isSaving = false;
             }
         }
 
@@ -484,7 +494,7 @@ namespace QualaVio.Views.Home
                 }
 
                 // saveData is async void and is not awaited, so its errors are caught and logged
-                // inside it, and each tap sends another request.
+                // inside it; a tap while a save is in flight is ignored (isSaving).
                 saveData(selctedInteractionType);
             }
             catch (Exception ex)
