@@ -31,6 +31,8 @@ namespace QualaVio.Views.Home
         DateTime _selectedDate = DateTime.Now;
         string[] strnew;
         int itemCount = 0;
+        bool isLoading;
+        int loadRequest;
         string strSearchTxt = "";
         string selectedClientId = "";
         string strStartDate = "", strEndDate = "", strCareClientName = "";
@@ -65,7 +67,7 @@ namespace QualaVio.Views.Home
         {
             firstLoadTime = true;
             DateTime date = DateTime.Now;
-            var startMonthDate = new DateTime(date.Year, date.Month, 1);
+            var startMonthDate = currentMonthStartDate == default(DateTime) ? new DateTime(date.Year, date.Month, 1) : currentMonthStartDate;
             // The last day of a month is the 1st of the next month minus one day. Example:
             // 2024-02-01 gives 2024-02-29.
             var endMonthDate = startMonthDate.AddMonths(1).AddDays(-1);
@@ -77,24 +79,6 @@ namespace QualaVio.Views.Home
             DateTime dateMonthend = DateTime.Parse(endMonthDate.ToString());
             string eDates = endMonthDate.ToString("MM-dd-yyyy");
 
-            try
-            {
-                // schedule.SelectedDate may be unset. Parsing its text then throws, and the
-                // current month computed above is kept. Otherwise the month containing the
-                // selected date is reloaded when the page reappears.
-                DateTime tmpSelectedDate = DateTime.Parse(schedule.SelectedDate.ToString());
-                var startMonthDateSelected = new DateTime(tmpSelectedDate.Year, tmpSelectedDate.Month, 1);
-                var endMonthDateSelected = startMonthDateSelected.AddMonths(1).AddDays(-1);
-                currentMonthStartDate = startMonthDateSelected;
-                currentMonthEndDate = endMonthDateSelected;
-                DateTime dateMonthStartSelected = DateTime.Parse(startMonthDateSelected.ToString());
-                sDates = startMonthDateSelected.ToString("MM-dd-yyyy");
-                DateTime dateMonthEndSelected = DateTime.Parse(endMonthDateSelected.ToString());
-                eDates = endMonthDateSelected.ToString("MM-dd-yyyy");
-            }
-            catch (Exception e)
-            {
-            }
             try
             {
                 // The Android action is the second argument of OnPlatform, and there the badge
@@ -620,7 +604,7 @@ namespace QualaVio.Views.Home
         /// <summary>
         /// Loads one month of shifts for the signed-in email, between sDates and eDates in
         /// MM-dd-yyyy form. The overlay is shown while the request runs. Each branch below hides it
-        /// again, and the first load also hides it at the end.
+        /// again, and every load also hides it at the end.
         /// </summary>
         async Task CallServiceGetData(string sDates, string eDates)
         {
@@ -654,8 +638,8 @@ namespace QualaVio.Views.Home
                     var values = new FormUrlEncodedContent(mydict);
                     var response = await c.PostAsync("https://api.careservice.example/WebServices-0.0.1-SNAPSHOT/api/Shift/getAllAssessorShiftForApp", values);
                     // If the body does not deserialize into this shape, Jsonresult or ResponseCode
-                    // can be null. The outer catch then only logs, so the overlay stays up unless
-                    // this is the first load.
+                    // can be null. The outer catch then only logs, and the overlay is hidden at the
+                    // end.
                     var Jsonresult = JsonConvert.DeserializeObject<JsonResponseGetClockStatus>(await response.Content.ReadAsStringAsync());
                     String responseCode = Jsonresult.ResponseCode;
                     try
@@ -788,17 +772,16 @@ namespace QualaVio.Views.Home
                 }
             }
             c = null;
-            // Only the first load hides the overlay unconditionally. Later loads rely on the
-            // success, failure or alert branches above, and an exception in the outer try leaves
-            // it showing.
+            // Only the first load resets firstLoadTime. Every load, including one whose outer
+            // try threw, hides the loading overlay.
             if (firstLoadTime)
             {
                 firstLoadTime = false;
-                frame.IsVisible = false;
-                overlay.IsVisible = false;
-                indicator.IsVisible = false;
-                loadingLabel.IsVisible = false;
             }
+            frame.IsVisible = false;
+            overlay.IsVisible = false;
+            indicator.IsVisible = false;
+            loadingLabel.IsVisible = false;
         }
 
         public async void Schedule_MonthInlineAppointmentTapped(Object sender, MonthInlineAppointmentTappedEventArgs e)
@@ -876,6 +859,8 @@ namespace QualaVio.Views.Home
 
         async Task GetAllClientsList()
         {
+            int request = ++loadRequest;
+            isLoading = true;
             try
             {
                 frame.IsVisible = true;
@@ -897,6 +882,8 @@ namespace QualaVio.Views.Home
                     var response = await c.PostAsync("https://api.careservice.example/WebServices-0.0.1-SNAPSHOT/api/CareContactInformation/getCareContactInformationByNameForApp", new StringContent(jsonPostCreateEvents.ToString(), Encoding.UTF8, "application/json"));
                     response.EnsureSuccessStatusCode();
                     var data = JsonConvert.DeserializeObject<Interactions.Interaction_GetResponse>(await response.Content.ReadAsStringAsync());
+                    if (request != loadRequest)
+                        return;
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response of WS", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Response Code ", data.responseCode).Add("Response Message ", data.responseMessage).Add("WS ", "CareContactInformation/getCareContactInformationByNameForApp").Add("Function", "Calendar_Page.GetAllClientsList"));
                     // "102" means clients were found. "104" hides both the list and the consent
                     // button.
@@ -968,6 +955,11 @@ namespace QualaVio.Views.Home
                 indicator.IsVisible = false;
                 loadingLabel.IsVisible = false;
             }
+            finally
+            {
+                if (request == loadRequest)
+                    isLoading = false;
+            }
         }
         async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
@@ -1024,9 +1016,9 @@ namespace QualaVio.Views.Home
             {
                 if ((Interactions.Interaction_AllClients)e.Item != null)
                 {
-                    // Reaching the last loaded row asks for the next page. This is not awaited,
-                    // and nothing stops a second request while one is in flight.
-                    if (e.ItemIndex == list_CI.Count - 1)
+                    // Reaching the last loaded row asks for the next page. This is not awaited;
+                    // isLoading stops a second request while one is in flight.
+                    if (!isLoading && e.ItemIndex == list_CI.Count - 1)
                     {
                         GetAllClientsList();
                     }
