@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using QualaVio.Device;
 using Xunit;
 
@@ -20,6 +22,29 @@ namespace QualaVio.Tests
             phone.Run("tap Contacts");
             phone.Expect("== Clients (Clients_Home) ==");
             return phone;
+        }
+
+        /// <summary>Adds people to the first agency's list of that collection (clients, prospects).</summary>
+        void AddPeople(string collection, int count)
+        {
+            for (int i = 1; i <= count; i++)
+                phone.Server.Records(collection).Add(new JObject { ["uuid"] = collection + "-page-" + i, ["firstName"] = "P" + i.ToString("00"),
+                    ["lastName"] = "Young", ["clientLocationId"] = "1001", ["agencyUUID"] = "a1000000-0000-4000-8000-000000000001" });
+        }
+
+        /// <summary>The user scrolls the list to its last row, which the list reports as appearing twice (as a list
+        /// does when it lays out again), before the next page has come back.</summary>
+        void ScrollToEnd(string list)
+        {
+            Xamarin.Forms.Platform.Android.UiThread.Invoke(() =>
+            {
+                var lv = Xamarin.Forms.Platform.Android.HeadlessPlatform.ShownPages.Select(p => p.FindByName(list) as Xamarin.Forms.ListView).First(l => l != null);
+                var last = ((System.Collections.IList)lv.ItemsSource)[((System.Collections.IList)lv.ItemsSource).Count - 1];
+                lv.SendScrolled(new Xamarin.Forms.ScrolledEventArgs(0, 500));
+                lv.SendCellAppearing(new Xamarin.Forms.TextCell { BindingContext = last });
+                lv.SendCellAppearing(new Xamarin.Forms.TextCell { BindingContext = last });
+            });
+            phone.Run("wait 1");
         }
 
         public void Dispose()
@@ -133,6 +158,52 @@ namespace QualaVio.Tests
             phone.Run("tap Upload Image", "answer Take Photo", "photo " + photo, "type doc_name Insurance card", "tap SAVE");
             phone.Expect("ALERT Message: Your document is uploaded successfully.");
             phone.Run("answer Ok");
+        }
+
+        [Fact]
+        public void ScrollingToTheEndOfTheClientsLoadsTheNextPageOnce()
+        {
+            AtContacts();
+            AddPeople("clients", 12);
+            // clearing the search box loads the list again from its first page
+            phone.Run("type searchBox x", "type searchBox \"\"");
+            phone.Expect("[List clientList1] 10 items");
+
+            ScrollToEnd("clientList1");
+            phone.Expect("[List clientList1] 15 items");
+            phone.Expect("Young, P12");
+        }
+
+        [Fact]
+        public void ScrollingToTheEndOfTheProspectsLoadsTheNextPageOnce()
+        {
+            AtContacts();
+            AddPeople("prospects", 12);
+            phone.Run("tab Prospects");
+            phone.Expect("[List prospectsList1] 10 items");
+
+            ScrollToEnd("prospectsList1");
+            phone.Expect("[List prospectsList1] 14 items");
+            phone.Expect("Young, P12");
+        }
+
+        [Fact]
+        public void SaveTappedTwiceLogsTheProspectInteractionOnce()
+        {
+            AtContacts().Run("tab Prospects", "item prospectsList1 Hill", "tap Add New", "tap Phone Call", "tap Qualification",
+                             "type lblNotes Called back twice");
+            // the second tap comes before the first save has been answered
+            Xamarin.Forms.Platform.Android.UiThread.Invoke(() =>
+            {
+                var save = (Xamarin.Forms.Button)Xamarin.Forms.Platform.Android.HeadlessPlatform.CurrentPage.FindByName("Save");
+                save.SendClicked();
+                save.SendClicked();
+            });
+            phone.Run("wait 1");
+            phone.Expect("ALERT Message: Data added successfully.");
+            phone.Run("answer Ok");
+            phone.Expect("== Prospect Interaction (Prospect_Interactions) ==");
+            Assert.Equal(1, phone.Server.Store.CollectionNames.Sum(c => phone.Server.Records(c).OfType<JObject>().Count(r => (string)r["notes"] == "Called back twice")));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using QualaVio.Device;
 using Xunit;
 
@@ -224,6 +225,38 @@ namespace QualaVio.Tests
             }
         }
 
+        // a reason picked under one cancel type is not sent under another: Save waits for that type's own reason
+        [Fact]
+        public void CancelTypeChangedWaitsForItsOwnReason()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Calendar", "item schedule " + Today, "tap Lopez, Maria", "tap Cancel Shift",
+                          "tap Cancellation by Client", "pick reasonsPicker 2", "tap Cancellation by Caregiver");
+                Assert.DoesNotContain("[Button btnSave]", phone.Screen());
+                phone.Run("pick reasonsPickerCG 2", "tap btnSave");
+                phone.Expect("ALERT Message: Data saved successfully");
+                Assert.Contains("\"reason\": \"Called In Sick\"", Json(phone));
+            }
+        }
+
+        // a caregiver's calendar moved on a month stays on that month when it shows again, so a month back shows today's shift
+        [Fact]
+        public void CaregiverCalendarKeepsItsMonthWhenShownAgain()
+        {
+            var next = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).ToString("yyyy-MM-dd");
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                // Maria Lopez has no shift after today: the next month has none
+                phone.Run("tap Contacts", "tab Caregivers", "item caregiversList Maria", "tap View Calendar", "item schedule " + next, "answer Ok",
+                          "tap MenuItem1", "back");
+                phone.Expect("ALERT Message: No appointments found for");
+                phone.Run("answer Ok", "item schedule " + Today, "item schedule " + Today);
+                phone.Expect("== Caregiver Shift Details (Caregiver_ShiftDetails) ==");
+                phone.Expect("[Label] Lee, Ann");
+            }
+        }
+
         [Fact]
         public void CaregiverClockedInAndOutOnTheirBehalfWithAReason()
         {
@@ -242,6 +275,34 @@ namespace QualaVio.Tests
                 phone.Expect("[Button changeCaregiver] Change Caregiver");
                 Assert.DoesNotContain("[Button clockInOut]", phone.Screen());
                 Assert.Contains("\"checkOutTime\": \"" + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") + " 12:00", Json(phone));
+            }
+        }
+
+        // in Swahili (day-first dates) the on-behalf clock opens on the shift's day and clocks out at the shift's end
+        [Fact]
+        public void CaregiverClockedInAndOutOnTheirBehalfInSwahili()
+        {
+            var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            // the chosen language lives in statics that outlive the phone in this process: they are put back after
+            var culture = Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo;
+            var resources = typeof(QualaVio.App).Assembly.GetType("QualaVio.AppResources").GetProperty("Culture", BindingFlags.NonPublic | BindingFlags.Static);
+            var resourceCulture = resources.GetValue(null);
+            try
+            {
+                using (var phone = DeviceTest.LoggedIn(data))
+                {
+                    phone.Run("menu Settings", "tap Display Language", "pick pickersLang Swahili", "tap Anwani", "item clientList1 Diaz",
+                              "tap Calendar", "item schedule " + yesterday, "tap Lopez, Maria", "tap Caregiver Clock-In");
+                    phone.Expect("[DatePicker startDatePicker] " + yesterday);
+                    phone.Run("pick reasonPicker 1", "tap btnClockInOut", "answer Ok", "tap btnClockInOut");
+                    phone.Expect("ALERT Message: Clock out successful");
+                    Assert.Contains("\"checkOutTime\": \"" + yesterday + " 12:00", Json(phone));
+                }
+            }
+            finally
+            {
+                Xamarin.Forms.Platform.Android.UiThread.Invoke(() => Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = culture);
+                resources.SetValue(null, resourceCulture);
             }
         }
 
@@ -317,6 +378,42 @@ namespace QualaVio.Tests
                 phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
                 phone.Expect("[Label] 03:00 PM (tap)");
                 phone.Expect("[Label] Carter, James (tap)");
+            }
+        }
+
+        // a shift of next month stays on the client's calendar after coming back from its day's page
+        [Fact]
+        public void NextMonthsShiftStaysOnTheClientsCalendarAfterItsDay()
+        {
+            var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1);
+            var day = month.AddDays(9).ToString("yyyy-MM-dd");
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Lee", "tap Last Shift", "tap CREATE SHIFT",
+                          "date startDatePicker " + day, "time startTimePicker 15:00", "date endDatePicker " + day, "time endTimePicker 17:00",
+                          "pick pickerPOC Private Pay", "pick pickerCallT Personal Care", "tap SAVE", "answer Ok", "back", "back", "tap Calendar");
+                // the first tap pages to that month (its shifts load), the second opens the day
+                phone.Run("item schedule " + day, "item schedule " + day, "back");
+                phone.Expect("[Schedule schedule] " + month.ToString("yyyy-MM") + ", 1 appointments");
+                phone.Run("item schedule " + day);
+                phone.Expect("== Client Shift Details (Client_ShiftDetails) ==");
+            }
+        }
+
+        // a copied overnight shift ends on the next day, not before it starts
+        [Fact]
+        public void CopiedOvernightShiftEndsTheNextDay()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Contacts", "item clientList1 Diaz", "tap Last Shift", "tap CREATE SHIFT",
+                          "date startDatePicker " + DateTime.Today.AddDays(5).ToString("yyyy-MM-dd"), "time startTimePicker 22:00",
+                          "date endDatePicker " + DateTime.Today.AddDays(6).ToString("yyyy-MM-dd"), "time endTimePicker 02:00",
+                          "pick pickerPOC 1", "pick pickerCallT 1", "tap CHANGE CG", "item cgList Carter", "tap SAVE", "answer Ok",
+                          "back", "back", "tap Last Shift", "tap COPY SHIFT FOR TODAY");
+                phone.Expect("ALERT Message: You have successfully created a shift for Diaz, Carla with Carter, James starting from 10:00 PM.");
+                var copy = phone.Server.Records("shifts").OfType<Newtonsoft.Json.Linq.JObject>().Single(s => (string)s["fromDate"] == Today && (string)s["startTime"] == "22:00");
+                Assert.Equal(DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"), (string)copy["toDate"]);
             }
         }
     }

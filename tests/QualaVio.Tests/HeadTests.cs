@@ -83,6 +83,20 @@ namespace QualaVio.Tests
             }
         });
 
+        /// <summary>A7: a file that exists goes with the share, as a content URI of the app's file provider.</summary>
+        [Fact]
+        public void ShareSheetCarriesTheFile() => InData(DeviceTest.NewData(), data =>
+        {
+            var plan = Path.Combine(data, "plan.pdf");
+            File.WriteAllText(plan, "%PDF-1.4 plan");
+            using (var phone = DeviceTest.Start(data))
+            {
+                phone.Screen();
+                UiThread.Invoke(() => DependencyService.Get<IShare>().Show("Care plan", "See the plan", "https://x.example/p", plan));
+                phone.Expect("android.intent.extra.STREAM=content://ai.qualavio.app.fileprovider/root" + plan + ", chooser=Care plan}");
+            }
+        });
+
         /// <summary>A8: on the clock-in page the device's location fix reaches the settings the page sends.</summary>
         [Fact]
         public void LocationFixReachesTheClockInPage() => InData(DeviceTest.NewData(), data =>

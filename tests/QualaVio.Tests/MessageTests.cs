@@ -82,6 +82,27 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void DeletingTheLastOutboxMessageEmptiesTheList()
+        {
+            Home().Run("tap ic_mail", "tab Outbox", "tap profileImage", "tap Delete", "answer Ok");
+            phone.Expect("ALERT Message: No messages found.");
+            phone.Run("answer Ok");
+            Assert.DoesNotContain("Visit schedule", phone.Screen());
+            Assert.Null(Record("messages", "messageId", "7002"));
+        }
+
+        [Fact]
+        public void SendingWithNoAgencyPickedSaysNotSentAndFreesThePage()
+        {
+            Home().Run("tap ic_mail", "tab Compose", "tap Agency", "type messageTitle Running late",
+                       "type messageDesc Twenty minutes late.", "tap Send");
+            phone.Expect("ALERT Message: Message not send.");
+            phone.Run("answer Ok");
+            Assert.DoesNotContain("[Busy", phone.Screen());
+            Assert.Null(Record("messages", "messageTitle", "Running late"));
+        }
+
+        [Fact]
         public void TheUnreadInboxMessageIsOnTheMailBadgeUntilOpened()
         {
             Home().Expect("[ToolbarItem] (1)\n[ToolbarItem] ic_notifications");

@@ -152,6 +152,27 @@ namespace QualaVio.Tests
             phone.Expect("== Home (ContentPage) ==");
         }
 
+        // A new passcode typed and then cleared is refused, not saved as an empty passcode.
+        [Fact]
+        public void AClearedNewPasscodeIsRefused()
+        {
+            Home().Run("menu Settings", "tap Change Passcode", "type Entry_OldPassword " + DeviceTest.Pin,
+                       "type Entry_NewPassword \"\"", "type Entry_ConfmPassword \"\"", "tap Save");
+            phone.Expect("ALERT Alert: Please enter your new passcode.");
+            Assert.Contains("\"LockPassword\": \"" + DeviceTest.Pin + "\"", File.ReadAllText(Path.Combine(data, "settings.json")));
+        }
+
+        // A Messages notification tapped while the app runs opens the messages (Home over them), and the app still locks
+        // in the background: the PIN, then back shows the inbox.
+        [Fact]
+        public void MessagesNotificationOpensTheInboxAndTheAppStillLocks()
+        {
+            Home().Run("push Messages New-message Hello from the agency", "notification tap", "idle 5");
+            phone.Expect("== Enter Passcode (PinAuthPage) ==");
+            phone.Run("type Entry_Passcode " + DeviceTest.Pin, "tap btnUnlock", "back");
+            phone.Expect("== Inbox (SendMessages_Form) ==");
+        }
+
         // J4: the side menu's Switch Agency lists the assessor's agencies with a tick; a tile opens Home.
         [Fact]
         public void J4_SwitchAgency()
@@ -212,6 +233,18 @@ namespace QualaVio.Tests
             Assert.Equal("Norah", (string)me["firstName"]);
             Assert.Equal("nora.b@sunrise-care.example", (string)me["email"]);
             Assert.StartsWith("https://media.app.example/media/", (string)me["imgURL"]);
+        }
+
+        // An update without a new photo sends no image and keeps the saved photo on the phone.
+        [Fact]
+        public void AnUpdateWithoutANewPhotoKeepsTheSavedPhoto()
+        {
+            Home().Run("menu Edit Profile", "type entryFName Norah", "tap Update Profile", "answer Ok");
+            Assert.Equal("", (string)Stored()["employees"].First(e => (string)e["mobilePhone"] == DeviceTest.Number)["imgURL"]);
+            phone.Run("tap +", "answer Choose Existing", "photo " + Png(), "tap Update Profile", "answer Ok",
+                      "tap Home", "menu Edit Profile", "type entryLName Benet", "tap Update Profile", "answer Ok",
+                      "tap Home", "menu Edit Profile");
+            phone.Expect("[Image UserProfile] https://media.app.example/media/");
         }
 
         // J44: the notifications switch is kept and turning push back on registers the token; a language choice returns Home.

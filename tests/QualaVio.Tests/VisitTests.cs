@@ -78,6 +78,58 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void SupervisorySavesWithTheServerDownSayDataNotSavedAndKeepTheForm()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Supervisory Visit", "tap Communication", "wait 1", "type entryNotes Client stable");
+                phone.Server.Stop();
+                phone.Run("tap SAVE");
+                phone.Expect("ALERT Message: Data not saved");
+                phone.Run("answer Ok");
+                phone.Expect("[Editor entryNotes] \"Client stable\"");
+
+                phone.Run("back", "tap Body Review", "wait 1", "tap No", "tap SAVE");
+                phone.Expect("ALERT Message: Data not saved, Please try again later.");
+                phone.Run("answer Ok");
+                phone.Expect("== Body Review (BodySystem_Review) ==");
+            }
+        }
+
+        [Fact]
+        public void SupervisoryVisitStartOfAClientWithFourDiagnosesIsBuiltWhole()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Server.Records("SVStartSupervisoryVisit/SVStartSupervisoryVisit").Add(new JObject
+                {
+                    ["careClientUUID"] = "c1000000-0000-4000-8000-000000000001", ["appointmentId"] = "5001", ["typeOfVisit"] = "Schedule",
+                    ["diagnosisList"] = new JArray(new[] { "Hypertension", "Diabetes", "Asthma", "Arthritis" }.Select(d => new JObject { ["diagnosis"] = d })),
+                });
+                phone.Run("tap Supervisory Visit", "tap SV Start", "wait 1");
+                phone.Expect("[Label] Tertiary DX - Asthma");
+                phone.Run("tap Yes#1", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+            }
+        }
+
+        [Fact]
+        public void RecentEventsSendTheAppointmentDateOnlyWhenOneIsPicked()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Supervisory Visit", "tap Recent Events", "wait 1", "tap No#1", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                var saved = phone.Server.Records("RecentEventsWS/RecentEvents").OfType<JObject>().Single();
+                Assert.Equal(JTokenType.Null, saved["physicianAppointment"].Type);
+
+                phone.Run("answer Ok", "tap Recent Events", "wait 1", "tap \"Select date\"", "date dateOfApt 2026-11-20", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                Assert.Equal("11-20-2026", (string)phone.Server.Records("RecentEventsWS/RecentEvents").OfType<JObject>().Single()["physicianAppointment"]);
+            }
+        }
+
+        [Fact]
         public void SkilledNursingVisitWithAWoundAssessment()
         {
             using (var phone = AtVisit())
@@ -107,6 +159,43 @@ namespace QualaVio.Tests
                 var sign = phone.Server.Records("clientsignaturews/clientsignature").OfType<JObject>().Single();
                 StoredPng(phone, (string)sign["clientSignatureURL"]);
                 StoredPng(phone, (string)sign["nurseSignatureURL"]);
+            }
+        }
+
+        [Fact]
+        public void AWoundTypeChangedAfterASaveIsSavedToo()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Skilled Nursing", "tap Wound Care", "tab Wound Assessment", "pick 71 Pressure Ulcer Stage 2", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully.");
+                phone.Run("answer Ok", "pick 71 Skin Tear", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully.");
+                phone.Run("answer Ok", "back", "tap Wound Care", "tab Wound Assessment");
+                phone.Expect("[Picker 71] \"Skin Tear\"");
+            }
+        }
+
+        [Fact]
+        public void SkilledNursingVisitSavedOnAPhoneWithDayFirstDatesIsReadBack()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                using (var phone = AtVisit())
+                {
+                    Xamarin.Forms.Platform.Android.UiThread.Invoke(() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB"));
+                    phone.Run("tap Skilled Nursing", "tap Visit", "date dPicker_VisitDate 2026-03-20", "check cbWoundCare on",
+                              "time tPicker_In 09:15", "time tPicker_Out 10:00", "tap SAVE");
+                    phone.Expect("ALERT Message: Data saved successfully.");
+                    phone.Run("answer Ok", "tap Visit");
+                    phone.Expect("[DatePicker dPicker_VisitDate] 2026-03-20");
+                    phone.Expect("[CheckBox cbWoundCare] on");
+                }
+            }
+            finally
+            {
+                Xamarin.Forms.Platform.Android.UiThread.Invoke(() => System.Globalization.CultureInfo.CurrentCulture = culture);
             }
         }
 
