@@ -772,12 +772,9 @@ namespace QualaVio.Views.Home
                 }
             }
             c = null;
-            // Only the first load resets firstLoadTime. Every load, including one whose outer
-            // try threw, hides the loading overlay.
-            if (firstLoadTime)
-            {
-                firstLoadTime = false;
-            }
+            // Every load, including one whose outer try threw, ends the first load and hides the
+            // loading overlay.
+            firstLoadTime = false;
             frame.IsVisible = false;
             overlay.IsVisible = false;
             indicator.IsVisible = false;
