@@ -47,18 +47,18 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", nurseUUID);
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientDiagnosisWS/getCareClientDiagnosis", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientDiagnosisWS/getCareClientDiagnosis", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonGetResponse>(jsonResults);
+                var result = JsonConvert.DeserializeObject<JsonGetResponse>(jsonResults);
                 // Every call in this class checks for the code "102" before reading the list; any
                 // other code is treated as no data, not as an error.
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                if (result.ResponseCode.Equals("102"))
                 {
                     // Unlike the surgery calls, diagnosisList is not checked for null, so a
                     // missing list throws here.
-                    foreach (SingleDx single in resultofRegistration.list[0].diagnosisList)
+                    foreach (SingleDx single in result.list[0].diagnosisList)
                     {
                         listDx.Add(single);
                     }
@@ -82,14 +82,14 @@ namespace QualaVio.Models.OtherModels
                 data.Add("careclientUUID", Home.Date_Shifts.careClientuuid[clientIndex]);
                 data.Add("nurseUUID", nurseUUID);
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/NotesReportsWS/getAgencyAddress", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/NotesReportsWS/getAgencyAddress", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonGetAddressResponse>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonGetAddressResponse>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    foreach (AgencyAddressClientData single in resultofRegistration.list)
+                    foreach (AgencyAddressClientData single in result.list)
                     {
                         // A new object is filled for the result, so only FullAddress, ContactNo
                         // and LogoImage are carried over; the other fields stay null.
@@ -152,14 +152,14 @@ namespace QualaVio.Models.OtherModels
                 // This service takes only the client uuid under the key "uuid".
                 data.Add("uuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareContactInformation/getCareClientContactInfoByUUID", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareContactInformation/getCareClientContactInfoByUUID", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonGetAddressResponse>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonGetAddressResponse>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    foreach (AgencyAddressClientData single in resultofRegistration.list)
+                    foreach (AgencyAddressClientData single in result.list)
                     {
                         addresss = single.CompanyName;
                         if (!string.IsNullOrWhiteSpace(single.Address))
@@ -211,14 +211,14 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", nurseUUID);
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientDiagnosisWS/getCareClientDiagnosis", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientDiagnosisWS/getCareClientDiagnosis", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonGetResponseDiagnosis>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonGetResponseDiagnosis>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
-                    foreach (SingleDx single in resultofRegistration.list[0].diagnosisList)
+                    foreach (SingleDx single in result.list[0].diagnosisList)
                     {
                         listDx.Add(single.diagnosis);
                     }
@@ -242,16 +242,16 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", nurseUUID);
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMedicalHistoryWS/getCareClientMedicalSurgeries", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMedicalHistoryWS/getCareClientMedicalSurgeries", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Surgical_History.JsonGetResponse>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Surgical_History.JsonGetResponse>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
-                    if (resultofRegistration.list[0].surgeryList != null)
+                    if (result.list[0].surgeryList != null)
                     {
-                        foreach (Surgical_History.Surgery single in resultofRegistration.list[0].surgeryList)
+                        foreach (Surgical_History.Surgery single in result.list[0].surgeryList)
                         {
                             listSurgery.Add(single.surgery);
                         }
@@ -276,16 +276,16 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", nurseUUID);
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMedicalHistoryWS/getCareClientMedicalSurgeries", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMedicalHistoryWS/getCareClientMedicalSurgeries", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Surgical_History.JsonGetResponse>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Surgical_History.JsonGetResponse>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
-                    if (resultofRegistration.list[0].surgeryList != null)
+                    if (result.list[0].surgeryList != null)
                     {
-                        foreach (Surgical_History.Surgery single in resultofRegistration.list[0].surgeryList)
+                        foreach (Surgical_History.Surgery single in result.list[0].surgeryList)
                         {
                             listSurgery.Add(single);
                         }
@@ -308,14 +308,14 @@ namespace QualaVio.Models.OtherModels
                 JObject data = new JObject();
                 data.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getAllUsedDeviceForCareClientForReport", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getAllUsedDeviceForCareClientForReport", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonDME>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonDME>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    foreach (string single in resultofRegistration.list[0].deviceNameList)
+                    foreach (string single in result.list[0].deviceNameList)
                     {
                         usedDME.Add(single);
                     }
@@ -338,14 +338,14 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DevicesCategoryWS/getDevicesCategoryByName", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DevicesCategoryWS/getDevicesCategoryByName", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonResponseDME>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonResponseDME>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    usedDME = resultofRegistration.list.ToList();
+                    usedDME = result.list.ToList();
                 }
             }
             return usedDME;
@@ -364,20 +364,20 @@ namespace QualaVio.Models.OtherModels
                 using (HttpClient client = new HttpClient())
                 {
                     JObject data = new JObject();
-                    var method = "application/json";
+                    var contentType = "application/json";
                     data.Add("clientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                     data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
-                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ClientSocialActivityWS/getClientSocialActivity", new StringContent(data.ToString(), Encoding.UTF8, method));
+                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ClientSocialActivityWS/getClientSocialActivity", new StringContent(data.ToString(), Encoding.UTF8, contentType));
                     responseAfterPost.EnsureSuccessStatusCode();
                     var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                    var resultofRegistration = JsonConvert.DeserializeObject<Nationality.JsonGetResponse>(jsonResults);
-                    if (resultofRegistration.ResponseCode.Equals("102"))
+                    var result = JsonConvert.DeserializeObject<Nationality.JsonGetResponse>(jsonResults);
+                    if (result.ResponseCode.Equals("102"))
                     {
                         // The null check guards a missing list only; an empty list throws on [0],
                         // and that exception is caught below, so the empty object is returned.
-                        if (resultofRegistration.list != null)
+                        if (result.list != null)
                         {
-                            socialData = resultofRegistration.list[0];
+                            socialData = result.list[0];
                         }
                     }
                 }
@@ -401,18 +401,18 @@ namespace QualaVio.Models.OtherModels
                 using (HttpClient client = new HttpClient())
                 {
                     JObject data = new JObject();
-                    var method = "application/json";
+                    var contentType = "application/json";
                     data.Add("careClientUUID", Home.Date_Shifts.careClientuuid[clientIndex]);
                     data.Add("appointmentId", Home.Date_Shifts.strAppointmentId[clientIndex]);
-                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getVitalInformationForReport", new StringContent(data.ToString(), Encoding.UTF8, method));
+                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getVitalInformationForReport", new StringContent(data.ToString(), Encoding.UTF8, contentType));
                     responseAfterPost.EnsureSuccessStatusCode();
                     var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                    var resultofRegistration = JsonConvert.DeserializeObject<JsonVitalsResponse>(jsonResults);
-                    if (resultofRegistration.responseCode.Equals("102"))
+                    var result = JsonConvert.DeserializeObject<JsonVitalsResponse>(jsonResults);
+                    if (result.responseCode.Equals("102"))
                     {
-                        if (resultofRegistration.list != null)
+                        if (result.list != null)
                         {
-                            socialData = resultofRegistration.list[0];
+                            socialData = result.list[0];
                         }
                     }
                 }
@@ -436,18 +436,18 @@ namespace QualaVio.Models.OtherModels
                 using (HttpClient client = new HttpClient())
                 {
                     JObject data = new JObject();
-                    var method = "application/json";
+                    var contentType = "application/json";
                     data.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                     data.Add("appointmentId", Home.Date_Shifts.strAppointmentId[clientIndex]);
-                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getAllLimitationForCareClientForReport", new StringContent(data.ToString(), Encoding.UTF8, method));
+                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getAllLimitationForCareClientForReport", new StringContent(data.ToString(), Encoding.UTF8, contentType));
                     responseAfterPost.EnsureSuccessStatusCode();
                     var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                    var resultofRegistration = JsonConvert.DeserializeObject<JsonLimitationsResponse>(jsonResults);
-                    if (resultofRegistration.responseCode.Equals("102"))
+                    var result = JsonConvert.DeserializeObject<JsonLimitationsResponse>(jsonResults);
+                    if (result.responseCode.Equals("102"))
                     {
-                        if (resultofRegistration.list != null)
+                        if (result.list != null)
                         {
-                            socialData = resultofRegistration.list[0];
+                            socialData = result.list[0];
                         }
                     }
                 }
@@ -473,16 +473,16 @@ namespace QualaVio.Models.OtherModels
                     data.Add("careClientUUID", Home.Date_Shifts.careClientuuid[clientIndex]);
                     data.Add("nurseUUID", Application.Current.Properties["nurseId"].ToString());
                     var content = data.ToString();
-                    var method = "application/json";
-                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/Medicaid/getMedicaidScheduledByApp", new StringContent(content, Encoding.UTF8, method));
+                    var contentType = "application/json";
+                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/Medicaid/getMedicaidScheduledByApp", new StringContent(content, Encoding.UTF8, contentType));
                     responseAfterPost.EnsureSuccessStatusCode();
                     var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                    var resultofRegistration = JsonConvert.DeserializeObject<JsonScheduleList>(jsonResults);
-                    if (resultofRegistration.ResponseCode.Equals("102"))
+                    var result = JsonConvert.DeserializeObject<JsonScheduleList>(jsonResults);
+                    if (result.ResponseCode.Equals("102"))
                     {
                         // Every field is copied from each entry in turn, so the last schedule
                         // entry wins; an empty list leaves all fields at their defaults.
-                        foreach (Schedule_DataList sc in resultofRegistration.dataList)
+                        foreach (Schedule_DataList sc in result.dataList)
                         {
                             dataList_sc.Sunday = sc.Sunday;
                             dataList_sc.Monday = sc.Monday;
@@ -518,16 +518,16 @@ namespace QualaVio.Models.OtherModels
             using (HttpClient client = new HttpClient())
             {
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTreatmentWS/getCareClientTreatment", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTreatmentWS/getCareClientTreatment", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Treatments_Treat.JsonGetResponse>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Treatments_Treat.JsonGetResponse>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
 
                     // Only the first element is used; any further records are ignored.
-                    treatList = resultofRegistration.list[0];
+                    treatList = result.list[0];
                 }
 
             }
@@ -544,18 +544,18 @@ namespace QualaVio.Models.OtherModels
             TreatAllergiesList allergy = new TreatAllergiesList();
             using (HttpClient client = new HttpClient())
             {
-                var method = "application/json";
+                var contentType = "application/json";
                 JObject data = new JObject();
                 data.Add("careClientUUID", Home.Date_Shifts.careClientuuid[clientIndex]);
                 data.Add("nurseUUID", Application.Current.Properties["nurseId"].ToString());
 
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientAllergyInformationWS/getCareClientAllergyInformation", new StringContent(data.ToString(), Encoding.UTF8, method));
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientAllergyInformationWS/getCareClientAllergyInformation", new StringContent(data.ToString(), Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Response_Treat_Allergies>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Response_Treat_Allergies>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    allergy = resultofRegistration.list[0];
+                    allergy = result.list[0];
                 }
             }
 
@@ -571,16 +571,16 @@ namespace QualaVio.Models.OtherModels
             PrintNutritionData dataSend = new PrintNutritionData();
             using (HttpClient client = new HttpClient())
             {
-                var method = "application/json";
+                var contentType = "application/json";
                 JObject data = new JObject();
                 data.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/NutritionWS/getCareClientNutritionInformation", new StringContent(data.ToString(), Encoding.UTF8, method));
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/NutritionWS/getCareClientNutritionInformation", new StringContent(data.ToString(), Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Response_Nutrition>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Response_Nutrition>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
                     // This inner try covers only the copying step; a failure in the HTTP call or
                     // in deserializing is outside it and reaches the caller.
@@ -589,7 +589,7 @@ namespace QualaVio.Models.OtherModels
                         // Each entry overwrites every field, so the last nutrition record decides;
                         // prescribed and suggested stay from an earlier entry only when a later
                         // entry has no names.
-                        foreach (DataGastroList list in resultofRegistration.list)
+                        foreach (DataGastroList list in result.list)
                         {
                             dataSend.consumedBy = list.nourishmentIsConsumedBy;
                             dataSend.testingBy = list.responsibleForFeeding;
@@ -663,16 +663,16 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientHeadNeckInformation", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientHeadNeckInformation", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonSkinWoundPrint>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonSkinWoundPrint>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
                     // Each entry overwrites woundsSource, so with several entries only the last
                     // one's wording is returned. An empty list with "102" leaves the empty string.
-                    foreach (Exam_Skin_Model model in resultofRegistration.list)
+                    foreach (Exam_Skin_Model model in result.list)
                     {
                         if (model.skin != null)
                         {
@@ -725,20 +725,20 @@ namespace QualaVio.Models.OtherModels
 
             using (HttpClient client = new HttpClient())
             {
-                var method = "application/json";
+                var contentType = "application/json";
                 JObject dataRec = new JObject();
                 dataRec.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 dataRec.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGenitourinaryInformation", new StringContent(dataRec.ToString(), Encoding.UTF8, method));
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGenitourinaryInformation", new StringContent(dataRec.ToString(), Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Response_Genitory>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Response_Genitory>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
                     // Each entry overwrites the catheter fields, so the last entry decides. An
                     // empty list with "102" leaves cathetorType null.
-                    foreach (DataGenoList sp in resultofRegistration.list)
+                    foreach (DataGenoList sp in result.list)
                     {
                         if (!string.IsNullOrWhiteSpace(sp.isRequireCatheter))
                         {
@@ -782,19 +782,19 @@ namespace QualaVio.Models.OtherModels
             // first call are kept and the bowel fields are added.
             using (HttpClient client = new HttpClient())
             {
-                var method = "application/json";
+                var contentType = "application/json";
                 JObject dataRec = new JObject();
                 dataRec.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 dataRec.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGastrointestinalInformation", new StringContent(dataRec.ToString(), Encoding.UTF8, method));
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGastrointestinalInformation", new StringContent(dataRec.ToString(), Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Response_Gestro>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Response_Gestro>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
                     // The last entry in the list decides the bowel fields; an empty list with
                     // "102" leaves them null.
-                    foreach (DataList sp in resultofRegistration.list)
+                    foreach (DataList sp in result.list)
                     {
                         if (!string.IsNullOrWhiteSpace(sp.doesRequiredBowelProgram))
                         {
@@ -859,16 +859,16 @@ namespace QualaVio.Models.OtherModels
                 data.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 data.Add("appointmentId", Home.Date_Shifts.strAppointmentId[clientIndex]);
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getCarePlanInfoForReport", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ReportWS/getCarePlanInfoForReport", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<CarePlanInfo_Response>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<CarePlanInfo_Response>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
                     // The loop keeps only the last element; an empty list with "102" returns a new
                     // empty Print_ClientInfo rather than null.
-                    foreach (Print_ClientInfo model in resultofRegistration.list)
+                    foreach (Print_ClientInfo model in result.list)
                     {
                         infoData = model;
                     }
@@ -1004,14 +1004,14 @@ namespace QualaVio.Models.OtherModels
                 h_n.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
                 h_n.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
                 var content = h_n.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientNoseThroatInformation", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientNoseThroatInformation", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<JsonGetENT_Response>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<JsonGetENT_Response>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
-                    foreach (Exam_ENT_Model ent in resultofRegistration.list)
+                    foreach (Exam_ENT_Model ent in result.list)
                     {
                         // Hearing is set only when the ear data has a non-blank hearing-loss
                         // level; otherwise it stays null. Each entry can overwrite it, so the last
@@ -1051,18 +1051,18 @@ namespace QualaVio.Models.OtherModels
                     data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
                     var content = data.ToString();
-                    var method = "application/json";
-                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientEyesInformaion", new StringContent(content, Encoding.UTF8, method));
+                    var contentType = "application/json";
+                    var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientEyesInformaion", new StringContent(content, Encoding.UTF8, contentType));
                     responseAfterPost.EnsureSuccessStatusCode();
                     var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                    var resultofRegistration = JsonConvert.DeserializeObject<JsonGetEye_Response>(jsonResults);
-                    if (resultofRegistration.ResponseCode.Equals("102"))
+                    var result = JsonConvert.DeserializeObject<JsonGetEye_Response>(jsonResults);
+                    if (result.ResponseCode.Equals("102"))
                     {
                         List<string> nameList = new List<string>();
                         // This line is always first in the vision text whenever the eyes call
                         // returns "102", even when no limitations follow.
                         nameList.Add("Keep walkways clear from hazards. Monitor for changes in vision");
-                        foreach (Exam_Eyes_Model ent in resultofRegistration.list)
+                        foreach (Exam_Eyes_Model ent in result.list)
                         {
                             if (ent.limitationList != null)
                             {
@@ -1104,14 +1104,14 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientSpeechInformationWS/getCareClientSpeechInformation", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientSpeechInformationWS/getCareClientSpeechInformation", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Exam_Speech_Resp>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Exam_Speech_Resp>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    foreach (DataSpeechList ent in resultofRegistration.list)
+                    foreach (DataSpeechList ent in result.list)
                     {
                         if (!string.IsNullOrWhiteSpace(ent.assistLevel))
                         {
@@ -1137,17 +1137,17 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMentalInformationWS/getcareClientMentalInformation", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientMentalInformationWS/getcareClientMentalInformation", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Mental_Info_Response>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Mental_Info_Response>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
                     // Each entry overwrites cognitive from its assist level, so with several
                     // entries the last one with a non-blank level decides the base text, while the
                     // memory-loss sentence can be appended once per matching entry.
-                    foreach (MentalList ent in resultofRegistration.list)
+                    foreach (MentalList ent in result.list)
                     {
                         if (!string.IsNullOrWhiteSpace(ent.assistLevel))
                         {
@@ -1608,16 +1608,16 @@ namespace QualaVio.Models.OtherModels
                 data.Add("nurseUUID", Application.Current.Properties["nurseId"].ToString());
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ClientSignatureWS/getClientSignature", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ClientSignatureWS/getClientSignature", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Print_Sign_Response>(jsonResults);
-                if (resultofRegistration.ResponseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Print_Sign_Response>(jsonResults);
+                if (result.ResponseCode.Equals("102"))
                 {
                     // Each entry overwrites every field, so the last signature in the list is
                     // returned; an empty list returns an object with all fields null.
-                    foreach (Print_Signature_Digital sd in resultofRegistration.list)
+                    foreach (Print_Signature_Digital sd in result.list)
                     {
                         signD.clientSignatureURL = sd.clientSignatureURL;
                         signD.nurseSignatureURL = sd.nurseSignatureURL;
@@ -1666,14 +1666,14 @@ namespace QualaVio.Models.OtherModels
                 data.Add("jwtToken", Settings.SessionId);
 
                 var content = data.ToString();
-                var method = "application/json";
-                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ServicesList/getServiceCarePlan", new StringContent(content, Encoding.UTF8, method));
+                var contentType = "application/json";
+                var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/ServicesList/getServiceCarePlan", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
                 var jsonResults = await responseAfterPost.Content.ReadAsStringAsync();
-                var resultofRegistration = JsonConvert.DeserializeObject<Res_CarePlanResponse>(jsonResults);
-                if (resultofRegistration.responseCode.Equals("102"))
+                var result = JsonConvert.DeserializeObject<Res_CarePlanResponse>(jsonResults);
+                if (result.responseCode.Equals("102"))
                 {
-                    return resultofRegistration;
+                    return result;
                 }
             }
             return null;
