@@ -330,7 +330,7 @@ namespace QualaVio.Models.OtherModels
         /// </summary>
         public async Task<List<JsonCategoryList>> GetDMEList(int clientIndex)
         {
-            List<JsonCategoryList> usedDME = new List<JsonCategoryList>();
+            List<JsonCategoryList> dmeList = new List<JsonCategoryList>();
             using (HttpClient client = new HttpClient())
             {
                 JObject data = new JObject();
@@ -345,10 +345,10 @@ namespace QualaVio.Models.OtherModels
                 var result = JsonConvert.DeserializeObject<JsonResponseDME>(jsonResults);
                 if (result.responseCode.Equals("102"))
                 {
-                    usedDME = result.list.ToList();
+                    dmeList = result.list.ToList();
                 }
             }
-            return usedDME;
+            return dmeList;
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace QualaVio.Models.OtherModels
         /// </summary>
         public async Task<ReportVitalsData> GetReportsVital(int clientIndex)
         {
-            ReportVitalsData socialData = new ReportVitalsData();
+            ReportVitalsData vitalsData = new ReportVitalsData();
 
             try
             {
@@ -412,7 +412,7 @@ namespace QualaVio.Models.OtherModels
                     {
                         if (result.list != null)
                         {
-                            socialData = result.list[0];
+                            vitalsData = result.list[0];
                         }
                     }
                 }
@@ -420,7 +420,7 @@ namespace QualaVio.Models.OtherModels
             catch (Exception ex)
             { }
 
-            return socialData;
+            return vitalsData;
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace QualaVio.Models.OtherModels
         /// </summary>
         public async Task<ReportsLimitations> GetReportsLimitations(int clientIndex)
         {
-            ReportsLimitations socialData = new ReportsLimitations();
+            ReportsLimitations limitationsData = new ReportsLimitations();
 
             try
             {
@@ -447,14 +447,14 @@ namespace QualaVio.Models.OtherModels
                     {
                         if (result.list != null)
                         {
-                            socialData = result.list[0];
+                            limitationsData = result.list[0];
                         }
                     }
                 }
             }
             catch (Exception ex) { }
 
-            return socialData;
+            return limitationsData;
         }
 
         /// <summary>
@@ -568,7 +568,7 @@ namespace QualaVio.Models.OtherModels
         /// </summary>
         public async Task<PrintNutritionData> GetClientsNutrition(int clientIndex)
         {
-            PrintNutritionData dataSend = new PrintNutritionData();
+            PrintNutritionData nutritionData = new PrintNutritionData();
             using (HttpClient client = new HttpClient())
             {
                 var contentType = "application/json";
@@ -591,18 +591,18 @@ namespace QualaVio.Models.OtherModels
                         // entry has no names.
                         foreach (DataGastroList list in result.list)
                         {
-                            dataSend.consumedBy = list.nourishmentIsConsumedBy;
-                            dataSend.testingBy = list.responsibleForFeeding;
-                            dataSend.need = list.nutritionNeeds;
-                            List<string> nameList = new List<string>();
-                            List<string> nameList1 = new List<string>();
+                            nutritionData.consumedBy = list.nourishmentIsConsumedBy;
+                            nutritionData.testingBy = list.responsibleForFeeding;
+                            nutritionData.need = list.nutritionNeeds;
+                            List<string> prescribedNames = new List<string>();
+                            List<string> suggestedNames = new List<string>();
                             if (list.prescribedDietList != null)
                             {
                                 foreach (GetPrescribedList prescribeList in list.prescribedDietList)
                                 {
                                     if (!string.IsNullOrWhiteSpace(prescribeList.dietName))
                                     {
-                                        nameList.Add(prescribeList.dietName);
+                                        prescribedNames.Add(prescribeList.dietName);
                                     }
                                 }
                             }
@@ -612,7 +612,7 @@ namespace QualaVio.Models.OtherModels
                                 {
                                     if (!string.IsNullOrWhiteSpace(suggestList.dietName))
                                     {
-                                        nameList1.Add(suggestList.dietName);
+                                        suggestedNames.Add(suggestList.dietName);
                                     }
                                 }
                             }
@@ -620,15 +620,15 @@ namespace QualaVio.Models.OtherModels
                             // Joining only when names exist keeps the field null instead of an
                             // empty string when every diet name is blank. Two names give "Low
                             // sodium, Diabetic".
-                            if (nameList.Count > 0)
+                            if (prescribedNames.Count > 0)
                             {
-                                dataSend.prescribed = string.Join(", ", nameList);
+                                nutritionData.prescribed = string.Join(", ", prescribedNames);
                             }
-                            if (nameList1.Count > 0)
+                            if (suggestedNames.Count > 0)
                             {
-                                dataSend.suggested = string.Join(", ", nameList1);
+                                nutritionData.suggested = string.Join(", ", suggestedNames);
                             }
-                            dataSend.supplements = list.supplementsTaken;
+                            nutritionData.supplements = list.supplementsTaken;
                         }
                     }
                     catch (Exception ex) { }
@@ -636,7 +636,7 @@ namespace QualaVio.Models.OtherModels
                 }
             }
 
-            return dataSend;
+            return nutritionData;
         }
 
         /// <summary>
@@ -1000,10 +1000,10 @@ namespace QualaVio.Models.OtherModels
 
             using (HttpClient client = new HttpClient())
             {
-                JObject h_n = new JObject();
-                h_n.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
-                h_n.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
-                var content = h_n.ToString();
+                JObject data = new JObject();
+                data.Add("careClientUuid", Home.Date_Shifts.careClientuuid[clientIndex]);
+                data.Add("nurseUuid", Application.Current.Properties["nurseId"].ToString());
+                var content = data.ToString();
                 var contentType = "application/json";
                 var responseAfterPost = await client.PostAsync("https://api.carepoint.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/HeadSkinWS/getCareClientNoseThroatInformation", new StringContent(content, Encoding.UTF8, contentType));
                 responseAfterPost.EnsureSuccessStatusCode();
@@ -1165,12 +1165,12 @@ namespace QualaVio.Models.OtherModels
 
                         // The probe object carries only memoryLossType; other fields stay at their
                         // defaults, which matters if equality looks at more than that field.
-                        MentalList.MemoryLoss mento = new MentalList.MemoryLoss();
-                        mento.memoryLossType = "Cannot be left alone.";
+                        MentalList.MemoryLoss memoryLoss = new MentalList.MemoryLoss();
+                        memoryLoss.memoryLossType = "Cannot be left alone.";
                         // Contains compares with the element type's Equals, so this match depends
                         // on how MentalList.MemoryLoss defines equality; a new instance matches a
                         // list entry only if that Equals compares memoryLossType.
-                        if (ent.memoryLossTypeList.Contains(mento))
+                        if (ent.memoryLossTypeList.Contains(memoryLoss))
                         {
                             // The sentence is appended to whatever cognitive holds, so it follows
                             // the assist-level text when one was set, and starts with a space when
