@@ -48,9 +48,9 @@ namespace QualaVio.Models.OtherModels
                     // An item counts as ticked when its exact text, case included, is in
                     // checkedList. If checkedList is null, the exception leads to the empty
                     // StackLayout below.
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
@@ -199,9 +199,9 @@ namespace QualaVio.Models.OtherModels
                     }
 
 
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
@@ -296,9 +296,9 @@ namespace QualaVio.Models.OtherModels
                         label.FontSize = 16;
                     }
 
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
@@ -358,9 +358,9 @@ namespace QualaVio.Models.OtherModels
                     // Makes the label 2 points smaller than whatever size addLabels set.
                     label.FontSize = label.FontSize - 2;
 
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
@@ -542,9 +542,9 @@ namespace QualaVio.Models.OtherModels
                     label.VerticalTextAlignment = TextAlignment.Center;
                     label.HorizontalOptions = LayoutOptions.Fill;
 
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
@@ -583,15 +583,15 @@ namespace QualaVio.Models.OtherModels
 
                         // subChecked is shared by every main item. A sub-option name that appears
                         // in it is ticked under every main item at once.
-                        int b = subChecked.IndexOf(subList[i]);
+                        int subCheckedIndex = subChecked.IndexOf(subList[i]);
 
                         try
                         {
-                            if (b < 0)
+                            if (subCheckedIndex < 0)
                             {
                                 source = "NU_check_box_Unchecked.png";
                             }
-                            else if (b >= 0)
+                            else if (subCheckedIndex >= 0)
                             {
                                 source = "NU_check_box_Checked.png";
                                 subGrid.IsVisible = true;
@@ -762,7 +762,7 @@ namespace QualaVio.Models.OtherModels
 
         public async Task<Exam_Pulmonary_Model> GetPulmonarySelectedValueSob(StackLayout checkLayout)
         {
-            Exam_Pulmonary_Model cardio = new Exam_Pulmonary_Model();
+            Exam_Pulmonary_Model pulmonary = new Exam_Pulmonary_Model();
             List<PulmonarySOB> activities = new List<PulmonarySOB>();
             StackLayout stackLayout = (StackLayout)checkLayout.Children[0];
             for (int i = 0; i < stackLayout.Children.Count; i++)
@@ -777,7 +777,7 @@ namespace QualaVio.Models.OtherModels
                 // ticked pair so far.
                 if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
-                    PulmonarySOB cardioSOB = new PulmonarySOB();
+                    PulmonarySOB pulmonarySOB = new PulmonarySOB();
 
                     for (int j = 0; j < grid.Children.Count; j++)
                     {
@@ -786,12 +786,12 @@ namespace QualaVio.Models.OtherModels
                         Label subGridLabel = (Label)subGrid.Children[1];
                         if (subGridImage.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                         {
-                            cardioSOB.activity = subGridLabel.Text;
+                            pulmonarySOB.activity = subGridLabel.Text;
                         }
 
                     }
 
-                    activities.Add(cardioSOB);
+                    activities.Add(pulmonarySOB);
 
                 }
 
@@ -799,18 +799,18 @@ namespace QualaVio.Models.OtherModels
                 // reader.
                 if (stackLayout.ClassId.Equals("sobActivity"))
                 {
-                    cardio.shortnessOfBreathWithActivity = activities.ToArray();
+                    pulmonary.shortnessOfBreathWithActivity = activities.ToArray();
                 }
                 else
                 {
-                    cardio.shortnessOfBreathWithoutActivity = activities.ToArray();
+                    pulmonary.shortnessOfBreathWithoutActivity = activities.ToArray();
                 }
 
 
 
             }
 
-            return cardio;
+            return pulmonary;
         }
 
         public StackLayout createCheckboxSubGroup2(List<string> list,
@@ -1090,9 +1090,9 @@ namespace QualaVio.Models.OtherModels
                     label.HorizontalOptions = LayoutOptions.Fill;
 
 
-                    int a = checkedList.IndexOf(list[j]);
+                    int checkedIndex = checkedList.IndexOf(list[j]);
                     string source = "";
-                    if (a < 0)
+                    if (checkedIndex < 0)
                     {
                         source = "NU_check_box_Unchecked.png";
                     }
