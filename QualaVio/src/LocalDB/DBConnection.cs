@@ -203,8 +203,8 @@ namespace QualaVio.LocalDB
         /// </summary>
         public async Task DeleteSingleNotifications(string delID)
         {
-            var ID = await notificationTable.Where(NotificationTable => NotificationTable.Id == $"{delID}").ToEnumerableAsync();
-            await notificationTable.DeleteAsync(ID.ToList()[0]);
+            var matches = await notificationTable.Where(NotificationTable => NotificationTable.Id == $"{delID}").ToEnumerableAsync();
+            await notificationTable.DeleteAsync(matches.ToList()[0]);
         }
 
         #endregion
