@@ -19,8 +19,7 @@ namespace QualaVio
             // Set before any page is built; CarouselView and IndicatorView need these flags when
             // created.
             Xamarin.Forms.Device.SetFlags(new[] { "CarouselView_Experimental", "IndicatorView_Experimental" });
-            var navPage = new NavigationPage(new SplashPage()) { BarBackgroundColor = Color.FromHex("#FF5A09"), BarTextColor = Color.White };
-            MainPage = navPage;
+            MainPage = new NavigationPage(new SplashPage()) { BarBackgroundColor = Color.FromHex("#FF5A09"), BarTextColor = Color.White };
         }
         public static string DefaultImageId = "default_image";
         public static string ImageIdToSave = null;
