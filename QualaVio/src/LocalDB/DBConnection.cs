@@ -93,9 +93,9 @@ namespace QualaVio.LocalDB
         /// </summary>
         public async Task AddYesNoTask(SelectedTaskName task)
         {
-            var check = await selectedTaskNames.Where(YesNoTask => YesNoTask.TabName == $"{task.TabName}" && YesNoTask.AppointmentId == task.AppointmentId).ToEnumerableAsync();
+            var results = await selectedTaskNames.Where(YesNoTask => YesNoTask.TabName == $"{task.TabName}" && YesNoTask.AppointmentId == task.AppointmentId).ToEnumerableAsync();
 
-            if (!check.Any())
+            if (!results.Any())
             {
                 await selectedTaskNames.InsertAsync(task);
             }
@@ -103,7 +103,7 @@ namespace QualaVio.LocalDB
             {
                 // If several rows match, only the first one's Id is reused and the others are left
                 // as they are.
-                task.Id = check.ToList()[0].Id;
+                task.Id = results.ToList()[0].Id;
                 await selectedTaskNames.UpdateAsync(task);
             }
         }
