@@ -879,8 +879,8 @@ namespace QualaVio.Views.Assessments.Print
                                 // The split-shift value follows the literal " Split Shift ". The
                                 // temperature field is spelled tempSplitShifrMonitoring on the
                                 // model.
-                                IWTextRange ww = paragraph7.AppendText(sData.TemperatureMonitoringSchedule + " Split Shift " + sData.tempSplitShifrMonitoring);
-                                ww.CharacterFormat.FontSize = 8;
+                                IWTextRange temperatureSchedule = paragraph7.AppendText(sData.TemperatureMonitoringSchedule + " Split Shift " + sData.tempSplitShifrMonitoring);
+                                temperatureSchedule.CharacterFormat.FontSize = 8;
                             }
 
 
@@ -925,8 +925,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             if (!string.IsNullOrWhiteSpace(sData.RespirationsMonitoringSchedule))
                             {
-                                IWTextRange qq = paragraph9.AppendText(sData.RespirationsMonitoringSchedule + " Split Shift " + sData.RespirationsSplitShiftMonitoring);
-                                qq.CharacterFormat.FontSize = 8;
+                                IWTextRange respirationsSchedule = paragraph9.AppendText(sData.RespirationsMonitoringSchedule + " Split Shift " + sData.RespirationsSplitShiftMonitoring);
+                                respirationsSchedule.CharacterFormat.FontSize = 8;
                             }
 
                             //Adds row to the table
@@ -968,8 +968,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             if (!string.IsNullOrWhiteSpace(sData.GlucoseMonitoringSchedule))
                             {
-                                IWTextRange qqq = paragraph11.AppendText(sData.GlucoseMonitoringSchedule + " Split Shift " + sData.GlucoseSplitShiftMonitoring);
-                                qqq.CharacterFormat.FontSize = 8;
+                                IWTextRange glucoseSchedule = paragraph11.AppendText(sData.GlucoseMonitoringSchedule + " Split Shift " + sData.GlucoseSplitShiftMonitoring);
+                                glucoseSchedule.CharacterFormat.FontSize = 8;
                             }
 
                             //Adds row to the table
@@ -1011,8 +1011,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             if (!string.IsNullOrWhiteSpace(sData.PulseMonitoringSchedule))
                             {
-                                IWTextRange pp = paragraph13.AppendText(sData.PulseMonitoringSchedule + " Split Shift " + sData.PulseSplitShiftMonitoring);
-                                pp.CharacterFormat.FontSize = 8;
+                                IWTextRange pulseSchedule = paragraph13.AppendText(sData.PulseMonitoringSchedule + " Split Shift " + sData.PulseSplitShiftMonitoring);
+                                pulseSchedule.CharacterFormat.FontSize = 8;
                             }
 
                             //Adds row to the table
@@ -1105,8 +1105,8 @@ namespace QualaVio.Views.Assessments.Print
                             // weight row above.
                             if (!string.IsNullOrWhiteSpace(sData.weightMonitoringSchedule))
                             {
-                                IWTextRange yy = paragraph17.AppendText(sData.weightMonitoringSchedule + " Split Shift " + sData.weightSplitShiftMonitoring);
-                                yy.CharacterFormat.FontSize = 8;
+                                IWTextRange weightSchedule = paragraph17.AppendText(sData.weightMonitoringSchedule + " Split Shift " + sData.weightSplitShiftMonitoring);
+                                weightSchedule.CharacterFormat.FontSize = 8;
                             }
 
                         }
