@@ -1111,7 +1111,7 @@ namespace QualaVio.Views.Assessments.Print
 
                         }
 
-                        catch (IndexOutOfRangeException xx)
+                        catch (IndexOutOfRangeException ex)
 
                         {
                         }
@@ -1446,7 +1446,7 @@ namespace QualaVio.Views.Assessments.Print
                     }
                 }
 
-                catch (IndexOutOfRangeException xx)
+                catch (IndexOutOfRangeException ex)
 
                 {
                 }
@@ -1782,7 +1782,7 @@ namespace QualaVio.Views.Assessments.Print
                     }
                 }
 
-                catch (IndexOutOfRangeException xx)
+                catch (IndexOutOfRangeException ex)
 
                 {
                 }
