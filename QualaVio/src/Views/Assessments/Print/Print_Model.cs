@@ -2574,13 +2574,13 @@ namespace QualaVio.Views.Assessments.Print
                     }
                 }
             }
-            catch (Exception bbb)
+            catch (Exception ex)
             {
                 // Any failure is reported to Segment under the user's email, labelled with the
                 // class name "Print_ServiceAgreement". The grid built so far is still returned.
                 Segment.Analytics.Client.Track(Settings.Email, "Exception", new Segment.Model.Properties().Add("User Email", Settings.Email).
-          Add("Exception Message", bbb.Message).
-          Add("Exception ", bbb.StackTrace).
+          Add("Exception Message", ex.Message).
+          Add("Exception ", ex.StackTrace).
           Add("Exception Class", "Print_ServiceAgreement")
           );
             }
