@@ -704,12 +704,12 @@ namespace QualaVio.Views.Assessments.Print
                 // medication label. The food and environmental labels are not drawn at all.
                 if (allergies != null)
                 {
-                    string mtask = allergies.medicalAllergy;
-                    if (!string.IsNullOrWhiteSpace(mtask))
+                    string allergy = allergies.medicalAllergy;
+                    if (!string.IsNullOrWhiteSpace(allergy))
                     {
                         // The medication allergy text is drawn at y 713, one line below its label
                         // at y 701.
-                        g.DrawString(mtask, simpleTNR,
+                        g.DrawString(allergy, simpleTNR,
                                                 PdfBrushes.Black,
                                                 new PointF(150, 713));
                     }
@@ -717,11 +717,11 @@ namespace QualaVio.Views.Assessments.Print
                                                             PdfBrushes.Black,
                                                             new PointF(20, 725));
 
-                    mtask = allergies.foodAllergy;
-                    if (!string.IsNullOrWhiteSpace(mtask))
+                    allergy = allergies.foodAllergy;
+                    if (!string.IsNullOrWhiteSpace(allergy))
                     {
                         // An empty food allergy prints "None" on the label's own line, y 725.
-                        g.DrawString(mtask, simpleTNR,
+                        g.DrawString(allergy, simpleTNR,
                                                 PdfBrushes.Black,
                                                 new PointF(150, 725));
                     }
@@ -735,12 +735,12 @@ namespace QualaVio.Views.Assessments.Print
                                                         PdfBrushes.Black,
                                                         new PointF(20, 737));
 
-                    mtask = allergies.environmentalAllergy;
-                    if (!string.IsNullOrWhiteSpace(mtask))
+                    allergy = allergies.environmentalAllergy;
+                    if (!string.IsNullOrWhiteSpace(allergy))
                     {
                         // An environmental allergy value is drawn at y 749, one line below its
                         // label. The "None" fallback is drawn level with the label at y 737.
-                        g.DrawString(mtask, simpleTNR,
+                        g.DrawString(allergy, simpleTNR,
                                                 PdfBrushes.Black,
                                                 new PointF(150, 749));
                     }
