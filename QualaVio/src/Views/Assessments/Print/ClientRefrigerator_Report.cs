@@ -862,9 +862,9 @@ namespace QualaVio.Views.Assessments.Print
                         para.ParagraphFormat.AfterSpacing = 0;
                         // This wording is fixed text printed on every sheet, whatever the record
                         // holds.
-                        IWTextRange iror = para.AppendText("Days and hours cannot change without case manager approval. Times may be altered per client's request with 72 hours notice.");
-                        iror.CharacterFormat.FontSize = 10;
-                        iror.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
+                        IWTextRange changeNotice = para.AppendText("Days and hours cannot change without case manager approval. Times may be altered per client's request with 72 hours notice.");
+                        changeNotice.CharacterFormat.FontSize = 10;
+                        changeNotice.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
 
                         para = section.AddParagraph();
                         para.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
@@ -875,9 +875,9 @@ namespace QualaVio.Views.Assessments.Print
                         para.ParagraphFormat.LineSpacing = 11;
                         para.ParagraphFormat.BeforeSpacing = 5;
                         para.ParagraphFormat.AfterSpacing = 0;
-                        IWTextRange iroru = para.AppendText("Information Updates and Reviews");
-                        iroru.CharacterFormat.FontSize = 10;
-                        iroru.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
+                        IWTextRange updatesHeading = para.AppendText("Information Updates and Reviews");
+                        updatesHeading.CharacterFormat.FontSize = 10;
+                        updatesHeading.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
 
                         para = section.AddParagraph();
                         para.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Left;
