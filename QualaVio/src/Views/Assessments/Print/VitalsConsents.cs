@@ -1129,15 +1129,15 @@ namespace QualaVio.Views.Assessments.Print
 
                         // Reads back the name stored for the file just saved. It must run after
                         // Save finishes, which the await ensures.
-                        var redundantString2 = await DependencyService.Get<IFileStore>()
+                        var fileName = await DependencyService.Get<IFileStore>()
                             .Get_PDFFileStream("Vitals_Consents.pdf");
 
-                        var redundantString1 = "https://mediastore.example/media/" + redundantString2;
+                        var url = "https://mediastore.example/media/" + fileName;
 
                         // The uploaded name includes the assessment date from settings, so every
                         // entry in one batch gets the same name.
                         var updatePdfClass = new PostPdfOnDashboard(clientIndex);
-                        updatePdfClass.uploadPDFUrl(redundantString1,
+                        updatePdfClass.uploadPDFUrl(url,
                             "Vitals_Consents_" + QualaVio.Utils.Settings.AssessmentDate
                             + ".pdf", strReportId, isClientReport);
                     }
