@@ -529,13 +529,13 @@ namespace QualaVio.Views.Assessments.Print
             // wrote.
             var filename = await DependencyService.Get<IFileStore>().Get_PDFFileStream("Service_Waivers.pdf");
             // The dashboard gets a media-store URL built from the stored file name, not a device
-            // path, despite the variable name.
-            var localFilePath = "https://mediastore.example/media/" + filename;
+            // path.
+            var fileUrl = "https://mediastore.example/media/" + filename;
 
             PostPdfOnDashboard obj = new PostPdfOnDashboard(clientIndex);
             // The upload name is built from Settings.AssessmentDate, not from the entry, so every
             // entry in one call is posted under the same name.
-            obj.uploadPDFUrl(localFilePath, "Service_Waivers_" + Settings.AssessmentDate + ".pdf", strReportId, isClientReport);
+            obj.uploadPDFUrl(fileUrl, "Service_Waivers_" + Settings.AssessmentDate + ".pdf", strReportId, isClientReport);
           }
           return;
         }
