@@ -48,7 +48,7 @@ namespace QualaVio.Views.Assessments.Print
 				{
 					// Each entry gets its own document, stream and HttpClient, so one form never
 					// carries content into the next.
-					foreach (var PsearchLists in dataList)
+					foreach (var personalSupport in dataList)
 					{
 						MemoryStream stream = new MemoryStream();
 
@@ -84,11 +84,11 @@ namespace QualaVio.Views.Assessments.Print
 
 						HttpClient cl = new HttpClient();
 
-						if (!string.IsNullOrWhiteSpace(PsearchLists.LogoImage))
+						if (!string.IsNullOrWhiteSpace(personalSupport.LogoImage))
 						{
 							// The logo is placed only when a URL is given, and the form is still
 							// built without it.
-							var logoResponse = await cl.GetAsync(PsearchLists.LogoImage);
+							var logoResponse = await cl.GetAsync(personalSupport.LogoImage);
 							if (logoResponse.IsSuccessStatusCode)
 							{
 							var stream1 = await logoResponse.Content.ReadAsStreamAsync();
@@ -135,21 +135,21 @@ namespace QualaVio.Views.Assessments.Print
 
 						text.CharacterFormat.Bold = true;
 						// Only FirstName is tested. A missing LastName still prints as ", First".
-						if (!string.IsNullOrWhiteSpace(PsearchLists.FirstName))
+						if (!string.IsNullOrWhiteSpace(personalSupport.FirstName))
 						{
-							var Name = paragraph.AppendText(PsearchLists.LastName + ", " + PsearchLists.FirstName);
+							var Name = paragraph.AppendText(personalSupport.LastName + ", " + personalSupport.FirstName);
 							Name.CharacterFormat.FontSize = 10;
 
 						}
 						var DOB = paragraph.AppendText("	DOB: ");
 						DOB.CharacterFormat.Bold = true;
 						DOB.CharacterFormat.FontSize = 10;
-						if (!string.IsNullOrWhiteSpace(PsearchLists.dOB))
+						if (!string.IsNullOrWhiteSpace(personalSupport.dOB))
 						{
 							// DateTime.Parse uses the current culture, and text it cannot read
 							// throws into the outer catch. That stops this form and every later
 							// entry.
-							var date = DateTime.Parse(PsearchLists.dOB);
+							var date = DateTime.Parse(personalSupport.dOB);
 							var day = date.DayOfWeek;
 							DayOfWeek dow = date.DayOfWeek;
 							// For example, 7 March 1990 prints as "03-07-1990".
@@ -244,9 +244,9 @@ namespace QualaVio.Views.Assessments.Print
 
 						// All non-empty payer names are run together on one line, each followed by
 						// a space, ahead of the Policy tab.
-						if (PsearchLists.payer != null)
+						if (personalSupport.payer != null)
 						{
-							foreach (var plist in PsearchLists.payer)
+							foreach (var plist in personalSupport.payer)
 							{
 								if (!string.IsNullOrWhiteSpace(plist.PayerName))
 								{
@@ -262,9 +262,9 @@ namespace QualaVio.Views.Assessments.Print
 						hic.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
 						hic.CharacterFormat.Bold = true;
 						hic.CharacterFormat.FontName = "Segoe UI";
-						if (!string.IsNullOrWhiteSpace(PsearchLists.policy))
+						if (!string.IsNullOrWhiteSpace(personalSupport.policy))
 						{
-							var hic1 = paragraph.AppendText(PsearchLists.policy);
+							var hic1 = paragraph.AppendText(personalSupport.policy);
 							hic1.CharacterFormat.FontSize = 10;
 							hic1.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
 							hic1.CharacterFormat.FontName = "Segoe UI";
@@ -284,9 +284,9 @@ namespace QualaVio.Views.Assessments.Print
 
 						// The stored answer is printed in bold before the clause, so it reads as
 						// the client's yes or no response.
-						if (!string.IsNullOrWhiteSpace(PsearchLists.ConsentToHIV))
+						if (!string.IsNullOrWhiteSpace(personalSupport.ConsentToHIV))
 						{
-							var consentHiv = paragraph.AppendText(PsearchLists.ConsentToHIV + "        ");
+							var consentHiv = paragraph.AppendText(personalSupport.ConsentToHIV + "        ");
 							consentHiv.CharacterFormat.FontSize = 10;
 							consentHiv.CharacterFormat.TextColor = Syncfusion.Drawing.Color.Black;
 							consentHiv.CharacterFormat.Bold = true;
@@ -358,9 +358,9 @@ namespace QualaVio.Views.Assessments.Print
 						{
 							paragraph = section3.AddParagraph();
 
-							if (PsearchLists.signature != null)
+							if (personalSupport.signature != null)
 							{
-								foreach (var signList in PsearchLists.signature)
+								foreach (var signList in personalSupport.signature)
 								{
 									//Client Sign
 									if (!string.IsNullOrWhiteSpace(signList.ClientSignatureURL)&&!flagPhysical)
@@ -388,7 +388,7 @@ namespace QualaVio.Views.Assessments.Print
 										// Each signature entry appends another date and name to
 										// the same paragraph. Several entries therefore print side
 										// by side rather than on separate rows.
-										var lastN = paragraph.AppendText("\t" + x + "\t\t                " + PsearchLists.LastName + ", " + PsearchLists.FirstName);
+										var lastN = paragraph.AppendText("\t" + x + "\t\t                " + personalSupport.LastName + ", " + personalSupport.FirstName);
 										lastN.CharacterFormat.FontSize = 10;
 
 									}
@@ -441,9 +441,9 @@ namespace QualaVio.Views.Assessments.Print
 						try
 						{
 
-							if (PsearchLists.signature != null)
+							if (personalSupport.signature != null)
 							{
-								foreach (var signList in PsearchLists.signature)
+								foreach (var signList in personalSupport.signature)
 								{
 									// Later entries overwrite earlier ones, so the caption uses
 									// the designation of the last entry.
@@ -511,9 +511,9 @@ namespace QualaVio.Views.Assessments.Print
 						paragraph = section3.HeadersFooters.Footer.AddParagraph();
 
 						paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
-						if (PsearchLists.agencyAddress != null)
+						if (personalSupport.agencyAddress != null)
 						{
-							foreach (var footr in PsearchLists.agencyAddress)
+							foreach (var footr in personalSupport.agencyAddress)
 							{
 								var footer = paragraph.AppendText(footr.CompanyName + " " + footr.Address + " " + footr.AddressLine + " " + footr.City + ", " + footr.State + " " + footr.Zip + "\n" + footr.ContactNo);
 								footer.CharacterFormat.FontSize = 10;
