@@ -577,12 +577,12 @@ namespace QualaVio.Views.Assessments.Print
                         {
                             // All addresses are appended to one footer paragraph. The "\n" in the
                             // text puts each contact number under its address.
-                            foreach (var comapnyList in patientDetail.agencyAddress)
+                            foreach (var address in patientDetail.agencyAddress)
                             {
-                                paragraph.AppendText(comapnyList.CompanyName + " " + comapnyList.Address + " " +
-                                                     comapnyList.AddressLine + " " + comapnyList.City + ", " +
-                                                     comapnyList.State + " " + comapnyList.Zip +
-                                                     "\n" + comapnyList.ContactNo).CharacterFormat.FontSize = 10;
+                                paragraph.AppendText(address.CompanyName + " " + address.Address + " " +
+                                                     address.AddressLine + " " + address.City + ", " +
+                                                     address.State + " " + address.Zip +
+                                                     "\n" + address.ContactNo).CharacterFormat.FontSize = 10;
                             }
                         }
 
