@@ -140,7 +140,7 @@ namespace QualaVio.Views.Assessments.Print
                             foreach (GetRepresentativeList rep in obj.clientRepresentative)
                             {
                                 paragraph = section.AddParagraph();
-                                paragraph.ParagraphFormat.LeftIndent = (float)15;
+                                paragraph.ParagraphFormat.LeftIndent = 15;
                                 paragraph.ParagraphFormat.AfterSpacing = 2;
                                 text = paragraph.AppendText(rep.FirstName + " " + rep.LastName);
                                 text.CharacterFormat.FontSize = 10;
@@ -168,7 +168,7 @@ namespace QualaVio.Views.Assessments.Print
                             foreach (GetAnswersList answer in obj.AnswerForAdvanceDirective)
                             {
                                 paragraph = section.AddParagraph();
-                                paragraph.ParagraphFormat.LeftIndent = (float)15;
+                                paragraph.ParagraphFormat.LeftIndent = 15;
                                 paragraph.ParagraphFormat.AfterSpacing = 2;
                                 paragraph.AppendText(answer.AnswerForAdvanceDirective ?? "").CharacterFormat.FontSize = 10;
                                 if (!string.IsNullOrWhiteSpace(answer.LocationOfDocument))

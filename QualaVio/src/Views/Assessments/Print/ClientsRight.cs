@@ -752,7 +752,7 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)-0.85;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Exactly;
                         // Exactly spacing fixes each line at 11pt whatever the font size.
-                        paragraph.ParagraphFormat.LineSpacing = (float)11;
+                        paragraph.ParagraphFormat.LineSpacing = 11;
                         paragraph.ParagraphFormat.BeforeSpacing = 2;
                         paragraph.ParagraphFormat.AfterSpacing = 25;
                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);

@@ -125,7 +125,7 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph = section.AddParagraph();
                             paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Left;
                             paragraph.ParagraphFormat.OutlineLevel = OutlineLevel.BodyText;
-                            paragraph.ParagraphFormat.LeftIndent = (float)15;
+                            paragraph.ParagraphFormat.LeftIndent = 15;
                             paragraph.ParagraphFormat.RightIndent = (float)7.73;
                             paragraph.ParagraphFormat.BeforeSpacing = 1;
                             paragraph.ParagraphFormat.AfterSpacing = 1;

@@ -106,7 +106,7 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph = section.AddParagraph();
                         paragraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Center;
                         IWTextRange headText = paragraph.AppendText("Required Supervision of Services");
-                        headText.CharacterFormat.FontSize = (float)15;
+                        headText.CharacterFormat.FontSize = 15;
                         headText.CharacterFormat.Bold = true;
 
                         paragraph = section.AddParagraph();
@@ -115,15 +115,15 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.LeftIndent = (float)7.73;
                         paragraph.ParagraphFormat.RightIndent = (float)7.73;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Exactly;
-                        paragraph.ParagraphFormat.LineSpacing = (float)11;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)30;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)0;
+                        paragraph.ParagraphFormat.LineSpacing = 11;
+                        paragraph.ParagraphFormat.BeforeSpacing = 30;
+                        paragraph.ParagraphFormat.AfterSpacing = 0;
 
                         // The right tab at 500 pushes the "\tDOB: " text toward the right edge on
                         // the same line as the client name.
                         paragraph.ParagraphFormat.Tabs.AddTab(500, TabJustification.Right, TabLeader.NoLeader);
                         IWTextRange patientName = paragraph.AppendText("Client Name: ");
-                        patientName.CharacterFormat.FontSize = (float)10;
+                        patientName.CharacterFormat.FontSize = 10;
                         patientName.CharacterFormat.TextColor = Color.Black;
                         patientName.CharacterFormat.Bold = true;
 
@@ -132,7 +132,7 @@ namespace QualaVio.Views.Assessments.Print
                         if (!string.IsNullOrWhiteSpace(dt.FirstName))
                         {
                             IWTextRange patientValue = paragraph.AppendText(dt.LastName + ", " + dt.FirstName);
-                            patientValue.CharacterFormat.FontSize = (float)10;
+                            patientValue.CharacterFormat.FontSize = 10;
                         }
 
                         IWTextRange dob = paragraph.AppendText("\tDOB: ");
@@ -150,7 +150,7 @@ namespace QualaVio.Views.Assessments.Print
 
                             IWTextRange dobValue = paragraph.AppendText(sDate);
 
-                            dobValue.CharacterFormat.FontSize = (float)10;
+                            dobValue.CharacterFormat.FontSize = 10;
                         }
 
                         paragraph = section.AddParagraph();
@@ -160,14 +160,14 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)7.73;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)11.0;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)10;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)0;
+                        paragraph.ParagraphFormat.BeforeSpacing = 10;
+                        paragraph.ParagraphFormat.AfterSpacing = 0;
 
                         // AgencyName is indexed by clientIndex. An index outside the list throws
                         // to the outer catch.
                         IWTextRange dataText = paragraph.AppendText(Home.Date_Shifts.AgencyName[clientIndex] + " is required by law to conduct supervisory visits while service is being provided. " +
                             "These supervisory visits are conducted by the company's RN, LPN or Health Coach. Visits are mandatory and are at no cost to the client.");
-                        dataText.CharacterFormat.FontSize = (float)10;
+                        dataText.CharacterFormat.FontSize = 10;
                         dataText.CharacterFormat.TextColor = Color.Black;
 
                         paragraph = section.AddParagraph();
@@ -177,11 +177,11 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)7.73;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)11.0;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)10;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)0;
+                        paragraph.ParagraphFormat.BeforeSpacing = 10;
+                        paragraph.ParagraphFormat.AfterSpacing = 0;
 
                         IWTextRange d2 = paragraph.AppendText("The clients level of care and payer source will determine the frequency at which these visits must be completed. Listed below is the frequency for your particular service.");
-                        d2.CharacterFormat.FontSize = (float)10;
+                        d2.CharacterFormat.FontSize = 10;
                         d2.CharacterFormat.TextColor = Color.Black;
 
                         paragraph = section.AddParagraph();
@@ -191,12 +191,12 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)7.73;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)11.0;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)10;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)0;
+                        paragraph.ParagraphFormat.BeforeSpacing = 10;
+                        paragraph.ParagraphFormat.AfterSpacing = 0;
 
                         IWTextRange d4 = paragraph.AppendText("Some events will require an additional supervisory visit. For example, if a client is admitted to the " +
                             "hospital, a supervisory visit must be completed upon discharge BEFORE services can resume. This is required by Medicaid law and ensures that the care plan is updated appropriately.");
-                        d4.CharacterFormat.FontSize = (float)10;
+                        d4.CharacterFormat.FontSize = 10;
                         d4.CharacterFormat.TextColor = Color.Black;
 
                         paragraph = section.AddParagraph();
@@ -206,13 +206,13 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)7.73;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)11.0;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)10;
+                        paragraph.ParagraphFormat.BeforeSpacing = 10;
                         // The 25 after-spacing leaves room above the signature row.
-                        paragraph.ParagraphFormat.AfterSpacing = (float)25;
+                        paragraph.ParagraphFormat.AfterSpacing = 25;
 
                         IWTextRange d3 = paragraph.AppendText("By signing below, the client acknowledges that supervisory visits are mandatory and will make accommodations to ensure that the nurse is allowed to complete the visit" +
                             " in a compliant and timely manner. The client also acknowledges that services can be placed on hold if the Nurse or Health Coach is not allowed by the client or the client's representative to complete the visit within the required frequency of 60-62 days.");
-                        d3.CharacterFormat.FontSize = (float)10;
+                        d3.CharacterFormat.FontSize = 10;
                         d3.CharacterFormat.TextColor = Color.Black;
                         // Errors while drawing the client signature are swallowed, and the
                         // document is still produced without that signature row.
@@ -248,7 +248,7 @@ namespace QualaVio.Views.Assessments.Print
                                         // under "Client Name". Keep the two paragraphs in step.
                                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                                         IWTextRange patientValue = paragraph.AppendText("\t" + sDate + "\t\t                " + dt.LastName + ", " + dt.FirstName);
-                                        patientValue.CharacterFormat.FontSize = (float)10;
+                                        patientValue.CharacterFormat.FontSize = 10;
                                     }
 
                                 }
@@ -264,13 +264,13 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)-.85;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)11.0;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)2;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)25;
+                        paragraph.ParagraphFormat.BeforeSpacing = 2;
+                        paragraph.ParagraphFormat.AfterSpacing = 25;
                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                         // This caption goes under the signature row, so it labels the values
                         // printed above it.
                         IWTextRange d11 = paragraph.AppendText("Client/Representative Signature" + " \t" + "Date Signed" + " \t\t                " + "Client Name");
-                        d11.CharacterFormat.FontSize = (float)10;
+                        d11.CharacterFormat.FontSize = 10;
                         d11.CharacterFormat.Bold = true;
                         // Holds the designation of the last signature entry only. It stays "" when
                         // there are no entries, and the caption then begins " Signature".
@@ -284,8 +284,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph.ParagraphFormat.RightIndent = (float)-.85;
                             paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                             paragraph.ParagraphFormat.LineSpacing = (float)12.96;
-                            paragraph.ParagraphFormat.BeforeSpacing = (float)10;
-                            paragraph.ParagraphFormat.AfterSpacing = (float)0;
+                            paragraph.ParagraphFormat.BeforeSpacing = 10;
+                            paragraph.ParagraphFormat.AfterSpacing = 0;
                             // This paragraph mirrors the client row but is filled from the nurse
                             // fields of the same signature entries.
                             if (dt.signature != null)
@@ -311,7 +311,7 @@ namespace QualaVio.Views.Assessments.Print
                                         string sDate = Date.ToString("MM-dd-yyyy");
                                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                                         IWTextRange patientValue = paragraph.AppendText("\t" + sDate + "\t\t                " + signList.nurseName);
-                                        patientValue.CharacterFormat.FontSize = (float)10;
+                                        patientValue.CharacterFormat.FontSize = 10;
                                     }
 
                                 }
@@ -326,14 +326,14 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.RightIndent = (float)-.85;
                         paragraph.ParagraphFormat.LineSpacingRule = LineSpacingRule.Multiple;
                         paragraph.ParagraphFormat.LineSpacing = (float)12.96;
-                        paragraph.ParagraphFormat.BeforeSpacing = (float)2;
-                        paragraph.ParagraphFormat.AfterSpacing = (float)2;
+                        paragraph.ParagraphFormat.BeforeSpacing = 2;
+                        paragraph.ParagraphFormat.AfterSpacing = 2;
                         paragraph.ParagraphFormat.FirstLineIndent = (float)-.566;
                         paragraph.ParagraphFormat.Tabs.AddTab(300, TabJustification.Right, TabLeader.NoLeader);
                         // The tab and spacing match the nurse row above so the labels sit under
                         // the values.
                         IWTextRange designationText = paragraph.AppendText(designation + " Signature" + "\t" + "Date Signed" + " \t\t                " + designation);
-                        designationText.CharacterFormat.FontSize = (float)10;
+                        designationText.CharacterFormat.FontSize = 10;
                         designationText.CharacterFormat.Bold = true;
 
                         //add an empty paragraph.
