@@ -574,7 +574,7 @@ namespace QualaVio.Views.Assessments.Print
 
 
                         //Footer section
-                        paragraph = ((WTextBody)section.HeadersFooters.Footer).AddParagraph();
+                        paragraph = section.HeadersFooters.Footer.AddParagraph();
                         paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
 
                         //Appends agency address text
@@ -607,7 +607,7 @@ namespace QualaVio.Views.Assessments.Print
                             }
                         }
 
-                        ((WTextBody)section.HeadersFooters.Footer).Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
+                        section.HeadersFooters.Footer.Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
                         // The renderer converts the Word document into a PDF. It and the Word
                         // document are released once the PDF exists, because only the PDF is
                         // needed after that.

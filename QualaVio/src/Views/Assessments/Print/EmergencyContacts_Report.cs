@@ -94,7 +94,7 @@ namespace QualaVio.Views.Assessments.Print
 
                         // This first header paragraph receives the logo formatting below. The logo
                         // itself goes into a second header paragraph added after it.
-                        paragraph = ((WTextBody)section.HeadersFooters.OddHeader).AddParagraph();
+                        paragraph = section.HeadersFooters.OddHeader.AddParagraph();
                         HttpClient hc = new HttpClient();
                         // With no logo URL, no image request is made and the header holds only the
                         // title line.
@@ -114,7 +114,7 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph.ParagraphFormat.AfterSpacing = 0f;
                             paragraph.ParagraphFormat.FirstLineIndent = -0.566f;
 
-                            paragraph = ((WTextBody)section.HeadersFooters.OddHeader).AddParagraph();
+                            paragraph = section.HeadersFooters.OddHeader.AddParagraph();
                             IWPicture picture = paragraph.AppendPicture(streams);
                             picture.HorizontalAlignment = ShapeHorizontalAlignment.Left;
                             picture.VerticalAlignment = ShapeVerticalAlignment.Top;
@@ -139,7 +139,7 @@ namespace QualaVio.Views.Assessments.Print
                         paragraph.ParagraphFormat.AfterSpacing = 10f;
                         paragraph.ParagraphFormat.FirstLineIndent = -0.566f;
 
-                        paragraph = ((WTextBody)section.HeadersFooters.OddHeader).AddParagraph();
+                        paragraph = section.HeadersFooters.OddHeader.AddParagraph();
                         // A right-aligned tab at 500 points pushes the title to the right edge of
                         // the header, opposite the left-aligned logo.
                         paragraph.ParagraphFormat.Tabs.AddTab(500, TabJustification.Right, TabLeader.NoLeader);
@@ -718,7 +718,7 @@ namespace QualaVio.Views.Assessments.Print
 
                         // Every agency address entry is appended to this single footer paragraph,
                         // one after another with no separator between entries.
-                        paragraph = ((WTextBody)section.HeadersFooters.Footer).AddParagraph();
+                        paragraph = section.HeadersFooters.Footer.AddParagraph();
 
                         paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
 
@@ -734,7 +734,7 @@ namespace QualaVio.Views.Assessments.Print
                             }
                         }
 
-                        ((WTextBody)section.HeadersFooters.Footer).Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
+                        section.HeadersFooters.Footer.Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
 
                         // The document must stay undisposed until ConvertToPDF returns. The PDF is
                         // written to the stream only after the converter and the Word document are

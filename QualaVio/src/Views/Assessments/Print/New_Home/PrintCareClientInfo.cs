@@ -965,7 +965,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                             }
                         }
 
-                        ((WTextBody)section.HeadersFooters.Footer).Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
+                        section.HeadersFooters.Footer.Paragraphs[0].ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
 
                         //Render the Word document to pdf document.
                         DocIORenderer renderer = new DocIORenderer();
