@@ -159,7 +159,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                                                         Orientation = StackOrientation.Horizontal,
                                                         IsClippedToBounds = true
                                                     };
-                                                    frame.Content = (View)sl;
+                                                    frame.Content = sl;
                                                     Label title = new Label
                                                     {
                                                         Text = subCat.NotesReportsSubCategory,
@@ -171,7 +171,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                                                         FontSize = 22,
                                                         ClassId = subCat.Id
                                                     };
-                                                    sl.Children.Add((View)title);
+                                                    sl.Children.Add(title);
                                                     Image img = new Image
                                                     {
                                                         Source = "view_report.png",
@@ -181,9 +181,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Digital_Reports
                                                         HorizontalOptions = LayoutOptions.EndAndExpand,
                                                         Margin = new Thickness(0, 0, 5, 0)
                                                     };
-                                                    sl.Children.Add((View)img);
-                                                    stackList.Children.Add((View)frame);
-                                                    ((View)frame).GestureRecognizers.Add(report_tap);
+                                                    sl.Children.Add(img);
+                                                    stackList.Children.Add(frame);
+                                                    frame.GestureRecognizers.Add(report_tap);
                                                 }
                                             }
                                         }
