@@ -158,9 +158,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                             // remaining reports.
                             var finalDate = DateTime.Parse(report.dateOfReferral);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         if (!string.IsNullOrWhiteSpace(report.dateOfInitialContact))
@@ -172,9 +172,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home
 
                             var finalDate = DateTime.Parse(report.dateOfInitialContact);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         paragraph = section.AddParagraph();
@@ -194,9 +194,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home
 
                             var finalDate = DateTime.Parse(report.dateOfAdmission);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         // The discharge label is always printed. The value prints as stored,
@@ -232,9 +232,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                         // firstName hides the whole name even if lastName is set.
                         if (!string.IsNullOrWhiteSpace(report.firstName))
                         {
-                            var fontStyle = paragraph.AppendText(report.lastName + ", " + report.firstName);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(report.lastName + ", " + report.firstName);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         if (!string.IsNullOrWhiteSpace(report.dOB))
@@ -246,9 +246,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                             // fails.
                             var finalDate = DateTime.Parse(report.dOB);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         paragraph = section.AddParagraph();
@@ -650,10 +650,10 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                             // signature heading is wrapped in a try.
                             var finalDate = DateTime.Parse(report.fromDate);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.TextColor = Color.Black;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.TextColor = Color.Black;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         if (!string.IsNullOrWhiteSpace(report.toDate))
@@ -673,10 +673,10 @@ namespace QualaVio.Views.Assessments.Print.New_Home
                             subCore4.CharacterFormat.TextColor = Color.Black;
                             var finalDate = DateTime.Parse(report.toDate);
                             var changeDate = finalDate.ToString("MM-dd-yyyy");
-                            var fontStyle = paragraph.AppendText(changeDate);
-                            fontStyle.CharacterFormat.FontSize = 10;
-                            fontStyle.CharacterFormat.TextColor = Color.Black;
-                            fontStyle.CharacterFormat.Bold = true;
+                            var valueText = paragraph.AppendText(changeDate);
+                            valueText.CharacterFormat.FontSize = 10;
+                            valueText.CharacterFormat.TextColor = Color.Black;
+                            valueText.CharacterFormat.Bold = true;
                         }
 
                         try
