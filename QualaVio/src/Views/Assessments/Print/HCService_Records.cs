@@ -278,9 +278,9 @@ namespace QualaVio.Views.Assessments.Print
 
                                     // Day labels use 8 points to override the style's 10, so seven
                                     // 40-point columns fit on one line.
-                                    IWTextRange PainScaleRange = paragraph2.AppendText("M");
-                                    PainScaleRange.CharacterFormat.Bold = true;
-                                    PainScaleRange.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText = paragraph2.AppendText("M");
+                                    cellText.CharacterFormat.Bold = true;
+                                    cellText.CharacterFormat.FontSize = 8F;
 
 
                                     WTableCell cell3 = row1.AddCell();
@@ -290,9 +290,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph3 = cell3.AddParagraph();
                                     paragraph3.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange1 = paragraph3.AppendText("TU");
-                                    PainScaleRange1.CharacterFormat.Bold = true;
-                                    PainScaleRange1.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText1 = paragraph3.AppendText("TU");
+                                    cellText1.CharacterFormat.Bold = true;
+                                    cellText1.CharacterFormat.FontSize = 8F;
 
                                     WTableCell cell4 = row1.AddCell();
                                     //Specifies the cell width
@@ -301,9 +301,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph4 = cell4.AddParagraph();
                                     paragraph4.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange2 = paragraph4.AppendText("W");
-                                    PainScaleRange2.CharacterFormat.Bold = true;
-                                    PainScaleRange2.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText2 = paragraph4.AppendText("W");
+                                    cellText2.CharacterFormat.Bold = true;
+                                    cellText2.CharacterFormat.FontSize = 8F;
 
 
                                     WTableCell cell5 = row1.AddCell();
@@ -313,9 +313,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph5 = cell5.AddParagraph();
                                     paragraph5.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange3 = paragraph5.AppendText("TH");
-                                    PainScaleRange3.CharacterFormat.Bold = true;
-                                    PainScaleRange3.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText3 = paragraph5.AppendText("TH");
+                                    cellText3.CharacterFormat.Bold = true;
+                                    cellText3.CharacterFormat.FontSize = 8F;
 
 
                                     WTableCell cell6 = row1.AddCell();
@@ -325,9 +325,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph6 = cell6.AddParagraph();
                                     paragraph6.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange6 = paragraph6.AppendText("F");
-                                    PainScaleRange6.CharacterFormat.Bold = true;
-                                    PainScaleRange6.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText6 = paragraph6.AppendText("F");
+                                    cellText6.CharacterFormat.Bold = true;
+                                    cellText6.CharacterFormat.FontSize = 8F;
 
 
                                     WTableCell cell7 = row1.AddCell();
@@ -338,9 +338,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph7 = cell7.AddParagraph();
                                     paragraph7.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange7 = paragraph7.AppendText("SA");
-                                    PainScaleRange7.CharacterFormat.Bold = true;
-                                    PainScaleRange7.CharacterFormat.FontSize = 8F;
+                                    IWTextRange cellText7 = paragraph7.AppendText("SA");
+                                    cellText7.CharacterFormat.Bold = true;
+                                    cellText7.CharacterFormat.FontSize = 8F;
 
 
                                     //Adds row to the table
@@ -774,9 +774,9 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph1.ApplyStyle("SimpleSmall");
 
                             // The label text is kept exactly as the form prints it.
-                            IWTextRange PainScaleRange1 = paragraph1.AppendText("VITALS (Enter values, not checkmarks, circle values reported to )");
-                            PainScaleRange1.CharacterFormat.Bold = true;
-                            PainScaleRange1.CharacterFormat.FontSize = 10f;
+                            IWTextRange cellText1 = paragraph1.AppendText("VITALS (Enter values, not checkmarks, circle values reported to )");
+                            cellText1.CharacterFormat.Bold = true;
+                            cellText1.CharacterFormat.FontSize = 10f;
 
                             WTableCell cell2 = row1.AddCell();
                             //Specifies the cell width
@@ -785,9 +785,9 @@ namespace QualaVio.Views.Assessments.Print
                             IWParagraph paragraph3 = cell2.AddParagraph();
                             paragraph3.ApplyStyle("SimpleSmall");
 
-                            IWTextRange PainScaleRange3 = paragraph3.AppendText("Schedule");
-                            PainScaleRange3.CharacterFormat.Bold = true;
-                            PainScaleRange3.CharacterFormat.FontSize = 10f;
+                            IWTextRange cellText3 = paragraph3.AppendText("Schedule");
+                            cellText3.CharacterFormat.Bold = true;
+                            cellText3.CharacterFormat.FontSize = 10f;
 
 
 
@@ -817,8 +817,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph4.ApplyStyle("SimpleSmall");
 
 
-                            IWTextRange PainScaleRange = paragraph4.AppendText("Blood Pressure\nReport values less than 90/50, more than 180/100, out of clients normal range");
-                            PainScaleRange.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText = paragraph4.AppendText("Blood Pressure\nReport values less than 90/50, more than 180/100, out of clients normal range");
+                            cellText.CharacterFormat.FontSize = 8;
 
                             //Creates a cell
                             WTableCell cell4 = row2.AddCell();
@@ -833,8 +833,8 @@ namespace QualaVio.Views.Assessments.Print
                             // null or empty.
                             if (!string.IsNullOrWhiteSpace(sData.BPMonitoringSchedule))
                             {
-                                IWTextRange PainScaleRange5 = paragraph5.AppendText(sData.BPMonitoringSchedule + " " + sData.BPSplitShiftMonitoring);
-                                PainScaleRange5.CharacterFormat.FontSize = 8;
+                                IWTextRange cellText5 = paragraph5.AppendText(sData.BPMonitoringSchedule + " " + sData.BPSplitShiftMonitoring);
+                                cellText5.CharacterFormat.FontSize = 8;
                             }
 
                             //Adds row to the table
@@ -863,8 +863,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph6.ApplyStyle("SimpleSmall");
 
 
-                            IWTextRange PainScaleRange2 = paragraph6.AppendText("Temperature\nReport values more than 38.0C/101F or less than 35.0C/96F");
-                            PainScaleRange2.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText2 = paragraph6.AppendText("Temperature\nReport values more than 38.0C/101F or less than 35.0C/96F");
+                            cellText2.CharacterFormat.FontSize = 8;
 
                             //Creates a cell
                             WTableCell cell6 = row3.AddCell();
@@ -911,8 +911,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph8.ApplyStyle("SimpleSmall");
 
 
-                            IWTextRange PainScaleRange4 = paragraph8.AppendText("Respirations\nCount 1 full minute, Report values less than 12 or more than 25");
-                            PainScaleRange4.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText4 = paragraph8.AppendText("Respirations\nCount 1 full minute, Report values less than 12 or more than 25");
+                            cellText4.CharacterFormat.FontSize = 8;
 
                             //Creates a cell
                             WTableCell cell8 = row4.AddCell();
@@ -954,8 +954,8 @@ namespace QualaVio.Views.Assessments.Print
                             IWParagraph paragraph10 = cell9.AddParagraph();
                             paragraph10.ApplyStyle("SimpleSmall");
 
-                            IWTextRange PainScaleRange6 = paragraph10.AppendText("Blood Glucose\nReport Values less than 50 or more than 350");
-                            PainScaleRange6.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText6 = paragraph10.AppendText("Blood Glucose\nReport Values less than 50 or more than 350");
+                            cellText6.CharacterFormat.FontSize = 8;
 
                             //Creates a cell
                             WTableCell cell10 = row5.AddCell();
@@ -998,8 +998,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph12.ApplyStyle("SimpleSmall");
 
 
-                            IWTextRange PainScaleRange8 = paragraph12.AppendText("Pulse\nCount 1 full minute re , sit values less than 50 or more than 100");
-                            PainScaleRange8.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText8 = paragraph12.AppendText("Pulse\nCount 1 full minute re , sit values less than 50 or more than 100");
+                            cellText8.CharacterFormat.FontSize = 8;
 
                             //Creates a cell
                             WTableCell cell12 = row6.AddCell();
@@ -1044,8 +1044,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             IWParagraph paragraph14 = cell13.AddParagraph();
 
-                            IWTextRange PainScaleRange10 = paragraph14.AppendText("Weight\nReport value change of 4-1 - 5 pounds in one week");
-                            PainScaleRange10.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText10 = paragraph14.AppendText("Weight\nReport value change of 4-1 - 5 pounds in one week");
+                            cellText10.CharacterFormat.FontSize = 8;
                             // The style is applied after the 8-point text is added. A font size
                             // set directly on a text range stays as it is when a paragraph style
                             // is applied.
@@ -1090,8 +1090,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             IWParagraph paragraph16 = cell15.AddParagraph();
 
-                            IWTextRange PainScaleRange12 = paragraph16.AppendText("BM Date\nCircle date if more than 3 days and reported to supervisor");
-                            PainScaleRange12.CharacterFormat.FontSize = 8;
+                            IWTextRange cellText12 = paragraph16.AppendText("BM Date\nCircle date if more than 3 days and reported to supervisor");
+                            cellText12.CharacterFormat.FontSize = 8;
                             paragraph16.ApplyStyle("SimpleSmall");
 
                             //Creates a cell
@@ -1148,9 +1148,9 @@ namespace QualaVio.Views.Assessments.Print
                     IWParagraph paragraph1 = cell11.AddParagraph();
                     paragraph1.ApplyStyle("SimpleSmall");
 
-                    IWTextRange PainScaleRange = paragraph1.AppendText("PERSONAL CARE (Checkmarks)");
-                    PainScaleRange.CharacterFormat.Bold = true;
-                    PainScaleRange.CharacterFormat.FontSize = 10f;
+                    IWTextRange cellText = paragraph1.AppendText("PERSONAL CARE (Checkmarks)");
+                    cellText.CharacterFormat.Bold = true;
+                    cellText.CharacterFormat.FontSize = 10f;
 
                     WTableCell cell12 = row11.AddCell();
                     //Specifies the cell width
@@ -1159,9 +1159,9 @@ namespace QualaVio.Views.Assessments.Print
                     IWParagraph paragraph2 = cell12.AddParagraph();
                     paragraph2.ApplyStyle("SimpleSmall");
 
-                    IWTextRange PainScaleRange1 = paragraph2.AppendText("Schedule");
-                    PainScaleRange1.CharacterFormat.Bold = true;
-                    PainScaleRange1.CharacterFormat.FontSize = 10f;
+                    IWTextRange cellText1 = paragraph2.AppendText("Schedule");
+                    cellText1.CharacterFormat.Bold = true;
+                    cellText1.CharacterFormat.FontSize = 10f;
 
 
 
@@ -1482,9 +1482,9 @@ namespace QualaVio.Views.Assessments.Print
                     IWParagraph paragraph17 = cell27.AddParagraph();
                     paragraph17.ApplyStyle("SimpleSmall");
 
-                    IWTextRange PainScaleRange15 = paragraph17.AppendText("AMBULATION AND MOBILITY (Checkmarks)");
-                    PainScaleRange15.CharacterFormat.FontSize = 10f;
-                    PainScaleRange15.CharacterFormat.Bold = true;
+                    IWTextRange cellText15 = paragraph17.AppendText("AMBULATION AND MOBILITY (Checkmarks)");
+                    cellText15.CharacterFormat.FontSize = 10f;
+                    cellText15.CharacterFormat.Bold = true;
 
                     WTableCell cell28 = row19.AddCell();
                     //Specifies the cell width
@@ -1493,9 +1493,9 @@ namespace QualaVio.Views.Assessments.Print
                     IWParagraph paragraph18 = cell28.AddParagraph();
                     paragraph18.ApplyStyle("SimpleSmall");
 
-                    IWTextRange PainScaleRange16 = paragraph18.AppendText("Schedule");
-                    PainScaleRange16.CharacterFormat.FontSize = 10f;
-                    PainScaleRange16.CharacterFormat.Bold = true;
+                    IWTextRange cellText16 = paragraph18.AppendText("Schedule");
+                    cellText16.CharacterFormat.FontSize = 10f;
+                    cellText16.CharacterFormat.Bold = true;
 
 
 
@@ -1926,9 +1926,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph1 = cell1.AddParagraph();
                                     paragraph1.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange1 = paragraph1.AppendText("NUTRITION (Checkmarks)");
-                                    PainScaleRange1.CharacterFormat.Bold = true;
-                                    PainScaleRange1.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText1 = paragraph1.AppendText("NUTRITION (Checkmarks)");
+                                    cellText1.CharacterFormat.Bold = true;
+                                    cellText1.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell2 = row1.AddCell();
                                     //Specifies the cell width
@@ -2220,9 +2220,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph16 = cell11.AddParagraph();
                                     paragraph16.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange16 = paragraph16.AppendText("MEDICATIONS/MEDICALLY RELATED TASKS (Checkmarks)");
-                                    PainScaleRange16.CharacterFormat.Bold = true;
-                                    PainScaleRange16.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText16 = paragraph16.AppendText("MEDICATIONS/MEDICALLY RELATED TASKS (Checkmarks)");
+                                    cellText16.CharacterFormat.Bold = true;
+                                    cellText16.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell12 = row8.AddCell();
                                     //Specifies the cell width
@@ -2594,9 +2594,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph16 = cell11.AddParagraph();
                                     paragraph16.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange16 = paragraph16.AppendText("HOUSEKEEPING (Client areas only, not extended to others in the home, client is responsible for providing all cleaning products and equipment)");
-                                    PainScaleRange16.CharacterFormat.Bold = true;
-                                    PainScaleRange16.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText16 = paragraph16.AppendText("HOUSEKEEPING (Client areas only, not extended to others in the home, client is responsible for providing all cleaning products and equipment)");
+                                    cellText16.CharacterFormat.Bold = true;
+                                    cellText16.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell12 = row8.AddCell();
                                     //Specifies the cell width
@@ -2927,9 +2927,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph16 = cell11.AddParagraph();
                                     paragraph16.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange16 = paragraph16.AppendText("COGNITIVE STIMULATION / HOUSEHOLD MANAGEMENT (checkmarks)");
-                                    PainScaleRange16.CharacterFormat.Bold = true;
-                                    PainScaleRange16.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText16 = paragraph16.AppendText("COGNITIVE STIMULATION / HOUSEHOLD MANAGEMENT (checkmarks)");
+                                    cellText16.CharacterFormat.Bold = true;
+                                    cellText16.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell12 = row8.AddCell();
                                     //Specifies the cell width
@@ -3226,9 +3226,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph16 = cell11.AddParagraph();
                                     paragraph16.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange16 = paragraph16.AppendText("COMMUNICATION");
-                                    PainScaleRange16.CharacterFormat.Bold = true;
-                                    PainScaleRange16.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText16 = paragraph16.AppendText("COMMUNICATION");
+                                    cellText16.CharacterFormat.Bold = true;
+                                    cellText16.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell12 = row8.AddCell();
                                     //Specifies the cell width
@@ -3237,9 +3237,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph17 = cell12.AddParagraph();
                                     paragraph17.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange17 = paragraph17.AppendText("YES/NO");
-                                    PainScaleRange17.CharacterFormat.Bold = true;
-                                    PainScaleRange17.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText17 = paragraph17.AppendText("YES/NO");
+                                    cellText17.CharacterFormat.Bold = true;
+                                    cellText17.CharacterFormat.FontSize = 10f;
 
                                     WTableCell cell13 = row8.AddCell();
                                     //Specifies the cell width
@@ -3248,9 +3248,9 @@ namespace QualaVio.Views.Assessments.Print
                                     IWParagraph paragraph18 = cell13.AddParagraph();
                                     paragraph18.ApplyStyle("SimpleSmall");
 
-                                    IWTextRange PainScaleRange18 = paragraph18.AppendText("If YES, note date and give details.");
-                                    PainScaleRange18.CharacterFormat.Bold = true;
-                                    PainScaleRange18.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText18 = paragraph18.AppendText("If YES, note date and give details.");
+                                    cellText18.CharacterFormat.Bold = true;
+                                    cellText18.CharacterFormat.FontSize = 10f;
 
 
                                     //Adds row to the table
@@ -3519,9 +3519,9 @@ namespace QualaVio.Views.Assessments.Print
 
 
 
-                                    IWTextRange PainScaleRange16 = paragraph16.AppendText("Service Synopsis - Please write a brief summary of how services went this week and detail any incidents or changes.");
-                                    PainScaleRange16.CharacterFormat.Bold = true;
-                                    PainScaleRange16.CharacterFormat.FontSize = 10f;
+                                    IWTextRange cellText16 = paragraph16.AppendText("Service Synopsis - Please write a brief summary of how services went this week and detail any incidents or changes.");
+                                    cellText16.CharacterFormat.Bold = true;
+                                    cellText16.CharacterFormat.FontSize = 10f;
 
 
                                     //Adds row to the table
