@@ -160,10 +160,9 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                                                 demographics.StyleId = subCategory.NotesReportsSubCategory;
                                                 demographics.FontSize = 22;
                                                 demographics.ClassId = subCategory.Id;
-                                                Label demographics2 = demographics;
 
-                                                stackDemographics.Children.Add(demographics2);
-                                                Image BtnAddCategory = new Image
+                                                stackDemographics.Children.Add(demographics);
+                                                Image img = new Image
                                                 {
                                                     Source = "view_report.png",
                                                     HeightRequest = 30,
@@ -172,7 +171,6 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                                                     HorizontalOptions = LayoutOptions.EndAndExpand,
                                                     Margin = new Thickness(0, 0, 5, 0)
                                                 };
-                                                Image img = BtnAddCategory;
 
 
                                                 stackDemographics.Children.Add(img);
