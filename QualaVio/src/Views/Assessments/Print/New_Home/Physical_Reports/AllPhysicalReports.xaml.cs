@@ -124,7 +124,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                                         {
                                             if (!string.IsNullOrWhiteSpace(subCategory.NotesReportsSubCategory))
                                             {
-                                                Frame BoxView = new Frame
+                                                Frame boxCategory = new Frame
                                                 {
                                                     BackgroundColor = Color.White,
                                                     BorderColor = Color.Gray,
@@ -133,9 +133,8 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                                                     StyleId = subCategory.NotesReportsSubCategory,
                                                     ClassId = subCategory.Id
                                                 };
-                                                Frame boxCategory = BoxView;
 
-                                                StackLayout stackInfrozen = new StackLayout
+                                                StackLayout stackDemographics = new StackLayout
                                                 {
                                                     Orientation = StackOrientation.Horizontal,
                                                     IsClippedToBounds = subCategory.isClientReport,
@@ -143,7 +142,6 @@ namespace QualaVio.Views.Assessments.Print.New_Home.Physical_Reports
                                                 };
 
 
-                                                StackLayout stackDemographics = stackInfrozen;
 
                                                 boxCategory.Content = stackDemographics;
 
