@@ -213,9 +213,8 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph.ParagraphFormat.BeforeSpacing = 25;
                             if (obj.signature != null)
                             {
-                                foreach (var signature in obj.signature)
+                                foreach (GetSignatureListData signList in obj.signature)
                                 {
-                                    GetSignatureListData signList = signature;
                                     if (!string.IsNullOrWhiteSpace(signList.ClientSignatureURL) && !flagPhysical)
                                     {
                                         var ms = await (cl.GetAsync(signList.ClientSignatureURL).Result.Content.ReadAsStreamAsync());
@@ -252,9 +251,8 @@ namespace QualaVio.Views.Assessments.Print
                         {
                             if (obj.signature != null)
                             {
-                                foreach (var signature in obj.signature)
+                                foreach (GetSignatureListData signList in obj.signature)
                                 {
-                                    GetSignatureListData signList = signature;
                                     designation = signList.designation;
                                     if (!string.IsNullOrWhiteSpace(signList.NurseSignatureURL) && !flagPhysical)
                                     {

@@ -599,11 +599,10 @@ namespace QualaVio.Views.Assessments.Print
                             // analytics and the page just has no client signature, unlike the nurse
                             // block, which checks for null. An entry that throws is reported and
                             // skipped; the remaining entries are still drawn.
-                            foreach (var sign in item.signature)
+                            foreach (var signList in item.signature)
                             {
                                 try
                                 {
-                                var signList = sign;
                                 // The client signature image is drawn only for digital signing.
                                 // When flagPhysical is true there is space left for a wet
                                 // signature.
@@ -682,9 +681,8 @@ namespace QualaVio.Views.Assessments.Print
                         {
                             if (item.signature != null)
                             {
-                                foreach (var sign in item.signature)
+                                foreach (var signList in item.signature)
                                 {
-                                    var signList = sign;
                                     designation = signList.designation;
                                     // As for the client, the nurse image is skipped when the form
                                     // is meant for physical signing.

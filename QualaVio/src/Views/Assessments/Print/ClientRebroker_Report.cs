@@ -348,9 +348,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             if (dataItem.signature != null)
                             {
-                                foreach (var itemOne in dataItem.signature)
+                                foreach (var signList in dataItem.signature)
                                 {
-                                    var signList = itemOne;
 
                                     // flagPhysical means the form is signed on paper, so the
                                     // digital image is left off and only the date and name are
@@ -435,9 +434,8 @@ namespace QualaVio.Views.Assessments.Print
 
                             if (dataItem.signature != null)
                             {
-                                foreach (var itemOne in dataItem.signature)
+                                foreach (var signList in dataItem.signature)
                                 {
-                                    var signList = itemOne;
                                     // Overwritten on each pass, so only the last signature entry
                                     // decides the label printed under the staff line.
                                     designation = signList.designation;

@@ -699,10 +699,9 @@ namespace QualaVio.Views.Assessments.Print
                             paragraph = section.AddParagraph();
                             if (obj.signature != null)
                             {
-                                foreach (var signature in obj.signature)
+                                foreach (GetSignatureListData signList in obj.signature)
                                 {
 
-                                    GetSignatureListData signList = signature;
                                     // When flagPhysical is true the signature image is left out,
                                     // since the paper copy is signed by hand. The date and name
                                     // line below is still printed.
@@ -782,10 +781,9 @@ namespace QualaVio.Views.Assessments.Print
                         {
                             if (obj.signature != null)
                             {
-                                foreach (var signature in obj.signature)
+                                foreach (GetSignatureListData signList in obj.signature)
                                 {
 
-                                    GetSignatureListData signList = signature;
                                     // Assigned before the null or blank checks, so a null
                                     // designation from the last entry leaves null here, and the
                                     // concatenation below prints it as empty text.

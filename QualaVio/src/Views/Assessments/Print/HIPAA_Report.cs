@@ -782,9 +782,8 @@ namespace QualaVio.Views.Assessments.Print
                              paragraph = section1.AddParagraph();
 
                              if(data.signature!=null)
-                            {foreach (var dataS in data.signature)
+                            {foreach (GetSignatureListData signList in data.signature)
                     {
-                        GetSignatureListData signList = dataS;
                     // Signature images are drawn only when flagPhysical is false. With
                     // flagPhysical true, the spot is left for a handwritten signature, but the
                     // date and name still print.
@@ -854,9 +853,8 @@ namespace QualaVio.Views.Assessments.Print
                 paragraph.ParagraphFormat.AfterSpacing = 0f;
 
                              if(data.signature!=null)
-                            {foreach (var dataS in data.signature)
+                            {foreach (GetSignatureListData signList in data.signature)
                     {
-                        GetSignatureListData signList = dataS;
                          designation = signList.designation;
                     if (!string.IsNullOrWhiteSpace(signList.NurseSignatureURL) && !flagPhysical)
                     {

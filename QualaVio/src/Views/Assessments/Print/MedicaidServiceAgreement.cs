@@ -1233,9 +1233,8 @@ namespace QualaVio.Views.Assessments.Print
                                 paragraph = section.AddParagraph();
                                 if (s.signature != null)
                                 {
-                                    foreach (GetSignatureListData se in s.signature)
+                                    foreach (GetSignatureListData signList in s.signature)
                                     {
-                                        GetSignatureListData signList = se;
                                         // Signature images are left out when flagPhysical is set,
                                         // so the page has room for a signature in ink. The date
                                         // and name are still printed.
@@ -1308,9 +1307,8 @@ namespace QualaVio.Views.Assessments.Print
                                 paragraph.ParagraphFormat.AfterSpacing = 0f;
                                 if (s.signature != null)
                                 {
-                                    foreach (GetSignatureListData se in s.signature)
+                                    foreach (GetSignatureListData signList in s.signature)
                                     {
-                                        GetSignatureListData signList = se;
                                         designation = signList.designation;
                                         if (!string.IsNullOrWhiteSpace(signList.NurseSignatureURL) && !flagPhysical)
                                         {
