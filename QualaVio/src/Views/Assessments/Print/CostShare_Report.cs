@@ -361,8 +361,8 @@ namespace QualaVio.Views.Assessments.Print
                                         // failed or unreachable URL throws here and the inner
                                         // catch drops the rest of the client signature block, but
                                         // the document is still produced.
-                                        Stream mainlogo = await cl.GetAsync(signList.ClientSignatureURL).Result.Content.ReadAsStreamAsync();
-                                        IWPicture stat1 = paragraph.AppendPicture(mainlogo);
+                                        Stream signatureStream = await cl.GetAsync(signList.ClientSignatureURL).Result.Content.ReadAsStreamAsync();
+                                        IWPicture stat1 = paragraph.AppendPicture(signatureStream);
                                         stat1.Height = 50f;
                                         stat1.Width = 70f;
                                     }
@@ -432,8 +432,8 @@ namespace QualaVio.Views.Assessments.Print
                                     designation = signList.designation;
                                     if (!string.IsNullOrWhiteSpace(signList.NurseSignatureURL) && flagPhysical == false)
                                     {
-                                        Stream mainlogo = await cl.GetAsync(signList.NurseSignatureURL).Result.Content.ReadAsStreamAsync();
-                                        IWPicture stat1 = paragraph.AppendPicture(mainlogo);
+                                        Stream signatureStream = await cl.GetAsync(signList.NurseSignatureURL).Result.Content.ReadAsStreamAsync();
+                                        IWPicture stat1 = paragraph.AppendPicture(signatureStream);
                                         stat1.Height = 50f;
                                         stat1.Width = 70f;
                                     }
