@@ -132,8 +132,8 @@ namespace QualaVio.Views.Assessments.Print
                 }
                 // The logo stream is read once here and decoded into one PdfBitmap that the
                 // headers of all four pages reuse.
-                System.IO.Stream clientOtherInfo = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
-                PdfBitmap image = new PdfBitmap(clientOtherInfo);
+                System.IO.Stream logoStream = await cl.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
+                PdfBitmap image = new PdfBitmap(logoStream);
 
                 // Header layout shared by all four pages: the logo box at (20, 30), 80 by 40
                 // points; the title centered near y 15; the page number at x 530, y 27.
@@ -2341,9 +2341,9 @@ namespace QualaVio.Views.Assessments.Print
                         // Each signature image is downloaded and drawn separately, and each has
                         // its own catch. A failed download leaves that image out but still prints
                         // its caption.
-                        System.IO.Stream clientOtherInfo = await cl.GetAsync(signD.clientSignatureURL).Result.Content.ReadAsStreamAsync();
+                        System.IO.Stream signatureStream = await cl.GetAsync(signD.clientSignatureURL).Result.Content.ReadAsStreamAsync();
 
-                        PdfBitmap images = new PdfBitmap(clientOtherInfo);
+                        PdfBitmap images = new PdfBitmap(signatureStream);
                         g2.DrawImage(images, 20, 606, 80, 40);
                     }
                     catch (Exception)
@@ -2370,9 +2370,9 @@ namespace QualaVio.Views.Assessments.Print
                     {
                         System.Net.Http.HttpClient cl = new System.Net.Http.HttpClient();
 
-                        System.IO.Stream clientOtherInfo = await cl.GetAsync(signD.nurseSignatureURL).Result.Content.ReadAsStreamAsync();
+                        System.IO.Stream signatureStream = await cl.GetAsync(signD.nurseSignatureURL).Result.Content.ReadAsStreamAsync();
 
-                        PdfBitmap images = new PdfBitmap(clientOtherInfo);
+                        PdfBitmap images = new PdfBitmap(signatureStream);
                         g2.DrawImage(images, 20, 678, 80, 40);
                     }
                     catch (Exception)
