@@ -983,17 +983,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
                     if (checkBoxTurms.IndexOf(list[i]) < 0)
                     {
 
-                        string strrrr = list[i];
+                        string strStatement = list[i];
                         list.RemoveAt(i);
-                        list.Insert(i, strrrr + "," + "UnChecked");
+                        list.Insert(i, strStatement + "," + "UnChecked");
 
 
                     }
                     else
                     {
-                        string strrrr = list[i];
+                        string strStatement = list[i];
                         list.RemoveAt(i);
-                        list.Insert(i, strrrr + "," + "Checked");
+                        list.Insert(i, strStatement + "," + "Checked");
 
                     }
                 }
