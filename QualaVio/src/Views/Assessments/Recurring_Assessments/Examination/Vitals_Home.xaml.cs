@@ -124,8 +124,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
 
                 // One recognizer is shared by all seven frames. Tap_Tapped tells them apart by
                 // ClassId, so each ClassId must match a branch there.
-                var bp = new TapGestureRecognizer();
-                bp.Tapped += Tap_Tapped;
+                var tapGestureRecognizer = new TapGestureRecognizer();
+                tapGestureRecognizer.Tapped += Tap_Tapped;
 
                 var f1 = new Frame { HasShadow = false };
                 f1.BorderColor = Color.Transparent
@@ -155,21 +155,21 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 r1.ClassId = "respirations";
 
 
-                var ppp = new Frame { HasShadow = false };
-                ppp.BorderColor = Color.Transparent
+                var pulseFrame = new Frame { HasShadow = false };
+                pulseFrame.BorderColor = Color.Transparent
                     ;
-                ppp.BackgroundColor = Color.FromHex("#f0efed");
-                ppp.CornerRadius = 0;
-                ppp.Padding = new Thickness(0, 0, 0, 0);
-                ppp.ClassId = "pulse";
+                pulseFrame.BackgroundColor = Color.FromHex("#f0efed");
+                pulseFrame.CornerRadius = 0;
+                pulseFrame.Padding = new Thickness(0, 0, 0, 0);
+                pulseFrame.ClassId = "pulse";
 
-                var wwww = new Frame { HasShadow = false };
-                wwww.BorderColor = Color.Transparent
+                var weightFrame = new Frame { HasShadow = false };
+                weightFrame.BorderColor = Color.Transparent
                     ;
-                wwww.BackgroundColor = Color.FromHex("#f0efed");
-                wwww.CornerRadius = 0;
-                wwww.Padding = new Thickness(0, 0, 0, 0);
-                wwww.ClassId = "weight";
+                weightFrame.BackgroundColor = Color.FromHex("#f0efed");
+                weightFrame.CornerRadius = 0;
+                weightFrame.Padding = new Thickness(0, 0, 0, 0);
+                weightFrame.ClassId = "weight";
 
                 var g1 = new Frame { HasShadow = false };
                 g1.BorderColor = Color.Transparent
@@ -186,13 +186,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 p1.Padding = new Thickness(0, 0, 0, 0);
                 p1.ClassId = "pulseOX";
 
-                f1.GestureRecognizers.Add(bp);
-                t1.GestureRecognizers.Add(bp);
-                r1.GestureRecognizers.Add(bp);
-                ppp.GestureRecognizers.Add(bp);
-                wwww.GestureRecognizers.Add(bp);
-                g1.GestureRecognizers.Add(bp);
-                p1.GestureRecognizers.Add(bp);
+                f1.GestureRecognizers.Add(tapGestureRecognizer);
+                t1.GestureRecognizers.Add(tapGestureRecognizer);
+                r1.GestureRecognizers.Add(tapGestureRecognizer);
+                pulseFrame.GestureRecognizers.Add(tapGestureRecognizer);
+                weightFrame.GestureRecognizers.Add(tapGestureRecognizer);
+                g1.GestureRecognizers.Add(tapGestureRecognizer);
+                p1.GestureRecognizers.Add(tapGestureRecognizer);
                 Label bpText = new Label
                 {
                     Text = "Blood Pressure",
@@ -538,8 +538,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 f1.Content = img1_stack;
                 t1.Content = img2_stack;
                 r1.Content = img3_stack;
-                ppp.Content = img4_stack;
-                wwww.Content = img5_stack;
+                pulseFrame.Content = img4_stack;
+                weightFrame.Content = img5_stack;
                 g1.Content = img6_stack;
                 p1.Content = img7_stack;
 
@@ -548,8 +548,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 root.Children.Add(f1, 0, 0);
                 root.Children.Add(t1, 1, 0);
                 root.Children.Add(r1, 0, 1);
-                root.Children.Add(ppp, 1, 1);
-                root.Children.Add(wwww, 0, 2);
+                root.Children.Add(pulseFrame, 1, 1);
+                root.Children.Add(weightFrame, 0, 2);
                 root.Children.Add(g1, 1, 2);
                 root.Children.Add(p1, 0, 3);
                 // Pulse oximetry is the odd seventh tile, so it spans both columns to fill the
