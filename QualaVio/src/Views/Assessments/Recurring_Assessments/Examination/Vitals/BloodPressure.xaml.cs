@@ -1425,9 +1425,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 else if (wnlParentGrid.ClassId.Equals("WNLAbnormal"))
                 {
                     StackLayout parent = (StackLayout)wnlParentGrid.Parent;
-                    var idk = (StackLayout)parent.Children[parent.Children.IndexOf(wnlParentGrid) + 1];
+                    var abnormalStack = (StackLayout)parent.Children[parent.Children.IndexOf(wnlParentGrid) + 1];
 
-                    idk.IsVisible = false;
+                    abnormalStack.IsVisible = false;
                 }
 
 
@@ -1481,15 +1481,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                             StackLayout parent = (StackLayout)wnlParentGrid.Parent;
                             // The abnormality-type panel is the element right after this grid in
                             // its parent StackLayout. It is shown only for "Abnormal".
-                            var idk = (StackLayout)parent.Children[parent.Children.IndexOf(wnlParentGrid) + 1];
+                            var abnormalStack = (StackLayout)parent.Children[parent.Children.IndexOf(wnlParentGrid) + 1];
                             if (wnlOuter.Text == "Abnormal")
                             {
 
-                                idk.IsVisible = true;
+                                abnormalStack.IsVisible = true;
                             }
                             else
                             {
-                                idk.IsVisible = false;
+                                abnormalStack.IsVisible = false;
                             }
                         }
 
