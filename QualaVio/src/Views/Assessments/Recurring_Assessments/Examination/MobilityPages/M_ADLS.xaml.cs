@@ -840,7 +840,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                 var tappedView = (StackLayout)sender;
                 var parentLayout = new StackLayout();
                 var tempInd = 0;
-                var partyN = false;
+                var isSubGroup = false;
                 try
                 {
                     parentLayout = (StackLayout)tappedView.Parent;
@@ -848,7 +848,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                 }
                 catch (Exception ex)
                 {
-                    partyN = true;
+                    isSubGroup = true;
                 }
 
                 var image = (Image)tappedView.Children[0];
@@ -857,14 +857,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                 if (image.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
                     image.Source = "NU_check_box_Checked.png";
-                    if (!partyN)
+                    if (!isSubGroup)
                         ((Grid)parentLayout.Children[tempInd + 1]).IsVisible = true;
 
                 }
                 else if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     image.Source = "NU_check_box_Unchecked.png";
-                    if (!partyN)
+                    if (!isSubGroup)
                         ((Grid)parentLayout.Children[tempInd + 1]).IsVisible = false;
                 }
             }
@@ -1095,8 +1095,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                     {  "User Email", Settings.Email }
                 });
 
-                var vsd = new NurseNotes_History(clientIndex, ans.StyleId);
-                await vsd.GetNotesHistory(ans.StyleId);
+                var nurseNotes_History = new NurseNotes_History(clientIndex, ans.StyleId);
+                await nurseNotes_History.GetNotesHistory(ans.StyleId);
                 await Navigation.PushAsync(new ViewPastNotes(clientIndex));
             }
             catch (Exception ex)
