@@ -988,19 +988,19 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 StackLayout layout = (StackLayout)sender;
                 StackLayout stackLayout = new StackLayout();
                 int index = 0;
-                bool tappedifFalse = false;
+                bool isSubGroup = false;
                 try
                 {
                     // For the Dentures row, the parent is the StackLayout carrying the group id,
                     // and the row's sub-grid is the next child. For an Upper or Lower row the
-                    // parent is a Grid, so the cast throws and tappedifFalse records that there is
+                    // parent is a Grid, so the cast throws and isSubGroup records that there is
                     // no sub-grid to toggle.
                     stackLayout = (StackLayout)layout.Parent;
                     index = stackLayout.Children.IndexOf(layout);
                 }
                 catch (Exception e1)
                 {
-                    tappedifFalse = true;
+                    isSubGroup = true;
                 }
                 Image image;
                 image = (Image)layout.Children[0];
@@ -1010,7 +1010,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 if (image.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
                     image.Source = "NU_check_box_Checked.png";
-                    if (!tappedifFalse)
+                    if (!isSubGroup)
                     {
                         // createCheckboxSubGroup adds the sub-grid right after its row; index + 1
                         // relies on that order.
@@ -1031,7 +1031,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 else if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     image.Source = "NU_check_box_Unchecked.png";
-                    if (!tappedifFalse)
+                    if (!isSubGroup)
                     {
                         Grid lay = (Grid)stackLayout.Children[index + 1];
                         lay.IsVisible = false;

@@ -1993,17 +1993,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 StackLayout stackLayout = (StackLayout)sender;
                 StackLayout stackLayout1 = new StackLayout();
                 int index = 0;
-                bool t = false;
+                bool isSubGroup = false;
                 try
                 {
-                    // Sub-option rows sit inside a Grid, so this cast throws for them. t then
+                    // Sub-option rows sit inside a Grid, so this cast throws for them. isSubGroup then
                     // marks the tap as image-only.
                     stackLayout1 = (StackLayout)stackLayout.Parent;
                     index = stackLayout1.Children.IndexOf(stackLayout);
                 }
                 catch(Exception exc)
                 {
-                    t = true;
+                    isSubGroup = true;
                 }
                
                 // The sender must hold an Image at 0 and a Label at 1, or the outer catch drops
@@ -2016,7 +2016,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                     image.Source = "NU_check_box_Checked.png";
                     // The sibling right after the row must be a Grid, as createCheckboxSubGroup
                     // lays it out.
-                    if(!t)
+                    if(!isSubGroup)
                     {
                     ((Grid)stackLayout1.Children[index + 1]).IsVisible = true;
 
@@ -2026,7 +2026,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
                 else if (image.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     image.Source = "NU_check_box_Unchecked.png";
-                    if (!t)
+                    if (!isSubGroup)
                     {
                         ((Grid)stackLayout1.Children[index + 1]).IsVisible = false;
                     }

@@ -1185,7 +1185,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 StackLayout settingslayout = (StackLayout)sender;
                 StackLayout radioButtonLayout = new StackLayout();
                 int index = 0;
-                bool acceptableError = false;
+                bool isSubGroup = false;
 
                 try
                 {
@@ -1194,7 +1194,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 }
                 catch (Exception)
                 {
-                    acceptableError = true;
+                    isSubGroup = true;
                 }
 
                 Image img = (Image)settingslayout.Children[0];
@@ -1203,7 +1203,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 if (img.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
                     img.Source = "NU_check_box_Checked.png";
-                    if (!acceptableError)
+                    if (!isSubGroup)
                     {
                         Grid grid = (Grid)radioButtonLayout.Children[index + 1];
                         grid.IsVisible = true;
@@ -1212,7 +1212,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 else if (img.Source.ToString().Equals("File: NU_check_box_Checked.png"))
                 {
                     img.Source = "NU_check_box_Unchecked.png";
-                    if (!acceptableError)
+                    if (!isSubGroup)
                     {
                         Grid grid = (Grid)radioButtonLayout.Children[index + 1];
                         grid.IsVisible = false;
