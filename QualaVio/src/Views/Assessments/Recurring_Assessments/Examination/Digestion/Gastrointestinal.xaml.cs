@@ -188,20 +188,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     dataJson.secondCorrespondingSurgery = "";
                 }
           
-                List<string> denturesLimit = await checkbox.GetSelectedValue(limitLayout);
-                List<AddGastro> genitours = new List<AddGastro>();
+                List<string> checkedLimits = await checkbox.GetSelectedValue(limitLayout);
+                List<AddGastro> gastroLimitations = new List<AddGastro>();
                 // An empty selection means "No Medical Gastrointestinal Problems" is unchecked.
                 // Only then are the checked limitations sent. isCorrespondingLimitation is "Yes"
                 // only if at least one is checked, and stays unset if none are.
                 if ((await checkbox.GetSelectedValue(noLimitations)).Count == 0)
                 {
-                    for (int i = 0; i < denturesLimit.Count; i++)
+                    for (int i = 0; i < checkedLimits.Count; i++)
                     {
                         AddGastro add = new AddGastro();
-                        add.limitationName = denturesLimit[i];
+                        add.limitationName = checkedLimits[i];
                         // A checked "Other" is sent as the typed text with isOther "yes". With no
                         // text, the name is null.
-                        if (denturesLimit[i].Equals("Other"))
+                        if (checkedLimits[i].Equals("Other"))
                         {
                             
                             if (!string.IsNullOrWhiteSpace(otherLimitation_2.Text))
@@ -219,7 +219,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                             add.isOther = "no";
                         }
                         dataJson.isCorrespondingLimitation = "Yes";
-                        genitours.Add(add);
+                        gastroLimitations.Add(add);
                     }
                 }
                 else
@@ -234,9 +234,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     add.limitationName = strBludder;
                     add.bowelIncontinenceValue = strInCount;
                     add.isOther = "No";
-                    genitours.Add(add);
+                    gastroLimitations.Add(add);
                 }
-                dataJson.limitationList = genitours;
+                dataJson.limitationList = gastroLimitations;
                     using (HttpClient client = new HttpClient())
                     {
 

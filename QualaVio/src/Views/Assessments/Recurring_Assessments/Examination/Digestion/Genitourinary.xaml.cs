@@ -711,7 +711,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     dataJson.secondCorrespondingSurgery = "";
                     dataJson.firstCorrespondingSurgery = "";
                 }
-                List<string> denturesLimit = await checkbox.GetSelectedValue(limitLayout);
+                List<string> checkedLimits = await checkbox.GetSelectedValue(limitLayout);
                 List<AddGenitour> genitours = new List<AddGenitour>();
 
 
@@ -725,10 +725,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 switch (selectedMedProbData.Count)
                 {
                     case 0:
-                        for (int i = 0; i < denturesLimit.Count; i++)
+                        for (int i = 0; i < checkedLimits.Count; i++)
                         {
                             AddGenitour genitour = new AddGenitour();
-                            genitour.limitationName = denturesLimit[i];
+                            genitour.limitationName = checkedLimits[i];
                             genitour.occassional = "no";
                             genitour.total = "no";
                             // The typed name is in the entry under the limitations group
