@@ -154,8 +154,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                 // The stored flag runs opposite to the box label: a ticked "No corresponding
                 // Diagnosis" box sends "No". GetClientsPulmonaryData reads "No" back as ticked
                 // (isDx = false), so both sides must change together.
-                var oneCheck = await checkbox.GetSelectedValue(nodxLayout);
-                if (oneCheck.Count > 0)
+                var noDxCheck = await checkbox.GetSelectedValue(nodxLayout);
+                if (noDxCheck.Count > 0)
                 {
                     pulmonaryData.noCorrespondingDXForPulmonary = "No";
                 }
@@ -225,10 +225,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
                 
 
                 //Limitations
-                var twoCheck = await checkbox.GetSelectedValue(noLimits);
+                var noLimitsCheck = await checkbox.GetSelectedValue(noLimits);
                 // When "No Medical Pulmonary Problems" is ticked, only "No" is sent and
                 // limitationList stays unset.
-                if (twoCheck.Count == 0)
+                if (noLimitsCheck.Count == 0)
                 {
 
                     var twoLimit = await checkbox.GetSelectedValue(limitationLayoutDifficult);
