@@ -225,134 +225,134 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                     // is left out, along with whatever was typed in its Specifics editor.
                     if (!string.IsNullOrWhiteSpace(strAssistInOut))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strAssistInOut;
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strAssistInOut;
                         // The load path matches on this name. If it changes here without the same
                         // change in ServiceCallGetData, a saved value will no longer reappear on
                         // reload.
-                        dob.taskName = "Assist in/out of chair/bed";
-                        dob.taskSpecifics = assistChairSpecific.Text;
-                        mobilityTaskList.Add(dob);
+                        mobilityTask.taskName = "Assist in/out of chair/bed";
+                        mobilityTask.taskSpecifics = assistChairSpecific.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strAssistWalking))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strAssistWalking;
-                        dob.taskName = "Assist with walking";
-                        dob.taskSpecifics = assistWalkingSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strAssistWalking;
+                        mobilityTask.taskName = "Assist with walking";
+                        mobilityTask.taskSpecifics = assistWalkingSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strReposition))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strReposition;
-                        dob.taskName = "Reposition every 2 hours";
-                        dob.taskSpecifics = repositionSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strReposition;
+                        mobilityTask.taskName = "Reposition every 2 hours";
+                        mobilityTask.taskSpecifics = repositionSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strEncoRangeMotion))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strEncoRangeMotion;
-                        dob.taskName = "Encourage range of motion";
-                        dob.taskSpecifics = encourageMotionSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strEncoRangeMotion;
+                        mobilityTask.taskName = "Encourage range of motion";
+                        mobilityTask.taskSpecifics = encourageMotionSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strPhysicalAct))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strPhysicalAct;
-                        dob.taskName = "Encourage physical activity";
-                        dob.taskSpecifics = encouragePhysicalSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strPhysicalAct;
+                        mobilityTask.taskName = "Encourage physical activity";
+                        mobilityTask.taskSpecifics = encouragePhysicalSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strPlacePhone))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strPlacePhone;
-                        dob.taskName = "Place Phone/ERS by client";
-                        dob.taskSpecifics = placePhoneSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strPlacePhone;
+                        mobilityTask.taskName = "Place Phone/ERS by client";
+                        mobilityTask.taskSpecifics = placePhoneSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strBathing))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strBathing;
-                        dob.taskName = "Bathing";
-                        dob.taskSpecifics = bathingSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strBathing;
+                        mobilityTask.taskName = "Bathing";
+                        mobilityTask.taskSpecifics = bathingSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strDressing))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strDressing;
-                        dob.taskName = "Dressing";
-                        dob.taskSpecifics = dressingSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strDressing;
+                        mobilityTask.taskName = "Dressing";
+                        mobilityTask.taskSpecifics = dressingSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strGrooming))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strGrooming;
-                        dob.taskName = "Grooming";
-                        dob.taskSpecifics = groomingSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strGrooming;
+                        mobilityTask.taskName = "Grooming";
+                        mobilityTask.taskSpecifics = groomingSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strNails))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strNails;
-                        dob.taskName = "Nail Care";
-                        dob.taskSpecifics = nailCareSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strNails;
+                        mobilityTask.taskName = "Nail Care";
+                        mobilityTask.taskSpecifics = nailCareSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strFAid))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strFAid;
-                        dob.taskName = "First Aid";
-                        dob.taskSpecifics = firstAidSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strFAid;
+                        mobilityTask.taskName = "First Aid";
+                        mobilityTask.taskSpecifics = firstAidSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strUnivPrecautions))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strUnivPrecautions;
-                        dob.taskName = "Universal Precautions";
-                        dob.taskSpecifics = universalPrecautionsSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strUnivPrecautions;
+                        mobilityTask.taskName = "Universal Precautions";
+                        mobilityTask.taskSpecifics = universalPrecautionsSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strIntake))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strIntake;
-                        dob.taskName = "Intake and Output";
-                        dob.taskSpecifics = intakeOPSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strIntake;
+                        mobilityTask.taskName = "Intake and Output";
+                        mobilityTask.taskSpecifics = intakeOPSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strReporting))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strReporting;
-                        dob.taskName = "Reporting change in condition";
-                        dob.taskSpecifics = reportingConditionSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strReporting;
+                        mobilityTask.taskName = "Reporting change in condition";
+                        mobilityTask.taskSpecifics = reportingConditionSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strIncident))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strIncident;
-                        dob.taskName = "Reporting falls/incidents";
-                        dob.taskSpecifics = reportingFallsSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strIncident;
+                        mobilityTask.taskName = "Reporting falls/incidents";
+                        mobilityTask.taskSpecifics = reportingFallsSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                     if (!string.IsNullOrWhiteSpace(strBowel))
                     {
-                        AddMobilityTasksList dob = new AddMobilityTasksList();
-                        dob.taskFrequency = strBowel;
-                        dob.taskName = "Special Needs(ex Bowel Program)";
-                        dob.taskSpecifics = specialNeedsSpecifics.Text;
-                        mobilityTaskList.Add(dob);
+                        AddMobilityTasksList mobilityTask = new AddMobilityTasksList();
+                        mobilityTask.taskFrequency = strBowel;
+                        mobilityTask.taskName = "Special Needs(ex Bowel Program)";
+                        mobilityTask.taskSpecifics = specialNeedsSpecifics.Text;
+                        mobilityTaskList.Add(mobilityTask);
                     }
                 }
                 catch (Exception x)
@@ -415,18 +415,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.MobilityP
                             // The counter is raised before the record is built, so examTabCount
                             // stores a count that includes this tab.
                             RecurringAssessment_Home.ExamTabCount += 1;
-                            CheckTabsModel arr = new CheckTabsModel();
-                            AddCheckTabs fff = new AddCheckTabs();
-                            fff.appointemtnId = Date_Shifts.strAppointmentId[clientIndex];
-                            fff.isTabChecked = true;
-                            fff.examTabCount = RecurringAssessment_Home.ExamTabCount;
-                            fff.tabName = "Tasks";
-                            arr.DataList.Add(fff);
+                            CheckTabsModel checkTabsModel = new CheckTabsModel();
+                            AddCheckTabs addCheckTabs = new AddCheckTabs();
+                            addCheckTabs.appointemtnId = Date_Shifts.strAppointmentId[clientIndex];
+                            addCheckTabs.isTabChecked = true;
+                            addCheckTabs.examTabCount = RecurringAssessment_Home.ExamTabCount;
+                            addCheckTabs.tabName = "Tasks";
+                            checkTabsModel.DataList.Add(addCheckTabs);
 
                             // The tab entry joins the shared list before the table row is built.
                             // ListCheckedTabs stores that whole list, so it must already contain
                             // this tab.
-                            AssessmentsView.AllTabsList.Add(fff);
+                            AssessmentsView.AllTabsList.Add(addCheckTabs);
 
                             CheckedTabs_Table data = new CheckedTabs_Table
                             {
