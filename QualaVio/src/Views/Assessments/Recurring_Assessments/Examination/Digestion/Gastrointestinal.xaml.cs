@@ -1171,7 +1171,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     // The sub grid starts hidden and is shown by SubCheckBoxclicked_Tapped when
                     // its parent item is checked.
                     Grid subGrid = new Grid { IsVisible = false };
-                    var grid2 = subGrid;
                     for (int c = 0; c < subList.Count; c++)
                     {
                         StackLayout stackLayout2 = new StackLayout { Orientation = StackOrientation.Horizontal, Margin = new Thickness(10, 0, 0, 0) };
@@ -1184,10 +1183,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                         stackLayout2.Children.Add(image);
                         stackLayout2.GestureRecognizers.Add(radioBtn);
                         stackLayout2.Children.Add(label2);
-                        grid2.Children.Add(stackLayout2, c, 0);
+                        subGrid.Children.Add(stackLayout2, c, 0);
                     }
                     grid.Children.Add(stackLayout);
-                    grid.Children.Add(grid2);
+                    grid.Children.Add(subGrid);
                 }
                 parent.Children.Add(parentGrid);
                 return parent;
