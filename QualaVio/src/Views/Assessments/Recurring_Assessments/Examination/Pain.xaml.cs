@@ -147,9 +147,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                 {
 
 
-                    var isGeneralEar = await checkbox.GetSelectedValue(genralPainLayout);
+                    var generalPainSelected = await checkbox.GetSelectedValue(genralPainLayout);
 
-                    if (isGeneralEar.Count > 0)
+                    if (generalPainSelected.Count > 0)
                     {
                         data.isGeneralPain = "Yes";
                         List<Pain_GeneralPain> generalList = new List<Pain_GeneralPain>();
@@ -161,8 +161,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                         var generalFre = await radioGroup.GetSelectedValue(generalPainFrequencyLayout);
                         if (!string.IsNullOrWhiteSpace(generalFre)) general.frequency = generalFre;
 
-                        var doesGeneralPainAffectSleepEar = await radioGroup.GetSelectedValue(genralPainSleepEffectsLayout);
-                        if (!string.IsNullOrWhiteSpace(doesGeneralPainAffectSleepEar)) general.doesGenralPainAffectSleep = doesGeneralPainAffectSleepEar;
+                        var doesGeneralPainAffectSleep = await radioGroup.GetSelectedValue(genralPainSleepEffectsLayout);
+                        if (!string.IsNullOrWhiteSpace(doesGeneralPainAffectSleep)) general.doesGenralPainAffectSleep = doesGeneralPainAffectSleep;
                         if (!string.IsNullOrWhiteSpace(painReliefGeneral.Text)) general.whatBringReliefFromGeneralPain = painReliefGeneral.Text;
 
 
@@ -177,8 +177,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                     }
 
 
-                    var isSpecificEar = await checkbox.GetSelectedValue(specificPainLayout);
-                    if (isSpecificEar.Count > 0)
+                    var specificPainSelected = await checkbox.GetSelectedValue(specificPainLayout);
+                    if (specificPainSelected.Count > 0)
                     {
                         data.isSpecificPain = "Yes";
                         List<Pain_SpecificPain> specificList = new List<Pain_SpecificPain>();
@@ -189,8 +189,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                         var sp = await radioGroup.GetSelectedValue(specificPainFrequencyLayout);
                         if (!string.IsNullOrWhiteSpace(sp)) specific.frequency = sp;
 
-                        var doesSpecificPainAffectSleepEar = await radioGroup.GetSelectedValue(specificPainSleepLayout);
-                        if (!string.IsNullOrWhiteSpace(doesSpecificPainAffectSleepEar)) specific.doesSpecificPainAffectSleep = doesSpecificPainAffectSleepEar;
+                        var doesSpecificPainAffectSleep = await radioGroup.GetSelectedValue(specificPainSleepLayout);
+                        if (!string.IsNullOrWhiteSpace(doesSpecificPainAffectSleep)) specific.doesSpecificPainAffectSleep = doesSpecificPainAffectSleep;
 
                         if (!string.IsNullOrWhiteSpace(painReliefSpecific.Text)) specific.whatBringReliefFromSpecificPain = painReliefSpecific.Text;
                         if (!string.IsNullOrWhiteSpace(specificPainLocation.Text)) specific.locationOfSpecificPain = specificPainLocation.Text;
@@ -210,14 +210,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination
                     // An empty value means no option is selected, either never chosen or cleared
                     // by tapping the checked option again. The attendance field is then left
                     // unset.
-                    var isClientAttendingAPainClinicEar = await radioGroup.GetSelectedValue(painClinicLayout);
+                    var isClientAttendingAPainClinic = await radioGroup.GetSelectedValue(painClinicLayout);
 
-                    if (!string.IsNullOrWhiteSpace(isClientAttendingAPainClinicEar))
+                    if (!string.IsNullOrWhiteSpace(isClientAttendingAPainClinic))
                     {
-                        data.isClientAttendingAPainClinic = isClientAttendingAPainClinicEar;
+                        data.isClientAttendingAPainClinic = isClientAttendingAPainClinic;
                         // Clinic name and visit frequency are sent only when the answer is exactly
                         // "Yes". With "No", any text still in the hidden fields is dropped.
-                        if (isClientAttendingAPainClinicEar.Equals("Yes"))
+                        if (isClientAttendingAPainClinic.Equals("Yes"))
                         {
                             if (!string.IsNullOrWhiteSpace(clinicName.Text)) data.clinicName = clinicName.Text;
                             if (!string.IsNullOrWhiteSpace(visitFrequency.Text)) data.visitFrequency = visitFrequency.Text;
