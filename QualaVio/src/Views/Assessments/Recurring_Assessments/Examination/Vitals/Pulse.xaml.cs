@@ -35,7 +35,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
         subCheckBoxclicked = new TapGestureRecognizer();
 
         //Assigning Data to Variables
-        string strRefused = "", strAbnormalWNL = "", strAbnormalType = "", strBloodPMonitor = "", strSplitShifts = "", strClientLevel = "", strNoDX = "", strArms = "", strSecondDX = "", strFirstDX = "", strPulseReadingDia = "", strPulseReadingSys = "", strUpperSys = "", strLowerDis = "";
+        string strRefused = "", strAbnormalWNL = "", strAbnormalType = "", strPulseMonitor = "", strSplitShifts = "", strClientLevel = "", strNoDX = "", strArms = "", strSecondDX = "", strFirstDX = "", strPulseReadingDia = "", strPulseReadingSys = "", strUpperSys = "", strLowerDis = "";
         Grid gridReadingSpecific, gridAbnormalType, gridClientSitting, gridArms, girdBloodMonitoring, gridSplitShift;
         DBConnection dBConnection;
         Picker dxPicker1 = new Picker() { Title = "Select" }, dxPicker2 = new Picker() { Title = "Select" };
@@ -700,7 +700,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 strAbnormalWNL = await radioGroup.GetSelectedValue(gridReadingSpecific);
                 strClientLevel = await radioGroup.GetSelectedValue(gridClientSitting);
                 strArms = await radioGroup.GetSelectedValue(gridArms);
-                strBloodPMonitor = await radioGroup.GetSelectedValue(girdBloodMonitoring);
+                strPulseMonitor = await radioGroup.GetSelectedValue(girdBloodMonitoring);
                 strSplitShifts = await radioGroup.GetSelectedValue(gridSplitShift);
                 strAbnormalType = await radioGroup.GetSelectedValue(gridAbnormalType);
                 
@@ -717,9 +717,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 {
                     dataJson.Location = strArms;
                 }
-                if (!string.IsNullOrWhiteSpace(strBloodPMonitor))
+                if (!string.IsNullOrWhiteSpace(strPulseMonitor))
                 {
-                    dataJson.PulseMonitoringSchedule = strBloodPMonitor;
+                    dataJson.PulseMonitoringSchedule = strPulseMonitor;
                 }
                 if(!string.IsNullOrWhiteSpace(strSplitShifts))
                 {
@@ -761,7 +761,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 dataJsonArray.DataList.Add(dataJson);
                 // The monitoring schedule is the only required field. Without it nothing is
                 // posted, and the spinner is replaced by the form again.
-                if (!string.IsNullOrWhiteSpace(strBloodPMonitor))
+                if (!string.IsNullOrWhiteSpace(strPulseMonitor))
                 {
                     using (var client = new HttpClient())
                     {
@@ -892,7 +892,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
                         strAbnormalWNL = obj.situation;
                         strAbnormalType = obj.abnoramlType;
-                        strBloodPMonitor = obj.pulseMonitoringSchedule;
+                        strPulseMonitor = obj.pulseMonitoringSchedule;
                         strSplitShifts = obj.splitShiftMonitoring;
                         strNoDX = obj.noCorrespondingDxForPulse;
                         strArms = obj.location;
@@ -1154,9 +1154,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             list.Add("Waived/Refused");
             list.Add("Not Required");
             value.Clear();
-            if (!string.IsNullOrWhiteSpace(strBloodPMonitor))
+            if (!string.IsNullOrWhiteSpace(strPulseMonitor))
             {
-                value.Add(strBloodPMonitor);
+                value.Add(strPulseMonitor);
             }
             girdBloodMonitoring = radioGroup.createRadioGroupVertical(list, value, tappedRadioBtn, "assistLevel");
             girdBloodMonitoring.Margin = new Thickness(10, 0, 0, 10);
