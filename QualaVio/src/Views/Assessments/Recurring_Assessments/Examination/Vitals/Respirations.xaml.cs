@@ -48,7 +48,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
         /// overwritten from the grids, while strRefused and strNoDX come from the checkbox
         /// handlers.
         /// </summary>
-        string strRefused = "", strAbnormalWNL= "", strAbnormalType = "", strTempMonitor = "", strSplitShifts = "", strNoDX = "", strBodyTemp = "", strClientSitting = "", strAlertLessThan = "", strAlertGreater = "", strCurrent = "", strSecondDX = "", strFirstDX = "";
+        string strRefused = "", strAbnormalWNL= "", strAbnormalType = "", strRespMonitor = "", strSplitShifts = "", strNoDX = "", strBodyTemp = "", strClientSitting = "", strAlertLessThan = "", strAlertGreater = "", strCurrent = "", strSecondDX = "", strFirstDX = "";
                       
         Grid gridReadingSpecific, gridAbnormalType, gridClientSitting, gridArms, girdBloodMonitoring, gridSplitShift;
 
@@ -274,7 +274,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
                         strAbnormalWNL = client.situation;
                         strAbnormalType = client.abnormalType;
-                        strTempMonitor = client.respirationsMonitoringSchedule;
+                        strRespMonitor = client.respirationsMonitoringSchedule;
                         strSplitShifts = client.splitShiftMonitoring;
                         strNoDX = client.noCorrespondingDXForRespirations;
 
@@ -654,9 +654,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
 
             radioList.Clear();
-            if (!string.IsNullOrWhiteSpace(strTempMonitor))
+            if (!string.IsNullOrWhiteSpace(strRespMonitor))
             {
-                radioList.Add(strTempMonitor);
+                radioList.Add(strRespMonitor);
             }
             // The value read from this group decides whether ServiceSaveData sends anything at
             // all.
@@ -1598,7 +1598,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 // loaded values. A group the nurse has cleared therefore yields no value.
                 strAbnormalWNL = await radioGroup.GetSelectedValue(gridReadingSpecific);
                 strClientSitting = await radioGroup.GetSelectedValue(gridClientSitting);
-                strTempMonitor = await radioGroup.GetSelectedValue(girdBloodMonitoring);
+                strRespMonitor = await radioGroup.GetSelectedValue(girdBloodMonitoring);
                 strSplitShifts = await radioGroup.GetSelectedValue(gridSplitShift);
                 strAbnormalType = await radioGroup.GetSelectedValue(gridAbnormalType);
 
@@ -1615,9 +1615,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 {
                     data.Positions = strClientSitting;
                 }
-                if (!string.IsNullOrWhiteSpace(strTempMonitor))
+                if (!string.IsNullOrWhiteSpace(strRespMonitor))
                 {
-                    data.RespirationsMonitoringSchedule = strTempMonitor;
+                    data.RespirationsMonitoringSchedule = strRespMonitor;
                 }
                 if (!string.IsNullOrWhiteSpace(strSplitShifts))
                 {
@@ -1639,7 +1639,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
 
                 // A monitoring schedule is the one required answer. Without it nothing is posted,
                 // an alert is shown, and the form is restored with its input intact.
-                if (!(String.IsNullOrWhiteSpace(strTempMonitor)))
+                if (!(String.IsNullOrWhiteSpace(strRespMonitor)))
                 {
                     using (var _httpClient = new HttpClient())
                     {
