@@ -642,13 +642,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
         }
         #endregion
         #region Create UI
-        private void createUI(List<string> checkBoxSpeech)
+        private void createUI(List<string> checkBoxLimitations)
         {
             try
             {
-                Label labelPolimyalgiaRh = addElements.addLabels("Limitations", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                Label labelHeading = addElements.addLabels("Limitations", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 List<string> neuro_limitations = new List<string>();
                 neuro_limitations.Add("No Medical Neurological Problems,Unchecked");
                 if (noLimitationExist)
@@ -677,7 +677,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 // marked by exact name match against the saved labels. For example, saved
                 // ["Vertigo", "Other"] gives "Vertigo,Checked", "Other,Checked" and
                 // "Aphasia,UnChecked".
-                if (checkBoxSpeech.Count == 0)
+                if (checkBoxLimitations.Count == 0)
                 {
                     list.Clear();
                     list.Add("Aphasia,Unchecked");
@@ -694,7 +694,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     list.Add("Headache - Chronic,Unchecked");
                     list.Add("Headache - Sporadic,Unchecked");
                     list.Add("Other,Unchecked");
-                    checkBoxSpeech = list;
+                    checkBoxLimitations = list;
                 }
                 else
                 {
@@ -702,7 +702,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     // loop visits every original option exactly once.
                     for (int i = 0; i < list.Count; i++)
                     {
-                        if (checkBoxSpeech.IndexOf(list[i]) < 0)
+                        if (checkBoxLimitations.IndexOf(list[i]) < 0)
                         {
                             string str = list[i];
                             list.RemoveAt(i);
@@ -715,16 +715,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                             list.Insert(i, str + ",Checked");
                         }
                     }
-                    checkBoxSpeech = list;
+                    checkBoxLimitations = list;
                 }
-                limitationLayout = createCheckboxGroup(checkBoxSpeech, checkBoxclicked, "Limitations");
+                limitationLayout = createCheckboxGroup(checkBoxLimitations, checkBoxclicked, "Limitations");
                 limitationLayout.Margin = new Thickness(6, 0, 0, 0);
 
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 // index is the next free row of root. Each section takes the rows in order, and
                 // the tap handler relies on this order (see 219).
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.Children.Add(gridNNP, 0, index);
                 index++;
@@ -749,9 +749,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     limitationLayout.IsVisible = false;
                 }
 
-                labelPolimyalgiaRh = addElements.addLabels("Pupil Reaction", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Pupil Reaction", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 neuro_limitations.Clear();
                 neuro_limitations.Add("Right");
                 neuro_limitations.Add("Left");
@@ -765,14 +765,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
 
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.Children.Add(gridPuplis, 0, index);
                 index++;
 
-                labelPolimyalgiaRh = addElements.addLabels("Eyes Open", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Eyes Open", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 listSelected.Clear();
                 if (!String.IsNullOrWhiteSpace(strEyesValue))
                 {
@@ -781,14 +781,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 gridEyes = radioGroup.createRadioGroup(neuro_limitations, listSelected, tappedRadioBtn, "EyesOpen");
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.Children.Add(gridEyes, 0, index);
                 index++;
 
-                labelPolimyalgiaRh = addElements.addLabels("Brain Injury", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Brain Injury", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 listSelected = new List<string>();
                 listSelected.Clear();
                 neuro_limitations = new List<string>();
@@ -801,17 +801,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 }
                 gridBrainInjury = radioGroup.createRadioGroup(neuro_limitations, listSelected, tappedRadioBtn, "Brain_Injury");
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.Children.Add(gridBrainInjury, 0, index);
                 index++;
                 //CREATE LEVEL VIEW
                 stackLevels = new StackLayout { IsVisible = false };
-                labelPolimyalgiaRh = addElements.addLabels("Rancho Level Of Congitative Function", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
-                stackLevels.Children.Add(labelPolimyalgiaRh);
+                labelHeading = addElements.addLabels("Rancho Level Of Congitative Function", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
+                stackLevels.Children.Add(labelHeading);
                 pickerRanchoLevels = new Picker
                 {
                     Title = "Select Level"
@@ -837,9 +837,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     pickerRanchoLevels.SelectedItem = strBrainInjury;
                     stackLevels.IsVisible = true;
                 }
-                labelPolimyalgiaRh = addElements.addLabels("Spinal Injury", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Spinal Injury", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 listSelected = new List<string>();
                 listSelected.Clear();
                 neuro_limitations = new List<string>();
@@ -852,13 +852,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 gridSpinalInjury = radioGroup.createRadioGroup(neuro_limitations, listSelected, tappedRadioBtn, "Spinal_Injury");
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.Children.Add(gridSpinalInjury, 0, index);
                 index++;
-                labelPolimyalgiaRh = addElements.addLabels("Location of Injury", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Location of Injury", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
                 entryLoc = new Entry { Placeholder = "Enter Here" };
                 if (!String.IsNullOrWhiteSpace(strInjuryLocation))
                 {
@@ -866,7 +866,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                 }
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 root.Children.Add(entryLoc, 0, index);
                 index++;
@@ -877,28 +877,28 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cognitive
                     Text = notesText,
                     AutoSize = EditorAutoSizeOption.TextChanges
                 };
-                labelPolimyalgiaRh = addElements.addLabels("Notes", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Bold;
+                labelHeading = addElements.addLabels("Notes", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.FontAttributes = FontAttributes.Bold;
 
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 frameQues.Content = otherNotes;
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 root.Children.Add(frameQues, 0, index);
                 index++;
 
-                labelPolimyalgiaRh = addElements.addLabels("View Past Notes", "#000000", 10);
-                labelPolimyalgiaRh.FontSize = labelPolimyalgiaRh.FontSize + 3;
-                labelPolimyalgiaRh.TextDecorations = TextDecorations.Underline;
-                labelPolimyalgiaRh.FontAttributes = FontAttributes.Italic;
+                labelHeading = addElements.addLabels("View Past Notes", "#000000", 10);
+                labelHeading.FontSize = labelHeading.FontSize + 3;
+                labelHeading.TextDecorations = TextDecorations.Underline;
+                labelHeading.FontAttributes = FontAttributes.Italic;
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                root.Children.Add(labelPolimyalgiaRh, 0, index);
+                root.Children.Add(labelHeading, 0, index);
                 index++;
                 TapGestureRecognizer tapGesturePastNotes = new TapGestureRecognizer();
                 tapGesturePastNotes.Tapped += TapGestureNotes_Tapped;
-                labelPolimyalgiaRh.GestureRecognizers.Add(tapGesturePastNotes);
+                labelHeading.GestureRecognizers.Add(tapGesturePastNotes);
 
                 Button addbtn = new Button
                 {
