@@ -212,12 +212,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
                 Height = new GridLength(1, GridUnitType.Auto)
             });
 
-            Label lbl_SpeechReading = addElements.addLabels("Pulse Oxygen Reading", "#000000", 10);
-            lbl_SpeechReading.FontSize = lbl_SpeechReading.FontSize + 3;
-            lbl_SpeechReading.FontAttributes = FontAttributes.Bold;
-            StackLayout sl_speech = new StackLayout { Margin = new Thickness(10, 0, 0, 0), Orientation = StackOrientation.Horizontal };
+            Label lbl_PulseOxReading = addElements.addLabels("Pulse Oxygen Reading", "#000000", 10);
+            lbl_PulseOxReading.FontSize = lbl_PulseOxReading.FontSize + 3;
+            lbl_PulseOxReading.FontAttributes = FontAttributes.Bold;
+            StackLayout sl_reading = new StackLayout { Margin = new Thickness(10, 0, 0, 0), Orientation = StackOrientation.Horizontal };
             mmBP = new Entry { Placeholder = "Pulse", HorizontalOptions=LayoutOptions.FillAndExpand, Text = strPulseReadingDia };
-            sl_speech.Children.Add(mmBP);
+            sl_reading.Children.Add(mmBP);
 
             StackLayout sl_pac = new StackLayout { Orientation = StackOrientation.Horizontal };
             entry_Refused = new Entry { Placeholder = "Enter reason", Margin = new Thickness(10, 0, 0, 0), Text = strRefusedReason, HorizontalOptions = LayoutOptions.FillAndExpand };
@@ -242,8 +242,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Vitals
             sl_pac.Children.Add(entry_Refused);
 
             StackLayout sl_assesment = new StackLayout();
-            sl_assesment.Children.Add(lbl_SpeechReading);
-            sl_assesment.Children.Add(sl_speech);
+            sl_assesment.Children.Add(lbl_PulseOxReading);
+            sl_assesment.Children.Add(sl_reading);
             sl_assesment.Children.Add(sl_pac);
 
             sl_assesment.Margin = new Thickness(10, 0, 0, 0);
