@@ -36,20 +36,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                 using (var client = new HttpClient())
                 {
 
-                    string json = "application/json";
+                    string mediaType = "application/json";
 
-                    JObject jObjcect = new JObject();
-                    jObjcect.Add("moduleName", "bowel_program");
+                    JObject jObject = new JObject();
+                    jObject.Add("moduleName", "bowel_program");
                     // clientIndex must be a valid index into Date_Shifts.careClientuuid. An index
                     // out of range throws, which lands in the catch block and is tracked as an
                     // exception.
-                    jObjcect.Add("careClientUuid", Views.Home.Date_Shifts.careClientuuid[clientIndex]);
-                    jObjcect.Add("loginUUID",Utils.Settings.EmployeUUID);
+                    jObject.Add("careClientUuid", Views.Home.Date_Shifts.careClientuuid[clientIndex]);
+                    jObject.Add("loginUUID",Utils.Settings.EmployeUUID);
 
                     // This parsed copy of the request is only used as "Req Json" in analytics. The
-                    // body actually posted is jObjcect.ToString().
-                    var jsonString = JObject.Parse(JsonConvert.SerializeObject(jObjcect));
-                    var postRes = await client.PostAsync("https://api.careservice.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(jObjcect.ToString(), Encoding.UTF8, json));
+                    // body actually posted is jObject.ToString().
+                    var reqJson = JObject.Parse(JsonConvert.SerializeObject(jObject));
+                    var postRes = await client.PostAsync("https://api.careservice.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(jObject.ToString(), Encoding.UTF8, mediaType));
                     
                     
                     if (postRes.IsSuccessStatusCode)
@@ -67,7 +67,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                      {"User Email",Utils.Settings.Email },
                         { "Response WS", "/PreviousNotesWS/getAssessorModuleRevisionHistory"},
                 {"Request Status",postRes.StatusCode },
-                                    { "Req Json" ,jsonString}
+                                    { "Req Json" ,reqJson}
             });
 
                         // Cards are cleared before rebuilding so a repeated load does not
@@ -210,7 +210,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                     {"User Email",Utils.Settings.Email },
                         { "Response WS", "/PreviousNotesWS/getAssessorModuleRevisionHistory"},
                 {"Request Status",postRes.StatusCode },
-                                    { "Req Json" ,jsonString}
+                                    { "Req Json" ,reqJson}
 
             });
 
@@ -226,7 +226,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                     // On the not-found and failure paths this runs after the page has already been
                     // popped.
                     overlay.IsVisible = false;
-                    jObjcect = null;
+                    jObject = null;
                     postRes = null;
                 }
             }

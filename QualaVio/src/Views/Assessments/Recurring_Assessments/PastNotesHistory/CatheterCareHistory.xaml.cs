@@ -34,13 +34,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                 {
                     // Making JSON request
                     string mediaType = "application/json";
-                    var batteryObj = new JObject();
-                    batteryObj.Add("moduleName", "catheter_care");
+                    var jsonObj = new JObject();
+                    jsonObj.Add("moduleName", "catheter_care");
                     // clientIndex indexes Date_Shifts.careClientuuid. An index out of range there
                     // throws inside the try, which only hides the overlay and tracks an exception.
-                    batteryObj.Add("careClientUuid", QualaVio.Views.Home.Date_Shifts.careClientuuid[clientIndex]);
-                    batteryObj.Add("loginUUID", QualaVio.Utils.Settings.EmployeUUID);
-                    HttpResponseMessage message = await client.PostAsync("https://api.carenotes.example/CareServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(batteryObj.ToString(), Encoding.UTF8, mediaType));
+                    jsonObj.Add("careClientUuid", QualaVio.Views.Home.Date_Shifts.careClientuuid[clientIndex]);
+                    jsonObj.Add("loginUUID", QualaVio.Utils.Settings.EmployeUUID);
+                    HttpResponseMessage message = await client.PostAsync("https://api.carenotes.example/CareServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(jsonObj.ToString(), Encoding.UTF8, mediaType));
 
                     if (message.IsSuccessStatusCode)
                     {

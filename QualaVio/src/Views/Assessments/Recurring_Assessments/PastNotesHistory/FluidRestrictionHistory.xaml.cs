@@ -69,7 +69,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                         // Cleared before adding so a repeated call does not duplicate cards; an
                         // empty list leaves the page blank with no alert.
                         PastNotesList.Children.Clear();
-                        foreach (var itemm in getData.list)
+                        foreach (var item in getData.list)
                         {
                             // Caption column is a fixed 200 units wide; the value column takes the
                             // remaining width.
@@ -99,24 +99,24 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                             // Each field has a fixed row (0, 1, 2) regardless of which earlier
                             // fields were skipped; a null, empty or whitespace value shows neither
                             // caption nor value.
-                            if (!string.IsNullOrWhiteSpace(itemm.createdOn))
+                            if (!string.IsNullOrWhiteSpace(item.createdOn))
                             {
                                 var label = new Label { TextColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 18, Text = "Recorded On: " };
                                 ((Grid)frame.Content).Children.Add(label, 0, 0);
 
-                                var label1 = new Label { TextColor = Color.Black, FontSize = 16, Text = itemm.createdOn, Margin = new Thickness(5, 0, 0, 0) };
+                                var label1 = new Label { TextColor = Color.Black, FontSize = 16, Text = item.createdOn, Margin = new Thickness(5, 0, 0, 0) };
                                 ((Grid)frame.Content).Children.Add(label1, 1, 0);
                                 ((Grid)frame.Content).RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
 
 
                             }
 
-                            if (!string.IsNullOrWhiteSpace(itemm.createdBy))
+                            if (!string.IsNullOrWhiteSpace(item.createdBy))
                             {
                                 var label2 = new Label {  TextColor = Color.Black,FontAttributes = FontAttributes.Bold, FontSize = 18, Text = "Recorded By: " };
                                 ((Grid)frame.Content).Children.Add(label2, 0, 1);
                                 
-                                var label3 = new Label { TextColor = Color.Black,  FontSize = 16, Text = itemm.createdBy, Margin = new Thickness(5, 0, 0, 0) };
+                                var label3 = new Label { TextColor = Color.Black,  FontSize = 16, Text = item.createdBy, Margin = new Thickness(5, 0, 0, 0) };
                                 ((Grid)frame.Content).Children.Add(label3, 1, 1);
                                 ((Grid)frame.Content).RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
 
@@ -124,12 +124,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                             }
 
 
-                            if (!string.IsNullOrWhiteSpace(itemm.CCsPerDay))
+                            if (!string.IsNullOrWhiteSpace(item.CCsPerDay))
                             {
                                 var label4 = new Label { Text = "CCs Per Day:", TextColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 18 };
                                 ((Grid)frame.Content).Children.Add(label4, 0, 2);
 
-                                var label5 = new Label { Text = itemm.CCsPerDay, TextColor = Color.Black, FontSize = 16, Margin = new Thickness(5, 0, 0, 0) };
+                                var label5 = new Label { Text = item.CCsPerDay, TextColor = Color.Black, FontSize = 16, Margin = new Thickness(5, 0, 0, 0) };
                                 ((Grid)frame.Content).Children.Add(label5, 1, 2);
                                 ((Grid)frame.Content).RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
 

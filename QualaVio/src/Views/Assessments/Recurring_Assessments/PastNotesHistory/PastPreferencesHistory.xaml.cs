@@ -40,7 +40,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
 
                 using (var client = new HttpClient())
                 {
-                    string htmlContentType = "application/json";
+                    string mediaType = "application/json";
 
                     JObject JsonObject = new JObject();
                     JsonObject.Add("moduleName", "discharge_preferance");
@@ -55,7 +55,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
                     // from JsonObject.
                     JObject jo = JObject.Parse(JsonConvert.SerializeObject(JsonObject));
 
-                    var response = await client.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(JsonObject.ToString(), Encoding.UTF8, htmlContentType));
+                    var response = await client.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(JsonObject.ToString(), Encoding.UTF8, mediaType));
                     if (response.IsSuccessStatusCode)
                     {
                         // This line cannot throw, because it only runs when IsSuccessStatusCode is

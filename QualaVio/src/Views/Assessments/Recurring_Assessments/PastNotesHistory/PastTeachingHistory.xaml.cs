@@ -37,16 +37,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.PastNotesHistory
 				using (var handler = new HttpClient())
 				{
 					var mediaType = "application/json";
-					JObject rss = new JObject();
-					rss.Add("moduleName", "teaching");
+					JObject jsonObj = new JObject();
+					jsonObj.Add("moduleName", "teaching");
 					// clientIndex must be a valid index into Date_Shifts.careClientuuid; an
 					// out-of-range index throws here and goes to the catch below.
-					rss.Add("careClientUuid", Date_Shifts.careClientuuid[clientIndex]);
-					rss.Add("loginUUID", Settings.EmployeUUID);
+					jsonObj.Add("careClientUuid", Date_Shifts.careClientuuid[clientIndex]);
+					jsonObj.Add("loginUUID", Settings.EmployeUUID);
 					// A parsed copy of the request, used only as the "Req Json" analytics
 					// property.
-					var parsedObject = JObject.Parse(JsonConvert.SerializeObject(rss));
-					var response = await handler.PostAsync(Settings.APIUrl + "/PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(rss.ToString(), Encoding.UTF8, mediaType));
+					var parsedObject = JObject.Parse(JsonConvert.SerializeObject(jsonObj));
+					var response = await handler.PostAsync(Settings.APIUrl + "/PreviousNotesWS/getAssessorModuleRevisionHistory", new StringContent(jsonObj.ToString(), Encoding.UTF8, mediaType));
 					if (response.IsSuccessStatusCode)
 					{
 						response.EnsureSuccessStatusCode();
