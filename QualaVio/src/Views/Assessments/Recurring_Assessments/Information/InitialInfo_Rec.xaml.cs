@@ -107,14 +107,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 Content = r
             };
 
-            Label fail = addElements.addLabels("Medically Frail/Compromised", "#000000");
-            fail.VerticalTextAlignment = TextAlignment.Center;
-            fail.FontAttributes = FontAttributes.Bold;
+            Label frail = addElements.addLabels("Medically Frail/Compromised", "#000000");
+            frail.VerticalTextAlignment = TextAlignment.Center;
+            frail.FontAttributes = FontAttributes.Bold;
             List<string> list = new List<string>();
             list.Add("Yes");
             list.Add("No");
             Grid grid_frail = addElements.createRadioGroup(list, radioBtn, "Frail");
-            createLayout(fail, grid_frail);
+            createLayout(frail, grid_frail);
 
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
 
@@ -260,8 +260,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 innerGrid.Children.Add(used, 1, j);
                                 innerGrid.Children.Add(needed, 2, j);
                                 j++;
-                                List<string> temp = new List<string>();
-                                List<string> temp2 = new List<string>();
+                                List<string> usedOptions = new List<string>();
+                                List<string> neededOptions = new List<string>();
                                 if (model.categoryName.Equals("Other"))
                                 {
                                     Grid grid_otherDME = new Grid();
@@ -270,12 +270,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                     grid_otherDME.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                                     innerLayout.Children.Add(grid_otherDME);
                                     Entry otherEntry = new Entry { Placeholder = "Enter Name", };
-                                    temp.Clear();
-                                    temp2.Clear();
-                                    temp.Add(",Unchecked");
-                                    temp2.Add(",Unchecked");
-                                    StackLayout chx1 = addElements.createCheckboxGroup(temp, checkBoxBtn, "used");
-                                    StackLayout chx2 = addElements.createCheckboxGroup(temp2, checkBoxBtn, "needed");
+                                    usedOptions.Clear();
+                                    neededOptions.Clear();
+                                    usedOptions.Add(",Unchecked");
+                                    neededOptions.Add(",Unchecked");
+                                    StackLayout chx1 = addElements.createCheckboxGroup(usedOptions, checkBoxBtn, "used");
+                                    StackLayout chx2 = addElements.createCheckboxGroup(neededOptions, checkBoxBtn, "needed");
                                     chx1.HorizontalOptions = LayoutOptions.Center;
                                     chx2.HorizontalOptions = LayoutOptions.Center;
                                     grid_otherDME.Children.Add(otherEntry, 0, j);
@@ -300,42 +300,42 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 }
                                 else if (model.deviceList != null)
                                 {
-                                    foreach (JsonDeviceList model11 in model.deviceList)
+                                    foreach (JsonDeviceList device in model.deviceList)
                                     {
-                                        Label deviceName = addElements.addLabels(model11.deviceName, "#000000");
-                                        deviceName.ClassId = model11.deviceId;
-                                        temp.Clear();
-                                        temp2.Clear();
-                                        if (model11.listDevideCategoyMappingWithNurseBO != null && model11.listDevideCategoyMappingWithNurseBO.Length > 0)
+                                        Label deviceName = addElements.addLabels(device.deviceName, "#000000");
+                                        deviceName.ClassId = device.deviceId;
+                                        usedOptions.Clear();
+                                        neededOptions.Clear();
+                                        if (device.listDevideCategoyMappingWithNurseBO != null && device.listDevideCategoyMappingWithNurseBO.Length > 0)
                                         {
                                             // Only the first saved mapping prefills the boxes. Any
                                             // value other than exactly "Yes" shows unchecked, and
                                             // a device with no mappings starts with both boxes
                                             // unchecked.
-                                            if (model11.listDevideCategoyMappingWithNurseBO[0].uses.Equals("Yes"))
+                                            if (device.listDevideCategoyMappingWithNurseBO[0].uses.Equals("Yes"))
                                             {
-                                                temp.Add(",Checked");
+                                                usedOptions.Add(",Checked");
                                             }
                                             else
                                             {
-                                                temp.Add(",Unchecked");
+                                                usedOptions.Add(",Unchecked");
                                             }
-                                            if (model11.listDevideCategoyMappingWithNurseBO[0].required.Equals("Yes"))
+                                            if (device.listDevideCategoyMappingWithNurseBO[0].required.Equals("Yes"))
                                             {
-                                                temp2.Add(",Checked");
+                                                neededOptions.Add(",Checked");
                                             }
                                             else
                                             {
-                                                temp2.Add(",Unchecked");
+                                                neededOptions.Add(",Unchecked");
                                             }
                                         }
                                         else
                                         {
-                                            temp.Add(",Unchecked");
-                                            temp2.Add(",Unchecked");
+                                            usedOptions.Add(",Unchecked");
+                                            neededOptions.Add(",Unchecked");
                                         }
-                                        StackLayout chx1 = addElements.createCheckboxGroup(temp, checkBoxBtn, "used");
-                                        StackLayout chx2 = addElements.createCheckboxGroup(temp2, checkBoxBtn, "needed");
+                                        StackLayout chx1 = addElements.createCheckboxGroup(usedOptions, checkBoxBtn, "used");
+                                        StackLayout chx2 = addElements.createCheckboxGroup(neededOptions, checkBoxBtn, "needed");
                                         chx1.HorizontalOptions = LayoutOptions.Center;
                                         chx2.HorizontalOptions = LayoutOptions.Center;
                                         innerGrid.Children.Add(deviceName, 0, j);
@@ -592,32 +592,32 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 // left as they were.
                 if (!string.IsNullOrWhiteSpace(entry.Text))
                 {
-                    List<string> temp = new List<string>();
-                    List<string> temp2 = new List<string>();
+                    List<string> usedOptions = new List<string>();
+                    List<string> neededOptions = new List<string>();
                     Label label = addElements.addLabels(entry.Text, "#000000");
                     label.FontAttributes = FontAttributes.Bold;
-                    temp.Clear();
-                    temp2.Clear();
+                    usedOptions.Clear();
+                    neededOptions.Clear();
                     if ((img_used.Source).ToString().Equals("File: NU_check_box_Checked.png"))
                     {
-                        temp.Add(",Checked");
+                        usedOptions.Add(",Checked");
                     }
                     else
                     {
-                        temp.Add(",Unchecked");
+                        usedOptions.Add(",Unchecked");
                     }
 
                     if ((img_needed.Source).ToString().Equals("File: NU_check_box_Checked.png"))
                     {
-                        temp2.Add(",Checked");
+                        neededOptions.Add(",Checked");
                     }
                     else
                     {
-                        temp2.Add(",Unchecked");
+                        neededOptions.Add(",Unchecked");
                     }
 
-                    StackLayout chx1 = addElements.createCheckboxGroup(temp, checkBoxBtn, "used");
-                    StackLayout chx2 = addElements.createCheckboxGroup(temp2, checkBoxBtn, "needed");
+                    StackLayout chx1 = addElements.createCheckboxGroup(usedOptions, checkBoxBtn, "used");
+                    StackLayout chx2 = addElements.createCheckboxGroup(neededOptions, checkBoxBtn, "needed");
                     chx1.HorizontalOptions = LayoutOptions.Center;
                     chx2.HorizontalOptions = LayoutOptions.Center;
                     grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
