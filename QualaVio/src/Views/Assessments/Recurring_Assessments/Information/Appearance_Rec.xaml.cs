@@ -221,10 +221,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         // AssessmentsView.AllTabsList and in the local database. Each successful
                         // save adds another entry to AllTabsList, and a failure in this block is
                         // ignored after the success alert has already shown.
-                        AddCheckTabs pass = new AddCheckTabs();
-                        pass.appointemtnId = Date_Shifts.strAppointmentId[clientIndex]; pass.isTabChecked = true; pass.tabName = "Appearance";
-                        checkTabsModel.DataList.Add(pass);
-                        AssessmentsView.AllTabsList.Add(pass);
+                        AddCheckTabs addCheckTabs = new AddCheckTabs();
+                        addCheckTabs.appointemtnId = Date_Shifts.strAppointmentId[clientIndex]; addCheckTabs.isTabChecked = true; addCheckTabs.tabName = "Appearance";
+                        checkTabsModel.DataList.Add(addCheckTabs);
+                        AssessmentsView.AllTabsList.Add(addCheckTabs);
                         // ListCheckedTabs receives the whole shared list, not just this entry.
                         CheckedTabs_Table checkedTabs = new CheckedTabs_Table { TabName = "Appearance", AppointmentId = Date_Shifts.strAppointmentId[clientIndex], IsTabChecked = true, ListCheckedTabs = AssessmentsView.AllTabsList };
                         await dBConnection.AddCheckedTabs(checkedTabs);
@@ -281,33 +281,33 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     // in the list wins.
                     if (jsonResponse.list != null && jsonResponse.list.Count > 0)
                     {
-                        foreach (JsonGetClientsAppearance grab in jsonResponse.list)
+                        foreach (JsonGetClientsAppearance appearance in jsonResponse.list)
                         {
                             // Any of these may be null. The form below treats null and blank alike
                             // as unanswered.
-                            generalAppearance = grab.clientGeneralAppearance;
-                            heightText = grab.height;
-                            weightText = grab.weight;
-                            weightSchedule = grab.weightMonitoringSchedule;
-                            splitShift = grab.weightMonitorShift;
-                            firstDx = grab.firstCorrespondingDiagnosis;
-                            twoDx = grab.secondCorrespondigDiagnosis;
-                            clientRapport = grab.clientAdequate;
-                            clientDecision = grab.clientAppropriateDecisions;
-                            strNursingCare = grab.clientReceiveNursingCare;
-                            strProvAssessment = grab.providerAssessmentCompletedByRn;
-                            strPCInit = grab.planOfCareDiscussesWithClient;
-                            strScheduleDiscussed = grab.scheduleDisscuseWithClient;
-                            strNurseFollow = grab.followUp62Days;
-                            strProviderNo = grab.clientContactNumberForProvider;
-                            strClientVerbalize = grab.understaningFrequencyServices;
-                            strConsentCopy = grab.clientConsentFormSigned;
-                            strPictureUrl = grab.clientPictureUrl;
-                            strPictureTaken = grab.clientPicture;
-                            strReasonRefused = grab.weightRefusedReason;
-                            isRefused = grab.weightRefused;
-                            strNoDX = grab.correspondigDiagnosis;
-                            strProfilePic = grab.isProfile;
+                            generalAppearance = appearance.clientGeneralAppearance;
+                            heightText = appearance.height;
+                            weightText = appearance.weight;
+                            weightSchedule = appearance.weightMonitoringSchedule;
+                            splitShift = appearance.weightMonitorShift;
+                            firstDx = appearance.firstCorrespondingDiagnosis;
+                            twoDx = appearance.secondCorrespondigDiagnosis;
+                            clientRapport = appearance.clientAdequate;
+                            clientDecision = appearance.clientAppropriateDecisions;
+                            strNursingCare = appearance.clientReceiveNursingCare;
+                            strProvAssessment = appearance.providerAssessmentCompletedByRn;
+                            strPCInit = appearance.planOfCareDiscussesWithClient;
+                            strScheduleDiscussed = appearance.scheduleDisscuseWithClient;
+                            strNurseFollow = appearance.followUp62Days;
+                            strProviderNo = appearance.clientContactNumberForProvider;
+                            strClientVerbalize = appearance.understaningFrequencyServices;
+                            strConsentCopy = appearance.clientConsentFormSigned;
+                            strPictureUrl = appearance.clientPictureUrl;
+                            strPictureTaken = appearance.clientPicture;
+                            strReasonRefused = appearance.weightRefusedReason;
+                            isRefused = appearance.weightRefused;
+                            strNoDX = appearance.correspondigDiagnosis;
+                            strProfilePic = appearance.isProfile;
                           try {
                           // Only URLs containing "https" are shown. Any other value leaves the
                           // image empty, though strPictureUrl keeps it.
