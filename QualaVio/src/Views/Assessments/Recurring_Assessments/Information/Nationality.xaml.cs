@@ -561,21 +561,21 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         dt.Margin = new Thickness(30, 10, 20, 0);
                         dt.VerticalTextAlignment = TextAlignment.Center;
                         dt.FontAttributes = FontAttributes.Bold;
-                        List<string> lstCaseManagements = new List<string>();
-                        lstCaseManagements.Add("New Admission");
-                        lstCaseManagements.Add("Revaluation");
-                        lstCaseManagements.Add("Change in Condition");
-                        List<string> lstseleCst = new List<string>();
+                        List<string> lstAssessmentReasons = new List<string>();
+                        lstAssessmentReasons.Add("New Admission");
+                        lstAssessmentReasons.Add("Revaluation");
+                        lstAssessmentReasons.Add("Change in Condition");
+                        List<string> lstSelectedReason = new List<string>();
                         if (!string.IsNullOrWhiteSpace(strAssementReason))
                         {
-                            lstseleCst.Add(strAssementReason);
+                            lstSelectedReason.Add(strAssementReason);
                         }
-                        Grid grdSocActivity = radioGroup.createRadioGroupVertical(lstCaseManagements, lstseleCst, tappedRadioBtn, "assementReason");
-                        grdSocActivity.Margin = new Thickness(30, 0, 20, 0);
+                        Grid grdAssessmentReason = radioGroup.createRadioGroupVertical(lstAssessmentReasons, lstSelectedReason, tappedRadioBtn, "assementReason");
+                        grdAssessmentReason.Margin = new Thickness(30, 0, 20, 0);
 
                         StackLayout sstack = new StackLayout();
                         sstack.Children.Add(dt);
-                        sstack.Children.Add(grdSocActivity);
+                        sstack.Children.Add(grdAssessmentReason);
                         root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                         // Placed at fixed row 1, which equals i at this point because only the
                         // date row comes before it. Inserting a row above would make the two
