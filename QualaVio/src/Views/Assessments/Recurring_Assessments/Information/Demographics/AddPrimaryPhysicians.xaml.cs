@@ -173,9 +173,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                     // type "physician".
                     postString.Add("primary", true);
                     var response = await client.PostAsync("https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/Referrals/addReferralByApp", new StringContent(postString.ToString(), Encoding.UTF8, contentType));
-                    var Ressult = response;
                     var RequestJson = JsonConvert.SerializeObject(postString);
-                    var resultContent = await Ressult.Content.ReadAsStringAsync();
+                    var resultContent = await response.Content.ReadAsStringAsync();
 
                     var deserializedPost = JsonConvert.DeserializeObject<Contacts.EmergencyContacts.JsonResponse>(resultContent);
                     // The response body is tracked for both success and failure. It must parse
