@@ -679,17 +679,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
         {
 
             // Tapped event
-            var BtnClassName = sender as Frame;
+            var tappedFrame = sender as Frame;
             // The sender is assumed to be a Frame with a non-null ClassId. This always holds for
             // the frames built in LoadView.
-            if (BtnClassName.ClassId.Equals("cognitive"))
+            if (tappedFrame.ClassId.Equals("cognitive"))
             {
                 Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Click on Cognitive and Mental", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email } });
                 // The cognitive and digestion branches have no try block, so a failure while
                 // tracking or pushing one of those pages is not caught here.
                 await Navigation.PushAsync(new Cognitive_Mental(clientIndex));
             }
-            else if (BtnClassName.ClassId.Equals("head"))
+            else if (tappedFrame.ClassId.Equals("head"))
             {
                 try
                 {
@@ -703,12 +703,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
 
                 }
             }
-            else if (BtnClassName.ClassId.Equals("digestion"))
+            else if (tappedFrame.ClassId.Equals("digestion"))
             {
                 Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Click on Digestion", new Segment.Model.Properties() { { "User Email", QualaVio.Utils.Settings.Email } });
                 await Navigation.PushAsync(new Digestion_Home(clientIndex));
             }
-            else if (BtnClassName.ClassId.Equals("cardio"))
+            else if (tappedFrame.ClassId.Equals("cardio"))
             {
                 try
                 {
@@ -720,7 +720,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
 
                 }
             }
-            else if (BtnClassName.ClassId.Equals("mobility"))
+            else if (tappedFrame.ClassId.Equals("mobility"))
             {
                 try
                 {
@@ -733,7 +733,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                 }
 
             }
-            else if (BtnClassName.ClassId.Equals("vitals"))
+            else if (tappedFrame.ClassId.Equals("vitals"))
             {
                 try
                 {
@@ -746,7 +746,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                 }
 
             }
-            else if (BtnClassName.ClassId.Equals("nutrition"))
+            else if (tappedFrame.ClassId.Equals("nutrition"))
             {
                 try
                 {
@@ -760,7 +760,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
 
                 }
             }
-            else if (BtnClassName.ClassId.Equals("pain"))
+            else if (tappedFrame.ClassId.Equals("pain"))
             {
                 try
                 {

@@ -720,8 +720,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
         async void Tap_Tapped(object sender, EventArgs e)
         {
             // Only the nine Frames carry the recognizer, so sender is always one of them.
-            var senderr = (Frame)sender;
-            if (senderr.ClassId.Equals("info"))
+            var tappedFrame = (Frame)sender;
+            if (tappedFrame.ClassId.Equals("info"))
             {
                 try
                 {
@@ -735,42 +735,42 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                 {
                 }
             }
-            else if (senderr.ClassId.Equals("contacts"))
+            else if (tappedFrame.ClassId.Equals("contacts"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Contacts",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
             }
-            else if (senderr.ClassId.Equals("history"))
+            else if (tappedFrame.ClassId.Equals("history"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on History",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
                 await Navigation.PushAsync(new History_Home(clientIndex));
             }
-            else if (senderr.ClassId.Equals("currentMedical"))
+            else if (tappedFrame.ClassId.Equals("currentMedical"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Current Medical",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
                 await Navigation.PushAsync(new Treatments_HomePage(clientIndex));
             }
-            else if (senderr.ClassId.Equals("medication"))
+            else if (tappedFrame.ClassId.Equals("medication"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Medication",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
                 await Navigation.PushAsync(new Meication_Home(clientIndex));
             }
-            else if (senderr.ClassId.Equals("examination"))
+            else if (tappedFrame.ClassId.Equals("examination"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Examination",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
                 await Navigation.PushAsync(new Examination_Home(clientIndex));
             }
-            else if (senderr.ClassId.Equals("consents"))
+            else if (tappedFrame.ClassId.Equals("consents"))
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Consents",
                     new Segment.Model.Properties().Add("User Email", Settings.Email));
                 await Navigation.PushAsync(new ConsentsList(clientIndex));
             }
-            else if (senderr.ClassId.Equals("review"))
+            else if (tappedFrame.ClassId.Equals("review"))
             {
                 try
                 {
@@ -782,7 +782,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                 {
                 }
             }
-            else if (senderr.ClassId.Equals("homeE"))
+            else if (tappedFrame.ClassId.Equals("homeE"))
             {
                 try
                 {
@@ -794,7 +794,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomePages
                 {
                 }
             }
-            else if (senderr.ClassId.Equals("billing"))
+            else if (tappedFrame.ClassId.Equals("billing"))
             {
                 try
                 {
