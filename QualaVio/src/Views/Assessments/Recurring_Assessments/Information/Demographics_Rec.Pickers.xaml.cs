@@ -28,18 +28,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         {
             try
             {
-                SfComboBox pickMedicare = (SfComboBox)sender;
-                Grid gridLayout = (Grid)pickMedicare.Parent;
-                int pos = root.Children.IndexOf(pickMedicare);
+                SfComboBox picker = (SfComboBox)sender;
+                Grid gridLayout = (Grid)picker.Parent;
+                int pos = root.Children.IndexOf(picker);
                 // This assumes the cards container is the child directly after the combo, at pos +
                 // 1. If the layout order changes, the cast fails and the outer catch swallows it,
                 // so the picked item is never shown.
                 StackLayout stackMedicarePlan = (StackLayout)gridLayout.Children[pos + 1];
 
-                Int32 selectedIndex = pickMedicare.SelectedIndex;
+                Int32 selectedIndex = picker.SelectedIndex;
                 // Hiding the combo's text keeps the picked name from staying visible in the entry
                 // box; the picked item appears only as a card.
-                pickMedicare.TextColor = Color.Transparent;
+                picker.TextColor = Color.Transparent;
                 try
                 {
                     if (selectedIndex > -1)
@@ -204,20 +204,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         // Clearing the selection lets the same hospital slot be picked again.
                         // Setting SelectedIndex to -1 can raise this handler again, and the
                         // selectedIndex > -1 check makes that re-entry do nothing.
-                        pickMedicare.IsDropDownOpen = false;
-                        pickMedicare.Unfocus();
-                        pickMedicare.SelectedItem = null;
-                        pickMedicare.SelectedValue = string.Empty;
-                        pickMedicare.SelectedIndex = -1;
+                        picker.IsDropDownOpen = false;
+                        picker.Unfocus();
+                        picker.SelectedItem = null;
+                        picker.SelectedValue = string.Empty;
+                        picker.SelectedIndex = -1;
                         selectedIndex = -1;
                     }
                 }
                 catch (InvalidOperationException invalidOperation)
                 {
-                    pickMedicare.SelectedItem = null;
-                    pickMedicare.SelectedValue = string.Empty;
-                    pickMedicare.IsDropDownOpen = false;
-                    pickMedicare.SelectedIndex = -1;
+                    picker.SelectedItem = null;
+                    picker.SelectedValue = string.Empty;
+                    picker.IsDropDownOpen = false;
+                    picker.SelectedIndex = -1;
                     selectedIndex = -1;
 
                 }
@@ -240,13 +240,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         {
             try
             {
-                SfComboBox pickMedicare = (SfComboBox)sender;
-                Grid gridLayout = (Grid)pickMedicare.Parent;
-                int pos = root.Children.IndexOf(pickMedicare);
+                SfComboBox picker = (SfComboBox)sender;
+                Grid gridLayout = (Grid)picker.Parent;
+                int pos = root.Children.IndexOf(picker);
                 StackLayout stackMedicarePlan = (StackLayout)gridLayout.Children[pos + 1];
 
-                Int32 selectedIndex = pickMedicare.SelectedIndex;
-                pickMedicare.TextColor = Color.Transparent;
+                Int32 selectedIndex = picker.SelectedIndex;
+                picker.TextColor = Color.Transparent;
                 try
                 {
                     if (selectedIndex > -1)
@@ -395,23 +395,23 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         // recording is swallowed, so the card still appears even if no entry was
                         // added.
                         stackMedicarePlan.Children.Add(frame);
-                        pickMedicare.Unfocus();
-                        pickMedicare.IsDropDownOpen = false;
+                        picker.Unfocus();
+                        picker.IsDropDownOpen = false;
 
-                        pickMedicare.SelectedItem = null;
-                        pickMedicare.SelectedValue = string.Empty;
+                        picker.SelectedItem = null;
+                        picker.SelectedValue = string.Empty;
                         selectedIndex = -1;
-                        pickMedicare.SelectedIndex = -1;
+                        picker.SelectedIndex = -1;
                         selectedIndex = -1;
 
                     }
                 }
                 catch (InvalidOperationException invalidOperation)
                 {
-                    pickMedicare.SelectedItem = null;
-                    pickMedicare.SelectedValue = string.Empty;
-                    pickMedicare.IsDropDownOpen = false;
-                    pickMedicare.SelectedIndex = -1;
+                    picker.SelectedItem = null;
+                    picker.SelectedValue = string.Empty;
+                    picker.IsDropDownOpen = false;
+                    picker.SelectedIndex = -1;
                     selectedIndex = -1;
 
                 }
@@ -545,12 +545,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         {
             try
             {
-                SfComboBox pickMedicare = (SfComboBox)sender;
-                Grid gridLayout = (Grid)pickMedicare.Parent;
-                int pos = root.Children.IndexOf(pickMedicare);
+                SfComboBox picker = (SfComboBox)sender;
+                Grid gridLayout = (Grid)picker.Parent;
+                int pos = root.Children.IndexOf(picker);
 
-                Int32 selectedIndex = pickMedicare.SelectedIndex;
-                pickMedicare.TextColor = Color.Transparent;
+                Int32 selectedIndex = picker.SelectedIndex;
+                picker.TextColor = Color.Transparent;
 
                 // Unlike the hospital and other-physician handlers, the primary card does not
                 // reuse an existing container. A new StackLayout is made on every call and placed
@@ -700,22 +700,22 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                         // After a primary is chosen, the add control is hidden and the combo
                         // disabled, so at most one primary card is ever added here.
                         addPrimaryPhysician.IsVisible = false;
-                        pickMedicare.IsEnabled = false;
-                        pickMedicare.Unfocus();
-                        pickMedicare.SelectedItem = null;
-                        pickMedicare.SelectedValue = string.Empty;
-                        pickMedicare.IsDropDownOpen = false;
-                        pickMedicare.SelectedIndex = -1;
+                        picker.IsEnabled = false;
+                        picker.Unfocus();
+                        picker.SelectedItem = null;
+                        picker.SelectedValue = string.Empty;
+                        picker.IsDropDownOpen = false;
+                        picker.SelectedIndex = -1;
                         selectedIndex = -1;
 
                     }
                 }
                 catch (InvalidOperationException invalidOperation)
                 {
-                    pickMedicare.SelectedItem = null;
-                    pickMedicare.SelectedValue = string.Empty;
-                    pickMedicare.IsDropDownOpen = false;
-                    pickMedicare.SelectedIndex = -1;
+                    picker.SelectedItem = null;
+                    picker.SelectedValue = string.Empty;
+                    picker.IsDropDownOpen = false;
+                    picker.SelectedIndex = -1;
                     selectedIndex = -1;
 
                 }
