@@ -209,8 +209,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 							Span spanRelationShip = new Span { Text = "Relationship : ", FontAttributes = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)), FontFamily = "Segoe UI" };
 
 							strRelationShip.Spans.Add(spanRelationShip);
-							Span spanRelationShipa = new Span { Text = contacts.relationship, FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)), FontFamily = "Segoe UI" };
-							strRelationShip.Spans.Add(spanRelationShipa);
+							Span spanRelationShipValue = new Span { Text = contacts.relationship, FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)), FontFamily = "Segoe UI" };
+							strRelationShip.Spans.Add(spanRelationShipValue);
 							relationShip.FormattedText = strRelationShip;
 
 
@@ -220,7 +220,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 							strPhone.Spans.Add(new Span { Text = contacts.mobilePhone, FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)), FontFamily = "Segoe UI" });
 							phoneLb.FormattedText = strPhone;
 
-							List<string> respC = new List<string>();
+							List<string> responsibilities = new List<string>();
 							// Set by every role except Physician. A contact whose only role is
 							// Physician still gets its role text built but is never added to the
 							// page.
@@ -228,49 +228,49 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 							//carePlan
 							if (contacts.carePlan != null && contacts.carePlan.Equals("yes"))
 							{
-								respC.Add("Available on Care Plan");
+								responsibilities.Add("Available on Care Plan");
 								readyStackEmergency = true;
 							}
 							//primary
 							if (contacts.primary != null && contacts.primary.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Primary");
+								responsibilities.Add("Primary");
 							}
 							//emergency
 							if (contacts.emergency != null && contacts.emergency.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Emergency");
+								responsibilities.Add("Emergency");
 							}
 							//finantialPOA
 							if (contacts.financialPOA != null && contacts.financialPOA.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Financial POA");
+								responsibilities.Add("Financial POA");
 							}
 							//healthPOA
 							if (contacts.healthPOA != null && contacts.healthPOA.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Health POA");
+								responsibilities.Add("Health POA");
 							}
 							//payer
 							if (contacts.payer != null && contacts.payer.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Payer");
+								responsibilities.Add("Payer");
 							}
 							//emailInvoice
 							if (contacts.emailInvoice != null && contacts.emailInvoice.Equals("yes"))
 							{
 								readyStackEmergency = true;
-								respC.Add("Email Invoice");
+								responsibilities.Add("Email Invoice");
 							}
 							//physician
 							if (contacts.physician != null && contacts.physician.Equals("yes"))
 							{
-								respC.Add("Physician");
+								responsibilities.Add("Physician");
 							}
 
 							Label Responsibility = new Label();
@@ -284,11 +284,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 							strRes.Spans.Add(new Span { Text = "Responsibility : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label)) });
 							// With roles carePlan and payer this reads "Responsibility : Available
 							// on Care Plan, Payer".
-							strRes.Spans.Add(new Span { Text = string.Join(", ", respC), ForegroundColor = Color.Black });
+							strRes.Spans.Add(new Span { Text = string.Join(", ", responsibilities), ForegroundColor = Color.Black });
 							Responsibility.FormattedText = strRes;
 							// The Responsibility line is omitted entirely when no role matched,
 							// rather than shown blank.
-							if (respC.Count > 0)
+							if (responsibilities.Count > 0)
 							{
 								stackEmergencyContacts.Children.Add(Responsibility);
 							}

@@ -66,8 +66,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                 // guidResult is cast to CareClientOtherContacts for it.
                 if (DBHelper._sqlite.CareClientAddresses.Count != 0)
                 {
-                    CareClientOtherContacts ressults = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
-                    await Navigation.PushAsync(new AddAddress(93, ressults, 0, "", q, 1, indices, true, false, strPhysWord, true));//to call AddAddress
+                    CareClientOtherContacts contact = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
+                    await Navigation.PushAsync(new AddAddress(93, contact, 0, "", q, 1, indices, true, false, strPhysWord, true));//to call AddAddress
                 }
                 var selectedContact = (CareClientOtherContacts)DBHelper._sqlite.CareClientAddresses.guidResult;
                 // The shared guidResult is cleared so the next reader does not get this contact
@@ -404,8 +404,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
         {
             try
             {
-                StackLayout senderLabel = (StackLayout)sender;
-                var imageIcon = (Image)senderLabel.Children[0];
+                StackLayout senderCheckBox = (StackLayout)sender;
+                var imageIcon = (Image)senderCheckBox.Children[0];
                 // FileImageSource.ToString() yields the text "File: " followed by the file name.
                 if (imageIcon.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
