@@ -54,22 +54,22 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments
 
                      // A separate copy of the request body, only sent to analytics.
                      var reqJson = Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(json));
-                    var request1 = await client.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getCareClientNurseAppPastNotes"
+                    var httpResponse = await client.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api//PreviousNotesWS/getCareClientNurseAppPastNotes"
                         , new StringContent(json.ToString(), Encoding.UTF8, mediaType));
                    
                     // A non-2xx status throws here, so the Response event is only tracked for
                     // successful calls.
-                    request1.EnsureSuccessStatusCode();
-                    string response = await request1.Content.ReadAsStringAsync();
+                    httpResponse.EnsureSuccessStatusCode();
+                    string response = await httpResponse.Content.ReadAsStringAsync();
                      JsonResponse_NurseNotesHistory ResponceString = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonResponse_NurseNotesHistory>(response);
                     Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response", new Dictionary<string, object>
                     {
                         { "User Email", Utils.Settings.Email },
                         { "Response WS", "/PreviousNotesWS/getCareClientNurseAppPastNotes" },
-                        { "Request Status",request1.StatusCode },
+                        { "Request Status",httpResponse.StatusCode },
                          { "Req Json", reqJson }
                     });
-                    if (request1.IsSuccessStatusCode)
+                    if (httpResponse.IsSuccessStatusCode)
                     {
 
                         if (ResponceString.list != null)
