@@ -61,7 +61,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                     // alert and the page pop are skipped.
                     responses.EnsureSuccessStatusCode();
                     var resp_Data = await responses.Content.ReadAsStringAsync();
-                    var content2 = JsonConvert.DeserializeObject<Demographics_Rec.JsonResponseEmergency>(resp_Data);
+                    var jsonResponse = JsonConvert.DeserializeObject<Demographics_Rec.JsonResponseEmergency>(resp_Data);
 
                     // The event is keyed by Settings.MobilePhone and records only the response
                     // code, not the contact data.
@@ -71,22 +71,22 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                     "User Email", Settings.Email
                                 },
                                 {
-                                    "Response Code ", content2.ResponseCode
+                                    "Response Code ", jsonResponse.ResponseCode
                                 }
                     });
 
                     // Only the code "102" renders cards. Any other code shows the alert and pops
                     // the page.
-                    if (content2.ResponseCode.Equals("102"))
+                    if (jsonResponse.ResponseCode.Equals("102"))
                     {
 
                         // A "102" response with a null list leaves the page empty and open, with
                         // no alert.
-                        if (content2.list != null)
+                        if (jsonResponse.list != null)
                         {
                             // Cards are added in list order. rootStack is never cleared, so a
                             // second load appends a duplicate set.
-                            foreach (QualaVio.Models.Responses.JsonEmergencyContacts post in content2.list)
+                            foreach (QualaVio.Models.Responses.JsonEmergencyContacts contact in jsonResponse.list)
                             {
                                 Frame f = new Frame
                                 {
@@ -104,7 +104,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 
                                 var Formatted_LastName = new FormattedString();
                                 Formatted_LastName.Spans.Add(new Span { Text = "Last Name : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 15 });
-                                Formatted_LastName.Spans.Add(new Span { Text = post.lastName, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted_LastName.Spans.Add(new Span { Text = contact.lastName, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblLastName.FormattedText = Formatted_LastName;
 
                                 grid.Children.Add(lblLastName, 0, 0);
@@ -115,7 +115,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 };
                                 var Formatted_FirstName = new FormattedString();
                                 Formatted_FirstName.Spans.Add(new Span { Text = "First Name : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 15 });
-                                Formatted_FirstName.Spans.Add(new Span { Text = post.firstName, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted_FirstName.Spans.Add(new Span { Text = contact.firstName, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblFirstName.FormattedText = Formatted_FirstName;
                                 // Each RowDefinition is added once per row used, which gives five
                                 // auto-height rows (0–4) to match the labels placed below.
@@ -129,7 +129,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 };
                                 var Formatted_Relationship = new FormattedString();
                                 Formatted_Relationship.Spans.Add(new Span { Text = "Relationship : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 15 });
-                                Formatted_Relationship.Spans.Add(new Span { Text = post.relationship, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted_Relationship.Spans.Add(new Span { Text = contact.relationship, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblRelationship.FormattedText = Formatted_Relationship;
                                 grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                                 grid.Children.Add(lblRelationship, 0, 1);
@@ -140,7 +140,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 };
                                 var Formatted_Mobile = new FormattedString();
                                 Formatted_Mobile.Spans.Add(new Span { Text = "Mobile : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 15 });
-                                Formatted_Mobile.Spans.Add(new Span { Text = post.mobilePhone, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted_Mobile.Spans.Add(new Span { Text = contact.mobilePhone, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblMobile.FormattedText = Formatted_Mobile;
                                 grid.Children.Add(lblMobile, 1, 1);
 
@@ -150,7 +150,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 };
                                 var Formatted_Fax = new FormattedString();
                                 Formatted_Fax.Spans.Add(new Span { Text = "Fax : ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold, FontSize = 15 });
-                                Formatted_Fax.Spans.Add(new Span { Text = post.faxNumber, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted_Fax.Spans.Add(new Span { Text = contact.faxNumber, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblFax.FormattedText = Formatted_Fax;
                                 grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                                 grid.Children.Add(lblFax, 0, 2);
@@ -165,35 +165,35 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 // Only the exact, case-sensitive string "yes" counts, so "Yes" is
                                 // ignored. Each flag adds "Name, ". For example, carePlan and
                                 // primary give "Available on Care Plan, Primary, ".
-                                if (post.carePlan != null && post.carePlan.Equals("yes"))
+                                if (contact.carePlan != null && contact.carePlan.Equals("yes"))
                                 {
                                     responsibility = "Available on Care Plan, ";
                                 }
-                                if (post.primary != null && post.primary.Equals("yes"))
+                                if (contact.primary != null && contact.primary.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Primary, ";
                                 }
-                                if (post.emergency != null && post.emergency.Equals("yes"))
+                                if (contact.emergency != null && contact.emergency.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Emergency, ";
                                 }
-                                if (post.financialPOA != null && post.financialPOA.Equals("yes"))
+                                if (contact.financialPOA != null && contact.financialPOA.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Financial POA, ";
                                 }
-                                if (post.healthPOA != null && post.healthPOA.Equals("yes"))
+                                if (contact.healthPOA != null && contact.healthPOA.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Health POA, ";
                                 }
-                                if (post.payer != null && post.payer.Equals("yes"))
+                                if (contact.payer != null && contact.payer.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Payer, ";
                                 }
-                                if (post.emailInvoice != null && post.emailInvoice.Equals("yes"))
+                                if (contact.emailInvoice != null && contact.emailInvoice.Equals("yes"))
                                 {
                                     responsibility = responsibility + "Email Invoice, ";
                                 }
-                                if (post.physician != null && post.physician.Equals("yes"))
+                                if (contact.physician != null && contact.physician.Equals("yes"))
                                 {
                                     // This item has a leading space and no trailing comma.
                                     // Physician alone gives " Physician", and emergency plus
@@ -221,7 +221,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
                                 // Null parts concatenate as empty strings but keep their
                                 // separators. For example, address "1 High St", city null, state
                                 // "NSW" and country "AU" give "1 High St, , NSW, AU".
-                                Formatted.Spans.Add(new Span { Text = post.address + ", " + post.city + ", " + post.state + ", " + post.country, ForegroundColor = Color.Black, FontSize = 15 });
+                                Formatted.Spans.Add(new Span { Text = contact.address + ", " + contact.city + ", " + contact.state + ", " + contact.country, ForegroundColor = Color.Black, FontSize = 15 });
                                 lblAddress.FormattedText = Formatted;
                                 grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                                 grid.Children.Add(lblAddress, 0, 4);
