@@ -183,7 +183,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
                 try
                 {
                     var url = "https://api.example/WebServices-0.0.1-SNAPSHOT/api/Referrals/addReferralByApp";
-                    var md = "application/json";
+                    var mediaType = "application/json";
 
                     JObject JSONobject = new JObject();
                     // Throws if index is outside careClientuuid; the outer catch logs it, hides
@@ -213,7 +213,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information.Demograph
 
                     // The body is sent and logged before the status is checked, so failed requests
                     // are tracked too.
-                    var response = await client.PostAsync(url, new StringContent(JSONobject.ToString(), Encoding.UTF8, md));
+                    var response = await client.PostAsync(url, new StringContent(JSONobject.ToString(), Encoding.UTF8, mediaType));
                     var requestJson = JsonConvert.SerializeObject(JSONobject);
                     var responseJson = await response.Content.ReadAsStringAsync();
                     // Deserializing an error body that is not a JsonResponse may throw or return
