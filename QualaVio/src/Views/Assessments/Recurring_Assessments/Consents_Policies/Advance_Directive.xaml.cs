@@ -291,7 +291,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
 
             Grid stackParrent = (Grid)stackLayout.Parent;
 
-            int position = stackParrent.Children.IndexOf((View)stackLayout);
+            int position = stackParrent.Children.IndexOf(stackLayout);
 
             var RadioButtonImg = (Image)stackLayout.Children[0];
             var RadioText = (Label)stackLayout.Children[1];

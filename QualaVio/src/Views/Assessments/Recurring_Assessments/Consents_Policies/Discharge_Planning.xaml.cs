@@ -498,7 +498,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             Grid grid = (Grid)stack.Parent;
 
             int selIndex = grid.Children.IndexOf(stack);
-            Image imgNew = (Image)((StackLayout)stack).Children[0];
+            Image imgNew = (Image)stack.Children[0];
 
             // The check relies on the text that a file image source gives from ToString, "File: "
             // followed by the file name. Renaming the image file or changing the source type stops

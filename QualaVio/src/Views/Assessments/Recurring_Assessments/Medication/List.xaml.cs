@@ -2075,17 +2075,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
 
                 image.Source = "NU_radio_unchecked.png";
 
-                if (!((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("isBowel"))
+                if (!((Grid)lblTapped.Parent).ClassId.Equals("isBowel"))
                 {
-                    if (((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("WNLAbnormal"))
+                    if (((Grid)lblTapped.Parent).ClassId.Equals("WNLAbnormal"))
                     {
-                        StackLayout layoutParent1 = (StackLayout)((Grid)((StackLayout)lblTapped).Parent).Parent;
-                        StackLayout s1 = (StackLayout)layoutParent1.Children[(layoutParent1.Children.IndexOf((Grid)((StackLayout)lblTapped).Parent)) + 1];
+                        StackLayout layoutParent1 = (StackLayout)((Grid)lblTapped.Parent).Parent;
+                        StackLayout s1 = (StackLayout)layoutParent1.Children[(layoutParent1.Children.IndexOf((Grid)lblTapped.Parent)) + 1];
                         s1.IsVisible = false;
 
                     }
                     //medication
-                    else if (((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("medicationStatus"))
+                    else if (((Grid)lblTapped.Parent).ClassId.Equals("medicationStatus"))
                     {
                         if (labelText.Text.Contains("Discontinued"))
                         {
@@ -2106,20 +2106,20 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
             {
                 // Tapping an unchecked option checks it and unchecks every sibling in the same
                 // Grid, so each group has one selection at most.
-                for (int k = 0; k < ((Grid)((StackLayout)lblTapped).Parent).Children.Count; k++)
+                for (int k = 0; k < ((Grid)lblTapped.Parent).Children.Count; k++)
                 {
-                    Image image1 = (Image)((StackLayout)((Grid)((StackLayout)lblTapped).Parent).Children[k]).Children[0];
+                    Image image1 = (Image)((StackLayout)((Grid)lblTapped.Parent).Children[k]).Children[0];
                     if (k == indexAns)
                     {
                         image1.Source = "NU_checked_radio.png";
                         isCompleted = label1.Text.ToString();
 
-                        if (!((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("isBowel"))
+                        if (!((Grid)lblTapped.Parent).ClassId.Equals("isBowel"))
                         {
-                            if (((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("WNLAbnormal"))
+                            if (((Grid)lblTapped.Parent).ClassId.Equals("WNLAbnormal"))
                             {
-                                StackLayout layoutParent1 = (StackLayout)((Grid)((StackLayout)lblTapped).Parent).Parent;
-                                StackLayout s1 = (StackLayout)layoutParent1.Children[(layoutParent1.Children.IndexOf((Grid)((StackLayout)lblTapped).Parent)) + 1];
+                                StackLayout layoutParent1 = (StackLayout)((Grid)lblTapped.Parent).Parent;
+                                StackLayout s1 = (StackLayout)layoutParent1.Children[(layoutParent1.Children.IndexOf((Grid)lblTapped.Parent)) + 1];
                                 if (label1.Text == "Abnormal")
                                 {
                                     s1.IsVisible = true;
@@ -2130,7 +2130,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                                 }
                             }
 
-                            else if (((Grid)((StackLayout)lblTapped).Parent).ClassId.Equals("medicationStatus"))
+                            else if (((Grid)lblTapped.Parent).ClassId.Equals("medicationStatus"))
                             {
                                 if (labelText.Text.Contains("Discontinued"))
                                 {

@@ -590,8 +590,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
             StackLayout view = (StackLayout)sender;
             Grid grid = (Grid)view.Parent;
             int index = grid.Children.IndexOf(view);
-            Image img = (Image)((StackLayout)view).Children[0];
-            Label labelName = (Label)((StackLayout)view).Children[1];
+            Image img = (Image)view.Children[0];
+            Label labelName = (Label)view.Children[1];
 
             // FileImageSource.ToString yields "File: " plus the file name, so this test depends on
             // that exact format and on the name matching the checked image set below. Tapping a
