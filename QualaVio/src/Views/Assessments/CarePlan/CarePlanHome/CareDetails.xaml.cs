@@ -289,12 +289,12 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                 requestBody.clientId = Date_Shifts.strAgencyuuid[index];
                 // Position-based lookup: the last child of root is the SAVE button, so the
                 // container before it holds the summary note at child 1.
-                Editor temp = (Editor)((StackLayout)root.Children[root.Children.Count - 2]).Children[1];
+                Editor summaryNoteEditor = (Editor)((StackLayout)root.Children[root.Children.Count - 2]).Children[1];
                 // catId matches the fixed value sent when the plan was loaded.
                 requestBody.catId = "2";
-                if (!string.IsNullOrWhiteSpace(temp.Text))
+                if (!string.IsNullOrWhiteSpace(summaryNoteEditor.Text))
                 {
-                    requestBody.Notes = temp.Text;
+                    requestBody.Notes = summaryNoteEditor.Text;
                 }
                 List<Req_CategoryNotes> reqCategorySave = new List<Req_CategoryNotes>();
                 try
@@ -306,16 +306,16 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                     // categories are added first.
                     for (int i = 0; i < root.Children.Count; i++)
                     {
-                        StackLayout temp1 = (StackLayout)root.Children[i];
-                        StackLayout temp2 = (StackLayout)temp1.Children[temp1.Children.Count - 1];
-                        Editor temp3 = (Editor)((StackLayout)temp2.Children[temp2.Children.Count - 1]).Children[1];
+                        StackLayout categoryContainerLayout = (StackLayout)root.Children[i];
+                        StackLayout quesAnsLayout = (StackLayout)categoryContainerLayout.Children[categoryContainerLayout.Children.Count - 1];
+                        Editor categoryNotesEditor = (Editor)((StackLayout)quesAnsLayout.Children[quesAnsLayout.Children.Count - 1]).Children[1];
                         // Blank notes are left out, so clearing a note does not send an empty
                         // value for its category.
-                        if (!string.IsNullOrWhiteSpace(temp3.Text))
+                        if (!string.IsNullOrWhiteSpace(categoryNotesEditor.Text))
                         {
                             Req_CategoryNotes request = new Req_CategoryNotes();
-                            request.SubCatId = temp3.ClassId;
-                            request.Notes = temp3.Text;
+                            request.SubCatId = categoryNotesEditor.ClassId;
+                            request.Notes = categoryNotesEditor.Text;
                             reqCategorySave.Add(request);
                         }
                     }
