@@ -220,9 +220,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
             heading_medTreatment.VerticalTextAlignment = TextAlignment.Center;
             heading_medTreatment.FontAttributes = FontAttributes.Bold;
 
-            List<String> aaoList = new List<string>();
-            aaoList.Add("Yes");
-            aaoList.Add("No");
+            List<String> optionsList = new List<string>();
+            optionsList.Add("Yes");
+            optionsList.Add("No");
 
             List<string> alreadySelected = new List<string>();
 
@@ -230,8 +230,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                 {
                 alreadySelected.Add(recieveTreatments);
                 }
-            addElements.createRadioGroup(aaoList, this.tappedRadioBtn, "anyTreatments");
-            anyTreatments = radioGroup.createRadioGroupFour(aaoList, alreadySelected, this.tappedRadioBtn, "anyTreatments");
+            addElements.createRadioGroup(optionsList, this.tappedRadioBtn, "anyTreatments");
+            anyTreatments = radioGroup.createRadioGroupFour(optionsList, alreadySelected, this.tappedRadioBtn, "anyTreatments");
             Frame layout_anyTreatment = addElements.createLayoutStack(heading_medTreatment, anyTreatments, root, i);
             i++;
 
@@ -283,17 +283,17 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(proxCG, 0, i);
             i++;
-            aaoList = new List<string>();
-            aaoList.Add("Approved for Use");
-            aaoList.Add("Not Approved");
-            aaoList.Add("Unknown");
+            optionsList = new List<string>();
+            optionsList.Add("Approved for Use");
+            optionsList.Add("Not Approved");
+            optionsList.Add("Unknown");
 
             alreadySelected = new List<string>();
             if (!string.IsNullOrWhiteSpace(strProxcyCG))
             {
                 alreadySelected.Add(strProxcyCG);
             }
-            proxcyCG = radioGroup.createRadioGroupFour(aaoList, alreadySelected, this.tappedRadioBtn, "anyProxcyCG");
+            proxcyCG = radioGroup.createRadioGroupFour(optionsList, alreadySelected, this.tappedRadioBtn, "anyProxcyCG");
             Frame layout_proxcyCG = addElements.createLayoutStack(proxCG, proxcyCG, root, i);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(layout_proxcyCG, 0, i);
