@@ -49,7 +49,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
             RowSpacing = 0,
 			ColumnSpacing = 0,
 		};
-        List<string> lisdt = new List<string>();
+        List<string> listYesNo = new List<string>();
         List<string> listSituations = new List<string>();
         List<string> listDwellingType = new List<string>();
         List<string> listHomeCondition = new List<string>();
@@ -83,8 +83,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
 
 			tappedRadio = new TapGestureRecognizer ();
 			tappedRadio.Tapped += TappedRadio_Tapped;
-			lisdt.Add("Yes");
-			lisdt.Add("No");
+			listYesNo.Add("Yes");
+			listYesNo.Add("No");
 			dBConnection = DBConnection.DefaultManager;
 			listSituations.Add("Alone");
 			listSituations.Add("With Family");
@@ -576,10 +576,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment {
 					} else {
 						radioList.Clear ();
 					}
-					// lisdt lists Yes before No. ClassId and StyleId are overwritten with the
+					// listYesNo lists Yes before No. ClassId and StyleId are overwritten with the
 					// assessment and question ids, because TappedRadio_Tapped reads them back from
 					// this grid.
-					Grid gd = radioGroup.createRadioGroup (lisdt, radioList, tappedRadio, "fmnk");
+					Grid gd = radioGroup.createRadioGroup (listYesNo, radioList, tappedRadio, "fmnk");
 					gd.ClassId = assesId;
 					gd.StyleId = jobList.queId;
 					grid.Children.Add (gd, 0, 1);
