@@ -427,27 +427,27 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             stackChild.Children.Add(stackPolicies);
             createLayout(label, stackChild);
 
-            StackLayout sd = new StackLayout();
-            sd.Orientation = StackOrientation.Horizontal;
-            sd.Padding = new Thickness(10);
-            sd.Margin = new Thickness(10, 10, 10, 10);
+            StackLayout stackHolidays = new StackLayout();
+            stackHolidays.Orientation = StackOrientation.Horizontal;
+            stackHolidays.Padding = new Thickness(10);
+            stackHolidays.Margin = new Thickness(10, 10, 10, 10);
             label = addElements.addLabels("New Years Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("MLK Jr Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("Labor Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("4th of July", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("Memorial Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("Thanksgiving Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             label = addElements.addLabels("Christmas Day", "#000000", 10);
-            sd.Children.Add(label);
+            stackHolidays.Children.Add(label);
             // The holiday names sit in their own row right after the policy frame, below the last
             // policy, which refers to them.
-            root.Children.Add(sd, 0, i);
+            root.Children.Add(stackHolidays, 0, i);
             i++;
 
             // Tablets get a larger font and a taller button. The rest of the setup is the same on
