@@ -154,10 +154,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Consents_Policies
             header.Margin = new Thickness(20, 10, 20, 10);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(header, 0, i++);
-            var taphave = new TapGestureRecognizer();
+            var tapPastGoals = new TapGestureRecognizer();
             // Tapping "Past Goals" opens the history for the same client index.
-            taphave.Tapped += TapGestureGoalsChanges_Tapped;
-            header.GestureRecognizers.Add(taphave);
+            tapPastGoals.Tapped += TapGestureGoalsChanges_Tapped;
+            header.GestureRecognizers.Add(tapPastGoals);
 
             strRadioList.Add("Yes");
             strRadioList.Add("No");
