@@ -170,9 +170,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                 // valid index into it, or this throws before any request is sent.
                 dataToPass.Add("careClientUUID", careClientuuid[clientIndex]);
 
-                var hc = "https://api.homecare.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTaskInformationForEnvironmentWS/getTaskInformation";
+                var url = "https://api.homecare.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTaskInformationForEnvironmentWS/getTaskInformation";
 
-                var response = await cl.PostAsync(hc, new StringContent(dataToPass.ToString(), Encoding.UTF8, ct));
+                var response = await cl.PostAsync(url, new StringContent(dataToPass.ToString(), Encoding.UTF8, ct));
 
                 // A non-2xx status throws here, before the indicator is hidden or createUI runs.
                 // The catch below puts the form back and tells the user.
@@ -532,11 +532,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                 using (var cl = new HttpClient())
                 {
                     var ct = "application/json";
-                    string hc = "";
+                    string url = "";
 
-                    hc = "https://api.homecare.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTaskInformationForEnvironmentWS/addTaskInformation";
+                    url = "https://api.homecare.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/CareClientTaskInformationForEnvironmentWS/addTaskInformation";
 
-                    var response = await cl.PostAsync(hc, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, ct));
+                    var response = await cl.PostAsync(url, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, ct));
 
                     JObject data1 = JObject.Parse(JsonConvert.SerializeObject(dataJson));
 
