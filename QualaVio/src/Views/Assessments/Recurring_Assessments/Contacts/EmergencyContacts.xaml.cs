@@ -48,7 +48,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
         /// add endpoint and decides whether uuid and carePlanId are copied.
         /// </summary>
         bool isEdit = false;
-        JsonEmergencyContacts listedE;
+        JsonEmergencyContacts contactToEdit;
         string strCertified = "";
         List<string> pickerList = new List<string>();
         /// <summary>
@@ -73,7 +73,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
                 if (index >= 0)
                 {
                     isEdit = true;
-                    listedE = listEmergency;
+                    contactToEdit = listEmergency;
                 }
                 // The XAML holds only the Home toolbar item and its OnClick handler. The page body
                 // is built in code and set as Content next.
@@ -546,11 +546,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Contacts
             {
                 // An edit sends the contact's own uuid and carePlanId, with the client's uuid in
                 // careClientUUID. An add puts the client's uuid into UUID and sends no carePlanId.
-                list.UUID = listedE.uuid;
+                list.UUID = contactToEdit.uuid;
                 // clientIndex must be a valid index into careClientuuid, clientIdentifier and
                 // strAppointmentId. An out-of-range value throws here.
                 list.careClientUUID = Home.Date_Shifts.careClientuuid[clientIndex];
-                list.carePlanId = listedE.carePlanId;
+                list.carePlanId = contactToEdit.carePlanId;
             }
             else
             {
