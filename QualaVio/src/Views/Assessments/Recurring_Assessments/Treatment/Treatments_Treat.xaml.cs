@@ -163,8 +163,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                     myDetails.Add("careClientUuid", Date_Shifts.careClientuuid[clientIndex]);
                     myDetails.Add("nurseUuid", App.Current.Properties["nurseId"].ToString());
 
-                    string getTreatment_info = "application/json";
-                    var content = new StringContent(myDetails.ToString(), Encoding.UTF8, getTreatment_info);
+                    string contentType = "application/json";
+                    var content = new StringContent(myDetails.ToString(), Encoding.UTF8, contentType);
                     var message = await client.PostAsync("https://api.careapp.example/WebServices-0.0.1-SNAPSHOT/api/CareClientTreatmentWS/getCareClientTreatment", content);
                     // A non-success HTTP status throws here and ends in the catch below.
                     message.EnsureSuccessStatusCode();
@@ -340,8 +340,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Treatment
                 using (HttpClient client = new HttpClient())
                 {
                     var jsonString = JsonConvert.SerializeObject(data);
-                    string getTreatment_info = "application/json";
-                    var content = new StringContent(jsonString, Encoding.UTF8, getTreatment_info);
+                    string contentType = "application/json";
+                    var content = new StringContent(jsonString, Encoding.UTF8, contentType);
                     var message = await client.PostAsync("https://api.careapp.example/WebServices-0.0.1-SNAPSHOT/api/CareClientTreatmentWS/addCareClientTreatment", content);
                     message.EnsureSuccessStatusCode();
 
