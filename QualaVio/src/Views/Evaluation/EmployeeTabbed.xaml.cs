@@ -66,9 +66,9 @@ namespace QualaVio.Views.Evaluation
                 var ambulationlbl = new Label { Text = "Ambulation", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
                 ambulationcv.GestureRecognizers.Add(tap);
 
-                var putcv = new Frame { HasShadow = false, BorderColor = Color.Transparent, BackgroundColor = Color.FromHex("#f0efed"), CornerRadius = 0, Padding = 0, ClassId = "pct" };
-                var putlbl = new Label { Text = "Personal Care Tasks", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
-                putcv.GestureRecognizers.Add(tap);
+                var pctcv = new Frame { HasShadow = false, BorderColor = Color.Transparent, BackgroundColor = Color.FromHex("#f0efed"), CornerRadius = 0, Padding = 0, ClassId = "pct" };
+                var pctlbl = new Label { Text = "Personal Care Tasks", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
+                pctcv.GestureRecognizers.Add(tap);
 
                 var nutritioncv = new Frame { HasShadow = false, BorderColor = Color.Transparent, BackgroundColor = Color.FromHex("#f0efed"), CornerRadius = 0, Padding = 0, ClassId = "nutrition" };
                 var nutritionlbl = new Label { Text = "Nutrition", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
@@ -78,13 +78,13 @@ namespace QualaVio.Views.Evaluation
                 var housekeepingLbl = new Label { Text = "Housekeeping", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
                 cv.GestureRecognizers.Add(tap);
 
-                var cognitiveGrid = new Frame { HasShadow = false, BorderColor = Color.Transparent, BackgroundColor = Color.FromHex("#f0efed"), CornerRadius = 0, Padding = 0, ClassId = "cognitive" };
+                var cognitivecv = new Frame { HasShadow = false, BorderColor = Color.Transparent, BackgroundColor = Color.FromHex("#f0efed"), CornerRadius = 0, Padding = 0, ClassId = "cognitive" };
                 var cognitiveLbl = new Label { Text = "Cognitive", FontSize = 16, VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.FromHex("#393939") };
-                cognitiveGrid.GestureRecognizers.Add(tap);
+                cognitivecv.GestureRecognizers.Add(tap);
 
                 // Each tile's content is a 100x100 icon stacked directly above its label with no
                 // spacing, centered within the Frame.
-                var vitalssss = new StackLayout
+                var vitalMain = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.Center,
                     VerticalOptions = LayoutOptions.Center,
@@ -117,7 +117,7 @@ namespace QualaVio.Views.Evaluation
                     }
                 };
 
-               var putmain = new StackLayout
+               var pctMain = new StackLayout
                {
                    HorizontalOptions = LayoutOptions.Center,
                    VerticalOptions = LayoutOptions.Center,
@@ -130,7 +130,7 @@ namespace QualaVio.Views.Evaluation
                             HeightRequest = 100,
                             WidthRequest = 100
                         },
-                        putlbl,
+                        pctlbl,
                     }
                };
 
@@ -187,22 +187,22 @@ namespace QualaVio.Views.Evaluation
 
                 // Contents are assigned after the stacks are built, and tiles are placed only once
                 // they are complete.
-                vitalcv.Content = vitalssss;
+                vitalcv.Content = vitalMain;
                 ambulationcv.Content = ambulatioMain;
-                putcv.Content = putmain;
+                pctcv.Content = pctMain;
                 nutritioncv.Content = nutritionmain;
                 cv.Content = housekeepingMain;
-                cognitiveGrid.Content = cognitiveStack;
+                cognitivecv.Content = cognitiveStack;
                 // Grid.Children.Add takes the column and then the row. The tiles fill left to
                 // right, top to bottom: Vitals and Ambulation, then Personal Care Tasks and
                 // Nutrition, then Housekeeping and Cognitive.
                 grid.Children.Add(vitalcv, 0, 0);
                 grid.Children.Add(ambulationcv, 1, 0);
-                grid.Children.Add(putcv, 0, 1);
+                grid.Children.Add(pctcv, 0, 1);
                 grid.Children.Add(nutritioncv, 1, 1);
                 grid.Children.Add(cv, 0, 2);
 
-                grid.Children.Add(cognitiveGrid, 1, 2);
+                grid.Children.Add(cognitivecv, 1, 2);
 
             Content = grid;
         }
