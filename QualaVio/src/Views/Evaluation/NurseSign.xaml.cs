@@ -23,7 +23,7 @@ namespace QualaVio.Views.Evaluation
         string[] strImagePath;
         string[] strImageSignClient;
         int index;
-        Frame o1;
+        Frame signatureFrame;
         SignaturePadView signaturePadView = new SignaturePadView();
         AddElements addElements = new AddElements();
         Button buttonClear, buttonAccept;
@@ -72,12 +72,12 @@ namespace QualaVio.Views.Evaluation
             signaturePadView.HeightRequest = 200;
             signaturePadView.ClearTextColor = Color.White;
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
-            o1 = new Frame()
+            signatureFrame = new Frame()
             {
                 Content = signaturePadView,
                 Margin = new Thickness(0, 15, 0, 5)
             };
-            root.Children.Add(o1, 0, index);
+            root.Children.Add(signatureFrame, 0, index);
             index++;
             l1 = addElements.addLabels("I confirm all the information is accurate to the best of my knowledge.", "#808080", 15);
             l1.FontAttributes = FontAttributes.None;
