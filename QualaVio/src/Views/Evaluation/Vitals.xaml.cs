@@ -99,14 +99,14 @@ namespace QualaVio.Views.Evaluation
             // casts throw.
             for (int i = 0; i < grid.Children.Count; i++)
             {
-                Image imagenes = (Image)((StackLayout)grid.Children[i]).Children[0];
+                Image checkImage = (Image)((StackLayout)grid.Children[i]).Children[0];
                 if (i == radioPosition)
                 {
-                    imagenes.Source = "NU_checked_radio.png";
+                    checkImage.Source = "NU_checked_radio.png";
                 }
                 else
                 {
-                    imagenes.Source = "NU_radio_unchecked.png";
+                    checkImage.Source = "NU_radio_unchecked.png";
                 }
             }
         }
@@ -264,7 +264,7 @@ namespace QualaVio.Views.Evaluation
                     Orientation = StackOrientation.Vertical
                 };
 
-                Frame framework = new Frame
+                Frame notesFrame = new Frame
                 {
                     CornerRadius = 0,
                     BorderColor = Color.FromHex("#393939"),
@@ -282,8 +282,8 @@ namespace QualaVio.Views.Evaluation
                 Notes.Margin = new Thickness(10, 20, 0, 0);
                 Notes.FontAttributes = FontAttributes.Bold;
                 otherNoteslayout.Children.Add(Notes);
-                framework.Content = otherNotes;
-                otherNoteslayout.Children.Add(framework);
+                notesFrame.Content = otherNotes;
+                otherNoteslayout.Children.Add(notesFrame);
                 //Notes end
 
                 Button add = new Button
