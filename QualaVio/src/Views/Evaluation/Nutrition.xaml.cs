@@ -74,9 +74,9 @@ namespace QualaVio.Views.Evaluation
                     // A non-2xx status throws here and is handled by the catch below, which
                     // reports the exception instead of the response.
                     response.EnsureSuccessStatusCode();
-                    var repsonse1 = await response.Content.ReadAsStringAsync();
-                    Response_EmpNutrition model = JsonConvert.DeserializeObject<Response_EmpNutrition>(repsonse1);
-                    var respomse = model.responseCode;
+                    var responseString = await response.Content.ReadAsStringAsync();
+                    Response_EmpNutrition model = JsonConvert.DeserializeObject<Response_EmpNutrition>(responseString);
+                    var responseCode = model.responseCode;
                     indicator.IsVisible = false;
                     indicator.IsRunning = false;
                     Content = new ScrollView
@@ -88,7 +88,7 @@ namespace QualaVio.Views.Evaluation
 
                     // Both services report success with the code "102". On any other code the five
                     // ratings and the notes stay "", so every group renders with nothing selected.
-                    if (respomse.Equals("102"))
+                    if (responseCode.Equals("102"))
                     {
                         // If dataList holds several entries, each one overwrites the fields, so
                         // the last entry is the one shown.
@@ -410,9 +410,9 @@ namespace QualaVio.Views.Evaluation
                 var response = await client.PostAsync(URL, new StringContent(JsonConvert.SerializeObject(dataJson), Encoding.UTF8, contentType));
                 JObject json = JObject.Parse(JsonConvert.SerializeObject(dataJson));
                 response.EnsureSuccessStatusCode();
-                var repsonse1 = await response.Content.ReadAsStringAsync();
-                Response_Status model = JsonConvert.DeserializeObject<Response_Status>(repsonse1);
-                var respomse = model.responseCode;
+                var responseString = await response.Content.ReadAsStringAsync();
+                Response_Status model = JsonConvert.DeserializeObject<Response_Status>(responseString);
+                var responseCode = model.responseCode;
                 indicator.IsVisible = false;
                 indicator.IsRunning = false;
                 Content = new ScrollView
@@ -422,7 +422,7 @@ namespace QualaVio.Views.Evaluation
 
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Response of WS SkillsObservationWS/addNutrition", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Response Code", model.responseCode).Add("Response Message", model.responseMessage));
 
-                if (respomse.Equals("102"))
+                if (responseCode.Equals("102"))
                 {
                     await DisplayAlert("Message", "Data added successfully.", "Ok");
                 }
