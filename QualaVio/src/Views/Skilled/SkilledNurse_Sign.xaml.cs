@@ -236,16 +236,16 @@ namespace QualaVio.Views.Skilled
                             // already accepted the signatures.
                             try
                             {
-                                CheckTabsModel xx = new CheckTabsModel();
-                                AddCheckTabs xx2 = new AddCheckTabs();
-                                xx2.appointemtnId = Date_Shifts.strAppointmentId[clientIndex];
-                                xx2.isTabChecked = true;
-                                xx2.tabName = "Skilled_Signature";
-                                xx.DataList.Add(xx2);
+                                CheckTabsModel checkTabsModel = new CheckTabsModel();
+                                AddCheckTabs addCheckTabs = new AddCheckTabs();
+                                addCheckTabs.appointemtnId = Date_Shifts.strAppointmentId[clientIndex];
+                                addCheckTabs.isTabChecked = true;
+                                addCheckTabs.tabName = "Skilled_Signature";
+                                checkTabsModel.DataList.Add(addCheckTabs);
                                 // The entry is appended to the shared static list on every
                                 // successful save, so saving twice for one appointment adds it
                                 // twice.
-                                QualaVio.Views.Assessments.AssessmentsView.AllTabsList.Add(xx2);
+                                QualaVio.Views.Assessments.AssessmentsView.AllTabsList.Add(addCheckTabs);
                                 CheckedTabs_Table checkedTabs_Table = new CheckedTabs_Table
                                 {
                                     TabName = "Skilled_Signature",
