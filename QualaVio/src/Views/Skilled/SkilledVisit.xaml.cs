@@ -102,13 +102,13 @@ namespace QualaVio.Views.Skilled
                 {
                     indicatorLayout.IsVisible = true;
 
-                    JObject locat = new JObject();
+                    JObject contentObj = new JObject();
                     // clientIndex indexes the parallel Date_Shifts arrays. Each array must have an
                     // entry at this index, or the request is never sent.
-                    locat.Add("clientLocationId", Views.Home.Date_Shifts.strClientLocation[clientIndex]);
-                    locat.Add("clientId", Views.Home.Date_Shifts.careClientuuid[clientIndex]);
+                    contentObj.Add("clientLocationId", Views.Home.Date_Shifts.strClientLocation[clientIndex]);
+                    contentObj.Add("clientId", Views.Home.Date_Shifts.careClientuuid[clientIndex]);
 
-                    var httpcontent = new StringContent(locat.ToString(), Encoding.UTF8, "application/json");
+                    var httpcontent = new StringContent(contentObj.ToString(), Encoding.UTF8, "application/json");
                     var request = await client.PostAsync("https://api.carevisits.example/WebServices-0.0.1-SNAPSHOT/api/Employees/getAssessorList", httpcontent);
                     // A non-success status throws here and skips to the catch, so the
                     // IsSuccessStatusCode check below only ever sees success.
@@ -160,12 +160,12 @@ namespace QualaVio.Views.Skilled
                 indicatorLayout.IsVisible = true;
                 using (HttpClient client = new HttpClient())
                 {
-                    JObject locat = new JObject();
-                    locat.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
-                    locat.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
-                    locat.Add("loginUUID", Utils.Settings.EmployeUUID);
+                    JObject contentObj = new JObject();
+                    contentObj.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
+                    contentObj.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
+                    contentObj.Add("loginUUID", Utils.Settings.EmployeUUID);
 
-                    var httpcontent = new StringContent(locat.ToString(), Encoding.UTF8, "application/json");
+                    var httpcontent = new StringContent(contentObj.ToString(), Encoding.UTF8, "application/json");
                     var request = await client.PostAsync("https://api.carevisits.example/WebServices-0.0.1-SNAPSHOT/api/SkilledNursingVisitWS/getSkilledNursingVisit", httpcontent);
                     request.EnsureSuccessStatusCode();
 
@@ -242,17 +242,17 @@ namespace QualaVio.Views.Skilled
                 indicatorLayout.IsVisible = true;
                 using (HttpClient client = new HttpClient())
                 {
-                    JObject locat = new JObject();
-                    locat.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
-                    locat.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
-                    locat.Add("loginUUID", Utils.Settings.EmployeUUID);
+                    JObject contentObj = new JObject();
+                    contentObj.Add("careClientUUID", Date_Shifts.careClientuuid[clientIndex]);
+                    contentObj.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
+                    contentObj.Add("loginUUID", Utils.Settings.EmployeUUID);
 
                     // TimeSpan.ToString() below gives "hh:mm:ss", for example 2 h 30 min becomes
                     // "02:30:00", the same shape GetInfo parses back. The date uses DateTime's
                     // default current-culture format.
-                    locat.Add("visitDate", dPicker_VisitDate.Date.ToString());
-                    locat.Add("timeIn", tPicker_In.Time.ToString());
-                    locat.Add("timeOut", tPicker_Out.Time.ToString());
+                    contentObj.Add("visitDate", dPicker_VisitDate.Date.ToString());
+                    contentObj.Add("timeIn", tPicker_In.Time.ToString());
+                    contentObj.Add("timeOut", tPicker_Out.Time.ToString());
                     // With no nurse selected, SelectedItem is null, so an alert is shown and
                     // nothing is sent.
                     if (picker_CompVisits.SelectedItem == null)
@@ -261,74 +261,74 @@ namespace QualaVio.Views.Skilled
                         await DisplayAlert("Alert", "Please select nurse.", "Ok");
                         return;
                     }
-                    locat.Add("nurseCompletingVisit", picker_CompVisits.SelectedItem.ToString());
+                    contentObj.Add("nurseCompletingVisit", picker_CompVisits.SelectedItem.ToString());
 
                     if (!string.IsNullOrWhiteSpace(edtr_Teaching.Text))
                     {
-                        locat.Add("teachingAndTrainingProvided", edtr_Teaching.Text);
+                        contentObj.Add("teachingAndTrainingProvided", edtr_Teaching.Text);
                     }
                     else
                     {
                         // A blank teaching text is sent as an empty string, while blank general
                         // notes are left out of the request entirely.
-                        locat.Add("teachingAndTrainingProvided", "");
+                        contentObj.Add("teachingAndTrainingProvided", "");
                     }
 
                     if (cbTeaching.IsChecked)
                     {
-                        locat.Add("teahingAndTrainging", true);
+                        contentObj.Add("teahingAndTrainging", true);
                     }
                     else
                     {
-                        locat.Add("teahingAndTrainging", false);
+                        contentObj.Add("teahingAndTrainging", false);
                     }
                     if (cbTherapy.IsChecked)
                     {
-                        locat.Add("ivTherapy", true);
+                        contentObj.Add("ivTherapy", true);
                     }
                     else
                     {
-                        locat.Add("ivTherapy", false);
+                        contentObj.Add("ivTherapy", false);
                     }
                     if (cbCatheter.IsChecked)
                     {
-                        locat.Add("catheterCare", true);
+                        contentObj.Add("catheterCare", true);
                     }
                     else
                     {
-                        locat.Add("catheterCare", false);
+                        contentObj.Add("catheterCare", false);
                     }
                     if (cbWoundCare.IsChecked)
                     {
-                        locat.Add("woundCare", true);
+                        contentObj.Add("woundCare", true);
                     }
                     else
                     {
-                        locat.Add("woundCare", false);
+                        contentObj.Add("woundCare", false);
                     }
                     if (cbMedicationM.IsChecked)
                     {
-                        locat.Add("medicationMgmt", true);
+                        contentObj.Add("medicationMgmt", true);
                     }
                     else
                     {
-                        locat.Add("medicationMgmt", false);
+                        contentObj.Add("medicationMgmt", false);
                     }
                     if (cbOstomy.IsChecked)
                     {
-                        locat.Add("ostomyCare", true);
+                        contentObj.Add("ostomyCare", true);
                     }
                     else
                     {
-                        locat.Add("ostomyCare", false);
+                        contentObj.Add("ostomyCare", false);
                     }
 
                     if (!string.IsNullOrWhiteSpace(edtr_Notes.Text))
                     {
-                        locat.Add("generalNotes", edtr_Notes.Text);
+                        contentObj.Add("generalNotes", edtr_Notes.Text);
                     }
 
-                    var httpcontent = new StringContent(locat.ToString(), Encoding.UTF8, "application/json");
+                    var httpcontent = new StringContent(contentObj.ToString(), Encoding.UTF8, "application/json");
                     var request = await client.PostAsync("https://api.carevisits.example/WebServices-0.0.1-SNAPSHOT/api/SkilledNursingVisitWS/addSkilledNursingVisit", httpcontent);
                     request.EnsureSuccessStatusCode();
 
