@@ -66,13 +66,13 @@ namespace QualaVio.Views.Schedulars
                     var result = await client.PostAsync(myUri, new StringContent(newPost.ToString(), Encoding.UTF8, "application/json"));
                     result.EnsureSuccessStatusCode();
                     var result_string = await result.Content.ReadAsStringAsync();
-                    var my_clinet = JsonConvert.DeserializeObject<ResponseGetAllCG>(result_string);
+                    var responseObj = JsonConvert.DeserializeObject<ResponseGetAllCG>(result_string);
 
-                    var response_code = my_clinet.responseCode;
+                    var response_code = responseObj.responseCode;
 
                     //Event to handle the response !
-                    Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Response", new Segment.Model.Properties { { "User Email", QualaVio.Utils.Settings.Email }, { "Response Message ", my_clinet.responseCode },
-                        { "Response Code ",my_clinet.responseMessage},{ "Response WS ", "CaregiverContactInformation/getAvailableCaregiverList" } });
+                    Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Response", new Segment.Model.Properties { { "User Email", QualaVio.Utils.Settings.Email }, { "Response Message ", responseObj.responseCode },
+                        { "Response Code ",responseObj.responseMessage},{ "Response WS ", "CaregiverContactInformation/getAvailableCaregiverList" } });
 
                     // list_CG is cleared before the code is checked. On "104" or any other code,
                     // the filter then searches an empty list while cgList keeps whatever it was
@@ -80,7 +80,7 @@ namespace QualaVio.Views.Schedulars
                     list_CG.Clear();
                     if (response_code.Equals("102"))
                     {
-                        foreach (var item in my_clinet.list)
+                        foreach (var item in responseObj.list)
                         {
                             // This is the text the list shows and the search box matches, e.g.
                             // lastName "Smith" and firstName "Ann" give "Smith, Ann".
@@ -112,8 +112,8 @@ namespace QualaVio.Views.Schedulars
                         }
                         // The ListView gets the array while list_CG gets a copied list. Both hold
                         // the same item objects, so the Name and imgUrl set above show in both.
-                        cgList.ItemsSource = my_clinet.list;
-                        list_CG = my_clinet.list.ToList();
+                        cgList.ItemsSource = responseObj.list;
+                        list_CG = responseObj.list.ToList();
                         // Save is only revealed after a "102" list response.
                         btnSave.IsVisible = true;
                     }
@@ -222,13 +222,13 @@ namespace QualaVio.Views.Schedulars
                     var result = await client.PostAsync(myUri, new StringContent(newPost.ToString(), Encoding.UTF8, "application/json"));
                     result.EnsureSuccessStatusCode();
                     var result_string = await result.Content.ReadAsStringAsync();
-                    var my_clinet = JsonConvert.DeserializeObject<ResponseGetAllCG>(result_string);
+                    var responseObj = JsonConvert.DeserializeObject<ResponseGetAllCG>(result_string);
 
-                    var response_code = my_clinet.responseCode;
+                    var response_code = responseObj.responseCode;
 
                     //Event to handle the response !
-                    Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Response", new Segment.Model.Properties { { "User Email", QualaVio.Utils.Settings.Email }, { "Response Message ", my_clinet.responseCode },
-                        { "Response Code ",my_clinet.responseMessage},{ "Response WS ", "ShiftForNotes/updateCaregiverOfShiftByNotesApp" } });
+                    Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Response", new Segment.Model.Properties { { "User Email", QualaVio.Utils.Settings.Email }, { "Response Message ", responseObj.responseCode },
+                        { "Response Code ",responseObj.responseMessage},{ "Response WS ", "ShiftForNotes/updateCaregiverOfShiftByNotesApp" } });
 
                     // Only "102" confirms the change and leaves the page. Any other code hides the
                     // overlay and stays here without a message.
