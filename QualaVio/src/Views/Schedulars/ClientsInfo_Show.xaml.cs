@@ -72,24 +72,24 @@ namespace QualaVio.Views.Schedulars
                     // A non-success HTTP status throws here and lands in the catch below. The
                     // arrays then stay unset and the page remains open.
                     response.EnsureSuccessStatusCode();
-                    Json_GetClientsAllInfo json_GetCarelogs = JsonConvert.DeserializeObject<Json_GetClientsAllInfo>(
+                    Json_GetClientsAllInfo json_GetClientsAllInfo = JsonConvert.DeserializeObject<Json_GetClientsAllInfo>(
                          await response.Content.ReadAsStringAsync());
 
                     Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                     {
                         { "User Email", Settings.Email },
-                        { "Response Code", json_GetCarelogs.responseCode },
-                        { "Response", json_GetCarelogs.responseMessage },
+                        { "Response Code", json_GetClientsAllInfo.responseCode },
+                        { "Response", json_GetClientsAllInfo.responseMessage },
                         { "Web-Service",   "CareContactInformation/getCareClientBasicInfoForNotesApp"},
                     });
 
                     // Only the response code "102" is treated as data found. Any other code shows
                     // the alert and leaves the page.
-                    if (json_GetCarelogs.responseCode.Equals("102"))
+                    if (json_GetClientsAllInfo.responseCode.Equals("102"))
                     {
                         // Each list item overwrites the three arrays, so when several items
                         // arrive, the last one supplies what the sections show.
-                        foreach (ClientInfo_Obj clientInfo_Obj in json_GetCarelogs.list)
+                        foreach (ClientInfo_Obj clientInfo_Obj in json_GetClientsAllInfo.list)
                         {
                             address_array = clientInfo_Obj.addressArray;
                             otherContacts_array = clientInfo_Obj.OtherContact;
