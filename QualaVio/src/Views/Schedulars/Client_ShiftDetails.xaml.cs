@@ -185,11 +185,11 @@ namespace QualaVio.Views.Schedulars
                     response.EnsureSuccessStatusCode();
                     string content = await response.Content.ReadAsStringAsync();
                     JsonResponseClientShifts jsonResponse = JsonConvert.DeserializeObject<JsonResponseClientShifts>(content);
-                    var one = jsonResponse.responseCode;
+                    var responseCode = jsonResponse.responseCode;
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Response Message ", jsonResponse.responseCode}, { "Response Code ", jsonResponse.responseMessage}, { "Response WS ", "ShiftForNotes/getShiftForClientByDates" }, });
                     // "102" is the success code here. On any other code the arrays keep their
                     // previous contents and no frames are drawn.
-                    if (one.Equals("102"))
+                    if (responseCode.Equals("102"))
                     {
                         // Each array gets exactly one slot per returned shift, so index i below
                         // never runs past the end.
@@ -768,11 +768,11 @@ namespace QualaVio.Views.Schedulars
                     response.EnsureSuccessStatusCode();
                     string content = await response.Content.ReadAsStringAsync();
                     ResponseGetAllCG jsonResponse = JsonConvert.DeserializeObject<ResponseGetAllCG>(content);
-                    var one = jsonResponse.responseCode;
+                    var responseCode = jsonResponse.responseCode;
 
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Response Message ", jsonResponse.responseCode }, { "Response Code ", jsonResponse.responseMessage }, { "Response WS ", "CaregiverContactInformation/getAvailableCaregiverList" }, });
 
-                    if (one.Equals("102"))
+                    if (responseCode.Equals("102"))
                     {
                         // Both lists are cleared together so picker indexes stay aligned with the
                         // uuids.
@@ -855,9 +855,9 @@ namespace QualaVio.Views.Schedulars
                     response.EnsureSuccessStatusCode();
                     string content = await response.Content.ReadAsStringAsync();
                     ResponseGetAllCG jsonResponse = JsonConvert.DeserializeObject<ResponseGetAllCG>(content);
-                    var one = jsonResponse.responseCode;
+                    var responseCode = jsonResponse.responseCode;
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Response Message ", jsonResponse.responseCode }, { "Response Code ", jsonResponse.responseMessage }, { "Response WS ", "ShiftForNotes/updateCaregiverOfShiftByNotesApp" }, });
-                    if (one.Equals("102"))
+                    if (responseCode.Equals("102"))
                     {
                         await DisplayAlert("Message", "Open shift created successfully", "Ok");
                         stackPicker.IsVisible = false;
@@ -913,9 +913,9 @@ namespace QualaVio.Views.Schedulars
                     response.EnsureSuccessStatusCode();
                     string content = await response.Content.ReadAsStringAsync();
                     ResponseGetAllCG jsonResponse = JsonConvert.DeserializeObject<ResponseGetAllCG>(content);
-                    var one = jsonResponse.responseCode;
+                    var responseCode = jsonResponse.responseCode;
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Response Message ", jsonResponse.responseCode }, { "Response Code ", jsonResponse.responseMessage }, { "Response WS ", "NotesShiftWS/updateShiftForNotes" }, });
-                    if (one.Equals("102"))
+                    if (responseCode.Equals("102"))
                     {
                         await DisplayAlert("Message", "Data saved successfully", "Ok");
                         // Cleared before reloading so the old frames do not stay alongside the new
@@ -923,7 +923,7 @@ namespace QualaVio.Views.Schedulars
                         layout.Children.Clear();
                         await CallServiceGetData();
                     }
-                    else if (one.Equals("109"))
+                    else if (responseCode.Equals("109"))
                     {
                         await DisplayAlert("Message", "Caregiver is unavailable for given time.", "Ok");
                     }
