@@ -309,7 +309,7 @@ namespace QualaVio.Views.Skilled
                     string contentType = "application/json";
                     // Concatenating with an empty string serialises the JObject through ToString,
                     // giving the JSON body.
-                    HttpResponseMessage request = await client.PostAsync("https://api.careservice.example/api/SkilledNursingVisitWS/addSkilledNursingIVTherapy", new StringContent((object)contentObj + "", Encoding.UTF8, contentType));
+                    HttpResponseMessage request = await client.PostAsync("https://api.careservice.example/api/SkilledNursingVisitWS/addSkilledNursingIVTherapy", new StringContent(contentObj + "", Encoding.UTF8, contentType));
                     // A non-2xx status throws here and goes to the catch below, which hides the
                     // overlay and shows an alert.
                     request.EnsureSuccessStatusCode();

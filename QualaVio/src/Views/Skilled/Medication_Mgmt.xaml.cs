@@ -143,11 +143,11 @@ namespace QualaVio.Views.Skilled
                     var message = content.responseCode;
                     Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                 {
-                    {"User Email", (object)Settings.Email},
-                    {"Response Code ", (object)content.responseCode},
-                    {"Response Message", (object)content.responseMessage},
-                    {"Request Status", (object)request.StatusCode},
-                    {"WS", (object)"SkilledNursingVisitWS/getSkilledNursingMedication"}
+                    {"User Email", Settings.Email},
+                    {"Response Code ", content.responseCode},
+                    {"Response Message", content.responseMessage},
+                    {"Request Status", request.StatusCode},
+                    {"WS", "SkilledNursingVisitWS/getSkilledNursingMedication"}
                 });
 
                     if (request.IsSuccessStatusCode)
@@ -211,7 +211,7 @@ namespace QualaVio.Views.Skilled
             {
                 Analytics.Client.Track(Settings.MobilePhone, "Skilled Medication Management Save Button Click", new Segment.Model.Properties()
             {
-                {"Email", (object)Settings.Email}
+                {"Email", Settings.Email}
             });
                 SaveInfo();
             }
@@ -325,11 +325,11 @@ namespace QualaVio.Views.Skilled
                     var message = Respocode.responseCode;
                     Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                 {
-                    {"User Email", (object)Settings.Email},
-                    {"Response Code ", (object)Respocode.responseCode},
-                    {"Response Message", (object)Respocode.responseMessage},
-                    {"Request Status", (object)request.StatusCode},
-                    {"WS", (object)"SkilledNursingVisitWS/addSkilledNursingMedication"}
+                    {"User Email", Settings.Email},
+                    {"Response Code ", Respocode.responseCode},
+                    {"Response Message", Respocode.responseMessage},
+                    {"Request Status", request.StatusCode},
+                    {"WS", "SkilledNursingVisitWS/addSkilledNursingMedication"}
                 });
                     if (request.IsSuccessStatusCode)
                     {

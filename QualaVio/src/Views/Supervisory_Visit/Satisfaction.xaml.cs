@@ -595,7 +595,7 @@ namespace QualaVio.Views.Supervisory_Visit
                 dataJson.careClientUUID = Date_Shifts.careClientuuid[clientIndex];
                 // Requires "nurseId" in the application properties. If it is absent, the lookup
                 // throws and the outer catch restores the form without posting.
-                dataJson.nurseUUID = (string)Application.Current.Properties["nurseId"].ToString();
+                dataJson.nurseUUID = Application.Current.Properties["nurseId"].ToString();
                 strPunchl = await radioGroup.GetSelectedValue(gridPunchl);
                 strProfess = await radioGroup.GetSelectedValue(gridProfess);
                 strAdhere = await radioGroup.GetSelectedValue(gridAdhere);
