@@ -140,7 +140,7 @@ namespace QualaVio.Views.Skilled
                     var response = await request.Content.ReadAsStringAsync();
 
                     var content = JsonConvert.DeserializeObject<Response_SkillMedication>(response);
-                    var message = content.responseCode;
+                    var responseCode = content.responseCode;
                     Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                 {
                     {"User Email", Settings.Email},
@@ -320,20 +320,20 @@ namespace QualaVio.Views.Skilled
                     var response = await request.Content.ReadAsStringAsync();
                     // If the body does not deserialize or responseCode is null, the outer catch
                     // logs the error and shows an alert.
-                    var Respocode = JsonConvert.DeserializeObject<Response_ServicesJson>(response);
+                    var responseObj = JsonConvert.DeserializeObject<Response_ServicesJson>(response);
 
-                    var message = Respocode.responseCode;
+                    var responseCode = responseObj.responseCode;
                     Analytics.Client.Track(Settings.MobilePhone, "Response", new Segment.Model.Properties()
                 {
                     {"User Email", Settings.Email},
-                    {"Response Code ", Respocode.responseCode},
-                    {"Response Message", Respocode.responseMessage},
+                    {"Response Code ", responseObj.responseCode},
+                    {"Response Message", responseObj.responseMessage},
                     {"Request Status", request.StatusCode},
                     {"WS", "SkilledNursingVisitWS/addSkilledNursingMedication"}
                 });
                     if (request.IsSuccessStatusCode)
                     {
-                        if (message.Equals("102"))
+                        if (responseCode.Equals("102"))
                         {
                             // Awaited so the user dismisses the alert before the page is popped.
                             await DisplayAlert("Message", "Data saved successfully.", "Ok");
