@@ -106,7 +106,7 @@ namespace QualaVio.Views.Skilled
                     var points = signPad_1.Points.ToArray();
                     var total = points.Count();
                     var blank = points.Count(p => p == Point.Zero);
-                    var isBlank = points.Length != 0;
+                    var hasPoints = points.Length != 0;
                     if (image != null)
                     {
                         lblLoading.IsVisible = true;
@@ -131,7 +131,7 @@ namespace QualaVio.Views.Skilled
                     var points2 = signPad_2.Points.ToArray();
                     var total2 = points2.Count();
                     var blank2 = points2.Count(p => p == Point.Zero);
-                    var isBlank2 = points2.Length != 0;
+                    var hasPoints2 = points2.Length != 0;
                     if (image != null)
                     {
                         lblLoading.IsVisible = true;
