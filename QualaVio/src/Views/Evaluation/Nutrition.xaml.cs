@@ -304,10 +304,10 @@ namespace QualaVio.Views.Evaluation
             // Children[1], inside a Grid that holds only such StackLayouts.
             StackLayout stackLay1 = (StackLayout)sender;
             Label lbl = (Label)stackLay1.Children[1];
-            Grid formFaceStack = (Grid)stackLay1.Parent;
+            Grid groupGrid = (Grid)stackLay1.Parent;
             // This local is the position of the tapped option within its group. It hides the row
             // counter field of the same name.
-            int index = formFaceStack.Children.IndexOf(stackLay1);
+            int index = groupGrid.Children.IndexOf(stackLay1);
             Image img = (Image)stackLay1.Children[0];
             // The check relies on the string form of a file image source, "File: " followed by the
             // file name. Tapping an option that is already checked unchecks it and leaves the
@@ -320,9 +320,9 @@ namespace QualaVio.Views.Evaluation
             {
                 // Every other option in the same group is unchecked, so at most one option is
                 // checked per group.
-                for (int i = 0; i < formFaceStack.Children.Count; i++)
+                for (int i = 0; i < groupGrid.Children.Count; i++)
                 {
-                    StackLayout stack = (StackLayout)formFaceStack.Children[i];
+                    StackLayout stack = (StackLayout)groupGrid.Children[i];
                     Image img1 = (Image)stack.Children[0];
                     if (i == index)
                     {

@@ -158,8 +158,8 @@ namespace QualaVio.Views.Skilled
         {
             StackLayout cb = (StackLayout)sender;
             Label txt = (Label)cb.Children[1];
-            Grid stack = (Grid)((StackLayout)cb).Parent;
-            int index = stack.Children.IndexOf(cb);
+            Grid groupGrid = (Grid)((StackLayout)cb).Parent;
+            int index = groupGrid.Children.IndexOf(cb);
 
             Image img = (Image)cb.Children[0];
             // Tapping the selected option clears it, so a group can end with nothing selected.
@@ -168,7 +168,7 @@ namespace QualaVio.Views.Skilled
             {
                 img.Source = "NU_radio_unchecked.png";
 
-                if (stack.ClassId.Equals("changesLast"))
+                if (groupGrid.ClassId.Equals("changesLast"))
                 {
                     woundLayout.IsVisible = false;
                 }
@@ -177,15 +177,15 @@ namespace QualaVio.Views.Skilled
             {
                 // Every child of the group's Grid must be a StackLayout with an Image first, or
                 // the cast throws.
-                for (int i = 0; i < stack.Children.Count; i++)
+                for (int i = 0; i < groupGrid.Children.Count; i++)
                 {
-                    Image imgChild = (Image)((StackLayout)stack.Children[i]).Children[0];
+                    Image imgChild = (Image)((StackLayout)groupGrid.Children[i]).Children[0];
                     if (i == index)
                     {
                         imgChild.Source = "NU_checked_radio.png";
                         // Only the group tagged "changesLast" drives woundLayout. "Yes" shows it,
                         // "No" hides it, and clearing the selection hides it.
-                        if (stack.ClassId.Equals("changesLast"))
+                        if (groupGrid.ClassId.Equals("changesLast"))
                         {
                             if (txt.Text == "Yes")
                             {
