@@ -158,7 +158,7 @@ namespace QualaVio.Views.Skilled
         {
             StackLayout cb = (StackLayout)sender;
             Label txt = (Label)cb.Children[1];
-            Grid groupGrid = (Grid)((StackLayout)cb).Parent;
+            Grid groupGrid = (Grid)cb.Parent;
             int index = groupGrid.Children.IndexOf(cb);
 
             Image img = (Image)cb.Children[0];
