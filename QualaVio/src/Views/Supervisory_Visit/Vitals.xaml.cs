@@ -30,12 +30,12 @@ namespace QualaVio.Views.Supervisory_Visit
             i++;
 
 
-            StackLayout vertDepLayout = new StackLayout();
+            StackLayout bloodPressureLayout = new StackLayout();
             Label Bp = addElements.addLabels("Blood Pressure","#000000", 10);
             // The heading is three points larger than the other labels.
             Bp.FontSize = Bp.FontSize + 3;
             Bp.FontAttributes = FontAttributes.Bold;
-            vertDepLayout.Children.Add(Bp);
+            bloodPressureLayout.Children.Add(Bp);
             StackLayout bpLayout = new StackLayout { Margin=new Thickness(10,0,0,0),Orientation = StackOrientation.Horizontal };
             // Both fields are still empty here, so the entries start blank. Entries take free
             // text, which lets staff type 'R' or 'N/A' as the instruction asks.
@@ -47,9 +47,9 @@ namespace QualaVio.Views.Supervisory_Visit
             bpLayout.Children.Add(hgBp);
             label = addElements.addLabels(" mm/hg ","#000000", 11);
             bpLayout.Children.Add(label);
-            vertDepLayout.Children.Add(bpLayout);
+            bloodPressureLayout.Children.Add(bpLayout);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
-            root.Children.Add(vertDepLayout, 0, i);
+            root.Children.Add(bloodPressureLayout, 0, i);
             i++;
              
             // Wrap root only after all rows are placed, so long content can scroll.
