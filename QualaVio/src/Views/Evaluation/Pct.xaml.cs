@@ -62,7 +62,7 @@ namespace QualaVio.Views.Evaluation
             this.clientIndex = clientIndex;
             // This call is not awaited, so the constructor returns while loading runs. clientIndex
             // must be assigned first because the request reads it.
-            getPctAppearance();
+            getPct();
             // The handler is on the shared recognizer, so it reaches every option built with
             // radioBtn, whenever the groups are created.
             radioBtn.Tapped += TappedRadio_Tapped;
@@ -120,7 +120,7 @@ namespace QualaVio.Views.Evaluation
 
         }
 
-        public async Task getPctAppearance()
+        public async Task getPct()
         {
             // The indicator replaces the page until the built ScrollView is assigned at the end of
             // the try.

@@ -60,7 +60,7 @@ namespace QualaVio.Views.Evaluation
             InitializeComponent();
 
             this.clientIndex = clientIndex; 
-            getVitalAppearance();
+            getVitals();
             
             radioBtn.Tapped += TappedRadio_Tapped; 
 
@@ -115,7 +115,7 @@ namespace QualaVio.Views.Evaluation
         /// Shows the spinner and loads stored ratings for the current client's appointment and
         /// evaluation. It then builds the form into root and shows it inside a ScrollView.
         /// </summary>
-        public async Task getVitalAppearance()
+        public async Task getVitals()
         { 
             Content = indicator;
             indicator.IsRunning = true;
