@@ -342,14 +342,14 @@ namespace QualaVio.Views.Supervisory_Visit
         {
             try
             {
-                var SelectedList = (StackLayout)sender;
-                var TempGrid = (Grid)SelectedList.Parent;
-                var StackLayout = (StackLayout)TempGrid.Parent;
+                var tappedLayout = (StackLayout)sender;
+                var TempGrid = (Grid)tappedLayout.Parent;
+                var parentLayout = (StackLayout)TempGrid.Parent;
 
-                Entry entryIdOther = (Entry)StackLayout.Children[1];
+                Entry entryIdOther = (Entry)parentLayout.Children[1];
 
-                Image imgCheckBox = (Image)SelectedList.Children[0];
-                Label imgLabel = (Label)SelectedList.Children[1];
+                Image imgCheckBox = (Image)tappedLayout.Children[0];
+                Label imgLabel = (Label)tappedLayout.Children[1];
 
                 // The state is read from the image source's string form, so these literals must
                 // match how the file names are rendered, including the "File: " prefix.
