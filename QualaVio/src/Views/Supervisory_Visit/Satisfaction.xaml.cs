@@ -58,7 +58,7 @@ namespace QualaVio.Views.Supervisory_Visit
 
         Grid root = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
         Picker picker2, picker3, picker4, picker5, picker6, picker7;
-        List<string> picker1 = new List<string>();
+        List<string> satisfactionOptions = new List<string>();
         /// <summary>
         /// i is the next free row in root. Every element added to root must be placed at row i,
         /// with i then incremented, or rows will overlap. The loops in TappedRadio_Tapped and
@@ -345,13 +345,13 @@ namespace QualaVio.Views.Supervisory_Visit
             label = addElements.addLabels("Aide Punctuality", "#000000", 10);
             label.VerticalTextAlignment = TextAlignment.Center;
             label.FontAttributes = FontAttributes.Bold;
-            // All seven questions below are built from picker1. Changing these strings changes the
+            // All seven questions below are built from satisfactionOptions. Changing these strings changes the
             // options of every question at once.
-            picker1.Add("Extremly Satisfied");
-            picker1.Add("Satisfied");
-            picker1.Add("Neutral");
-            picker1.Add("Dissatisfied");
-            picker1.Add("Extremly Dissatisfied");
+            satisfactionOptions.Add("Extremly Satisfied");
+            satisfactionOptions.Add("Satisfied");
+            satisfactionOptions.Add("Neutral");
+            satisfactionOptions.Add("Dissatisfied");
+            satisfactionOptions.Add("Extremly Dissatisfied");
             // This list is reused for each question. It is cleared before each one and holds at
             // most the single earlier answer for that question.
             List<string> list = new List<string>();
@@ -359,7 +359,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strPunchl);
             }
-            gridPunchl = radioGroup.createRadioGroup(picker1, list, tappedRadio, "AidePunctuality");
+            gridPunchl = radioGroup.createRadioGroup(satisfactionOptions, list, tappedRadio, "AidePunctuality");
             createLayout(label, gridPunchl);
 
 
@@ -380,7 +380,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strProfess);
             }
-            gridProfess = radioGroup.createRadioGroup(picker1,list, tappedRadio, "AideProf");
+            gridProfess = radioGroup.createRadioGroup(satisfactionOptions,list, tappedRadio, "AideProf");
             createLayout(label, gridProfess);
 
             label = addElements.addLabels("Schedule Adherence", "#000000", 10);
@@ -400,7 +400,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strAdhere);
             }
-            gridAdhere = radioGroup.createRadioGroup(picker1,list, tappedRadio, "Schedule");
+            gridAdhere = radioGroup.createRadioGroup(satisfactionOptions,list, tappedRadio, "Schedule");
             createLayout(label, gridAdhere);
 
 
@@ -423,7 +423,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strPrecautions);
             }
-            gridPrecautions = radioGroup.createRadioGroup(picker1, list, tappedRadio, "Universal");
+            gridPrecautions = radioGroup.createRadioGroup(satisfactionOptions, list, tappedRadio, "Universal");
             createLayout(label, gridPrecautions);
 
 
@@ -446,7 +446,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strConfident);
             }
-            gridConfident = radioGroup.createRadioGroup(picker1, list, tappedRadio, "AideConfidentiality");
+            gridConfident = radioGroup.createRadioGroup(satisfactionOptions, list, tappedRadio, "AideConfidentiality");
             createLayout(label, gridConfident);
 
 
@@ -468,7 +468,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strCommunication);
             }
-            gridCommunication = radioGroup.createRadioGroup(picker1, list, tappedRadio, "AideCommmunication");
+            gridCommunication = radioGroup.createRadioGroup(satisfactionOptions, list, tappedRadio, "AideCommmunication");
             createLayout(label, gridCommunication);
 
 
@@ -489,7 +489,7 @@ namespace QualaVio.Views.Supervisory_Visit
             {
                 list.Add(strCarePlan);
             }
-            gridCarePlan = radioGroup.createRadioGroup(picker1, list, tappedRadio, "CarePlan");
+            gridCarePlan = radioGroup.createRadioGroup(satisfactionOptions, list, tappedRadio, "CarePlan");
             createLayout(label, gridCarePlan);
 
 
@@ -713,7 +713,7 @@ namespace QualaVio.Views.Supervisory_Visit
                             addCheckTabs.tabName = "SV_Satisfaction";
                             checkTabs.DataList.Add(addCheckTabs);
                             AssessmentsView.AllTabsList.Add(addCheckTabs);
-                            CheckedTabs_Table apppoint = new CheckedTabs_Table
+                            CheckedTabs_Table checkedTabs = new CheckedTabs_Table
                             {
                                 TabName = "SV_Satisfaction",
                                 AppointmentId = Date_Shifts.strAppointmentId[clientIndex],
@@ -722,7 +722,7 @@ namespace QualaVio.Views.Supervisory_Visit
                             };
                             // A failure while recording the tab is swallowed, so the page still
                             // closes after a successful save.
-                            await dBConnection.AddCheckedTabs(apppoint);
+                            await dBConnection.AddCheckedTabs(checkedTabs);
                         }
                         catch (Exception ex)
                         {
