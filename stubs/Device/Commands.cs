@@ -1,4 +1,4 @@
-// The device's commands (PLAN.md, "The device"): show, tap, type, enter, pick, check, date, time, item,
+// The device's commands: show, tap, type, enter, pick, check, date, time, item,
 // sign, answer, back, menu, tab, photo, push, notification tap, location, device, idle, wait, expect; and
 // launch (start the app again after it closed), help, quit. Elements are named by x:Name (or the page's
 // field), or by their text or placeholder, or by an address: `Yes#3` the third match, `CheckBox#2` the second

@@ -1,6 +1,6 @@
 // The phone: boots the Android head as Android does (the head's Application, then MainActivity through
 // OnCreate, OnStart and OnResume), with the server stand-in and the network redirect in place, and carries
-// out the device's commands (PLAN.md): each command runs on the UI thread, then the phone lets the queued
+// out the device's commands: each command runs on the UI thread, then the phone lets the queued
 // work run (the UI thread idle and no request under way, at most a couple of seconds) before the next.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Stand-in for the app's backend: recurring-assessment sections whose saves build on earlier ones
-// (issue 18). A diagnosis or surgery added joins the client's list; each save of the events is kept
+// Stand-in for the app's backend: recurring-assessment sections whose saves build on earlier ones.
+// A diagnosis or surgery added joins the client's list; each save of the events is kept
 // for the past physician appointments; the nutrition assessment's questions (seed
 // "nutritionQuestions") come with the visit's answers; the client's pharmacies are named from the
 // referrals they were picked from; the Transportation tab's rules come back under the name it reads.

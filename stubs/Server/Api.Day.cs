@@ -1,4 +1,4 @@
-// Stand-in for the app's backend: the day's work as the pages post and read it (issue 8). The agency clock
+// Stand-in for the app's backend: the day's work as the pages post and read it. The agency clock
 // keeps the device's location fix of each clock in and out; a visit's clock button posts its caption as the
 // status ("Clock-In" or "Clock-Out"), which checks in or out of that visit; the visit cards carry the
 // client's userType; the client calendar names open shifts "openShift"; a client's last shift with its plans

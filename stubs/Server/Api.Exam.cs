@@ -1,4 +1,4 @@
-// Stand-in for the app's backend: the examination by body system and the vitals (issue 11). Each vital
+// Stand-in for the app's backend: the examination by body system and the vitals. Each vital
 // page posts its reading in a DataList (or flat): every save is kept, the page reads back the latest.
 // The past alerts of a vital are the saved readings outside the limits saved with them; past notes
 // are the saved notes of a module, newest first.

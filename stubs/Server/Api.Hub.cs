@@ -1,5 +1,5 @@
-// Stand-in for the app's backend: the recurring assessment's DME and household sections (the visit hub,
-// issue 10). The device categories and their devices are the agency's list (seed "dmeCategories"); each
+// Stand-in for the app's backend: the recurring assessment's DME and household sections (the visit hub).
+// The device categories and their devices are the agency's list (seed "dmeCategories"); each
 // device carries the client's saved mapping (used / needed) that DeviceCategoryMappingWithNurseWS stored.
 // The home-safety questions are the agency's list (seed "hsaQuestions"), each with the client's answer
 // ("2" yes, "1" no) that HSARecords/addHSAUserAnswer stored, and the client's other household answers.

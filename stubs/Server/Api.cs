@@ -54,7 +54,7 @@ namespace QualaVio.Server
 
         /// <summary>
         /// Routes whose records sit under another array than "list", in another collection than the
-        /// generic one, or are lists rather than one record per client/visit (notes/api.md §3, §3b).
+        /// generic one, or are lists rather than one record per client/visit.
         /// </summary>
         static readonly Dictionary<string, RouteSpec> Table = new Dictionary<string, RouteSpec>(StringComparer.OrdinalIgnoreCase)
         {
