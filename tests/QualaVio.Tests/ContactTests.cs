@@ -8,7 +8,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The contacts jobs on the device (J13, J17-J21): clients found by part of a name and their card,
+    /// The contacts jobs on the device: clients found by part of a name and their card,
     /// the caregiver directory's call, interactions logged and reviewed, prospects added and tracked.
     /// </summary>
     public class ContactTests : IDisposable
@@ -54,7 +54,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J13_SearchingPartOfANameFindsTheClientAndOpensTheCard()
+        public void SearchingPartOfANameFindsTheClientAndOpensTheCard()
         {
             AtContacts().Run("type searchBox ar", "tap Search");
             phone.Expect("[List clientList1] 1 item: Diaz, Carla");
@@ -70,7 +70,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J17_CallingACaregiverOpensTheDialer()
+        public void CallingACaregiverOpensTheDialer()
         {
             AtContacts().Run("tab Caregivers", "type searchBox2 lop", "tap Search");
             phone.Expect("[List caregiversList] 1 item: Lopez, Maria");
@@ -80,7 +80,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J18_ALoggedClientInteractionIsInTheRecords()
+        public void ALoggedClientInteractionIsInTheRecords()
         {
             AtContacts().Run("type searchBox diaz", "tap Search", "item clientList1 Carla", "tap Interactions");
             phone.Expect("ALERT Message: You don't have any interactions.");
@@ -100,7 +100,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J19_ALoggedCaregiverInteractionIsInTheRecords()
+        public void ALoggedCaregiverInteractionIsInTheRecords()
         {
             AtContacts().Run("tab Caregivers", "item caregiversList Maria", "tap View Previous Interactions",
                              "tap Add New", "tap Phone Call", "type lblNotes Swapped Tuesday shift", "tap Save");
@@ -113,7 +113,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J20_AnAddedProspectIsListedAndCounted()
+        public void AnAddedProspectIsListedAndCounted()
         {
             AtContacts().Run("tab Prospects", "tap floater_add_icon", "tap btn_next");
             phone.Expect("[Entry entry_first_name] \"\" (focused)");
@@ -139,7 +139,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J21_AProspectGetsAnInteractionAndAPhotoDocument()
+        public void AProspectGetsAnInteractionAndAPhotoDocument()
         {
             AtContacts().Run("tab Prospects", "item prospectsList1 Hill", "tap Add New", "tap Phone Call", "tap Save");
             phone.Expect("ALERT Alert: Please select stage.");

@@ -8,7 +8,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The daily work on the device (issue 8, J8-J12, J14-J16): the agency clock, the calendar and the day's visits,
+    /// The daily work on the device: the agency clock, the calendar and the day's visits,
     /// a visit's hub, clock and completion, timesheet approval, a client's schedule (reassign, retime, open,
     /// broadcast, cancel, on-behalf clock) and copying or creating a shift, from the seeded shifts.
     /// </summary>

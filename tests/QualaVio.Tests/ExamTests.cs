@@ -6,8 +6,8 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The examination of a visit on the device (issue 11): vitals with their past alerts (J32), a body-system
-    /// exam with its past notes (J31), reached from today's assessment visit through the visit hub.
+    /// The examination of a visit on the device: vitals with their past alerts, a body-system
+    /// exam with its past notes, reached from today's assessment visit through the visit hub.
     /// </summary>
     public class ExamTests : IDisposable
     {

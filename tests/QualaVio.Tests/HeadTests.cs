@@ -10,7 +10,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The Android head's own jobs on the device (notes/jobs.md A4, A6, A7, A8, A10, A11): the camera and gallery,
+    /// The Android head's own jobs on the device: the camera and gallery,
     /// the file store, the share sheet, the location fix, the store page and the version.
     /// </summary>
     public class HeadTests
@@ -31,7 +31,7 @@ namespace QualaVio.Tests
             finally { try { Directory.Delete(data, true); } catch (IOException) { } }
         }
 
-        /// <summary>A4: a photo taken with the camera, then one picked from the gallery, reach the Feedback form and the blob store.</summary>
+        /// <summary>A photo taken with the camera, then one picked from the gallery, reach the Feedback form and the blob store.</summary>
         [Fact]
         public void PhotoForFeedbackReachesTheFormAndTheBlobStore() => InData(DeviceTest.NewData(), data =>
         {
@@ -56,7 +56,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A6: a report the head saves is read back by its file store and uploaded to the blob store under a .pdf name.</summary>
+        /// <summary>A report the head saves is read back by its file store and uploaded to the blob store under a .pdf name.</summary>
         [Fact]
         public void SavedReportIsUploadedToTheBlobStore() => InData(DeviceTest.NewData(), data =>
         {
@@ -71,7 +71,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A7: the head's share sheet: ACTION_SEND with the file's type, the message and link as text, the subject.</summary>
+        /// <summary>The head's share sheet: ACTION_SEND with the file's type, the message and link as text, the subject.</summary>
         [Fact]
         public void ShareSheetShowsTheFileTypeAndText() => InData(DeviceTest.NewData(), data =>
         {
@@ -83,7 +83,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A7: a file that exists goes with the share, as a content URI of the app's file provider.</summary>
+        /// <summary>A file that exists goes with the share, as a content URI of the app's file provider.</summary>
         [Fact]
         public void ShareSheetCarriesTheFile() => InData(DeviceTest.NewData(), data =>
         {
@@ -97,7 +97,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A8: on the clock-in page the device's location fix reaches the settings the page sends.</summary>
+        /// <summary>On the clock-in page the device's location fix reaches the settings the page sends.</summary>
         [Fact]
         public void LocationFixReachesTheClockInPage() => InData(DeviceTest.NewData(), data =>
         {
@@ -112,7 +112,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A8: with the device's location off, the system dialog asks to turn it on (a toast and again on
+        /// <summary>With the device's location off, the system dialog asks to turn it on (a toast and again on
         /// No thanks) until OK turns it on.</summary>
         [Fact]
         public void LocationOffIsAskedForUntilTurnedOn() => InData(DeviceTest.NewData(), data =>
@@ -131,7 +131,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A10: Give Ratings in the menu opens the app's store page.</summary>
+        /// <summary>Give Ratings in the menu opens the app's store page.</summary>
         [Fact]
         public void GiveRatingsOpensTheStorePage() => InData(DeviceTest.NewData(), data =>
         {
@@ -142,7 +142,7 @@ namespace QualaVio.Tests
             }
         });
 
-        /// <summary>A11: the version the head reads (profileHome asks it) is the manifest's versionName.</summary>
+        /// <summary>The version the head reads (profileHome asks it) is the manifest's versionName.</summary>
         [Fact]
         public void VersionIsTheManifests() => InData(DeviceTest.NewData(), data =>
         {

@@ -7,7 +7,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The visit hub and the recurring assessment on the device (issue 10: J11, J26-J30, J33-J36): from
+    /// The visit hub and the recurring assessment on the device: from
     /// today's seeded visit (Bob Roy's assessment), each section saved with good input, its tick on the
     /// hub, its values shown again after leaving and coming back, a mistake the page checks for, the signature.
     /// </summary>
@@ -72,7 +72,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J11_TodaysVisitCardOpensTheHubAndItsTiles()
+        public void TodaysVisitCardOpensTheHubAndItsTiles()
         {
             Home();
             phone.Run("tap Calendar", "item schedule " + Today, "tap Bob Roy-Assessment");
@@ -86,7 +86,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J26_SocialDetailsSavedAreShownAgainWithTheTick()
+        public void SocialDetailsSavedAreShownAgainWithTheTick()
         {
             AtHub().Run("tap Demographics", "tab Social", "type cultural Irish", "type nativeLang Gaelic", "tap SAVE");
             phone.Expect("ALERT Message: Data added succesfully");
@@ -107,7 +107,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J27_EmergencyContactAddedIsListedOnDemographics()
+        public void EmergencyContactAddedIsListedOnDemographics()
         {
             AtHub().Run("tap Demographics", "wait 1", "tap +");
             phone.Expect("== Emergency Contacts (EmergencyContacts) ==");
@@ -148,7 +148,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J28_MedicalHistorySavedIsShownAgainWithTheTick()
+        public void MedicalHistorySavedIsShownAgainWithTheTick()
         {
             AtHub().Run("tap History");
             phone.Expect("[Tabs] *Medical | Surgeries | Events");
@@ -182,7 +182,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J29_EquipmentDiagnosisAndTreatmentSavedAreShownAgain()
+        public void EquipmentDiagnosisAndTreatmentSavedAreShownAgain()
         {
             AtHub().Run("tap Current Medical", "tab DME", "wait 1");
             phone.Expect("[Label] Mobility Aids");
@@ -218,7 +218,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J30_MedicationAddedThenSignedAndPharmacyAnswersAreShownAgain()
+        public void MedicationAddedThenSignedAndPharmacyAnswersAreShownAgain()
         {
             AtHub().Run("tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
                         "type medicationName Lisinopril", "pick amountUnitPicker Tablet", "tap Oral", "tap Current", "tap buttonAddNewMed", "wait 1");
@@ -247,7 +247,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J30_MedicationUpdatedKeepsItsTimeOfDay()
+        public void MedicationUpdatedKeepsItsTimeOfDay()
         {
             AtHub().Run("tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
                         "type medicationName Lisinopril", "pick amountUnitPicker Tablet", "tap Oral", "tap Current", "time TimePicker#1 08:30",
@@ -261,7 +261,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J30_PharmacyRemovedAfterTheTabIsShownAgainIsNotSaved()
+        public void PharmacyRemovedAfterTheTabIsShownAgainIsNotSaved()
         {
             AtHub().Run("tap Medication", "wait 2", "pick pickPharmacy 1", "tap Medical", "tap Save");
             phone.Expect("ALERT Message: Data added successfully.");
@@ -272,7 +272,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J33_APolicyExplainedIsTickedAgain()
+        public void APolicyExplainedIsTickedAgain()
         {
             AtHub().Run("tap Consents", "wait 1", "tap Policies", "wait 1", "tap Image#2", "tap buttonSave");
             phone.Expect("ALERT Message: Data added successfully.");
@@ -281,7 +281,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J33_GoalsNeedTextThenAreSavedAndTicked()
+        public void GoalsNeedTextThenAreSavedAndTicked()
         {
             AtHub().Run("tap Consents", "wait 1", "tap Goals", "wait 1", "tap buttonSave");
             phone.Expect("ALERT Alert: Can't be null");
@@ -327,7 +327,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J34_HouseholdAnswersSavedAreShownAgainWithTheTick()
+        public void HouseholdAnswersSavedAreShownAgainWithTheTick()
         {
             AtHub().Run("tap Environment", "wait 1", "tap With Family", "tap House", "type entryNotes 3", "tap Fire Safety", "tap Yes", "tap buttonSave");
             phone.Expect("ALERT Message: Data added successfully.");
@@ -356,7 +356,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J35_MedicaidScheduleSavedIsShownAgainWithTheTick()
+        public void MedicaidScheduleSavedIsShownAgainWithTheTick()
         {
             AtHub().Run("tap Billing/Financial", "wait 1", "type mondayDailyUnit 4", "type mondaySchedule 9-11", "type mondayAuthHours 2", "tap Save");
             phone.Expect("ALERT Message: Data saved successfully");
@@ -404,7 +404,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J36_SignatureNeedsTheClientsThenIsSavedAndTicked()
+        public void SignatureNeedsTheClientsThenIsSavedAndTicked()
         {
             AtHub().Run("tap Signature", "wait 1", "tap btnSave");
             phone.Expect("ALERT Alert: Please take the client's signature");

@@ -8,8 +8,8 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// Messages, reminders and notifications on the device (issue 15): J22-J25, with push messages
-    /// through the Android head (A1, A2).
+    /// Messages, reminders and notifications on the device, with push messages
+    /// through the Android head.
     /// </summary>
     public class MessageTests : IDisposable
     {
@@ -32,7 +32,7 @@ namespace QualaVio.Tests
             phone.Server.Records(collection).OfType<JObject>().FirstOrDefault(r => (string)r[field] == value);
 
         [Fact]
-        public void J22_MarkingAReminderDoneKeepsItCompleted()
+        public void MarkingAReminderDoneKeepsItCompleted()
         {
             Home().Run("tap Reminders");
             phone.Expect("[Label] Renew Ann Lee's care plan");
@@ -50,7 +50,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J23_AnInboxMessageIsReadAndRepliedToAndAnOutboxMessageDeleted()
+        public void AnInboxMessageIsReadAndRepliedToAndAnOutboxMessageDeleted()
         {
             Home().Run("tap ic_mail");
             phone.Expect("[List messagesListInbox] 1 item: Sunrise Home Care Welcome");
@@ -111,7 +111,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J24_AMessageWithAPhotoGoesToTheAgencyAndAnEmptyBodyIsRefused()
+        public void AMessageWithAPhotoGoesToTheAgencyAndAnEmptyBodyIsRefused()
         {
             var photo = Path.Combine(data, "shot.png");
             File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
@@ -136,7 +136,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J25_A1_APushIsListedUnderTheBellAndCleared()
+        public void APushIsListedUnderTheBellAndCleared()
         {
             Home().Run("push Messages New-message Hello from the agency");
             phone.Expect("NOTIFICATION New-message: Hello from the agency");
@@ -153,7 +153,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void A9_PushOffDropsTheDeviceTokenAndPushOnTakesANewOne()
+        public void PushOffDropsTheDeviceTokenAndPushOnTakesANewOne()
         {
             JObject File_(string name) => JObject.Parse(File.ReadAllText(Path.Combine(data, name)));
             Home().Run("menu Settings", "check notificationSwitch on", "wait 1");
@@ -166,7 +166,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void A2_TappingAReminderNotificationOpensTheReminders()
+        public void TappingAReminderNotificationOpensTheReminders()
         {
             Home().Run("push Reminders Reminder Renew the care plan", "back");
             phone.Expect("(home screen: the app is closed)");

@@ -13,9 +13,9 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The reports of a visit (issue 13): from the day's visit through the hub to the reports pages, a report is
+    /// The reports of a visit: from the day's visit through the hub to the reports pages, a report is
     /// drawn from the client's data on the server, saved on the device, uploaded and registered on the client's
-    /// dashboard (J41); the uploaded reports are listed under their tags and open again from the blob store (J42).
+    /// dashboard; the uploaded reports are listed under their tags and open again from the blob store.
     /// </summary>
     public class ReportJobTests : IDisposable
     {
@@ -78,7 +78,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public async Task J41_AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
+        public async Task AMedicationProfileDrawsTheClientsSavedMedicationsAndGoesToTheDashboard()
         {
             using (var phone = Reports(data))
             using (var http = new HttpClient())
@@ -110,7 +110,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheDisasterPlanTileDrawsTheDisasterLevelTheConsentsPageSaved()
+        public void TheDisasterPlanTileDrawsTheDisasterLevelTheConsentsPageSaved()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -126,7 +126,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheClientsSignatureIsOnTheDigitalReportNotOnThePhysicalOne()
+        public void TheClientsSignatureIsOnTheDigitalReportNotOnThePhysicalOne()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -147,7 +147,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheSupervisoryVisitReportHoldsTheBodyReviewAndEveryNeedsAnswerSaved()
+        public void TheSupervisoryVisitReportHoldsTheBodyReviewAndEveryNeedsAnswerSaved()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -173,7 +173,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheSupervisoryVisitReportHoldsTheVitalsSavedOnTheVisit()
+        public void TheSupervisoryVisitReportHoldsTheVitalsSavedOnTheVisit()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -190,7 +190,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheSupervisoryVisitReportDrawnTwiceHoldsTheVisitStartOnce()
+        public void TheSupervisoryVisitReportDrawnTwiceHoldsTheVisitStartOnce()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -205,7 +205,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void J41_TheServiceAgreementPrintsTheAnswersOfTheTransportationTab()
+        public void TheServiceAgreementPrintsTheAnswersOfTheTransportationTab()
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
@@ -220,7 +220,7 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public async Task J42_TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
+        public async Task TheUploadedReportIsListedUnderItsTagAndOpensFromTheBlobStore()
         {
             using (var phone = Reports(data))
             using (var http = new HttpClient())

@@ -10,7 +10,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The home shell on the device (issue 7): profile, agency, dashboard, side menu, sign-out and passcode.
+    /// The home shell on the device: profile, agency, dashboard, side menu, sign-out and passcode.
     /// </summary>
     public class ShellTests : IDisposable
     {
@@ -46,11 +46,11 @@ namespace QualaVio.Tests
 
         static string Counter(object value, string label) => "[Label] " + value + "\n[Label] " + label + "\n";
 
-        // J5: the counters are computed from the seed: the chosen (first) agency's active caregivers, clients and prospects,
+        // The counters are computed from the seed: the chosen (first) agency's active caregivers, clients and prospects,
         // the assessor's pending reminders, coming shifts and today's scheduled hours. A push puts a badge on the bell;
         // the tiles open their pages.
         [Fact]
-        public void J5_DashboardCountersMatchTheSeedAndTilesOpen()
+        public void DashboardCountersMatchTheSeedAndTilesOpen()
         {
             var seed = Seed();
             var me = seed["employees"].First(e => (string)e["mobilePhone"] == DeviceTest.Number);
@@ -113,9 +113,9 @@ namespace QualaVio.Tests
             Assert.NotEqual(shown[0], shown[1]);
         }
 
-        // J6: sign out clears the settings and returns to LOGIN; the next login starts over with the SMS code.
+        // Sign out clears the settings and returns to LOGIN; the next login starts over with the SMS code.
         [Fact]
-        public void J6_SignOutReturnsToLoginAndLogsInAgain()
+        public void SignOutReturnsToLoginAndLogsInAgain()
         {
             Home().Run("menu Sign Out");
             phone.Expect("== (Mobile_Login) ==");
@@ -130,9 +130,9 @@ namespace QualaVio.Tests
             phone.Expect("Active Clients");
         }
 
-        // J7: a wrong old passcode and a mismatched confirmation get the page's alerts; the new one is then asked.
+        // A wrong old passcode and a mismatched confirmation get the page's alerts; the new one is then asked.
         [Fact]
-        public void J7_ChangePasscode()
+        public void ChangePasscode()
         {
             Home().Run("menu Settings", "tap Change Passcode",
                        "type Entry_OldPassword 9999", "type Entry_NewPassword 4321", "type Entry_ConfmPassword 4321", "tap Save");
@@ -173,9 +173,9 @@ namespace QualaVio.Tests
             phone.Expect("== Inbox (SendMessages_Form) ==");
         }
 
-        // J4: the side menu's Switch Agency lists the assessor's agencies with a tick; a tile opens Home.
+        // The side menu's Switch Agency lists the assessor's agencies with a tick; a tile opens Home.
         [Fact]
-        public void J4_SwitchAgency()
+        public void SwitchAgency()
         {
             Home().Run("menu Switch Agency");
             var screen = phone.Screen();
@@ -188,11 +188,11 @@ namespace QualaVio.Tests
             phone.Expect("(ClockInOut) ==");
         }
 
-        // J3: a new user (no email yet) completes the profile after the PIN: a bad email is refused, then the
+        // A new user (no email yet) completes the profile after the PIN: a bad email is refused, then the
         // name and email are saved; the email is not verified until the link of its mail (printed) is opened,
         // then the check passes and the agency step leads Home.
         [Fact]
-        public void J3_CompleteTheProfile()
+        public void CompleteTheProfile()
         {
             phone = DeviceTest.Start(data);
             phone.Run("type phoneEntry 5557654321", "check checkBox on", "tap CONTINUE",
@@ -219,9 +219,9 @@ namespace QualaVio.Tests
             Assert.Equal("Liam", (string)me["firstName"]);
         }
 
-        // J43: edit the profile with a photo from the device; a bad email is refused.
+        // Edit the profile with a photo from the device; a bad email is refused.
         [Fact]
-        public void J43_EditMyProfile()
+        public void EditMyProfile()
         {
             Home().Run("menu Edit Profile", "type entryEmail nora@", "tap Update Profile");
             phone.Expect("ALERT Alert: Invalid Email");
@@ -247,9 +247,9 @@ namespace QualaVio.Tests
             phone.Expect("[Image UserProfile] https://media.app.example/media/");
         }
 
-        // J44: the notifications switch is kept and turning push back on registers the token; a language choice returns Home.
+        // The notifications switch is kept and turning push back on registers the token; a language choice returns Home.
         [Fact]
-        public void J44_SettingsAndLanguage()
+        public void SettingsAndLanguage()
         {
             Home().Run("menu Settings", "check notificationSwitch on", "tap Home", "menu Settings");
             phone.Expect("[Switch notificationSwitch] on");
@@ -262,7 +262,7 @@ namespace QualaVio.Tests
             phone.Expect("[Switch notificationSwitch] off");
         }
 
-        // Issue 27: the side menu in Swahili: Switch Agency lists both agencies, Sign Out clears the session.
+        // The side menu in Swahili: Switch Agency lists both agencies, Sign Out clears the session.
         [Fact]
         public void SideMenuInSwahili()
         {
@@ -289,9 +289,9 @@ namespace QualaVio.Tests
             }
         }
 
-        // J45: empty feedback is refused; feedback with a screenshot is sent and listed in past feedback.
+        // Empty feedback is refused; feedback with a screenshot is sent and listed in past feedback.
         [Fact]
-        public void J45_FeedbackWithAScreenshot()
+        public void FeedbackWithAScreenshot()
         {
             Home().Run("menu Feedback", "tap Send Feedback");
             phone.Expect("ALERT Message: Please enter atleast one, issue or idea, for feedback");
@@ -307,34 +307,34 @@ namespace QualaVio.Tests
             Assert.Contains("[Label] Issue - The clock-in button is slow", screen);
         }
 
-        // J46: the agency's number opens the dialer.
+        // The agency's number opens the dialer.
         [Fact]
-        public void J46_CallTheAgency()
+        public void CallTheAgency()
         {
             Home().Run("menu Call Agency", "tap Sunrise Home Care", "tap 5550100200");
             phone.Expect("OPEN tel:5550100200");
         }
 
-        // J47: the training topics; a topic opens its video in the browser.
+        // The training topics; a topic opens its video in the browser.
         [Fact]
-        public void J47_TrainingVideos()
+        public void TrainingVideos()
         {
             Home().Run("menu App Training", "tap Getting Started");
             phone.Expect("OPEN https://web.training-portal.example/apps/view/video/dynamic-player?uuid=e1000000-0000-4000-8000-000000000001&videoId=v1");
         }
 
-        // J48: invite friends opens the share sheet with the store link.
+        // Invite friends opens the share sheet with the store link.
         [Fact]
-        public void J48_InviteFriends()
+        public void InviteFriends()
         {
             Home().Run("menu Invite Friends");
             phone.Expect("START android.intent.action.SEND");
             phone.Expect("Hey! Checkout QualaVio App.");
         }
 
-        // J49: rate the app opens the store listing.
+        // Rate the app opens the store listing.
         [Fact]
-        public void J49_RateTheApp()
+        public void RateTheApp()
         {
             Home().Run("menu Give Ratings");
             phone.Expect("START android.intent.action.VIEW https://play.google.com/store/apps/details?id=ai.qualavio.app");

@@ -8,7 +8,7 @@ using Xunit;
 namespace QualaVio.Tests
 {
     /// <summary>
-    /// The visit's forms on the device (issue 12): the supervisory visit, the skilled nursing visit with its
+    /// The visit's forms on the device: the supervisory visit, the skilled nursing visit with its
     /// wound assessment, a caregiver's evaluation and the care plan, each opened from today's seeded visit of
     /// Ann Lee through the visit hub.
     /// </summary>
