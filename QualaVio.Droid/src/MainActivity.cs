@@ -355,9 +355,8 @@ namespace QualaVio.Droid
 				builder.SetAlwaysShow(false);
 
 				var result = await LocationServices.SettingsApi.CheckLocationSettingsAsync(googleApiClient, builder.Build());
-				var result1 = result;
-				if (result1.Status.StatusCode == Android.Gms.Location.LocationSettingsStatusCodes.ResolutionRequired)
-					result1.Status.StartResolutionForResult(this, 701);
+				if (result.Status.StatusCode == Android.Gms.Location.LocationSettingsStatusCodes.ResolutionRequired)
+					result.Status.StartResolutionForResult(this, 701);
 			}
 			catch (Exception e) { }
 		}
@@ -381,16 +380,16 @@ namespace QualaVio.Droid
 								if (App.ImageIdToSave != null)
 								{
 									var mediaStorageDir = ActivityContext.GetExternalFilesDir(Android.OS.Environment.DirectoryPictures);
-									string mainSettimgimg = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString());
-									if (File.Exists(mainSettimgimg))
+									string imagePath = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString());
+									if (File.Exists(imagePath))
 									{
 
 										Java.IO.File newFile = new Java.IO.File(mediaStorageDir, App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString());
 
 										var imgUri = Android.Net.Uri.FromFile(newFile);
 
-										var intoee = new ExifInterface(mainSettimgimg);
-										int rotationAngle = GetRotation(intoee);
+										var exif = new ExifInterface(imagePath);
+										int rotationAngle = GetRotation(exif);
 										string imgeName = App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString();
 										HandleBitmap(imgUri, rotationAngle, imgeName);
 									}
@@ -429,8 +428,8 @@ namespace QualaVio.Droid
 						imageId = App.ImageIdToSave + "." + FileFormat_Enum.JPEG.ToString();
 
 						var filePath = GetPathToImage(uri);
-						var intoee = new ExifInterface(filePath);
-						int rotationAngle = GetRotation(intoee);
+						var exif = new ExifInterface(filePath);
+						int rotationAngle = GetRotation(exif);
 						HandleBitmap(uri, rotationAngle, imageId);
 					}
 
@@ -611,16 +610,16 @@ namespace QualaVio.Droid
 				Task.Run(() =>
 				{
 					var mediaStorageDir = ActivityContext.GetExternalFilesDir(Android.OS.Environment.DirectoryPictures);
-					string mainSettimgimg = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, imageName);
+					string imagePath = System.IO.Path.Combine(mediaStorageDir.AbsolutePath, imageName);
 
 					// The old file is deleted first because OpenOrCreate does not truncate, so a
 					// smaller new JPEG would otherwise keep the tail bytes of the old one.
-					if (System.IO.File.Exists(mainSettimgimg))
+					if (System.IO.File.Exists(imagePath))
 					{
-						System.IO.File.Delete(mainSettimgimg);
+						System.IO.File.Delete(imagePath);
 					}
 
-					using (var stream = new FileStream(mainSettimgimg, FileMode.OpenOrCreate))
+					using (var stream = new FileStream(imagePath, FileMode.OpenOrCreate))
 					{
 						source.Compress(Bitmap.CompressFormat.Jpeg, 50, stream);
 						stream.Close();
