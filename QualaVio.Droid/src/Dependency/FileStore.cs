@@ -28,28 +28,28 @@ namespace QualaVio.Droid.Dependency
             string content = "";
             if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, permission) == Android.Content.PM.Permission.Granted)
             {
-                String pathr = null;
+                String root = null;
 
                 // This root choice must match Get_SavedFileStream, which reads from the same
                 // Signatures folder.
                 if (Android.OS.Environment.IsExternalStorageEmulated == true)
                 {
-                    pathr = Android.OS.Environment.ExternalStorageDirectory.ToString();
+                    root = Android.OS.Environment.ExternalStorageDirectory.ToString();
                 }
                 else
                 {
-                    pathr = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                    root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 }
 
-                Java.IO.File file = new Java.IO.File(pathr + "/Signatures");
+                Java.IO.File folder = new Java.IO.File(root + "/Signatures");
                 // Mkdir and CreateNewFile return false when the folder or file already exists;
                 // FileOutputStream then overwrites the old file.
-                file.Mkdir();
-                Java.IO.File file1 = new Java.IO.File(file, fileName);
-                file1.CreateNewFile();
+                folder.Mkdir();
+                Java.IO.File file = new Java.IO.File(folder, fileName);
+                file.CreateNewFile();
                 try
                 {
-                    Java.IO.FileOutputStream outs = new Java.IO.FileOutputStream(file1);
+                    Java.IO.FileOutputStream outs = new Java.IO.FileOutputStream(file);
                     outs.Write(stream.ToArray());
                     outs.Flush();
                     outs.Close();
@@ -58,10 +58,10 @@ namespace QualaVio.Droid.Dependency
                 {
                 }
 
-                if (file1.Exists())
+                if (file.Exists())
                 {
-                    Android.Net.Uri uri1 = Android.Net.Uri.FromFile(file1);
-                    content = Android.Net.Uri.FromFile(file1).ToString();
+                    Android.Net.Uri uri1 = Android.Net.Uri.FromFile(file);
+                    content = Android.Net.Uri.FromFile(file).ToString();
 
                     return content;
                 }
@@ -81,39 +81,39 @@ namespace QualaVio.Droid.Dependency
 
         public async Task<string> Get_SavedFileStream(string fileName)
         {
-            String pathr = null;
+            String root = null;
 
             if (Android.OS.Environment.IsExternalStorageEmulated == true)
             {
-                pathr = Android.OS.Environment.ExternalStorageDirectory.ToString();
+                root = Android.OS.Environment.ExternalStorageDirectory.ToString();
             }
             else
             {
-                pathr = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
             }
             // For example, root "/storage/emulated/0" and name "a.png" give
             // "/storage/emulated/0/Signatures/a.png". OpenRead throws if that file does not exist.
-            var stream = File.OpenRead(pathr + "/Signatures/" + fileName);
+            var stream = File.OpenRead(root + "/Signatures/" + fileName);
 
             var data = await Blob_OfflineUpload.Instance.UploadFileAsync(stream, fileName);
             return data.ToString();
         }
         public async Task<string> Get_PDFFileStream(string fileName)
         {
-            String pathr = null;
+            String root = null;
 
             if (Android.OS.Environment.IsExternalStorageEmulated == true)
             {
-                pathr = Android.OS.Environment.ExternalStorageDirectory.ToString();
+                root = Android.OS.Environment.ExternalStorageDirectory.ToString();
             }
             else
             {
-                pathr = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
             }
 
             // Reads from a Syncfusion folder under the same root; nothing in this class writes
             // there.
-            var stream = File.OpenRead(pathr + "/Syncfusion/" + fileName);
+            var stream = File.OpenRead(root + "/Syncfusion/" + fileName);
 
             var data = await Blob_OfflineUpload.Instance.UploadFileAsync(stream, fileName);
             return data.ToString();
@@ -134,13 +134,13 @@ namespace QualaVio.Droid.Dependency
 
         public async Task<string> Get_VoiceFileStream(string fileName)
         {
-            String pathr = null;
+            String root = null;
            
             // Always the app's documents folder, unlike signatures and PDFs, which use external
             // storage when it is emulated.
-            pathr = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+            root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
             
-            var stream = File.OpenRead(pathr + "/SampleRecordings/" + fileName);
+            var stream = File.OpenRead(root + "/SampleRecordings/" + fileName);
 
             var data = await Blob_OfflineUpload.Instance.UploadFileAsync(stream, fileName);
             return data.ToString();
