@@ -33,7 +33,7 @@ namespace QualaVio.Droid.Dependency
         private const int RequestLocationId = 0;
 
         private const string permission = Manifest.Permission.WriteExternalStorage;
-        private const string permission1 = Manifest.Permission.Camera;
+        private const string cameraPermission = Manifest.Permission.Camera;
 
         private readonly string[] PermissionsLocation =
         {
@@ -54,7 +54,7 @@ namespace QualaVio.Droid.Dependency
         {
             // Only the camera permission is checked here, but the request below also asks for
             // storage access.
-            if (ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, permission1) == Permission.Granted)
+            if (ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, cameraPermission) == Permission.Granted)
             {
                 Intent intent = new Intent(MediaStore.ActionImageCapture);
                 Intent imageIntent = new Intent(MediaStore.ActionImageCapture);
@@ -85,7 +85,7 @@ namespace QualaVio.Droid.Dependency
 
                     // The authority must match the FileProvider declared in the manifest, and the
                     // file must lie under one of its configured paths, or GetUriForFile throws.
-                    Android.Net.Uri photoUri = AndroidX.Core.Content.FileProvider.GetUriForFile((Context)(global::Android.App.Activity)MainActivity.ActivityContext,
+                    Android.Net.Uri photoUri = AndroidX.Core.Content.FileProvider.GetUriForFile((global::Android.App.Activity)MainActivity.ActivityContext,
                                                         "ai.qualavio.app.fileprovider", cameraFile);
                     // With ExtraOutput the camera writes the full image into cameraFile rather
                     // than returning it in the result data.
@@ -95,7 +95,7 @@ namespace QualaVio.Droid.Dependency
             }
             else
             {
-                AndroidX.Core.App.ActivityCompat.RequestPermissions((global::Android.App.Activity)MainActivity.ActivityContext, new string[] { permission, Manifest.Permission.ReadExternalStorage, permission1 }, 112);
+                AndroidX.Core.App.ActivityCompat.RequestPermissions((global::Android.App.Activity)MainActivity.ActivityContext, new string[] { permission, Manifest.Permission.ReadExternalStorage, cameraPermission }, 112);
             }
         }
 
