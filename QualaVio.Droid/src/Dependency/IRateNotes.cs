@@ -20,10 +20,10 @@ namespace QualaVio.Droid.Dependency
         {
             try
             {
-                string packageName = "https://play.google.com/store/apps/details?id=ai.qualavio.app";
+                string storeUrl = "https://play.google.com/store/apps/details?id=ai.qualavio.app";
                 Intent shareIntent = new Intent(Intent.ActionView);
-                shareIntent.PutExtra(Intent.ExtraStream, Android.Net.Uri.Parse(packageName));
-                shareIntent.SetData(Android.Net.Uri.Parse(packageName));
+                shareIntent.PutExtra(Intent.ExtraStream, Android.Net.Uri.Parse(storeUrl));
+                shareIntent.SetData(Android.Net.Uri.Parse(storeUrl));
                 shareIntent.SetFlags(ActivityFlags.ClearTop);
                 // SetFlags replaces the flags rather than adding them, so only NewTask remains. It
                 // is required when starting from the application context.
