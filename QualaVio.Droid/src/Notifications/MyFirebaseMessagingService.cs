@@ -22,7 +22,7 @@ namespace QualaVio.Droid.Notifications
     public class MyFirebaseMessagingService : FirebaseMessagingService
     {
         DBConnection manager = DBConnection.DefaultManager;
-        string act1 = "";
+        string notificationType = "";
         // Static so the count outlives a single service instance; it mirrors App.bagdgeNo after
         // each message.
         static int badgeCount = 0;
@@ -46,13 +46,13 @@ namespace QualaVio.Droid.Notifications
             try
             {
                 Android.Util.Log.Debug(TAG, "From: " + message.From);
-                act1 = "";
+                notificationType = "";
 
                 // Notification payloads carry their own title and body; data-only messages take
                 // the body from the "message" key and use a fixed title.
                 if (message.GetNotification() != null)
                 {
-                    var notifcTitle = message.GetNotification().Body;
+                    var body = message.GetNotification().Body;
                     var title = message.GetNotification().Title;
 
                     // Data is a dictionary, so reading a missing "type" key throws; the empty
@@ -61,7 +61,7 @@ namespace QualaVio.Droid.Notifications
                     {
                         if (!string.IsNullOrWhiteSpace(message.Data["type"]))
                         {
-                            act1 = message.Data["type"];
+                            notificationType = message.Data["type"];
                         }
                     }
                     catch (Exception ex)
@@ -69,7 +69,7 @@ namespace QualaVio.Droid.Notifications
 
                     }
 
-                    SendNotification(notifcTitle, title, act1);
+                    SendNotification(body, title, notificationType);
                 }
                 else
                 {
@@ -77,7 +77,7 @@ namespace QualaVio.Droid.Notifications
                     {
                         if (!string.IsNullOrWhiteSpace(message.Data["type"]))
                         {
-                            act1 = message.Data["type"];
+                            notificationType = message.Data["type"];
                         }
                     }
                     catch (Exception ex)
@@ -90,7 +90,7 @@ namespace QualaVio.Droid.Notifications
                     var msg = message.Data["message"];
                     //Otherwise we received a null notification and we should treat it specifically
                     Android.Util.Log.Debug(TAG, "Notification message body: " + msg);
-                    SendNotification(msg, "QualaVio", act1);
+                    SendNotification(msg, "QualaVio", notificationType);
                 }
             }
             catch (Exception ex)
@@ -107,7 +107,7 @@ namespace QualaVio.Droid.Notifications
         /// <summary>
         /// create notification on the drawer.
         /// </summary>
-        void SendNotification(string messageBody, string title,string action_1)
+        void SendNotification(string messageBody, string title,string type)
         {
             try
             {
@@ -120,9 +120,9 @@ namespace QualaVio.Droid.Notifications
                 Bundle bundle = new Bundle();
                 var intent = new Intent(this, typeof(MainActivity));
 
-                bundle.PutString("notification_type", action_1 ?? "");
+                bundle.PutString("notification_type", type ?? "");
 
-                intent.PutExtra("type", action_1);
+                intent.PutExtra("type", type);
                 intent.AddFlags(ActivityFlags.ClearTop);
 
                 // Request code 0 with UpdateCurrent means all notifications share one
@@ -182,18 +182,17 @@ namespace QualaVio.Droid.Notifications
                     try
                     {
                         Android.Graphics.Color clr = new Android.Graphics.Color(254, 158, 10);
-                        var msg = messageBody;
                         // The "notification" id passed to the builder is replaced by SetChannelId
                         // below.
                         var notificationBuilder1 = new Notification.Builder(this, "notification")
                                         .SetContentTitle(title)
-                                        .SetContentText(msg)
+                                        .SetContentText(messageBody)
                                         .SetSmallIcon(Resource.Drawable.caryfylog1)
                                         .SetContentIntent(pendingIntent)
                                         .SetNumber(badgeCount)
                                         .SetChannelId(URGENT_CHANNEL)
                                         .SetColor(clr.ToArgb())
-                                        .SetStyle(new Notification.BigTextStyle().BigText(msg))
+                                        .SetStyle(new Notification.BigTextStyle().BigText(messageBody))
                                         .SetAutoCancel(true);
                         var notificationManager1 =
                             GetSystemService(Context.NotificationService) as NotificationManager;
