@@ -87,8 +87,7 @@ namespace QualaVio.Droid.Dependency
             }
             catch (Exception ex)
             {
-                var msg = ex.Message;
-                System.Console.WriteLine("Set Android Audio Source" + msg);
+                System.Console.WriteLine("Set Android Audio Source" + ex.Message);
             }
         }
 

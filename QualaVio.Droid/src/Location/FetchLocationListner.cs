@@ -132,8 +132,8 @@ namespace QualaVio.Droid.Location
         {
             // 60000 ms gives one update a minute; updates may arrive as often as every 50000 ms
             // (50 s).
-            long UPDATE_INTERVAL = (long)(60000 * 1);
-            long FATEST_INTERVAL = (long)(50000 * 1);
+            long UPDATE_INTERVAL = 60000 * 1;
+            long FATEST_INTERVAL = 50000 * 1;
             try
             {
                 var googleApiClient = new GoogleApiClient.Builder(MainActivity.ActivityContext).AddApi(LocationServices.API).Build();
