@@ -19,7 +19,7 @@ namespace QualaVio.Views.Messages
     {
         #region Account Overview Variables
         public static List<JsonResponseMsgSendDetails> imagesList = new List<JsonResponseMsgSendDetails>();
-        int z;
+        int messageIndex;
         string[] imageUrl;
         private AddElements addElements = new AddElements();
         private TapGestureRecognizer UrlTapped = new TapGestureRecognizer();
@@ -40,7 +40,7 @@ namespace QualaVio.Views.Messages
         /// </summary>
         public Inbox_Details_Form(int index)
         {
-            z = index;
+            messageIndex = index;
 
             InitializeComponent();
 
@@ -48,9 +48,9 @@ namespace QualaVio.Views.Messages
             // attachment label.
             UrlTapped.Tapped += Url_Tapped;
 
-            lblFrom.Text = SendMessages_Form.strArrayCompanyName[z];
-            lblEntry.Text = SendMessages_Form.strArrayMessageTitle[z];
-            EntryMessage.Text = SendMessages_Form.strArrayMessageDesc[z];
+            lblFrom.Text = SendMessages_Form.strArrayCompanyName[messageIndex];
+            lblEntry.Text = SendMessages_Form.strArrayMessageTitle[messageIndex];
+            EntryMessage.Text = SendMessages_Form.strArrayMessageDesc[messageIndex];
             LoadDetailsAsync();
         }
 
@@ -75,7 +75,7 @@ namespace QualaVio.Views.Messages
         {
            // Passes the same index and the shown subject, so the reply is made against the same
            // message entry.
-           Navigation.PushAsync(new ComposeMsg_Form(z, SendMessages_Form.strArrayCompanyName[z], lblEntry.Text));
+           Navigation.PushAsync(new ComposeMsg_Form(messageIndex, SendMessages_Form.strArrayCompanyName[messageIndex], lblEntry.Text));
         }
 
         public void Url_Tapped(Object sender, EventArgs e)
@@ -116,12 +116,12 @@ namespace QualaVio.Views.Messages
             {
                 FormUrlEncodedContent content = new FormUrlEncodedContent(new[]
 {
-new KeyValuePair<string, string> ( "clientIdentifier", SendMessages_Form.strArrayFromIdentifier[z]),
+new KeyValuePair<string, string> ( "clientIdentifier", SendMessages_Form.strArrayFromIdentifier[messageIndex]),
 new KeyValuePair<string, string> ( "sessionId", Settings.SessionId),
-new KeyValuePair<string, string> ( "patientId",  SendMessages_Form.strArrayPatientId[z]),
+new KeyValuePair<string, string> ( "patientId",  SendMessages_Form.strArrayPatientId[messageIndex]),
 new KeyValuePair<string, string> ( "boxType", "Inbox"),
-new KeyValuePair<string, string> ( "patientIdentifier", SendMessages_Form.strPatientIdentifier[z]),
-new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[z]),
+new KeyValuePair<string, string> ( "patientIdentifier", SendMessages_Form.strPatientIdentifier[messageIndex]),
+new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[messageIndex]),
 });
                 HttpResponseMessage htcinssss = await cl.PostAsync("https://api.messaging.example/WebServices-0.0.1-SNAPSHOT/api/messages/getMessageById", content);
                 htcinssss.EnsureSuccessStatusCode();
@@ -151,7 +151,7 @@ new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[
                                 // For an "Assessor" the url field is a JSON array of objects, each
                                 // with its own "url" key. That gives one link per element. For
                                 // anyone else, the field itself is a single link.
-                                if (SendMessages_Form.strUserType[z].Equals("Assessor"))
+                                if (SendMessages_Form.strUserType[messageIndex].Equals("Assessor"))
                                 {
                                     // If this is not a JSON array, JArray.Parse throws. The catch
                                     // below then stops all later attachments from being listed.

@@ -26,16 +26,16 @@ namespace QualaVio.Views.Messages
             WidthRequest = 200,
             Margin = 10
         };
-        private int z;
+        private int messageIndex;
         public OutboxDetails_forms(int index)
         {
             // The same index selects this message's entry in every SendMsg_Form array, both for
             // the labels and the request, so it must be valid for all of them.
-            z = index;
+            messageIndex = index;
             InitializeComponent();
-            lblFrom.Text = SendMsg_Form.strArrayCompanyName[z];
-            lblEntry.Text = SendMsg_Form.strArrayMessageTitle[z];
-            EntryMessage.Text = SendMsg_Form.strArrayMessageDesc[z];
+            lblFrom.Text = SendMsg_Form.strArrayCompanyName[messageIndex];
+            lblEntry.Text = SendMsg_Form.strArrayMessageTitle[messageIndex];
+            EntryMessage.Text = SendMsg_Form.strArrayMessageDesc[messageIndex];
 
             UrlTapped.Tapped += Url_Tapped;
             // This is not awaited, so the page shows before the attachment links are added.
@@ -67,12 +67,12 @@ namespace QualaVio.Views.Messages
             {
                 var content = new FormUrlEncodedContent(new[] {
 
-                    new KeyValuePair<string, string>("clientIdentifier", SendMsg_Form.strArrayFromIdentifier[z]),
+                    new KeyValuePair<string, string>("clientIdentifier", SendMsg_Form.strArrayFromIdentifier[messageIndex]),
                     new KeyValuePair<string,string>("sessionId" , Settings.SessionId),
-                    new KeyValuePair<string, string>("patientId", SendMsg_Form.strArrayPatientId[z]),
+                    new KeyValuePair<string, string>("patientId", SendMsg_Form.strArrayPatientId[messageIndex]),
                     new KeyValuePair<string, string>("boxType", "Outbox"),
-                    new KeyValuePair<string, string>("patientIdentifier", SendMsg_Form.strPatientIdentifier[z]),
-                    new KeyValuePair<string, string>("messageId", SendMsg_Form.strArrayMesId[z]),
+                    new KeyValuePair<string, string>("patientIdentifier", SendMsg_Form.strPatientIdentifier[messageIndex]),
+                    new KeyValuePair<string, string>("messageId", SendMsg_Form.strArrayMesId[messageIndex]),
                 });
                 var result = await client.PostAsync("https://api.messaging.example/WebServices-0.0.1-SNAPSHOT/api/messages/getMessageById", content);
                 result.EnsureSuccessStatusCode();
