@@ -123,9 +123,9 @@ new KeyValuePair<string, string> ( "boxType", "Inbox"),
 new KeyValuePair<string, string> ( "patientIdentifier", SendMessages_Form.strPatientIdentifier[messageIndex]),
 new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[messageIndex]),
 });
-                HttpResponseMessage htcinssss = await cl.PostAsync("https://api.messaging.example/WebServices-0.0.1-SNAPSHOT/api/messages/getMessageById", content);
-                htcinssss.EnsureSuccessStatusCode();
-                var contents = await htcinssss.Content.ReadAsStringAsync();
+                HttpResponseMessage httpResponse = await cl.PostAsync("https://api.messaging.example/WebServices-0.0.1-SNAPSHOT/api/messages/getMessageById", content);
+                httpResponse.EnsureSuccessStatusCode();
+                var contents = await httpResponse.Content.ReadAsStringAsync();
 
                 var result =
                     JsonConvert.DeserializeObject<JsonResponseSendMsg>(contents);
@@ -155,22 +155,22 @@ new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[
                                 {
                                     // If this is not a JSON array, JArray.Parse throws. The catch
                                     // below then stops all later attachments from being listed.
-                                    JArray rissssd = JArray.Parse(allUrls);
+                                    JArray attachmentUrls = JArray.Parse(allUrls);
 
-                                    for (int app = 0; app < rissssd.Count; app++)
+                                    for (int app = 0; app < attachmentUrls.Count; app++)
                                     {
                                         // Link numbering starts at 1 and restarts for each
                                         // attachment entry. An array of two gives "View attachment
                                         // 1" and "View attachment 2".
-                                        int va = app + 1;
-                                        Label pss = addElements.addLabels("View attachment " + va, "#808080", 15);
-                                        attachmentLayout.Children.Add(pss);
-                                        pss.Margin = new Thickness(2, 5, 0, 0);
+                                        int attachmentNumber = app + 1;
+                                        Label attachmentLabel = addElements.addLabels("View attachment " + attachmentNumber, "#808080", 15);
+                                        attachmentLayout.Children.Add(attachmentLabel);
+                                        attachmentLabel.Margin = new Thickness(2, 5, 0, 0);
                                         // The target URL is kept in StyleId so the one shared tap
                                         // recognizer can read it back from whichever label was
                                         // tapped.
-                                        pss.StyleId = rissssd[app]["url"].ToString();
-                                        pss.GestureRecognizers.Add(UrlTapped);
+                                        attachmentLabel.StyleId = attachmentUrls[app]["url"].ToString();
+                                        attachmentLabel.GestureRecognizers.Add(UrlTapped);
                                     }
                                 }
                                 else
@@ -180,11 +180,11 @@ new KeyValuePair<string, string> ( "messageId", SendMessages_Form.strArrayMesId[
                                     if (!String.IsNullOrWhiteSpace(allUrls))
                                     {
                                         int i = 1;
-                                            Label pss = addElements.addLabels("View attachment " + i, "#808080", 15);
-                                            attachmentLayout.Children.Add(pss);
-                                            pss.Margin = new Thickness(2, 5, 0, 0);
-                                        pss.StyleId = allUrls;
-                                        pss.GestureRecognizers.Add(UrlTapped);
+                                            Label attachmentLabel = addElements.addLabels("View attachment " + i, "#808080", 15);
+                                            attachmentLayout.Children.Add(attachmentLabel);
+                                            attachmentLabel.Margin = new Thickness(2, 5, 0, 0);
+                                        attachmentLabel.StyleId = allUrls;
+                                        attachmentLabel.GestureRecognizers.Add(UrlTapped);
                                     }
                                   
                                 }
