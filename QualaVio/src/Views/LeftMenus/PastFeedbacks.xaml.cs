@@ -162,7 +162,7 @@ namespace QualaVio.Views.LeftMenus
                                 Padding = 5,
                                 HasShadow = false,
                             };
-                            Label fremale = new Label()
+                            Label statusLabel = new Label()
                             {
                                 Text = res.FeedbackStatus,
                                 FontSize = 12,
@@ -174,19 +174,19 @@ namespace QualaVio.Views.LeftMenus
                             if ((res.FeedbackStatus.Equals("Open")) || (res.FeedbackStatus.Equals("Active")))
                             {
                                 frame1.BorderColor = Color.Green;
-                                fremale.TextColor = Color.Green;
-                                fremale.Text = "ACTIVE";
+                                statusLabel.TextColor = Color.Green;
+                                statusLabel.Text = "ACTIVE";
                             }
                             else
                             {
                                 frame1.BorderColor = Color.Red;
-                                fremale.TextColor = Color.Red;
-                                fremale.Text = "CLOSED";
+                                statusLabel.TextColor = Color.Red;
+                                statusLabel.Text = "CLOSED";
                             }
 
                             stackLayout.Children.Add(frame1);
 
-                            frame1.Content = fremale;
+                            frame1.Content = statusLabel;
 
                             // The negative vertical margin stretches the 2-unit divider past the
                             // grid row, up to the frame's padding, so it spans the full card
@@ -202,7 +202,7 @@ namespace QualaVio.Views.LeftMenus
                             {
                                 Spacing = 0
                             };
-                            Label iss = new Label()
+                            Label issueDateLabel = new Label()
                             {
                               
                                 FontSize = 12
@@ -212,8 +212,8 @@ namespace QualaVio.Views.LeftMenus
                             // read throws; the catch below then ends the whole loop, so entries
                             // after the failing one are not added.
                             issueDateString.Spans.Add(new Span { Text = "Issue Date - ", FontAttributes = FontAttributes.Bold, FontSize = 16 }); issueDateString.Spans.Add(new Span { Text = DateTime.Parse(res.CreatedOn).ToString("MMM dd, yyyy"), FontSize = 16 });
-                            iss.FormattedText = issueDateString;
-                            ctackLayoutDate.Children.Add(iss);
+                            issueDateLabel.FormattedText = issueDateString;
+                            ctackLayoutDate.Children.Add(issueDateLabel);
                             if (!String.IsNullOrWhiteSpace(res.Issue))
                             {
                                 Label issue = new Label()
@@ -289,11 +289,11 @@ namespace QualaVio.Views.LeftMenus
                     }
                 }
             }
-            catch (Exception ervv)
+            catch (Exception ex)
             {
 				Analytics.Client.Track(
 					Settings.MobilePhone, "Exception",
-					new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception", ervv.StackTrace }, { "Exception Message", ervv.Message }, { "Exception Class", "Past Feedback" }, { "Exception Line", "114" } });
+					new Segment.Model.Properties() { { "User Email", Settings.Email }, { "Exception", ex.StackTrace }, { "Exception Message", ex.Message }, { "Exception Class", "Past Feedback" }, { "Exception Line", "114" } });
 
 			}
             // Runs after both success and a caught failure, so the overlay never stays on screen.
