@@ -202,19 +202,19 @@ namespace QualaVio.Views.LeftMenus
 							StackLayout insideStack = new StackLayout();
 							insideStack.Orientation = StackOrientation.Vertical;
 
-							Frame abc = new Frame { CornerRadius = (float)30 };
-							abc.HeightRequest = 60;
-							abc.WidthRequest = 60;
-							abc.HorizontalOptions = LayoutOptions.End;
-							abc.Padding = 0;
-							abc.IsClippedToBounds = true;
+							Frame imageFrame = new Frame { CornerRadius = (float)30 };
+							imageFrame.HeightRequest = 60;
+							imageFrame.WidthRequest = 60;
+							imageFrame.HorizontalOptions = LayoutOptions.End;
+							imageFrame.Padding = 0;
+							imageFrame.IsClippedToBounds = true;
 
 							Image img = new Image { Source = company.imageUrl };
 							img.HorizontalOptions = LayoutOptions.Center;
 							img.VerticalOptions = LayoutOptions.Center;
 
-							abc.Content = img;
-							mainStack.Children.Add(abc);
+							imageFrame.Content = img;
+							mainStack.Children.Add(imageFrame);
 
 							Label cName = new Label
 							{
