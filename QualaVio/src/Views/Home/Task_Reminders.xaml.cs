@@ -146,18 +146,18 @@ namespace QualaVio.Views.Home
                     // built.
                     jo.Add("loginUUID", SwitchAgency.agencyData[Utils.Settings.indexOfClient].UUID);
                     string mediaType = "application/json";
-                    HttpResponseMessage twVal;
-                    twVal = await client.PostAsync("https://api.reminders.example/WebServices-0.0.1-SNAPSHOT/api/Task/getPastReminderByEmployeeUUID", new StringContent(jo.ToString(), Encoding.UTF8, mediaType));
+                    HttpResponseMessage response;
+                    response = await client.PostAsync("https://api.reminders.example/WebServices-0.0.1-SNAPSHOT/api/Task/getPastReminderByEmployeeUUID", new StringContent(jo.ToString(), Encoding.UTF8, mediaType));
                     // Any non-success status throws here. The catch then hides the overlay, tracks
                     // the exception and returns to profileHome.
-                    twVal.EnsureSuccessStatusCode();
-                    var result = await twVal.Content.ReadAsStringAsync();
+                    response.EnsureSuccessStatusCode();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Completing a reminder reuses this response type, but only responseCode and
                     // responseMessage are read from it.
                     var resultObj = JsonConvert.DeserializeObject<JsonResponseGet>(result);
                     Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS Task/getPastReminderByEmployeeUUID", new Segment.Model.Properties() { { "User Email", Utils.Settings.Email },
                     { "Response Code ", resultObj.responseCode }, { "Response Message ", resultObj.responseMessage }, });
-                    if (twVal.IsSuccessStatusCode)
+                    if (response.IsSuccessStatusCode)
                     {
                         // The sort compares the CreatedOn text, not parsed dates, so "newest
                         // first" holds only while the server's date format sorts correctly as a
@@ -284,14 +284,14 @@ namespace QualaVio.Views.Home
                     jo.Add("taskStatus", "complete");
                     jo.Add("taskId", btn.StyleId);
                     string mediaType = "application/json";
-                    HttpResponseMessage twVal;
-                    twVal = await client.PostAsync("https://api.reminders.example/WebServices-0.0.1-SNAPSHOT/api/Task/updateCareClientAndCaregiverReminderStatus", new StringContent(jo.ToString(), Encoding.UTF8, mediaType));
-                    twVal.EnsureSuccessStatusCode();
-                    var result = await twVal.Content.ReadAsStringAsync();
+                    HttpResponseMessage response;
+                    response = await client.PostAsync("https://api.reminders.example/WebServices-0.0.1-SNAPSHOT/api/Task/updateCareClientAndCaregiverReminderStatus", new StringContent(jo.ToString(), Encoding.UTF8, mediaType));
+                    response.EnsureSuccessStatusCode();
+                    var result = await response.Content.ReadAsStringAsync();
                     var resultObj = JsonConvert.DeserializeObject<JsonResponseGet>(result);
                     Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS Task/updateCareClientAndCaregiverReminderStatus", new Segment.Model.Properties() { { "User Email", Utils.Settings.Email },
                     { "Response Code ", resultObj.responseCode }, { "Response Message ", resultObj.responseMessage }, });
-                    if (twVal.IsSuccessStatusCode)
+                    if (response.IsSuccessStatusCode)
                     {
                         // The card is only updated after the alert is dismissed. If the request
                         // throws, the card keeps its old status and its button stays enabled.
