@@ -302,8 +302,7 @@ namespace QualaVio.Views.Home
                 StackLayout str = new StackLayout { Orientation = StackOrientation.Horizontal, BackgroundColor = Color.FromHex("#FF5A09") };
                 s5.Children.Add(sv1); sv1.Content = str;
 
-                StackLayout i11 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
-                StackLayout sl2 = i11;
+                StackLayout sl2 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
                 str.Children.Add(sl2);
 
                 // A 60-unit box with corner radius 30 renders as a circle, and clipping keeps the
@@ -315,8 +314,7 @@ namespace QualaVio.Views.Home
                 Label activeCG = new Label { Text = "0", TextColor = Color.White, FontSize = 16, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Padding = 0, FontAttributes = FontAttributes.Bold };
                 f11.Content = activeCG;
 
-                Label al1 = new Label { Text = "Active Caregivers", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
-                Label activegCaregivers = al1;
+                Label activegCaregivers = new Label { Text = "Active Caregivers", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
                 sl2.Children.Add(f11); sl2.Children.Add(activegCaregivers);
 
                 StackLayout sl5 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
@@ -326,8 +324,7 @@ namespace QualaVio.Views.Home
                 Label activeClients = new Label { Text = "0", TextColor = Color.White, FontSize = 16, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Padding = 0, FontAttributes = FontAttributes.Bold };
 
                 f12.Content = activeClients;
-                Label al2 = new Label { Text = "Active Clients", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
-                Label activegClients = al2;
+                Label activegClients = new Label { Text = "Active Clients", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
 
                 sl5.Children.Add(f12); sl5.Children.Add(activegClients);
 
@@ -344,8 +341,7 @@ namespace QualaVio.Views.Home
                 f13.Content = activeProsp;
 
 
-                Label al3 = new Label { Text = "Active Prospects", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
-                Label activeProspects = al3;
+                Label activeProspects = new Label { Text = "Active Prospects", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
 
                 sl8.Children.Add(f13); sl8.Children.Add(activeProspects);
 
@@ -353,9 +349,8 @@ namespace QualaVio.Views.Home
                 str.Children.Add(sl8);
                 StackLayout sl11 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
 
-                Frame f14 = new Frame { HeightRequest = 60, WidthRequest = 60, CornerRadius = 30, IsClippedToBounds = true, Padding = 0, HasShadow = false, BackgroundColor = Color.FromHex("#FF5A09"), BorderColor = Color.White, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
+                Frame BadgeNewReminder = new Frame { HeightRequest = 60, WidthRequest = 60, CornerRadius = 30, IsClippedToBounds = true, Padding = 0, HasShadow = false, BackgroundColor = Color.FromHex("#FF5A09"), BorderColor = Color.White, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
                 Label Lbl_newReminders = new Label { Text = "0", TextColor = Color.White, FontSize = 16, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center, Padding = 0, FontAttributes = FontAttributes.Bold };
-                Frame BadgeNewReminder = f14;
                 BadgeNewReminder.Content = Lbl_newReminders;
 
                 Label Lbl_newRemindersText = new Label { Text = "Reminders", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
@@ -391,13 +386,11 @@ namespace QualaVio.Views.Home
                 Frame f6 = new Frame { HeightRequest = 60, WidthRequest = 60, CornerRadius = 30, HasShadow = false, IsClippedToBounds = true, Padding = 0, BorderColor = Color.White, BackgroundColor = Color.FromHex("#FF5A09"), HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
 
 
-                Label l31 = new Label { Text = "0", TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center, FontSize = 16, FontAttributes = FontAttributes.Bold, Padding = 0 };
-                Label lblScheduled = l31;
+                Label lblScheduled = new Label { Text = "0", TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center, FontSize = 16, FontAttributes = FontAttributes.Bold, Padding = 0 };
                 f6.Content = lblScheduled;
 
 
-                Label l32 = new Label { Text = "Scheduled Hours", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
-                Label lblScheduledHours = l32;
+                Label lblScheduledHours = new Label { Text = "Scheduled Hours", FontSize = 16, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
 
                 sl16.Children.Add(f6); sl16.Children.Add(lblScheduledHours);
                 stackParent.Children.Add(s5);
