@@ -299,11 +299,11 @@ namespace QualaVio.Views.Home
                 StackLayout s5 = new StackLayout { Orientation = StackOrientation.Vertical, BackgroundColor = Color.FromHex("#FF5A09"), Padding = new Thickness(30), Margin = new Thickness(0) };
 
                 ScrollView sv1 = new ScrollView { Orientation = ScrollOrientation.Horizontal, BackgroundColor = Color.FromHex("#FF5A09"), HorizontalScrollBarVisibility = ScrollBarVisibility.Never };
-                StackLayout str = new StackLayout { Orientation = StackOrientation.Horizontal, BackgroundColor = Color.FromHex("#FF5A09") };
-                s5.Children.Add(sv1); sv1.Content = str;
+                StackLayout summaryStack = new StackLayout { Orientation = StackOrientation.Horizontal, BackgroundColor = Color.FromHex("#FF5A09") };
+                s5.Children.Add(sv1); sv1.Content = summaryStack;
 
                 StackLayout sl2 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
-                str.Children.Add(sl2);
+                summaryStack.Children.Add(sl2);
 
                 // A 60-unit box with corner radius 30 renders as a circle, and clipping keeps the
                 // count inside it.
@@ -329,7 +329,7 @@ namespace QualaVio.Views.Home
                 sl5.Children.Add(f12); sl5.Children.Add(activegClients);
 
 
-                str.Children.Add(sl5);
+                summaryStack.Children.Add(sl5);
                 StackLayout sl8 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
 
 
@@ -346,7 +346,7 @@ namespace QualaVio.Views.Home
                 sl8.Children.Add(f13); sl8.Children.Add(activeProspects);
 
 
-                str.Children.Add(sl8);
+                summaryStack.Children.Add(sl8);
                 StackLayout sl11 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
 
                 Frame BadgeNewReminder = new Frame { HeightRequest = 60, WidthRequest = 60, CornerRadius = 30, IsClippedToBounds = true, Padding = 0, HasShadow = false, BackgroundColor = Color.FromHex("#FF5A09"), BorderColor = Color.White, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
@@ -359,7 +359,7 @@ namespace QualaVio.Views.Home
 
 
 
-                str.Children.Add(sl11);
+                summaryStack.Children.Add(sl11);
 
 
 
@@ -378,10 +378,10 @@ namespace QualaVio.Views.Home
 
 
 
-                str.Children.Add(sl14);
+                summaryStack.Children.Add(sl14);
 
                 StackLayout sl16 = new StackLayout { Orientation = StackOrientation.Vertical, Margin = 10, Padding = 10 };
-                str.Children.Add(sl16);
+                summaryStack.Children.Add(sl16);
 
                 Frame f6 = new Frame { HeightRequest = 60, WidthRequest = 60, CornerRadius = 30, HasShadow = false, IsClippedToBounds = true, Padding = 0, BorderColor = Color.White, BackgroundColor = Color.FromHex("#FF5A09"), HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
 
