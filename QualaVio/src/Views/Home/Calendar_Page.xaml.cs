@@ -670,8 +670,8 @@ namespace QualaVio.Views.Home
                                 // Date and time strings are joined with a space and parsed using
                                 // the device culture. A value that fails to parse ends the whole
                                 // loop through the catch below, so later shifts are not added.
-                                DateTime f1 = DateTime.Parse(v.fromDate + " " + v.startTime);
-                                DateTime t11 = DateTime.Parse(v.toDate + " " + v.endTime);
+                                DateTime start = DateTime.Parse(v.fromDate + " " + v.startTime);
+                                DateTime end = DateTime.Parse(v.toDate + " " + v.endTime);
                                 TimeSpan T1 = TimeSpan.Parse(strStartTime);
                                 TimeSpan T2 = TimeSpan.Parse(strEndTime);
                                 dates = DateTime.Parse(strStartDate);
@@ -684,8 +684,6 @@ namespace QualaVio.Views.Home
                                 strCaregiverUUID = v.caregiverUUID;
                                 StackLayout workingHoursLayout = new StackLayout();
                                 ScheduleAppointment app = new ScheduleAppointment();
-                                DateTime start = f1;
-                                DateTime end = t11;
                                 app.StartTime = start;
                                 app.EndTime = end;
                                 // Colour rules: Complete is green. Cancel by "Caregiver" is red.
