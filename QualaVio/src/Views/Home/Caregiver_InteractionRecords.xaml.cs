@@ -77,9 +77,8 @@ namespace QualaVio.Views.Home
             };
             labelInteractionType.TextColor = Color.Black;
             labelInteractionType.FontAttributes = FontAttributes.Bold;
-            Label labelinteractionType = labelInteractionType;
 
-            stackParent.Children.Add(labelinteractionType);
+            stackParent.Children.Add(labelInteractionType);
 
             list.Clear();
             list.Add("Phone Call");
@@ -98,9 +97,8 @@ namespace QualaVio.Views.Home
             };
             labelReferralSource.TextColor = Color.Black;
             labelReferralSource.FontAttributes = FontAttributes.Bold;
-            Label lblReferralSource = labelReferralSource;
 
-            stackParent.Children.Add(lblReferralSource);
+            stackParent.Children.Add(labelReferralSource);
             referralSource = new Picker
             {
                 Title = "Select Referral Source"
