@@ -208,8 +208,7 @@ namespace QualaVio.Views.Messages
 
                 var rawDataArgument = await render.Content.ReadAsStringAsync();
                 var response = JsonConvert.DeserializeObject<JsonResponseSendMsg>(rawDataArgument);
-                var data = response;
-                String str_responseCode = data.ResponseCode;
+                String str_responseCode = response.ResponseCode;
 
                 overlay.IsVisible = false;
                 activity_indicator.IsRunning = false;
@@ -221,8 +220,8 @@ namespace QualaVio.Views.Messages
                 Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS messages/assessorInboxForApp", new Segment.Model.Properties
                     {
                     { "User Email", Utils.Settings.Email },
-                    { "Response Message", data.ResponseMessage },
-                    { "Response Code", data.ResponseCode }
+                    { "Response Message", response.ResponseMessage },
+                    { "Response Code", response.ResponseCode }
                 });
 
                 // "102" is the only code treated as success; any other code, or a null
@@ -231,30 +230,30 @@ namespace QualaVio.Views.Messages
                 {
                     // Each array is sized to the response, so index ik in the loop below maps one
                     // to one onto messageList positions.
-                    strArrayMesId = new String[data.messageList.Length];
-                    strArrayPatientId = new String[data.messageList.Length];
-                    strArrayMessageFrom = new String[data.messageList.Length];
-                    strArrayFromIdentifier = new String[data.messageList.Length];
-                    strArraySenderName = new String[data.messageList.Length];
-                    strArrayCompanyName = new String[data.messageList.Length];
-                    strArrayMessageTitle = new String[data.messageList.Length];
-                    strArrayMessageDesc = new String[data.messageList.Length];
-                    strPatientIdentifier = new String[data.messageList.Length];
-                    strUserType = new String[data.messageList.Length];
-                    strAssessorUUID = new String[data.messageList.Length];
-                    strToIdentifier = new String[data.messageList.Length];
-                    strIsView = new String[data.messageList.Length];
-                    str_img_sources = new String[data.messageList.Length];
+                    strArrayMesId = new String[response.messageList.Length];
+                    strArrayPatientId = new String[response.messageList.Length];
+                    strArrayMessageFrom = new String[response.messageList.Length];
+                    strArrayFromIdentifier = new String[response.messageList.Length];
+                    strArraySenderName = new String[response.messageList.Length];
+                    strArrayCompanyName = new String[response.messageList.Length];
+                    strArrayMessageTitle = new String[response.messageList.Length];
+                    strArrayMessageDesc = new String[response.messageList.Length];
+                    strPatientIdentifier = new String[response.messageList.Length];
+                    strUserType = new String[response.messageList.Length];
+                    strAssessorUUID = new String[response.messageList.Length];
+                    strToIdentifier = new String[response.messageList.Length];
+                    strIsView = new String[response.messageList.Length];
+                    str_img_sources = new String[response.messageList.Length];
 
-                    foreach (var item in data.messageList)
+                    foreach (var item in response.messageList)
                     {
                         // inboxList is never cleared, so it keeps growing on every reload.
                         inboxList.Add(item.isView);
-                        strTimeDate = data.messageList.ToString();
-                        strMessage = data.messageList.ToString();
-                        strMessageFrom = data.messageList.ToString();
-                        strSenderName = data.messageList.ToString();
-                        strMessageTitle = data.messageList.ToString();
+                        strTimeDate = response.messageList.ToString();
+                        strMessage = response.messageList.ToString();
+                        strMessageFrom = response.messageList.ToString();
+                        strSenderName = response.messageList.ToString();
+                        strMessageTitle = response.messageList.ToString();
 
                         strArrayMesId[ik] = item.messageId;
                         strArrayPatientId[ik] = item.patientId;
@@ -275,42 +274,42 @@ namespace QualaVio.Views.Messages
                         ik = ik + 1;
                     }
 
-                    for (int i = 0; i < data.messageList.Length; i++)
+                    for (int i = 0; i < response.messageList.Length; i++)
                     {
                         // isViewList is never cleared either, so it holds entries from all earlier
                         // loads plus tapped ids.
-                        isViewList.Add(data.messageList[i].isView);
+                        isViewList.Add(response.messageList[i].isView);
                         // A blank createdOn keeps the previous message's parsed date, or
                         // DateTime.MinValue for the first one, and that date is still written
                         // below.
-                        if (!string.IsNullOrWhiteSpace(data.messageList[i].createdOn))
+                        if (!string.IsNullOrWhiteSpace(response.messageList[i].createdOn))
                         {
                             // DateTime.Parse uses the device culture and throws on text it cannot
                             // read, which leaves the overlay up.
-                            createdDate = DateTime.Parse(data.messageList[i].createdOn);
+                            createdDate = DateTime.Parse(response.messageList[i].createdOn);
                         }
                         // Rewrites createdOn for display, for example 2021-03-05 becomes "Mar 05,
                         // 2021"; this is the text the list binds to.
-                        data.messageList[i].createdOn = createdDate.ToString("MMM dd, yyyy");
+                        response.messageList[i].createdOn = createdDate.ToString("MMM dd, yyyy");
 
                         // Throws a NullReferenceException if isView is null; anything other than
                         // "Read" gets the grey unread background.
-                        if (data.messageList[i].isView.Equals("Read"))
+                        if (response.messageList[i].isView.Equals("Read"))
                         {
-                            data.messageList[i].bgColor = "#fff";
+                            response.messageList[i].bgColor = "#fff";
                         }
                         else
                         {
-                            data.messageList[i].bgColor = "#dee0e2";
+                            response.messageList[i].bgColor = "#dee0e2";
                         }
                     }
 
                     // An empty but successful response hides the list and shows an alert instead
                     // of showing an empty list.
-                    if (data.messageList.Length != 0)
+                    if (response.messageList.Length != 0)
                     {
                         messagesListInbox.IsVisible = true;
-                        messagesListInbox.ItemsSource = data.messageList;
+                        messagesListInbox.ItemsSource = response.messageList;
                     }
                     else
                     {
@@ -361,8 +360,7 @@ namespace QualaVio.Views.Messages
                 render.EnsureSuccessStatusCode();
                 var rawDataArgument = await render.Content.ReadAsStringAsync();
                 var response = JsonConvert.DeserializeObject<JsonResponseSendMsg>(rawDataArgument);
-                var data = response;
-                String RespCode = data.ResponseCode;
+                String RespCode = response.ResponseCode;
                 overlay.IsVisible = false;
                 activity_indicator.IsRunning = false;
                 activity_indicator.IsVisible = false;
@@ -371,8 +369,8 @@ namespace QualaVio.Views.Messages
                 Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS messages/messageMarkAsRead", new Segment.Model.Properties
                 {
                     { "User Email", Utils.Settings.Email },
-                    { "Response Message", data.ResponseMessage },
-                    { "Response Code", data.ResponseCode }
+                    { "Response Message", response.ResponseMessage },
+                    { "Response Code", response.ResponseCode }
                 });
 
                 if (RespCode.Equals("102"))
@@ -469,7 +467,6 @@ namespace QualaVio.Views.Messages
                     json_delete_model.type = "inbox";
                     json_delete_model.messageIdList = list_delete.ToArray();
                     var contentType = "application/json";
-                    var data = json_delete_model;
                     var json = JsonConvert.SerializeObject(json_delete_model);
 
 
@@ -481,10 +478,9 @@ namespace QualaVio.Views.Messages
                         var rawResponseMessage = await render.Content.ReadAsStringAsync();
                         var response = JsonConvert.DeserializeObject<JsonResponseSendMsg>(rawResponseMessage);
                         
-                        var res = response;
                         // The alert and toolbar removal happen only on "102", but the page reloads
                         // whatever the code.
-                        if (res.ResponseCode.Equals("102"))
+                        if (response.ResponseCode.Equals("102"))
                         {
                             await DisplayAlert("Message", "Your messages deleted succussfully.", "Ok");
                             ToolbarItems.Remove(delete_Tool);
@@ -496,8 +492,8 @@ namespace QualaVio.Views.Messages
                         Segment.Analytics.Client.Track(Utils.Settings.MobilePhone, "Response of WS messages/deleteMessage", new Segment.Model.Properties
                         {
                             { "User Email", Utils.Settings.Email },
-                            { "Response Message", res.ResponseMessage },
-                            { "Response Code", res.ResponseCode }
+                            { "Response Message", response.ResponseMessage },
+                            { "Response Code", response.ResponseCode }
                         });
 
                         overlay.IsVisible = false;
