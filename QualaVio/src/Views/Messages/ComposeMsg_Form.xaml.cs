@@ -249,7 +249,6 @@ namespace QualaVio.Views.Messages
 
                         foreach (Agencylist dir in employee1.employeeList)
                         {
-                            var objects = BindingContext;
                             thePicker.Items.Add(dir.companyName);
                             // A blank field leaves that slot null rather than skipping it.
                             // Skipping would shift every later entry away from its picker row. A
@@ -455,7 +454,6 @@ namespace QualaVio.Views.Messages
 
                         foreach (CaregiverList dir in employee1.list)
                         {
-                            var objects = BindingContext;
                             thePicker.Items.Add(dir.lastName + ", " + dir.firstName);
                             // For caregivers the same uuid goes into both strClientId and
                             // strCaregiverId. Either array therefore resolves to the caregiver at
