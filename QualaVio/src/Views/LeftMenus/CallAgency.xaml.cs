@@ -202,7 +202,7 @@ namespace QualaVio.Views.LeftMenus
 							StackLayout insideStack = new StackLayout();
 							insideStack.Orientation = StackOrientation.Vertical;
 
-							Frame imageFrame = new Frame { CornerRadius = (float)30 };
+							Frame imageFrame = new Frame { CornerRadius = 30 };
 							imageFrame.HeightRequest = 60;
 							imageFrame.WidthRequest = 60;
 							imageFrame.HorizontalOptions = LayoutOptions.End;
