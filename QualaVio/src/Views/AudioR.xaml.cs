@@ -28,13 +28,13 @@ namespace QualaVio.Views
                 {
                     // Each platform looks the file up with its own extension, ".wav" here and
                     // ".3gpp" on Android, so the name must match what the recorder wrote.
-                    string x2 = await DependencyService.Get<IFileStore>().Get_PDFFileStream(strAudioFileName + ".wav");
-                    x2 = "https://media.storage.example/media/" + x2;
+                    string strAudioUrl = await DependencyService.Get<IFileStore>().Get_PDFFileStream(strAudioFileName + ".wav");
+                    strAudioUrl = "https://media.storage.example/media/" + strAudioUrl;
                 }
                 else if (Device.RuntimePlatform == "Android")
                 {
-                    string x2 = await DependencyService.Get<IFileStore>().Get_VoiceFileStream(strAudioFileName + ".3gpp");
-                    x2 = "https://media.storage.example/media/" + x2;
+                    string strAudioUrl = await DependencyService.Get<IFileStore>().Get_VoiceFileStream(strAudioFileName + ".3gpp");
+                    strAudioUrl = "https://media.storage.example/media/" + strAudioUrl;
                 }
             }
             catch (Exception)
