@@ -1193,8 +1193,7 @@ namespace QualaVio.Views.Home
                 {
                     await DisplayAlert("Alert", "Geolocation is disabled! Please enable your device location permission from Settings -&gt; Privacy -&gt; Location services", "Ok");
 
-                    Client Client1 = Analytics.Client;
-                    Client1.Track(Settings.MobilePhone, "Geolocation is disabled! When Click on Directions Button", new Properties {
+                    Analytics.Client.Track(Settings.MobilePhone, "Geolocation is disabled! When Click on Directions Button", new Properties {
 
                     {"User Email", Settings.Email},
                     { "Permission Status ", "Denied" }
@@ -1234,8 +1233,7 @@ namespace QualaVio.Views.Home
                         var values = JsonResponse?.responseCode;
 
 
-                        Client Client2 = Analytics.Client;
-                        Client2.Track(Settings.MobilePhone, "Response", new Properties {
+                        Analytics.Client.Track(Settings.MobilePhone, "Response", new Properties {
                     { "Request Code ", request.StatusCode },
                     { "Response Code", values },
                     { "Response WS", "EmployeeCheckInWS/addEmployeesAppointmentClockIn" }
@@ -1307,8 +1305,7 @@ namespace QualaVio.Views.Home
                 {
                     await DisplayAlert("Alert", "Geolocation is disabled! Please enable your device location permission from Settings -&gt; Privacy -&gt; Location services", "Ok");
 
-                    Client Client1 = Analytics.Client;
-                    Client1.Track(Settings.MobilePhone, "Geolocation is disabled! When Click on Directions Button", new Properties {
+                    Analytics.Client.Track(Settings.MobilePhone, "Geolocation is disabled! When Click on Directions Button", new Properties {
 
                     {"User Email", Settings.Email},
                     { "Permission Status ", "Denied" }
