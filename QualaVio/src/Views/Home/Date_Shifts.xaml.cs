@@ -157,8 +157,7 @@ namespace QualaVio.Views.Home
             strSelectedDate = "";
             NavigationPage.SetHasBackButton(this, false);
             InitializeComponent();
-            Client Client = Analytics.Client;
-            Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
+            Analytics.Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
 
             profileHome.TAG = "Shift Details";
 
@@ -218,8 +217,7 @@ namespace QualaVio.Views.Home
             strSelectedDate = "";
             NavigationPage.SetBackButtonTitle(this, "Back");
             InitializeComponent();
-            Client Client = Analytics.Client;
-            Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
+            Analytics.Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
 
             try
             {
@@ -232,8 +230,7 @@ namespace QualaVio.Views.Home
             }
             catch (Exception ex)
             {
-                Client ClientException = Analytics.Client;
-                ClientException.Track(Settings.MobilePhone, "Exception", new Properties { { "Exception Code ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "Clock-In/Out" } });
+                Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties { { "Exception Code ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "Clock-In/Out" } });
             }
             try
             {
@@ -311,8 +308,7 @@ namespace QualaVio.Views.Home
             strSelectedDate = "";
             NavigationPage.SetBackButtonTitle(this, "Back");
             InitializeComponent();
-            Client Client = Analytics.Client;
-            Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
+            Analytics.Client.Screen(Settings.MobilePhone, "Date Shift Screen", new Properties { { "type", "QualaVio App" } });
 
             profileHome.TAG = "Shift Details";
             shiftSelected.Tapped += ShiftSelected_Tapped;
@@ -325,8 +321,7 @@ namespace QualaVio.Views.Home
             }
             catch (Exception ex)
             {
-                Client ClientException = Analytics.Client;
-                ClientException.Track(Settings.MobilePhone, "Exception", new Properties { { "Exception Code ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "Clock-In/Out" } });
+                Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties { { "Exception Code ", ex.StackTrace }, { "Exception Message ", ex.Message }, { "Exception Class ", "Clock-In/Out" } });
             }
             try
             {
@@ -412,8 +407,7 @@ namespace QualaVio.Views.Home
                     }
                     i++;
                 }
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Select a Shift ", new Properties {
+                Analytics.Client.Track(Settings.MobilePhone, "Select a Shift ", new Properties {
                     { "User Email", Settings.Email } ,
                     { "Appointment id ",strAppointmentId [j]},
                 });
@@ -425,8 +419,7 @@ namespace QualaVio.Views.Home
             }
             catch (Exception ex)
             {
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Exception in Line no 336 on Date Shift Screen", new Properties {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception in Line no 336 on Date Shift Screen", new Properties {
                     { "User Email", Settings.Email },
                     {"Exception Message ",ex.Message },
                     {"Exception ",ex.StackTrace },
@@ -490,8 +483,7 @@ namespace QualaVio.Views.Home
                         var responseCode = JsonResponseGetClientsAgencies.ResponseCode;
                         try
                         {
-                            Client Client = Analytics.Client;
-                            Client.Track(Settings.MobilePhone, "Response of WS Shift/getAllAssessorShiftForApp", new Properties {  { "User Email", Settings.Email },
+                            Analytics.Client.Track(Settings.MobilePhone, "Response of WS Shift/getAllAssessorShiftForApp", new Properties {  { "User Email", Settings.Email },
                                 { "Response Message ", JsonResponseGetClientsAgencies.ResponseMessage },
                                 { "Response Code ",JsonResponseGetClientsAgencies.ResponseCode },});
                         }
@@ -1128,8 +1120,7 @@ namespace QualaVio.Views.Home
 
                         try
                         {
-                            Client Client = Analytics.Client;
-                            Client.Track(Settings.MobilePhone, "Exception of WS Shift/getAllAssessorShiftForApp", new Properties {  { "User Email", Settings.Email },
+                            Analytics.Client.Track(Settings.MobilePhone, "Exception of WS Shift/getAllAssessorShiftForApp", new Properties {  { "User Email", Settings.Email },
                                 { "Exception Message ", ex.Message },
                                 { "Exception ",ex.StackTrace }});
                         }
@@ -1163,8 +1154,7 @@ namespace QualaVio.Views.Home
                 var gridName = (Grid)stackLayoutName.Parent;
                 var frameName = (Frame)gridName.Parent;
                 var index = stackLayoutName.Children.IndexOf(btnId);
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Click on Shift " + btnId.Text, new Properties {
+                Analytics.Client.Track(Settings.MobilePhone, "Click on Shift " + btnId.Text, new Properties {
                     { "Button Text", btnId.Text },
                 });
                 String classId = btnId.ClassId;
@@ -1279,8 +1269,7 @@ namespace QualaVio.Views.Home
                 actIndicator2.IsRunning = false;
                 actIndicator2.IsVisible = false;
                 indicatorLayout.IsVisible = false;
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Exception", new Properties {  { "Exception ", ex.StackTrace },
+                Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties {  { "Exception ", ex.StackTrace },
                     { "Exception Message", ex.Message },{ "Exception Function", "Date_Shift/ClickedClockInOut" } });
             }
         }
@@ -1293,8 +1282,7 @@ namespace QualaVio.Views.Home
             try
             {
                 var imgId = (Button)sender;
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Click on shift Directions", new Properties {
+                Analytics.Client.Track(Settings.MobilePhone, "Click on shift Directions", new Properties {
 
                     { "User Email", Settings.Email },
                     { "Shift Lat",imgId.ClassId },
@@ -1338,8 +1326,7 @@ namespace QualaVio.Views.Home
             }
             catch (Exception ex)
             {
-                Client Client = Analytics.Client;
-                Client.Track(Settings.MobilePhone, "Exception", new Properties {
+                Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties {
                     { "Exception ", ex.StackTrace },
                     { "Exception Message ", ex.Message },
                     { "Exception Class ", "HomeCare_Form" } });
@@ -1372,8 +1359,7 @@ namespace QualaVio.Views.Home
                     response.EnsureSuccessStatusCode();
                     var result1 = await response.Content.ReadAsStringAsync();
                     var JsonAddEmailAddress_Res = JsonConvert.DeserializeObject<JsonAddEmailAddress_Res>(result1);
-                    Client Client = Analytics.Client;
-                    Client.Track(Settings.MobilePhone, "WS Response", new Properties {
+                    Analytics.Client.Track(Settings.MobilePhone, "WS Response", new Properties {
                         { "Request Code", response.StatusCode },
                         { "Request WS", "https://api.shiftservice.example/WebServices-0.0.1-SNAPSHOT/api/Shift/addAssessorShiftComplete"},
                         { "WS Response Message", JsonAddEmailAddress_Res.responseMessage},
@@ -1413,8 +1399,7 @@ namespace QualaVio.Views.Home
                     actIndicator2.IsRunning = false;
                     actIndicator2.IsVisible = false;
                     indicatorLayout.IsVisible = false;
-                    Client Client = Analytics.Client;
-                    Client.Track(Settings.MobilePhone, "Exception", new Properties {
+                    Analytics.Client.Track(Settings.MobilePhone, "Exception", new Properties {
                         { "Exception Message", ex.Message},
                         { "Exception WS", "https://api.shiftservice.example/WebServices-0.0.1-SNAPSHOT/api/Shift/addAssessorShiftComplete"},
                         { "Exception", ex.StackTrace},
