@@ -26,7 +26,7 @@ namespace Syncfusion.SfAutoComplete.XForms
     public enum OccurrenceMode
     {
         None,
-        FirstOccurence,
+        FirstOccurrence,
         MultipleOccurrence
     }
 

@@ -1617,7 +1617,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                             WidthRequest = 100,
                             SuggestionMode = Syncfusion.SfAutoComplete.XForms.SuggestionMode.Contains,
                             AutoCompleteSource = autoMedicationList,
-                            TextHighlightMode = OccurrenceMode.FirstOccurence,
+                            TextHighlightMode = OccurrenceMode.FirstOccurrence,
                             ShowSuggestionsOnFocus = true,
                             Watermark = "Select medicine",
                             NoResultsFoundText="No results found"
