@@ -194,18 +194,15 @@ namespace QualaVio.Droid.Location
         /// </summary>
         public bool GetLocationStatus()
         {
-            bool isLocationEnabled = true;
             if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, permission) == Permission.Granted)
             {
-                isLocationEnabled = false;
-                return isLocationEnabled;
+                return false;
             }
             else
             {
                 AndroidX.Core.App.ActivityCompat.RequestPermissions(MainActivity.ActivityContext, new string[] { permission, }, 112);
                 getLocationPermission();
-                isLocationEnabled = true;
-                return isLocationEnabled;
+                return true;
             }
         }
     }
