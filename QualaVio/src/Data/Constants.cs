@@ -670,10 +670,7 @@ namespace QualaVio.Data
         public const string getEmpTraining = "TrainingEmployeeEvalutionWS/getTrainingInformation";
 
         public const string addNurseSign = "NurseSignatureWS/addNurseSignatureForEmployeeEvaluation";
-        /// <summary>
-        /// The read path ends in getNutrition even though the write path is a signature route.
-        /// </summary>
-        public const string getNurseSign = "NurseSignatureWS/getNutrition";
+        public const string getNurseSign = "NurseSignatureWS/getNurseSignatureForEmployeeEvaluation";
 
         /// <summary>
         /// Client review data has only a read route here.
