@@ -561,12 +561,12 @@ namespace QualaVio.Views.Home
         }
 
         /// <summary>
-        /// BACK and NEXT are both enabled only when monthly income is empty; otherwise both are
+        /// BACK and NEXT are both enabled once monthly income is filled; while it is empty both are
         /// disabled and drawn dark blue.
         /// </summary>
         void button_activation()
         {
-            if (entry_monthly_income.Text == "" || entry_monthly_income.Text == null)
+            if (entry_monthly_income.Text != "" && entry_monthly_income.Text != null)
             {
                 btn_back.IsEnabled = true;
                 btn_back.BackgroundColor = Color.White;
