@@ -190,14 +190,14 @@ namespace QualaVio.Views.Home
                     Detail.ToolbarItems.Add(item);
 
 
-                // iOS badges use the opposite index mapping from OnAppearing: index 0 (messages)
-                // gets badgeCount and index 1 (notifications) gets messageBadge.
+                // iOS badges use the same index mapping as OnAppearing: index 1 (notifications)
+                // gets badgeCount and index 0 (messages) gets messageBadge.
                 if (Device.RuntimePlatform == "iOS")
                 {
                     if (Detail.ToolbarItems.Count > 0)
                     {
-                        DependencyService.Get<IToolbarItemBadgeService>().SetBadge(this.Detail, Detail.ToolbarItems[0], Settings.badgeCount.ToString() ?? "", Color.Red, Color.White);
-                        DependencyService.Get<IToolbarItemBadgeService>().SetBadge(this.Detail, Detail.ToolbarItems[1], Settings.messageBadge.ToString() ?? "", Color.Red, Color.White);
+                        DependencyService.Get<IToolbarItemBadgeService>().SetBadge(this.Detail, Detail.ToolbarItems[1], Settings.badgeCount.ToString() ?? "", Color.Red, Color.White);
+                        DependencyService.Get<IToolbarItemBadgeService>().SetBadge(this.Detail, Detail.ToolbarItems[0], Settings.messageBadge.ToString() ?? "", Color.Red, Color.White);
                     }
                 }
 
