@@ -371,9 +371,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Information
 
 					if (obj.ResponseCode.Equals("102"))
 					{
-						// A "102" reply with no list records "0" as the current physician and adds
-						// nothing for this referral.
-						if (obj.list is null)
+						// A "102" reply with no list, or an empty one, records "0" as the current
+						// physician and adds nothing for this referral.
+						if (obj.list is null || obj.list.Length == 0)
 						{
 							QualaVio.Views.Home.Date_Shifts.Physician_UUID = "0";
 						}
