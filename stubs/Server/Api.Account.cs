@@ -31,6 +31,8 @@ namespace QualaVio.Server
                 var e = EmployeeByEmail(Store.Get(req, "email"));
                 if (e == null)
                     return Code("104", "Employee not found");
+                if (Store.Get(e, "jwtToken") == "" || Store.Get(req, "jwtToken") != Store.Get(e, "jwtToken"))
+                    return Code("104", "Invalid session");
                 e["deviceRegistrationId"] = Store.Get(req, "deviceRegistrationId");
                 return Ok("Device registration id updated");
             };

@@ -1,4 +1,10 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace QualaVio.Tests
@@ -52,6 +58,44 @@ namespace QualaVio.Tests
 
                     phone.Run("type Entry_Passcode " + DeviceTest.Pin, "tap btnUnlock");
                     phone.Expect("== Home (ContentPage) ==");
+                }
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (IOException) { }
+            }
+        }
+
+        [Fact]
+        public async Task AStartAfterTheLoginRegistersTheDeviceWithTheSessionOnly()
+        {
+            var data = DeviceTest.NewData();
+            try
+            {
+                string device;
+                using (var phone = DeviceTest.LoggedIn(data))
+                {
+                    // the registration the login made is gone from the server
+                    var nora = phone.Server.Records("employees").OfType<JObject>().Single(e => (string)e["mobilePhone"] == DeviceTest.Number);
+                    device = (string)nora["deviceRegistrationId"];
+                    nora["deviceRegistrationId"] = "";
+                    phone.Server.Store.Save();
+                }
+
+                // started again: the splash registers the device again
+                using (var phone = DeviceTest.Start(data))
+                using (var http = new HttpClient())
+                {
+                    phone.Expect("== Enter Passcode (PinAuthPage) ==");
+                    var nora = phone.Server.Records("employees").OfType<JObject>().Single(e => (string)e["mobilePhone"] == DeviceTest.Number);
+                    Assert.Equal(device, (string)nora["deviceRegistrationId"]);
+
+                    // a post without the employee's session rebinds nothing
+                    var body = new JObject { ["jwtToken"] = "", ["email"] = (string)nora["email"], ["deviceRegistrationId"] = "another-phone" };
+                    var reply = JObject.Parse(await (await http.PostAsync(new Uri(phone.ServerUri, "WebServices-0.0.1-SNAPSHOT/api/Employees/updateEmployeeDeviceRegistrationIdByEmail"),
+                        new StringContent(body.ToString(), Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
+                    Assert.NotEqual("102", (string)reply["responseCode"]);
+                    Assert.Equal(device, (string)nora["deviceRegistrationId"]);
                 }
             }
             finally

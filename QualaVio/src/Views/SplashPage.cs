@@ -124,8 +124,8 @@ namespace QualaVio.Views
                 using (var cl = new HttpClient())
                 {
                     JObject j = new JObject();
-                    // The server gets an empty token, and the employee is matched by email alone.
-                    j.Add("jwtToken", "");
+                    // The session token from the login, which the server checks against the employee's.
+                    j.Add("jwtToken", Settings.SessionId);
                     j.Add("email", Settings.Email);
                     j.Add("deviceRegistrationId", Settings.DeviceToken);
                     var response = await cl.PostAsync("https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/Employees/updateEmployeeDeviceRegistrationIdByEmail", new StringContent(j.ToString(), Encoding.UTF8, "application/json"));
