@@ -307,6 +307,20 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void ACarePlanQuestionWithTheTextOfAnEarlierOneIsSavedByItsOwnId()
+        {
+            using (var phone = AtVisit())
+            {
+                var diet = phone.Server.Records("carePlanQuestions").OfType<JObject>().Single(c => (string)c["SubCategory"] == "Diet" && (string)c["carePlanType"] == "Personal Care");
+                ((JArray)diet["QuestionList"]).Add(new JObject { ["QuestionId"] = "3123", ["Question"] = "Fall risk", ["Type"] = "checkbox" });
+                phone.Run("tap Update Care Plan", "pick carePlanPicker PERSONAL CARE", "tab Details", "tap Safety", "tap Diet", "tap Fall risk#2", "tap SAVE");
+                phone.Expect("ALERT Message: Data saved successfully");
+                var saved = phone.Server.Records("carePlanAnswers").OfType<JObject>().Single();
+                Assert.Equal(new[] { "3123" }, ((JArray)saved["questionList"]).Select(q => (string)q["questionId"]));
+            }
+        }
+
+        [Fact]
         public void CareTaskDaysTappedOneAfterAnotherAreAllSaved()
         {
             using (var phone = AtVisit())

@@ -42,10 +42,9 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                 StackLayout s = (StackLayout)sender;
                 Image img = (Image)s.Children[0];
                 Label label = (Label)s.Children[1];
-                // The tapped row is found by its question text, so when two questions share the
-                // same text across categories, IndexOf returns the first one and the id of that
-                // earlier question is added or removed instead.
-                int currentIndex = instructQues.IndexOf(label.Text);
+                // The tapped row's place: where its category's questions start (the group's
+                // ClassId) plus the row's place in the group.
+                int currentIndex = int.Parse(((StackLayout)s.Parent).ClassId) + ((StackLayout)s.Parent).Children.IndexOf(s);
                 if (img.Source.ToString().Equals("File: NU_check_box_Unchecked.png"))
                 {
                     img.Source = "NU_check_box_Checked.png";
@@ -170,7 +169,8 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                                     question.QuestionId = Convert.ToInt64(Math.Floor(Convert.ToDouble(question.QuestionId))).ToString();
                                     instructionList.Add(question.Question);
                                     // instructQues and instructQuesId grow together, so a question
-                                    // text and its id share one position across all categories.
+                                    // text and its id share one position across all categories, the
+                                    // position the checkbox handler reads from the row.
                                     instructQues.Add(question.Question);
                                     instructQuesId.Add(question.QuestionId);
                                     if (question.UserAnwser != null)
@@ -191,6 +191,7 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                                     }
                                 }
                                 var instructions = checkbox.createVerticalCheckboxGroup(instructionList, instructionValueList, checkBoxclicked);
+                                instructions.ClassId = (instructQuesId.Count - instructionList.Count).ToString();
                                 quesAnsLayout.Children.Add(instructions);
                                 // The badge counts the "yes" answers in this category as loaded,
                                 // and it is not updated when boxes are ticked later.
