@@ -151,6 +151,7 @@ namespace QualaVio.Tests
             phone.Expect("== Prospect Interaction (Prospect_Interactions) ==");
             phone.Expect("[Label] Qualification");
             phone.Expect("[Label] Family wants weekday visits");
+            phone.Expect("[Label] Call Date\n[Label] " + DateTime.Today.ToString("MMM dd,yyyy"));
 
             var photo = Path.Combine(data, "card.jpg");
             File.WriteAllBytes(photo, Convert.FromBase64String(

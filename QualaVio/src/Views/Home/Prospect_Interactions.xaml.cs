@@ -151,6 +151,7 @@ namespace QualaVio.Views.Home
 
                                     };
                                     st_1.Children.Add(label_1_2);
+                                    stk.Children.Add(st_1);
                                 }
                                 if (!String.IsNullOrWhiteSpace(item.InteractionType))
                                 {
