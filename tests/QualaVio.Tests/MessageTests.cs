@@ -163,6 +163,8 @@ namespace QualaVio.Tests
             var token = (string)File_("firebase.json")["token"];
             Assert.False(string.IsNullOrEmpty(token));
             Assert.Equal(token, (string)File_("settings.json")["DeviceToken"]);
+            phone.Run("wait 1");
+            Assert.Equal(token, (string)phone.Server.Records("employees").OfType<JObject>().Single(e => (string)e["mobilePhone"] == DeviceTest.Number)["deviceRegistrationId"]);
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace QualaVio.Droid.Notifications
                     using (var client = new HttpClient())
                     {
                         JObject json = new JObject();
-                        json.Add("jwtToken", "");
+                        json.Add("jwtToken", QualaVio.Utils.Settings.SessionId);
                         json.Add("email", QualaVio.Utils.Settings.Email);
                         json.Add("deviceRegistrationId", QualaVio.Utils.Settings.DeviceToken);
 
