@@ -227,6 +227,21 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void AmbulationOfTheDaysSecondVisitIsSavedToThatVisit()
+        {
+            using (var phone = DeviceTest.LoggedIn(data))
+            {
+                phone.Run("tap Calendar", "item schedule " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Bob Roy-Assessment",
+                          "tap Employee Evaluation", "pick pickCG 1", "tap Skills Observation", "tap Ambulation", "wait 1",
+                          "tap Improvement Needed#1", "tap SAVE");
+                phone.Expect("ALERT Message: Data added successfully.");
+                var ambulation = phone.Server.Records("skillsobservationws/ambulation").OfType<JObject>().Single();
+                Assert.Equal("c1000000-0000-4000-8000-000000000002", (string)ambulation["careClientUUID"]);
+                Assert.Equal("5002", (string)ambulation["appointmentId"]);
+            }
+        }
+
+        [Fact]
         public void HouseholdTasksShowTheirChoicesAndKeepThem()
         {
             using (var phone = AtRecurringAssessment())

@@ -43,7 +43,7 @@ namespace QualaVio.Views.Evaluation
         int index, clientIndex;
 
 
-        public Ambulation()
+        public Ambulation(int clientIndex)
         {
             indicator = new ActivityIndicator()
             {
@@ -52,7 +52,7 @@ namespace QualaVio.Views.Evaluation
             };
             InitializeComponent();
             Analytics.Client.Screen(Settings.MobilePhone, "Ambulation Screen", new Segment.Model.Properties { { "type", "QualaVio App" } });
-            clientIndex = clientIndex;
+            this.clientIndex = clientIndex;
             radioBtn.Tapped += TappedRadio_Tapped;
             // A constructor cannot await, so loading starts here. The method catches its own
             // failures.

@@ -235,7 +235,7 @@ namespace QualaVio.Views.Evaluation
                 // This branch, unlike the others, is not wrapped in try/catch, so an exception
                 // from Track or PushAsync here escapes the async void handler.
                 Analytics.Client.Track(Settings.MobilePhone, "Click on Ambulation", new Properties().Add("User Email", Settings.Email));
-                await Navigation.PushAsync(new Ambulation());
+                await Navigation.PushAsync(new Ambulation(clientIndex));
             }
             else if (eventObject.ClassId.Equals("pct"))
             {
