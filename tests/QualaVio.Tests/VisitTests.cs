@@ -242,6 +242,22 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void SkillsObservationSectionsWithTheServerDownShowTheirForms()
+        {
+            using (var phone = AtVisit())
+            {
+                phone.Run("tap Employee Evaluation", "pick pickCG Maria Lopez", "tap Skills Observation");
+                phone.Server.Stop();
+                foreach (var section in new[] { "Vitals", "Personal Care Tasks", "Cognitive" })
+                {
+                    phone.Run("tap " + section, "wait 1");
+                    phone.Expect("[Button] SAVE");
+                    phone.Run("back");
+                }
+            }
+        }
+
+        [Fact]
         public void HouseholdTasksShowTheirChoicesAndKeepThem()
         {
             using (var phone = AtRecurringAssessment())

@@ -54,7 +54,7 @@ namespace QualaVio.Views.Evaluation
             Segment.Analytics.Client.Screen(Settings.MobilePhone,"Cognitive Screen",
                                             new Segment.Model.Properties { { "type", "QualaVio App" } });
             // This call is not awaited. The method runs up to its first network await, and the
-            // form rows are added when the response arrives.
+            // form rows are added when the request ends.
             getCoginitiveEmp();
 
             Content = new ScrollView { Content = root };
@@ -75,13 +75,15 @@ namespace QualaVio.Views.Evaluation
             oJsonObject.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
             oJsonObject.Add("caregiverEvaluationId", Settings.CaregiverEvaluationId);
 
+            try
+            {
             using (var cl = new HttpClient())
             {
                 var content = "application/json";
                 var response = await cl.PostAsync("https://api.care-service.example/WebServices-0.0.1-SNAPSHOT/api/SkillsObservationWS/getCognitive",
                                                   new StringContent(oJsonObject.ToString(), Encoding.UTF8, content));
-                // This throws HttpRequestException on a non-success status. That happens before
-                // the fields are filled and outside the try below, so the form is not built.
+                // This throws HttpRequestException on a non-success status. The catch below then
+                // leaves the fields empty, and the form is still built.
                 response.EnsureSuccessStatusCode();
 
                 var responseString = await response.Content.ReadAsStringAsync();
@@ -112,6 +114,8 @@ namespace QualaVio.Views.Evaluation
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
+            }
+            catch (Exception) { }
 
             try
             {

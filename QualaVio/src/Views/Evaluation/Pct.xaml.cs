@@ -137,13 +137,15 @@ namespace QualaVio.Views.Evaluation
             jsonObject.Add("appointmentId", Home.Date_Shifts.strAppointmentId[clientIndex]);
             jsonObject.Add("caregiverEvaluationId", Settings.CaregiverEvaluationId);
 
+            try
+            {
             using (HttpClient client = new HttpClient())
             {
                 string mediaType = "application/json";
                 HttpResponseMessage msg = await client.PostAsync("https://api.service.example/WebServices-0.0.1-SNAPSHOT/api/SkillsObservationWS/getPersonalCareTask", new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, mediaType));
 
-                // This throws on a non-success status. It runs before the try below, so the page
-                // is left showing the indicator.
+                // This throws on a non-success status. The catch below then leaves the fields
+                // empty, and the form is built with nothing selected.
                 msg.EnsureSuccessStatusCode();
                 var result = await msg.Content.ReadAsStringAsync();
                 JsonGetResponse response = JsonConvert.DeserializeObject<JsonGetResponse>(result);
@@ -180,6 +182,8 @@ namespace QualaVio.Views.Evaluation
                 }
 
             }
+            }
+            catch (Exception) { }
 
 
             try

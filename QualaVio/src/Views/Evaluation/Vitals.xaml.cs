@@ -129,12 +129,14 @@ namespace QualaVio.Views.Evaluation
             oJsonObject.Add("appointmentId", Date_Shifts.strAppointmentId[clientIndex]);
             oJsonObject.Add("caregiverEvaluationId", Settings.CaregiverEvaluationId);
 
+            try
+            {
             using (var client = new HttpClient())
             {
                 var content = "application/json";
                 HttpResponseMessage response = await client.PostAsync("https://api.vitals-service.example/WebServicesIxtazo-0.0.1-SNAPSHOT/api/SkillsObservationWS/getVitalsEmployeeEvalution", new StringContent(oJsonObject.ToString(), System.Text.Encoding.UTF8, content));
-                // A non-success HTTP status throws here, before tracking. This part is outside the
-                // try below.
+                // A non-success HTTP status throws here, before tracking. The catch below then
+                // leaves the vitals empty, and the form is still built.
                 response.EnsureSuccessStatusCode();
                 JsonGetResponse items = JsonConvert.DeserializeObject<JsonGetResponse>(await response.Content.ReadAsStringAsync());
 
@@ -172,6 +174,8 @@ namespace QualaVio.Views.Evaluation
                     }
                 }
             }
+            }
+            catch (Exception) { }
 
             try
             {
