@@ -258,6 +258,22 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void SkillsObservationSavesWithTheServerDownSayDataNotSavedAndKeepTheForm()
+        {
+            foreach (var section in new[] { "Vitals", "Personal Care Tasks", "Cognitive" })
+                using (var phone = AtVisit())
+                {
+                    phone.Run("tap Employee Evaluation", "pick pickCG Maria Lopez", "tap Skills Observation",
+                              "tap " + section, "wait 1", "tap Satisfactory#1");
+                    phone.Server.Stop();
+                    phone.Run("tap SAVE");
+                    phone.Expect("ALERT Message: Data not saved");
+                    phone.Run("answer Ok");
+                    phone.Expect("[Button] SAVE");
+                }
+        }
+
+        [Fact]
         public void HouseholdTasksShowTheirChoicesAndKeepThem()
         {
             using (var phone = AtRecurringAssessment())

@@ -267,6 +267,8 @@ namespace QualaVio.Views.Evaluation
 
         public async Task addCognitive(JObject data)
         {
+            try
+        {
             using (var cl = new HttpClient())
             {
                 var content = "application/json";
@@ -291,6 +293,11 @@ namespace QualaVio.Views.Evaluation
                 {
                     await DisplayAlert("Message", "Data saved successfully", "Ok");
                 }
+            }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
 
             // The form goes back in place of the spinner. root still holds the same controls, so

@@ -375,6 +375,8 @@ namespace QualaVio.Views.Evaluation
 
         public async Task addPct(JObject data)
         {
+            try
+        {
             using (HttpClient client = new HttpClient())
             {
                 string mediaType = "application/json";
@@ -398,6 +400,11 @@ namespace QualaVio.Views.Evaluation
                     await DisplayAlert("Message", "Data saved successfully", "Ok");
                 }
 
+            }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
             // The same root grid is put back, so the user's selections and notes stay on screen.
             Content = new ScrollView { Content = root };

@@ -391,10 +391,12 @@ namespace QualaVio.Views.Evaluation
         
         /// <summary>
         /// Posts the payload and reports the result in an alert. It then puts the form back in
-        /// place of the spinner. A non-success HTTP status throws before the alert and before the
-        /// form is restored.
+        /// place of the spinner. A failed request or a non-success HTTP status is reported as not
+        /// saved.
         /// </summary>
         public async Task addVitals(JObject data)
+        {
+            try
         {
             using (var client = new HttpClient())
             {
@@ -421,6 +423,11 @@ namespace QualaVio.Views.Evaluation
                 }
                 else
                     await DisplayAlert("Message", "Data not saved", "Ok");
+            }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
 
             // The form is wrapped in a new ScrollView each time. root keeps the user's choices, so
