@@ -248,7 +248,7 @@ namespace QualaVio.Tests
             {
                 phone.Run("tap Employee Evaluation", "pick pickCG Maria Lopez", "tap Skills Observation");
                 phone.Server.Stop();
-                foreach (var section in new[] { "Vitals", "Personal Care Tasks", "Cognitive" })
+                foreach (var section in new[] { "Vitals", "Personal Care Tasks", "Nutrition", "Cognitive" })
                 {
                     phone.Run("tap " + section, "wait 1");
                     phone.Expect("[Button] SAVE");

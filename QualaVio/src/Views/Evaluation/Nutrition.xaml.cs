@@ -105,8 +105,7 @@ namespace QualaVio.Views.Evaluation
                     }
 
                     // createUI is reached only after a successful HTTP status. When an exception
-                    // occurs, the catch block shows root as it stands, which has no rows because
-                    // createUI has not run.
+                    // occurs before it, the catch block builds the form with nothing selected.
                     createUI();
                 }
             }
@@ -118,6 +117,10 @@ namespace QualaVio.Views.Evaluation
                 {
                     Content = root
                 };
+                if (index == 0)
+                {
+                    createUI();
+                }
 
                 Segment.Analytics.Client.Track(Settings.MobilePhone, "Exception of WS SkillsObservationWS/getNutrition", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Exception ", e1.StackTrace).Add("Exception Message", e1.Message));
             }
