@@ -84,7 +84,21 @@ namespace QualaVio.Tests
             Assert.Contains("Sam Ortiz", text);
         }
 
-        string Text(string file) => Poppler(file, "pdftotext", "-raw {0} -").Replace('\n', ' ');
+        [Fact]
+        public async Task ServiceRecordPrintsTheBowelMovementScheduleInTheBMRow()
+        {
+            Date_Shifts.AgencyName = new[] { "Sunrise Home Care" };
+            await new HCService_Records(0, false, "report-4", true).Service_Records(new List<GetServiceRecordsList>
+            {
+                new GetServiceRecordsList { FirstName = "Ann", LastName = "Lee", weightMonitoringSchedule = "Weekly", BMMonitoringSchedule = "Daily", agencyAddress = Agency }
+            });
+
+            var text = Text("Sunrise Home Care_ServiceRecord_Form.pdf");
+            Assert.Contains("Weekly", text);
+            Assert.Contains("Daily", text);
+        }
+
+        string Text(string file) => Poppler(file, "pdftotext", "-raw \"{0}\" -").Replace('\n', ' ');
 
         /// <summary>Runs a poppler-utils tool on a PDF the report saved.</summary>
         string Poppler(string file, string tool, string arguments)

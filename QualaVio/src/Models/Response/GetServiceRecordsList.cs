@@ -12,6 +12,7 @@ namespace QualaVio.Models.Response
         public string PulseSplitShiftMonitoring { get; set; }
         public string weightMonitoringSchedule { get; set; }
         public string weightSplitShiftMonitoring { get; set; }
+        public string BMMonitoringSchedule { get; set; }
         public string Bathing { get; set; }
         public string Dressing { get; set; }
         public string Toileting { get; set; }

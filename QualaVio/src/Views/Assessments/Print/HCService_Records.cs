@@ -1101,12 +1101,11 @@ namespace QualaVio.Views.Assessments.Print
 
                             IWParagraph paragraph17 = cell16.AddParagraph();
 
-                            // This row reads the weight schedule fields, the same ones as the
-                            // weight row above.
-                            if (!string.IsNullOrWhiteSpace(sData.weightMonitoringSchedule))
+                            // The bowel movement schedule has no split shift field.
+                            if (!string.IsNullOrWhiteSpace(sData.BMMonitoringSchedule))
                             {
-                                IWTextRange weightSchedule = paragraph17.AppendText(sData.weightMonitoringSchedule + " Split Shift " + sData.weightSplitShiftMonitoring);
-                                weightSchedule.CharacterFormat.FontSize = 8;
+                                IWTextRange bmSchedule = paragraph17.AppendText(sData.BMMonitoringSchedule);
+                                bmSchedule.CharacterFormat.FontSize = 8;
                             }
 
                         }
