@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using QualaVio.Device;
 using QualaVio.Interfaces;
 using QualaVio.Models.Response;
 using QualaVio.Server;
@@ -96,6 +97,42 @@ namespace QualaVio.Tests
             var text = Text("Sunrise Home Care_ServiceRecord_Form.pdf");
             Assert.Contains("Weekly", text);
             Assert.Contains("Daily", text);
+        }
+
+        [Fact]
+        public void DiagnosisListIsSaved()
+        {
+            using var server = SeededClient();
+            using var network = Network(server);
+            Date_Shifts.employeeName = new[] { "Nora Bennett" };
+            Date_Shifts.employeeUUID = new[] { Nurse };
+
+            OnUi(() => new Print_Diagnosis(0, false, "report-5", true));
+
+            Until(() => saved.ContainsKey("Full_DXList.pdf"), "the diagnosis list");
+            Assert.Contains("Full Client Diagnosis List", Text("Full_DXList.pdf"));
+        }
+
+        const string AnnLee = "c1000000-0000-4000-8000-000000000001", Nurse = "e1000000-0000-4000-8000-000000000001";
+
+        /// <summary>The server stand-in, its seeded client Ann Lee the report's client (index 0, her visit 5001) and its seeded nurse the app's.</summary>
+        BackendServer SeededClient()
+        {
+            var server = BackendServer.Start(0, Path.Combine(Data, "server.json"));
+            Date_Shifts.careClientuuid = new[] { AnnLee };
+            Date_Shifts.strAppointmentId = new[] { "5001" };
+            Date_Shifts.strcareClientName = new[] { "Ann Lee" };
+            Date_Shifts.AgencyName = new[] { "Sunrise Home Care" };
+            OnUi(() => new Application().Properties["nurseId"] = Nurse);
+            return server;
+        }
+
+        /// <summary>The app's requests to the backend's hosts go to the server stand-in, as on the phone.</summary>
+        static HttpRedirect Network(BackendServer server)
+        {
+            var redirect = new HttpRedirect(new Uri(server.BaseUrl));
+            redirect.Start();
+            return redirect;
         }
 
         string Text(string file) => Poppler(file, "pdftotext", "-raw \"{0}\" -").Replace('\n', ' ');

@@ -248,7 +248,6 @@ namespace QualaVio.Views.Assessments.Print
             
 
             //get logo
-            Stream userImageStream = (await WebRequest.Create("user.png").GetResponseAsync()).GetResponseStream();
             var client = new HttpClient();
             PdfBitmap myimage = new PdfBitmap(await client.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync());
             //Draw image
