@@ -113,6 +113,25 @@ namespace QualaVio.Tests
             Assert.Contains("Full Client Diagnosis List", Text("Full_DXList.pdf"));
         }
 
+        [Fact]
+        public async Task CarePlanIsDrawnForAClientWithNoHearingOrVisionLimitations()
+        {
+            using var server = SeededClient();
+            using var network = Network(server);
+            Assert.Contains("Functional Limitations", await CarePlanText());
+        }
+
+        /// <summary>The text of Ann Lee's care plan (its PDF is returned, not saved).</summary>
+        async Task<string> CarePlanText()
+        {
+            Date_Shifts.strCarePlanType = new[] { "Personal care" };
+            Date_Shifts.strClientDOB = new[] { "1941-04-12" };
+            OnUi(() => Application.Current.Properties["agencyLogo"] = "https://mediastore.example/media/sunrise-logo.png");
+            var plan = OnUi(() => new Print_CarePlan(0));
+            saved["Care_Plan.pdf"] = (await OnUi(() => plan.clientsCarePlan())).ToArray();
+            return Text("Care_Plan.pdf");
+        }
+
         const string AnnLee = "c1000000-0000-4000-8000-000000000001", Nurse = "e1000000-0000-4000-8000-000000000001";
 
         /// <summary>The server stand-in, its seeded client Ann Lee the report's client (index 0, her visit 5001) and its seeded nurse the app's.</summary>

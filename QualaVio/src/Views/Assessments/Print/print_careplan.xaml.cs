@@ -742,10 +742,8 @@ namespace QualaVio.Views.Assessments.Print
                             gridRow.Cells[1].Value = treatmentData.assstLevelForHearing;
                         }
                         string limitationStr = "";
-                        // The limitation arrays are read without a null check, and there is no
-                        // catch in this method. A null list ends the whole print in the catch of
-                        // clientsCarePlan, and that returns an empty stream.
-                        for (int j = 0; j < treatmentData.limitationForEarsBOList.Length; j++)
+                        // A limitation list the reply leaves out (null) leaves the cell empty.
+                        for (int j = 0; j < (treatmentData.limitationForEarsBOList?.Length ?? 0); j++)
                         {
                             limitationStr += treatmentData.limitationForEarsBOList[j].limitationName;
                             if(j !=  treatmentData.limitationForEarsBOList.Length - 1)
@@ -762,7 +760,7 @@ namespace QualaVio.Views.Assessments.Print
                             gridRow.Cells[1].Value = treatmentData.assistLevelForVision;
                         }
                         string limitationStr = "";
-                        for (int j = 0; j < treatmentData.eyesLimitationsBOList.Length; j++)
+                        for (int j = 0; j < (treatmentData.eyesLimitationsBOList?.Length ?? 0); j++)
                         {
                             limitationStr += treatmentData.eyesLimitationsBOList[j].limitationName;
                             if (j != treatmentData.eyesLimitationsBOList.Length - 1)
