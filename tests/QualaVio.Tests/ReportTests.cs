@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using QualaVio.Device;
 using QualaVio.Interfaces;
 using QualaVio.Models.Response;
@@ -119,6 +120,18 @@ namespace QualaVio.Tests
             using var server = SeededClient();
             using var network = Network(server);
             Assert.Contains("Functional Limitations", await CarePlanText());
+        }
+
+        [Fact]
+        public async Task CarePlanDoesNotPrintTheHospitalPreferenceAsMedicallyFrail()
+        {
+            using var server = SeededClient();
+            using var network = Network(server);
+            server.Api.Handle("ConsentsWS", "addDisasterInformation", new JObject { ["careClientUUID"] = AnnLee, ["hospitalPreference"] = "Macon General" });
+
+            var text = await CarePlanText();
+            Assert.Contains("Hospital Preference:Macon General", text);
+            Assert.DoesNotContain("Compromised:Macon General", text);
         }
 
         /// <summary>The text of Ann Lee's care plan (its PDF is returned, not saved).</summary>

@@ -122,7 +122,7 @@ namespace QualaVio.Views.Assessments.Print
                 g.DrawString("Re-Assessment:", simpleTNR, PdfBrushes.Black, new PointF(425, 106));
 
                 g.DrawString("Hospital Preference:" + OtherData.hospitalPreference, simpleTNR, PdfBrushes.Black, new PointF(20, 118));
-                g.DrawString("Medically Frail/Compromised:" + OtherData.hospitalPreference, simpleTNR, PdfBrushes.Black, new PointF(250, 118));
+                g.DrawString("Medically Frail/Compromised:" + OtherData.medicallyFrail, simpleTNR, PdfBrushes.Black, new PointF(250, 118));
                 g.DrawString("RN Initials:___________", simpleTNR, PdfBrushes.Black, new PointF(450, 118));
 
                 g.DrawString("Fall Risk:" + OtherData.fallRisk, simpleTNR, PdfBrushes.Black, new PointF(20, 142));
