@@ -127,7 +127,7 @@ namespace QualaVio.Views.Assessments.Print
 
                 g.DrawString("Fall Risk:" + OtherData.fallRisk, simpleTNR, PdfBrushes.Black, new PointF(20, 142));
                 g.DrawString("Choking Risk:" + OtherData.chokingRisk, simpleTNR, PdfBrushes.Black, new PointF(130, 142));
-                g.DrawString("On Oxygen Risk:" + OtherData.oxygenLiters, simpleTNR, PdfBrushes.Black, new PointF(235, 142));
+                g.DrawString("On Oxygen Risk:" + OtherData.isOnOxygen, simpleTNR, PdfBrushes.Black, new PointF(235, 142));
                 g.DrawString("Litres:" + OtherData.oxygenLiters, simpleTNR, PdfBrushes.Black, new PointF(380, 142));
 
                 g.DrawString("Physician Name:", simpleTNR, PdfBrushes.Black, new PointF(20, 154));
