@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using QualaVio.Device;
@@ -143,6 +145,29 @@ namespace QualaVio.Tests
             var plan = OnUi(() => new Print_CarePlan(0));
             saved["Care_Plan.pdf"] = (await OnUi(() => plan.clientsCarePlan())).ToArray();
             return Text("Care_Plan.pdf");
+        }
+
+        [Fact]
+        public async Task FinancialAgreementDrawsTheNurseSignatureOnlyAboveTheNursesLabel()
+        {
+            using var server = SeededClient();
+            using var network = Network(server);
+            BlobTesting.ConnectionString = server.BlobConnectionString;
+            // the client's signature a 1x1 picture, the nurse's 2x1
+            string Picture(string png) => "https://mediastore.example/media/" + BlobTesting.Instance.UploadFileAsync(new MemoryStream(Convert.FromBase64String(png))).Result;
+            server.Api.Handle("ClientSignatureWS", "addClientSignature", new JObject
+            {
+                ["careClientUUID"] = AnnLee, ["appointmentId"] = "5001", ["nurseUUID"] = Nurse,
+                ["clientSignatureURL"] = Picture("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="),
+                ["nurseSignatureURL"] = Picture("iVBORw0KGgoAAAANSUhEUgAAAAIAAAABCAIAAAB7QOjdAAAAC0lEQVR4nGNgAAMAAAcAAbKGrPQAAAAASUVORK5CYII="),
+            });
+
+            saved["Financial_Agreement.pdf"] = (await new Print_FinancialAgreement(0, false).printFinancialAgreement()).ToArray();
+
+            // the form's two pages, each with the nurse's signature once and the client's once
+            var images = Poppler("Financial_Agreement.pdf", "pdfimages", "-list {0}").Split('\n');
+            Assert.Equal(2, images.Count(l => Regex.IsMatch(l, " image +2 +1 ")));
+            Assert.Equal(2, images.Count(l => Regex.IsMatch(l, " image +1 +1 ")));
         }
 
         const string AnnLee = "c1000000-0000-4000-8000-000000000001", Nurse = "e1000000-0000-4000-8000-000000000001";

@@ -240,22 +240,6 @@ namespace QualaVio.Views.Assessments.Print
                     g.DrawString(System.DateTime.Now.ToString("MM-dd-yyyy"), boldTNR, PdfBrushes.Black, new PointF(250, 566));
                     g.DrawString("Date", simpleTNR, PdfBrushes.Black, new PointF(250, 580));
 
-                    if (!string.IsNullOrWhiteSpace(signD.nurseSignatureURL))
-                    {
-                        try
-                        {
-                            HttpClient cl123 = new HttpClient();
-                            PdfBitmap jpegImage65 = new PdfBitmap(await cl123.GetAsync(signD.nurseSignatureURL).Result.Content.ReadAsStreamAsync());
-                            // The nurse signature is placed at the right column above the
-                            // financially responsible label, so the same image appears in two
-                            // spots on each page.
-                            if (!flagPhysical) { g.DrawImage(jpegImage65, 370f, 542f, 80, 40); }
-                        }
-                        catch (Exception)
-                        {
-                        }
-                    }
-
                     g.DrawString("Financially Resp Signature", simpleTNR, PdfBrushes.Black, new PointF(370, 580));
 
                     if (!string.IsNullOrWhiteSpace(signD.nurseSignatureURL))
@@ -264,8 +248,7 @@ namespace QualaVio.Views.Assessments.Print
                         {
                             HttpClient cl123 = new HttpClient();
                             PdfBitmap jpegImage65 = new PdfBitmap(await cl123.GetAsync(signD.nurseSignatureURL).Result.Content.ReadAsStreamAsync());
-                            // This draws the nurse signature a second time, lower left above the
-                            // designation label.
+                            // The nurse signature goes lower left, above the designation label.
                             if (!flagPhysical) { g.DrawImage(jpegImage65, 20f, 590f, 80, 40); }
                         }
                         catch (Exception)
