@@ -153,5 +153,25 @@ namespace QualaVio.Tests
                 phone.Expect("[Entry entryDateP] \"" + shown + "\"");
             }
         }
+
+        [Fact]
+        public void DigestionSavesWithTheServerDownSayDataNotSavedAndKeepTheForm()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Digestion", "wait 1", "tab Genitourinary", "wait 1", "type otherNotes frequent urination");
+                phone.Server.Stop();
+                phone.Run("tap Save");
+                phone.Expect("ALERT Message: Data not saved");
+                phone.Run("answer Ok");
+                phone.Expect("[Editor otherNotes] \"frequent urination\"");
+                phone.Expect("[Button] Save");
+
+                phone.Run("tab Mouth", "type otherNotes dry lips", "tap Save");
+                phone.Expect("ALERT Message: Data not saved");
+                phone.Run("answer Ok");
+                phone.Expect("[Editor otherNotes] \"dry lips\"");
+            }
+        }
     }
 }

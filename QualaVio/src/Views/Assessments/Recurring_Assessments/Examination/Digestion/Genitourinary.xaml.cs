@@ -874,12 +874,16 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             }
             catch (Exception ex)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
                 Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS DigestionWS/addCareClientDigestionGenitourinaryInformation", new Properties()
                 {
                     {"User Email", QualaVio.Utils.Settings.Email},
                       {"Exception Message ", ex.Message},
                     {"Exception ", ex.StackTrace}
                 });
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
         /// <summary>

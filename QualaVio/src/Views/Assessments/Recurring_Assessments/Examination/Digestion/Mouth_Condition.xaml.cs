@@ -633,8 +633,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
         /// </summary>
         public async Task ServiceSaveData()
         {
-            // The spinner replaces the form while saving. The form comes back only after an HTTP
-            // response with a success status.
+            // The spinner replaces the form while saving. The form comes back with the response,
+            // or with "Data not saved" when the request fails.
             Content = indicator;
             indicator.IsVisible = true;
             indicator.IsRunning = true;
@@ -809,8 +809,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             }
             catch (Exception e)
             {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                Content = new ScrollView { Content = root };
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS DigestionWS/addCareClientDigestionMouthInformation",
                       new Segment.Model.Properties().Add("User Email", QualaVio.Utils.Settings.Email).Add("Exception Message ", e.Message).Add("Exception ", e.StackTrace));
+                await DisplayAlert("Message", "Data not saved", "Ok");
             }
         }
 
