@@ -173,5 +173,22 @@ namespace QualaVio.Tests
                 phone.Expect("[Editor otherNotes] \"dry lips\"");
             }
         }
+
+        [Fact]
+        public void MouthLimitationsAndItsNoProblemsBoxAreShownAgainAsSaved()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Digestion", "wait 1", "tap Gingivitis", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1");
+                var screen = phone.Screen().Replace("\r", "");
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] Gingivitis (tap)", screen);
+                Assert.DoesNotContain("otherLimitation_1", screen);    // Gingivitis is no typed Other
+
+                phone.Run("tap No Medical Problems with Mouth", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1");
+                screen = phone.Screen().Replace("\r", "");
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] No Medical Problems with Mouth (tap)", screen);
+                Assert.DoesNotContain("Gingivitis", screen);
+            }
+        }
     }
 }

@@ -129,14 +129,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                             {
                                 for (int i = 0; i < response1.limitationList.Length; i++)
                                 {
-                                    // strOther takes the stored name before it is replaced, so the
-                                    // Other entry can show the typed text. A "yes" entry is then
-                                    // renamed "Other" to match the checkbox label.
+                                    // Only a "yes" entry is the typed Other: strOther takes its
+                                    // stored name before it is renamed "Other" to match the
+                                    // checkbox label, so the Other entry can show the typed text.
                                     if (!String.IsNullOrWhiteSpace(response1.limitationList[i].isOther))
                                     {
-                                        strOther = response1.limitationList[i].limitationName;
                                         if (response1.limitationList[i].isOther.Equals("yes"))
                                         {
+                                            strOther = response1.limitationList[i].limitationName;
                                             response1.limitationList[i].limitationName = "Other";
                                         }
                                     }
@@ -174,9 +174,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                             strDxPicker2 = response1.secondCorrespondinDXForHearing;
                             notesText = response1.notes;
                             // A blank value leaves noLimitationExist at its last value, which is
-                            // false by default. "No" sets it true, and createUI then leaves the
-                            // none box unchecked and shows the limitation lists. Any other value
-                            // checks the none box and hides them.
+                            // false by default. "No" sets it true, and createUI then checks the
+                            // none box and hides the limitation lists. Any other value leaves the
+                            // none box unchecked and shows them.
                             if (!string.IsNullOrWhiteSpace(response1.isCorrespondingLimitation))
                             {
                                 if (response1.isCorrespondingLimitation.Equals("No"))
@@ -222,7 +222,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 list = new List<string>();
                 list.Add("No Medical Problems with Mouth");
                 List<string> checkBoxLimitations1 = new List<string>();
-                if (!noLimitationExist)
+                if (noLimitationExist)
                 {
                     checkBoxLimitations1.Clear();
                     checkBoxLimitations1.Add("No Medical Problems with Mouth");
@@ -331,9 +331,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 root.Children.Add(limitationLayout, 0, index);
                 index++;
-                // noLimitationExist false means the none box was checked above, so both limitation
+                // noLimitationExist true means the none box was checked above, so both limitation
                 // lists start hidden.
-                if (!noLimitationExist)
+                if (noLimitationExist)
                 {
                     limitations.IsVisible = false;
                     limitationLayout.IsVisible = false;
