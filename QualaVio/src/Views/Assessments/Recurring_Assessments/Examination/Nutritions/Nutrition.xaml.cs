@@ -863,9 +863,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
             if (!string.IsNullOrWhiteSpace(strWeightChange))
             {
                 intUrinationData.Add(strWeightChange);
+                // A saved Yes shows the type and reason of the change, as tapping Yes does.
+                woundLayout.IsVisible = strWeightChange.Equals("Yes");
             }
 
-            gridWeightChange = radioGroup.createRadioGroupFour(list, intUrinationData, tappedRadioBtn, "clientWeight");
+            // ClassId "changesLast" is what TappedRadio_Tapped tests to show the type and reason
+            // of the change on Yes and hide them on No.
+            gridWeightChange = radioGroup.createRadioGroupFour(list, intUrinationData, tappedRadioBtn, "changesLast");
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             root.Children.Add(label, 0, index);
             index++;
