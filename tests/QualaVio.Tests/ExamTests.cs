@@ -190,5 +190,17 @@ namespace QualaVio.Tests
                 Assert.DoesNotContain("Gingivitis", screen);
             }
         }
+
+        [Fact]
+        public void NutritionTypeAndReasonOfAWeightChangeAreShownAgain()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Nutrition", "wait 1", "tap Yes#1", "tap Gain", "type reasonChange new diet", "tap Save", "answer Ok",
+                          "back", "tap Nutrition", "wait 1");
+                phone.Expect("[Entry reasonChange] \"new diet\"");
+                Assert.Contains("NU_checked_radio.png (tap)\n[Label] Gain (tap)", phone.Screen().Replace("\r", ""));
+            }
+        }
     }
 }

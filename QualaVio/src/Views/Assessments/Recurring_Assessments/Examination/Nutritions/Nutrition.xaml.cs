@@ -73,6 +73,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
         string strSuggestDiet = "";
         string strAdditionalDiet = "";
         string strTubeFeeding = "";
+        string strReasonChange = "";
         string strSupplement = "";
         string strNutritionNeeds = "";
         string strFluidSpecific = "";
@@ -635,7 +636,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
 
                             strAppetite = list.appetiteIs;
                             strWeightChange = list.hasClientHadSignificantWeightChange;
-                            strChange = list.reasonForChange;
+                            strChange = list.typeOfChange;
+                            strReasonChange = list.reasonForChange;
                             strNutritionNeeds = list.nutritionNeeds;
                             strTubal = list.responsibleForFeeding;
                             strTubeFeeding = list.tubeFeedingSchedule;
@@ -896,7 +898,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Nutrition
             woundLayout.Children.Add(gridChange);
             label = addElements.addLabels("Reason for Change", "#000000", 10);
             label.FontAttributes = FontAttributes.Bold;
-            reasonChange = new Entry { Placeholder = "Enter Here" };
+            reasonChange = new Entry { Placeholder = "Enter Here", Text = strReasonChange };
             woundLayout.Children.Add(label);
             woundLayout.Children.Add(reasonChange);
 
