@@ -757,8 +757,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
         {
             try
             {
-                // Each mood handler writes its own fixed set of body-part fields. Several of them
-                // also set strShoulderRight.
+                // Each mood handler writes the field of its own body part only.
                 strShoulderRight = "Rad";
                 icon_smile_mood1.Source = "smile.png";
                 icon_good_mood1.Source = "good_first.png";
@@ -827,7 +826,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
         {
             try
             {
-                strShoulderRight = "Rad";
                 strElbowRight = "Rad";
                 icon_smile_mood3.Source = "smile.png";
                 icon_good_mood3.Source = "good_first.png";
@@ -851,7 +849,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
         {
             try
             {
-                strShoulderRight = "Rad";
                 strElbowLeft = "Rad";
                 icon_smile_mood4.Source = "smile.png";
                 icon_good_mood4.Source = "good_first.png";
@@ -876,7 +873,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             try
             {
                 strChest = "Rad";
-                strShoulderRight = "Rad";
                 icon_smile_mood5.Source = "smile.png";
                 icon_good_mood5.Source = "good_first.png";
                 icon_meh_mood5.Source = "meh_first.png";
@@ -900,7 +896,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
             try
             {
                 strHandRight = "Rad";
-                strShoulderRight = "Rad";
                 icon_smile_mood6.Source = "smile.png";
                 icon_good_mood6.Source = "good_first.png";
                 icon_meh_mood6.Source = "meh_first.png";
@@ -946,7 +941,6 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.HeadSkin
         {
             try
             {
-                strShoulderRight = "Rad";
                 strKneeRight = "Rad";
                 icon_smile_mood8.Source = "smile.png";
                 icon_good_mood8.Source = "good_first.png";
