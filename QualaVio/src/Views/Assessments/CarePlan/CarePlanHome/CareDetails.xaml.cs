@@ -23,7 +23,6 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
         TapGestureRecognizer checkBoxclicked = new TapGestureRecognizer();
         CheckboxGroup checkbox = new CheckboxGroup();
         List<string> questionId_s = new List<string>();
-        List<string> instructQues = new List<string>();
         List<string> instructQuesId = new List<string>();
         public CareDetails(int index,string type)
         {
@@ -41,7 +40,6 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
             {
                 StackLayout s = (StackLayout)sender;
                 Image img = (Image)s.Children[0];
-                Label label = (Label)s.Children[1];
                 // The tapped row's place: where its category's questions start (the group's
                 // ClassId) plus the row's place in the group.
                 int currentIndex = int.Parse(((StackLayout)s.Parent).ClassId) + ((StackLayout)s.Parent).Children.IndexOf(s);
@@ -168,10 +166,8 @@ namespace QualaVio.Views.Assessments.CarePlan.CarePlanHome
                                     // form.
                                     question.QuestionId = Convert.ToInt64(Math.Floor(Convert.ToDouble(question.QuestionId))).ToString();
                                     instructionList.Add(question.Question);
-                                    // instructQues and instructQuesId grow together, so a question
-                                    // text and its id share one position across all categories, the
-                                    // position the checkbox handler reads from the row.
-                                    instructQues.Add(question.Question);
+                                    // Each question's id takes the next position across all
+                                    // categories, the position the checkbox handler reads from the row.
                                     instructQuesId.Add(question.QuestionId);
                                     if (question.UserAnwser != null)
                                     {
