@@ -287,12 +287,14 @@ namespace QualaVio.Views.Evaluation
                         { "Response Code ", responseMessage.ResponseCode },
                         { "Response Message", responseMessage.ResponseMessages }
                     });
-                // Only response code "102" shows an alert. Any other code is reported to analytics
-                // only.
+                // Only response code "102" is reported as saved. Any other code is shown as not
+                // saved.
                 if (outputResponse.Equals("102"))
                 {
                     await DisplayAlert("Message", "Data saved successfully", "Ok");
                 }
+                else
+                    await DisplayAlert("Message", "Data not saved", "Ok");
             }
             }
             catch (Exception)

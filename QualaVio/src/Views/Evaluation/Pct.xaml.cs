@@ -393,12 +393,13 @@ namespace QualaVio.Views.Evaluation
                 .Add("Response Code", response.ResponseCode)
                 .Add("Response Message", response.ResponseMessages));
 
-                // Only "102" brings up the confirmation; any other code just returns to the form
-                // without a message.
+                // Only "102" brings up the confirmation; any other code is shown as not saved.
                 if (code.Equals("102"))
                 {
                     await DisplayAlert("Message", "Data saved successfully", "Ok");
                 }
+                else
+                    await DisplayAlert("Message", "Data not saved", "Ok");
 
             }
             }
