@@ -43,8 +43,8 @@ namespace QualaVio.Views.Home
             Boolean? check = await DisplayAlert("Did This Interaction Already Take Place?", "If you mark this true it will be added to the completed interactions."
                 , AppSettings.GetString("YES", "YES"), AppSettings.GetString("NO", "NO"));
             loading.IsVisible = true;
-            // DisplayAlert with two buttons returns true for the first (YES) button; anything else
-            // leaves the loading cover showing, because nothing hides it on that path.
+            // DisplayAlert with two buttons returns true for the first (YES) button; NO hides the
+            // loading cover again.
             if (check == true)
             {
                 // The first entry of SelectedCaregiverorProspect picks which id field is filled;
@@ -78,15 +78,13 @@ namespace QualaVio.Views.Home
                 }
                 else
                 {
-                    // In this branch the caregiver id is taken from passingclientid, unlike
-                    // ClickCall, which uses passingcaregiverid.
                     App.interaction = new Models_restructure.IntractionModel.Intraction()
                     {
                         Date = DateTime.Now,
                         TimeCreated = DateTime.Now.TimeOfDay.ToString(),
                         author = App.auth_model.result.id,
                         contactedGroup = SelectedCaregiverorProspect.FirstOrDefault(),
-                        caregiverId = passingclientid,
+                        caregiverId = passingcaregiverid,
                         type = "FormType",
                         subType = "Evnebex Time Activity"
                     };
@@ -118,9 +116,7 @@ namespace QualaVio.Views.Home
                 }
                 else
                 {
-                    // Uses passingclientid as the caregiver id, matching the record built above in
-                    // this method.
-                    App.SelectedIntraction.caregiverId = passingclientid;
+                    App.SelectedIntraction.caregiverId = passingcaregiverid;
                     App.SelectedIntraction.Type = "Interactions";
                     Application.Current.MainPage = new CGIntractionList();
                 }
@@ -128,7 +124,7 @@ namespace QualaVio.Views.Home
             }
             else
             {
-
+                loading.IsVisible = false;
             }
 
         }
@@ -143,8 +139,7 @@ namespace QualaVio.Views.Home
             Boolean? check = await DisplayAlert("Did This Interaction Already Take Place?", "If you mark this true it will be added to the completed interactions."
                 , AppSettings.GetString("YES", "YES"), AppSettings.GetString("NO", "NO"));
             loading.IsVisible = true;
-            // Only a YES answer records the call; on NO the loading cover stays visible, because
-            // it was shown before the prompt and is never hidden on that path.
+            // Only a YES answer records the call; NO hides the loading cover again.
             if (check == true)
             {
                 if (SelectedCaregiverorProspect.FirstOrDefault() == "client")
@@ -227,7 +222,7 @@ namespace QualaVio.Views.Home
             }
             else
             {
-
+                loading.IsVisible = false;
             }
 
         }
