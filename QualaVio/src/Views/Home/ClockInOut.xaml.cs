@@ -91,7 +91,8 @@ namespace QualaVio.Views.Home
                 {
                     // The "hh" format is 12-hour with AM/PM, e.g. 14:05 shows as "02:05 PM".
                     Device.BeginInvokeOnMainThread(() => { lblTime.Text = DateTime.Now.ToString("hh:mm tt"); });
-                    return true;
+                    // The clock stops once the page has been replaced or popped.
+                    return Parent != null;
                 });
 
                 //To display Date
@@ -272,7 +273,7 @@ namespace QualaVio.Views.Home
                     var content = new StringContent(RequestBody.ToString(), Encoding.UTF8, concatURL);
                     var response = await client.PostAsync(WebService.checkIn, content);
                     // A non-success HTTP status throws here, so the reply is never parsed and the
-                    // catch only hides the overlay, without showing the user an alert.
+                    // catch hides the overlay and tells the user.
                     response.EnsureSuccessStatusCode();
 
                     var responseString = await response.Content.ReadAsStringAsync();
@@ -338,6 +339,7 @@ namespace QualaVio.Views.Home
                      .Add("Exception Line ", "307")
                      .Add("Exception Class ", "ClockInOut"));
                 overlay.IsVisible = false;
+                await DisplayAlert("Message", "Server is down please try again.", "Ok");
             }
         }
         /// <summary>
