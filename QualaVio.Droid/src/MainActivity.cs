@@ -540,7 +540,7 @@ namespace QualaVio.Droid
 			}
 
 			String selection = MediaStore.Images.Media.InterfaceConsts.Id + " =? ";
-			using (ICursor cursor = ManagedQuery(MediaStore.Images.Media.ExternalContentUri, null, selection, new string[] { path }, null))
+			using (ICursor cursor = ContentResolver.Query(MediaStore.Images.Media.ExternalContentUri, null, selection, new string[] { path }, null))
 			{
 				if (cursor == null) return null;
 				int columnIndex = cursor.GetColumnIndexOrThrow(MediaStore.Images.Media.InterfaceConsts.Data);

@@ -1,6 +1,6 @@
 // Stand-in for Android.App.Activity: the lifecycle the head overrides (OnCreate, OnStart, OnResume,
 // OnPause, OnStop, OnRestart, OnDestroy, OnNewIntent, OnActivityResult, OnRequestPermissionsResult) and
-// the calls it makes (Intent, StartActivityForResult, RunOnUiThread, SetTheme, ManagedQuery). Android's
+// the calls it makes (Intent, StartActivityForResult, RunOnUiThread, SetTheme). Android's
 // own driver (ActivityThread) is the device: it calls the Perform* methods, as Android calls
 // performCreate and the rest.
 using System;
@@ -115,9 +115,6 @@ namespace Android.App
         {
             Xamarin.Forms.Platform.Android.UiThread.Post(action);
         }
-
-        public Android.Database.ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
-            ContentResolver.Query(uri, projection, selection, selectionArgs, sortOrder);
 
         // The driver: what Android's ActivityThread calls. The device boots and steps the activity through these.
 
