@@ -12,6 +12,7 @@ using QualaVio.Models.Response;
 using QualaVio.Server;
 using QualaVio.Utils;
 using QualaVio.Views.Assessments.Print;
+using QualaVio.Views.Assessments.Print.New_Home;
 using QualaVio.Views.Home;
 using Xamarin.Forms;
 using Xunit;
@@ -145,6 +146,17 @@ namespace QualaVio.Tests
             var plan = OnUi(() => new Print_CarePlan(0));
             saved["Care_Plan.pdf"] = (await OnUi(() => plan.clientsCarePlan())).ToArray();
             return Text("Care_Plan.pdf");
+        }
+
+        [Fact]
+        public async Task AReportWhoseLogoCannotBeDownloadedFailsToItsCaller()
+        {
+            // the agency's logo on a server that does not answer
+            const string logo = "http://127.0.0.1:1/sunrise-logo.png";
+            await Assert.ThrowsAnyAsync<Exception>(() => new PrintCareClientInfo(0, false, "report-6", true).ClientInfoForm_Report(new List<CareClientInfoForm>
+            {
+                new CareClientInfoForm { firstName = "Ann", lastName = "Lee", agencyDetails = new[] { new GetAgencyAddressData { CompanyName = "Sunrise Home Care", LogoImage = logo } } }
+            }));
         }
 
         [Fact]

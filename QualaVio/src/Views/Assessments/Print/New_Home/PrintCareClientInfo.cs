@@ -45,8 +45,8 @@ namespace QualaVio.Views.Assessments.Print.New_Home
         /// <summary>
         /// Each record becomes its own PDF, saved under the same fixed file name and then uploaded.
         /// Any exception that escapes the inner try blocks, such as an unparsable date, lands in
-        /// the outer catch and ends the whole loop. No form is produced for that record or for any
-        /// record after it. A null list produces nothing.
+        /// the outer catch, ends the whole loop and is passed on to the caller. No form is produced
+        /// for that record or for any record after it. A null list produces nothing.
         /// </summary>
         public async Task ClientInfoForm_Report(List<Models.Response.CareClientInfoForm> dataList)
         {
@@ -1002,6 +1002,7 @@ namespace QualaVio.Views.Assessments.Print.New_Home
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
     }
