@@ -157,6 +157,10 @@ namespace QualaVio.Tests
             {
                 new CareClientInfoForm { firstName = "Ann", lastName = "Lee", agencyDetails = new[] { new GetAgencyAddressData { CompanyName = "Sunrise Home Care", LogoImage = logo } } }
             }));
+            await Assert.ThrowsAnyAsync<Exception>(() => new ConsentSupport(0, false, "report-7", true).PersonalConsentsReport(new List<GetPersonalList>
+            {
+                new GetPersonalList { FirstName = "Ann", LastName = "Lee", LogoImage = logo }
+            }));
         }
 
         [Fact]

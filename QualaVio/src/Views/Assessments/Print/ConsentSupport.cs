@@ -573,7 +573,7 @@ namespace QualaVio.Views.Assessments.Print
 			catch (Exception ex)
 			{
 				// Any exception not caught inside the loop ends here. The entries after the
-				// failing one get no form, and the only trace is this Segment event.
+				// failing one get no form; the exception is tracked and passed on to the caller.
 				Segment.Analytics.Client.Track(Utils.Settings.Email, "Exception", new Segment.Model.Properties()
 				{
 					{ "User Email",Utils.Settings.Email },
@@ -581,6 +581,7 @@ namespace QualaVio.Views.Assessments.Print
 					{ "Exception ",ex.StackTrace },
 					{ "Exception Class","ConsentSupport/Print" }
 				}); ;
+				throw;
 			}
 
 
