@@ -161,6 +161,10 @@ namespace QualaVio.Tests
             {
                 new GetPersonalList { FirstName = "Ann", LastName = "Lee", LogoImage = logo }
             }));
+            using var server = SeededClient();
+            OnUi(() => Application.Current.Properties["agencyLogo"] = logo);
+            var plan = OnUi(() => new Print_CarePlan(0));
+            await Assert.ThrowsAnyAsync<Exception>(() => OnUi(() => plan.clientsCarePlan()));
         }
 
         [Fact]

@@ -60,17 +60,16 @@ namespace QualaVio.Views.Assessments.Print
         /// <summary>
         /// Builds the whole care plan as PDF bytes: page 1 from the client data calls, page 2 with
         /// procedures, education, habits and vitals, then the functional limitations page. Any
-        /// exception in the try block is caught below, so the caller gets back a stream with no
-        /// document in it rather than an exception. Coordinates throughout are absolute points from
-        /// the page edge because the margins are set to 0.
+        /// exception in the try block stops the indicator below and is passed on to the caller, so
+        /// a stream is returned only with the document in it. Coordinates throughout are absolute
+        /// points from the page edge because the margins are set to 0.
         /// </summary>
         public async Task<MemoryStream> clientsCarePlan()
         {
             indicator.IsVisible = true;
             indicator.IsRunning = true;
             Content = indicator;
-            // The stream is created outside the try so it can be returned even when building the
-            // document fails.
+            // The stream is created outside the try so it can be returned after it.
             MemoryStream stream = new MemoryStream();
             try
             {
@@ -87,7 +86,7 @@ namespace QualaVio.Views.Assessments.Print
                 PdfGraphics g = page.Graphics;
                 HttpClient httpClientLoop = new HttpClient();
                 // The logo URL comes from the application properties. A missing "agencyLogo" key
-                // or a failed download throws, and the outer catch then returns an empty stream.
+                // or a failed download throws, and the outer catch then passes it on to the caller.
                 Stream stream1 = await httpClientLoop.GetAsync(Application.Current.Properties["agencyLogo"].ToString()).Result.Content.ReadAsStreamAsync();
 
                 Schedule_DataList data = await getClientsData.GetClientsSchedule(clientIndex);
@@ -674,8 +673,11 @@ namespace QualaVio.Views.Assessments.Print
             }
             catch (Exception)
             {
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                throw;
             }
-            // These steps run after the catch, so the indicator stops on both success and failure.
+            // These steps stop the indicator on success, as the catch does on a failure.
             // The page content is still the indicator afterwards.
             indicator.IsRunning = false;
             indicator.IsVisible = false;
