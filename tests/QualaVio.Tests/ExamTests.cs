@@ -65,6 +65,17 @@ namespace QualaVio.Tests
             }
         }
 
+        [Fact]
+        public void BowelProgramScheduleSurvivesASecondSave()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Digestion", "tab Gastrointestinal", "tap Yes", "tap Son", "type programSchedule after breakfast", "tap Save", "answer Ok",
+                          "back", "tap Digestion", "tab Gastrointestinal", "tap Save", "answer Ok", "back", "tap Digestion", "tab Gastrointestinal");
+                phone.Expect("[Entry programSchedule] \"after breakfast\"");
+            }
+        }
+
         /// <summary>Home → today's assessment visit, a diagnosis added on Current Medical → Examination → Vitals.</summary>
         static Phone AtVitalsWithADiagnosis(string data)
         {

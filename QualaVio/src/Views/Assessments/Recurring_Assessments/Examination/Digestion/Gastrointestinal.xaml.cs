@@ -43,7 +43,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
         CheckboxGroup checkbox = new CheckboxGroup();
         string strPickerSurgery1 = "", strPickerSurgery2 = "", strDX = "";
         Grid gridbowelProg;
-        string strBowelProg = "";
+        string strBowelProg = "", strSchedule = "";
         Grid gridPerform; string strPerform = "";
         Grid gridAssistLevel; string strAssistLevel = "";
         Grid gridMonitor; string strMonitoring = "";
@@ -406,6 +406,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                             strDX = dataList.noCorrespondingSurgery;
                             strBowelProg = dataList.doesRequiredBowelProgram;
                             strPerform = dataList.bowelProgramPerformBy;
+                            strSchedule = dataList.bowelProgramSchedule;
                             strMonitoring = dataList.bMMonitoringSchedule;
                             strPickerSurgery1 = dataList.firstCorrespondingSurgery;
                             strPickerSurgery2 = dataList.secondCorrespondingSurgery;
@@ -581,7 +582,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             woundLayout.Children.Add(otherRelationship);
             Label lblSchedule = addElements.addLabels("Program Schedule", "#000000", 10);
             lblSchedule.FontAttributes = FontAttributes.Bold;
-            programSchedule = new Entry { Placeholder = "Enter Here" };
+            programSchedule = new Entry { Placeholder = "Enter Here", Text = strSchedule };
             woundLayout.Children.Add(lblSchedule);
             woundLayout.Children.Add(programSchedule);
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
