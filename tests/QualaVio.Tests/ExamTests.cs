@@ -73,6 +73,7 @@ namespace QualaVio.Tests
                 phone.Run("tap Digestion", "tab Gastrointestinal", "tap Yes", "tap Son", "type programSchedule after breakfast", "tap Save", "answer Ok",
                           "back", "tap Digestion", "tab Gastrointestinal", "tap Save", "answer Ok", "back", "tap Digestion", "tab Gastrointestinal");
                 phone.Expect("[Entry programSchedule] \"after breakfast\"");
+                phone.Expect("[Entry entryDateP] \"\" (Select Date)");    // no date of last BM was chosen
             }
         }
 

@@ -133,13 +133,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 {
                     if (!string.IsNullOrWhiteSpace(entryDateP.Text))
                     {
-                        // Both branches send dateLastBM.Date, so the saved value comes from the
-                        // picker, not from the entry text.
+                        // The saved value comes from the picker, not from the entry text. An
+                        // empty entry means no date was chosen, and none is sent.
                         strLastDateBM = dateLastBM.Date.ToString("MM-dd-yyyy");
                     }
                     else
                     {
-                        strLastDateBM = dateLastBM.Date.ToString("MM-dd-yyyy");
+                        strLastDateBM = "";
                     }
                 }
                 catch (Exception ex)
