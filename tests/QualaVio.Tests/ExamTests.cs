@@ -77,6 +77,20 @@ namespace QualaVio.Tests
             }
         }
 
+        [Fact]
+        public void CardiovascularAnswersNotYetSavedAreKeptOnComingBack()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Cardio & Pulmonary", "tap Dizziness", "type otherNotes feels faint", "tap View Past Notes", "answer Ok");
+                phone.Expect("[Editor otherNotes] \"feels faint\"");
+                Assert.Contains("[Image] NU_check_box_Checked.png (tap)\n[Label] Dizziness (tap)", phone.Screen().Replace("\r", ""));
+
+                phone.Run("tab Pulmonary", "tab Cardiovascular");
+                phone.Expect("[Editor otherNotes] \"feels faint\"");
+            }
+        }
+
         /// <summary>Home → today's assessment visit, a diagnosis added on Current Medical → Examination → Vitals.</summary>
         static Phone AtVitalsWithADiagnosis(string data)
         {

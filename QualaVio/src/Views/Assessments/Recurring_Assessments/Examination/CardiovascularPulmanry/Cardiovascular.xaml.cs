@@ -92,14 +92,18 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
         }
 
         DBConnection dBConnection;
+        bool isLoaded;
         /// <summary>
         /// The data load is awaited before the pickers are filled, so saved choices are known
-        /// first. Both run again every time the page appears.
+        /// first. Both run only the first time the page appears, so coming back from Past Notes
+        /// or the Pulmonary tab keeps the unsaved answers.
         /// </summary>
         protected override async void OnAppearing()
         {
             try
             {
+                if (isLoaded) { base.OnAppearing(); return; }
+                isLoaded = true;
                 await GetClientsCardioData();
                 await SetPickersData();
                 base.OnAppearing();
