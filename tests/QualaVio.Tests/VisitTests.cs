@@ -290,6 +290,17 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void HouseholdTaskClearedAndSavedAgainStaysCleared()
+        {
+            using (var phone = AtRecurringAssessment())
+            {
+                phone.Run("tap Environment", "wait 1", "tab Tasks", "wait 1", "tap Weekly", "tap Save", "answer Ok", "tap Weekly", "tap Save", "answer Ok",
+                          "back", "tap Environment", "wait 1", "tab Tasks", "wait 1");
+                Assert.Contains("[Label] Vac, Sweep, Dust, Mop\n[Image] NU_radio_unchecked.png (tap)\n[Label] Daily (tap)\n[Image] NU_radio_unchecked.png (tap)\n[Label] Weekly (tap)", phone.Screen());
+            }
+        }
+
+        [Fact]
         public void PhysiciansAndAHospitalAddedOnDemographicsAreListed()
         {
             using (var phone = AtRecurringAssessment())

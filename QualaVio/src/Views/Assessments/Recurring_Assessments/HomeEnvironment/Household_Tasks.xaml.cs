@@ -337,6 +337,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.HomeEnvironment
                 }
 
 
+                // The lists are emptied first, so a second save does not send the tasks again.
+                houseKeepingsList.Clear();
+                loundariesList.Clear();
+
                 // A task is added only when a frequency is chosen; otherwise its notes are not
                 // sent.
                 if (!string.IsNullOrWhiteSpace(strSweep))
