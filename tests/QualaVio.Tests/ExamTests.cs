@@ -88,6 +88,9 @@ namespace QualaVio.Tests
 
                 phone.Run("tab Pulmonary", "tab Cardiovascular");
                 phone.Expect("[Editor otherNotes] \"feels faint\"");
+
+                phone.Run("tab Pulmonary", "type otherNotes short of breath", "tab Cardiovascular", "tab Pulmonary");
+                phone.Expect("[Editor otherNotes] \"short of breath\"");
             }
         }
 

@@ -101,15 +101,19 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Cardiovas
         /// Used only to store the checked-tab row after a successful save.
         /// </summary>
         DBConnection dBConnection;
+        bool isLoaded;
         /// <summary>
         /// The saved record is loaded first. SetPickersData then reads firstDXText and the other
-        /// saved texts, which GetClientsPulmonaryData has filled, so preselection uses them.
+        /// saved texts, which GetClientsPulmonaryData has filled, so preselection uses them. Both
+        /// run only the first time the page appears, so coming back keeps the unsaved answers.
         /// </summary>
         protected override async void OnAppearing()
         {
             base.OnAppearing();
             try
             {
+                if (isLoaded) return;
+                isLoaded = true;
                 await GetClientsPulmonaryData();
                 await SetPickersData();
             }
