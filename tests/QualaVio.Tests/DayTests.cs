@@ -187,7 +187,11 @@ namespace QualaVio.Tests
         {
             using (var phone = DeviceTest.LoggedIn(data))
             {
-                phone.Run("tap Calendar", "tap Consent for Signature", "type searchBox Roy", "tap Search");
+                // the calendar opened a second time lists each client once
+                phone.Run("tap Calendar", "tap Home", "tap Calendar", "tap Consent for Signature");
+                phone.Expect("[List clientList1] 3 items: Diaz Carla");
+
+                phone.Run("type searchBox Roy", "tap Search");
                 phone.Expect("[List clientList1] 1 item: Roy Bob");
             }
         }

@@ -41,7 +41,7 @@ namespace QualaVio.Views.Home
         string stringDate = "";
         string calendarSelDate = "";
         List<string> listNew = new List<string>();
-        public static System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients> list_CI = new System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients>();
+        public System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients> list_CI = new System.Collections.ObjectModel.ObservableCollection<Interactions.Interaction_AllClients>();
         public static string strCaregiverUUID = "";
         public static string strDate = "";
         public static string strStartTime = "", strEndTime = "", strValueOfDate = "";
@@ -915,9 +915,8 @@ namespace QualaVio.Views.Home
                                 // Names are shown last name first, matching the "LastName" order
                                 // sent in the request.
                                 v.Name = v.lastName + " " + v.firstName;
-                                // list_CI is static and only appended to here. Results accumulate
-                                // across pages and page instances until one of the reset paths
-                                // clears them.
+                                // list_CI is only appended to here. Results accumulate across
+                                // pages until one of the reset paths clears them.
                                 list_CI.Add(v);
                                 itemCount++;
                             }
