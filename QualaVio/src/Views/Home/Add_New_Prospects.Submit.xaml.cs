@@ -279,12 +279,12 @@ namespace QualaVio.Views.Home
             PModel.exp_monthly_value = entry_dollar_value.Text;
             PModel.medicaid_phone_num = entry_home_phone.Text;
             // Only the member-connection backend sends a real member_id, taken from the cached
-            // client whose agency_client_id matches RId. That lookup throws if the cached client
-            // is absent. Other backends send "0".
+            // client whose agency_client_id matches RId. A new prospect has no cached client and
+            // sends "". Other backends send "0".
             if (Preferences.Get(QualaVio.Resources.Static_Data.CurrentBackendTypeValue, "") == QualaVio.Resources.Static_Data.CurrentBackendTypeValues.MemberConnection)
             {
                 var results = StaticCache.CachedClientData.Where(m => m.agency_client_id == RId).FirstOrDefault();
-                PModel.member_id = results.member_id != null && results.member_id != "" ? results.member_id : "";
+                PModel.member_id = results?.member_id != null && results.member_id != "" ? results.member_id : "";
             }
             else
             {
