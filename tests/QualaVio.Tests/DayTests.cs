@@ -191,6 +191,15 @@ namespace QualaVio.Tests
                 phone.Run("tap Calendar", "tap Home", "tap Calendar", "tap Consent for Signature");
                 phone.Expect("[List clientList1] 3 items: Diaz Carla");
 
+                // the last row coming into view asks for more, and the empty page after it leaves the list shown
+                Xamarin.Forms.Platform.Android.UiThread.Invoke(() =>
+                {
+                    var lv = Xamarin.Forms.Platform.Android.HeadlessPlatform.ShownPages.Select(p => p.FindByName("clientList1") as Xamarin.Forms.ListView).First(l => l != null);
+                    lv.SendCellAppearing(new Xamarin.Forms.TextCell { BindingContext = ((System.Collections.IList)lv.ItemsSource)[2] });
+                });
+                phone.Run("wait 1");
+                phone.Expect("[List clientList1] 3 items: Diaz Carla");
+
                 phone.Run("type searchBox Roy", "tap Search");
                 phone.Expect("[List clientList1] 1 item: Roy Bob");
             }

@@ -880,8 +880,8 @@ namespace QualaVio.Views.Home
                     if (request != loadRequest)
                         return;
                     Segment.Analytics.Client.Track(Settings.MobilePhone, "Response of WS", new Segment.Model.Properties().Add("User Email", Settings.Email).Add("Response Code ", data.responseCode).Add("Response Message ", data.responseMessage).Add("WS ", "CareContactInformation/getCareContactInformationByNameForApp").Add("Function", "Calendar_Page.GetAllClientsList"));
-                    // "102" means clients were found. "104" hides both the list and the consent
-                    // button.
+                    // "102" means clients were found. "104" with no client loaded hides both the
+                    // list and the consent button; after the last page it leaves the list shown.
                     if (data.responseCode.Equals("102"))
                     {
                         try
@@ -929,7 +929,7 @@ namespace QualaVio.Views.Home
                         }
 
                     }
-                    else if (data.responseCode.Equals("104"))
+                    else if (data.responseCode.Equals("104") && list_CI.Count <= 0)
                     {
                         clientList1.IsVisible = false;
                         btnNurseSign.IsVisible = false;
