@@ -119,8 +119,9 @@ namespace QualaVio.Tests
             phone.Expect("[Entry entry_first_name] \"\" (focused)");
 
             // each step checks its fields: the address step stops on an empty address
-            phone.Run("type entry_first_name Rosa", "type entry_last_name Martinez",
-                      "type entry_dob 03-15-1948", "type entry_home_phone 5558000001", "tap btn_next", "tap btn_next");
+            phone.Run("type entry_first_name Rosa", "type entry_last_name Martinez", "tap MenuItem1", "back");
+            phone.Expect("[Entry entry_last_name] \"Martinez\"");  // the notifications looked at in between keep what was typed
+            phone.Run("type entry_dob 03-15-1948", "type entry_home_phone 5558000001", "tap btn_next", "tap btn_next");
             phone.Expect("[Entry entry_address_line1] \"\" (focused)");
             phone.Run("type entry_address_line1 44 Maple Avenue", "type entry_city Springfield", "type entry_state IL",
                       "type entry_zip_code 62704");

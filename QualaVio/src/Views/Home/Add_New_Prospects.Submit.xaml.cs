@@ -601,15 +601,20 @@ namespace QualaVio.Views.Home
         }
 
         private string RId { get; set; }
+        bool appeared;
         /// <summary>
         /// Chooses what the page shows on entry. It depends on the backend type, the "patch_values"
         /// and "Edit_RFR" flags, and the "Patch_id" preference. A non-empty id whose cached client
         /// has external_id "Mc_Prospect" or "CM_Prospect" preloads that prospect; any other case
-        /// clears every field for a fresh entry.
+        /// clears every field for a fresh entry. It runs on the first appearance only, so coming
+        /// back from the notifications keeps what was typed.
         /// </summary>
         protected async override void OnAppearing()
         {
             base.OnAppearing();
+            if (appeared)
+                return;
+            appeared = true;
 
             if (Xamarin.Essentials.Preferences.Get(QualaVio.Resources.Static_Data.CurrentBackendTypeValue, "") == QualaVio.Resources.Static_Data.CurrentBackendTypeValues.MemberConnection)
             {
