@@ -231,5 +231,20 @@ namespace QualaVio.Tests
                 Assert.Contains("NU_checked_radio.png (tap)\n[Label] Gain (tap)", phone.Screen().Replace("\r", ""));
             }
         }
+
+        [Fact]
+        public void DigestionOpenedWithTheServerDownShowsItsFormsBlank()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Server.Stop();
+                phone.Run("tap Digestion", "wait 1");
+                phone.Expect("[Label] No Medical Problems with Mouth (tap)");
+                phone.Expect("[Button] Save");
+                phone.Run("tab Genitourinary", "wait 1");
+                phone.Expect("[Label] No Medical Genitourinary Problems (tap)");
+                phone.Expect("[Button] Save");
+            }
+        }
     }
 }

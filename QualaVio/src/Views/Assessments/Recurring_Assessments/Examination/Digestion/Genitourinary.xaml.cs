@@ -107,6 +107,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             indicator.IsVisible = true;
             indicator.IsRunning = true;
 
+            try
+            {
             using (var cl = new HttpClient())
             {
                 var contentType = "application/json";
@@ -119,7 +121,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 // KeyNotFoundException.
                 jObject.Add("nurseUuid", Xamarin.Forms.Application.Current.Properties["nurseId"].ToString());
                 var res = await cl.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGenitourinaryInformation", new StringContent(jObject.ToString(), Encoding.UTF8, contentType));
-                // A non-2xx status throws HttpRequestException here, before the form is built.
+                // A non-2xx status throws HttpRequestException here; the catch below then builds the form blank.
                 res.EnsureSuccessStatusCode();
                 var data = await res.Content.ReadAsStringAsync();
 
@@ -208,6 +210,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 // createUI is async void and returns at its first await. SetPickersData can
                 // therefore run before the lower rows of the form exist.
                 createUI(checkBoxLimitations, checkBoxIncontience);
+                await SetPickersData();
+            }
+            }
+            catch (Exception ex)
+            {
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                createUI(new List<string>(), new List<string>());
                 await SetPickersData();
             }
 

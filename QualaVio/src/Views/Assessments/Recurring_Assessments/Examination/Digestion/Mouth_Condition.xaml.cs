@@ -69,7 +69,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
         public Mouth_Condition(int clientIndex)
         {
             // The load is not awaited, so the constructor returns while the request is in flight.
-            // Its failures are caught and logged inside ServiceCallGetData.
+            // Its failures are caught inside ServiceCallGetData, which then builds the form blank.
             this.clientIndex = clientIndex;
             InitializeComponent();
             subCheckBoxclicked.Tapped += SubCheckBoxclicked_Tapped;
@@ -88,8 +88,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             try
             {
                 // The spinner replaces the page until the response arrives. A non-success status
-                // throws into the catch, which only logs, so the spinner stays as the page
-                // content.
+                // throws into the catch, which logs and builds the form blank.
                 Content = indicator;
                 indicator.IsVisible = true;
                 indicator.IsRunning = true;
@@ -202,6 +201,10 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             {
                 Segment.Analytics.Client.Track(QualaVio.Utils.Settings.MobilePhone, "Exception of WS HeadSkinWS/getCareClientHeadNeckInformation",
                       new Segment.Model.Properties().Add("User Email", QualaVio.Utils.Settings.Email).Add("Response Message ", e.Message).Add("Response ", e.StackTrace));
+                indicator.IsVisible = false;
+                indicator.IsRunning = false;
+                createUI(new List<string>(), new List<string>());
+                await SetPickersData();
             }
         }
 
