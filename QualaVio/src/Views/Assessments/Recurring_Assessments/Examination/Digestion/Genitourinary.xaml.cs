@@ -1010,13 +1010,13 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             }
             catch (Exception ex)
             {
-                Image tickImg = (Image)sender;
-                if (tickImg.ClassId.Equals("diagnosis"))
+                Image tickImg = sender as Image;
+                if ("diagnosis".Equals(tickImg?.ClassId))
                 {
 
 
                 }
-                else if (tickImg.ClassId.Equals("devices"))
+                else if ("devices".Equals(tickImg?.ClassId))
                 {
 
 

@@ -940,7 +940,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             }
             catch (Exception e1)
             {
-                Image image = (Image)sender;
+                Image image = sender as Image;
             }
         }
 
