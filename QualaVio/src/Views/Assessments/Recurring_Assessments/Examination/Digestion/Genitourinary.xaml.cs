@@ -712,11 +712,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 }
                 catch (Exception ex)
                 {
-                    // Reached when anything in this try throws. Care schedule and both surgeries
-                    // are then sent blank and noCorrespondingSurgery is "yes", while the notes are
-                    // still kept.
+                    // Reached when anything in this try throws. Both surgeries are then sent
+                    // blank and noCorrespondingSurgery is "yes", while the notes and the care
+                    // schedule are still kept.
                     dataJson.notes = otherNotes.Text;
-                    dataJson.careSchedule = "";
+                    dataJson.careSchedule = careSchedule.Text;
                     dataJson.noCorrespondingSurgery = "yes";
                     dataJson.secondCorrespondingSurgery = "";
                     dataJson.firstCorrespondingSurgery = "";
