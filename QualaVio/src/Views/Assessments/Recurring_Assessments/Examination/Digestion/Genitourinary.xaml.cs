@@ -196,6 +196,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
 
                         strIsCather = item.isRequireCatheter;
                         strCatherType = item.catheterType;
+                        strCareSchedule = item.careSchedule;
                         strToilet = item.toileting;
                         strAssistLevel = item.assistLevelForToileting;
 
