@@ -324,16 +324,15 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 list.Add("Wears Diapers,Unchecked");
                 if (checkBoxLimitations.Count>0)
                 {
-                    list.Clear();
                     for (int i = 0; i < checkBoxLimitations.Count; i++)
                     {
                         if (checkBoxLimitations[i].Equals("Wears Pads"))
                         {
-                            list.Add("Wears Pads,Checked");
+                            list[0] = "Wears Pads,Checked";
                         }
                         if (checkBoxLimitations[i].Equals("Wears Diapers"))
                         {
-                            list.Add("Wears Diapers,Checked");
+                            list[1] = "Wears Diapers,Checked";
                         }
                     }
                 }
