@@ -261,5 +261,19 @@ namespace QualaVio.Tests
                 Assert.Contains("NU_check_box_Unchecked.png (tap)\n[Label] Wears Diapers (tap)", screen);
             }
         }
+
+        [Fact]
+        public void MouthDenturesCanBeTickedWhenOtherLimitationsWereSaved()
+        {
+            using (var phone = AtExamination(data))
+            {
+                phone.Run("tap Digestion", "wait 1", "tap Gingivitis", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1",
+                          "tap Dentures", "tap Upper", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1");
+                var screen = phone.Screen().Replace("\r", "");
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] Dentures (tap)", screen);
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] Upper (tap)", screen);
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] Gingivitis (tap)", screen);
+            }
+        }
     }
 }

@@ -313,19 +313,19 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     checkBoxDentures = optionsDentures;
                 }
                 list = list;
-                // When limitations were loaded, one checked Dentures row is added for each entry
-                // containing "Dentures". If none does, the list stays empty and no Dentures row is
-                // drawn.
+                // When limitations were loaded, the one Dentures row starts checked if an entry
+                // contains "Dentures", and unchecked otherwise.
                 if (limitationsList.Count > 0)
                 {
                     list.Clear();
+                    list.Add("Dentures" + ',' + "Unchecked");
                     for (int i = 0; i < limitationsList.Count; i++)
                     {
                         if (!string.IsNullOrWhiteSpace(limitationsList[i]))
                         {
                             if (limitationsList[i].Contains("Dentures"))
                             {
-                                list.Add("Dentures" + ',' + "Checked");
+                                list[0] = "Dentures" + ',' + "Checked";
                             }
                         }
                     }
