@@ -248,14 +248,15 @@ namespace QualaVio.Tests
         }
 
         [Fact]
-        public void GenitourinaryCareScheduleAndTheUntickedPadsOrDiapersAreShownAgain()
+        public void GenitourinaryCareScheduleOtherNameAndTheUntickedPadsOrDiapersAreShownAgain()
         {
             using (var phone = AtExamination(data))
             {
                 // no surgery picked: the care schedule was sent blank, and never read back
-                phone.Run("tap Digestion", "wait 1", "tab Genitourinary", "wait 1", "tap Dribbling", "tap Wears Pads", "tap Yes",
-                          "type careSchedule every 8 hours", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1", "tab Genitourinary", "wait 1");
+                phone.Run("tap Digestion", "wait 1", "tab Genitourinary", "wait 1", "tap Dribbling", "tap Other", "type Enter Here blood in urine", "tap Wears Pads",
+                          "tap Yes", "type careSchedule every 8 hours", "tap Save", "answer Ok", "back", "tap Digestion", "wait 1", "tab Genitourinary", "wait 1");
                 phone.Expect("[Entry careSchedule] \"every 8 hours\"");
+                phone.Expect("[Entry] \"blood in urine\"");
                 var screen = phone.Screen().Replace("\r", "");
                 Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] Wears Pads (tap)", screen);
                 Assert.Contains("NU_check_box_Unchecked.png (tap)\n[Label] Wears Diapers (tap)", screen);

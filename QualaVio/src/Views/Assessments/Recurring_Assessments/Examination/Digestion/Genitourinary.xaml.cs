@@ -62,6 +62,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
         Picker surgeryPicker1 = new Picker { Title = "Select" }, surgeryPicker2 = new Picker { Title = "Select" };
         string strPickerSurgery1 = "", strPickerSurgery2 = "";
         string strDX = "";
+        string strOther = "";
 
         /// <summary>
         /// Loaded bladder entry. Its limitationName is also set and cleared by
@@ -175,6 +176,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                                     // Total and Occassional boxes from it, and ServiceSaveData
                                     // sends it only while its limitationName is non-blank.
                                     strBludder = item.limitationList[i];
+                                }
+                                // The save sends the typed Other name in isOther ("no" when none was typed).
+                                if (item.limitationList[i].limitationName.Equals("Other") && item.limitationList[i].isOther != "no")
+                                {
+                                    strOther = item.limitationList[i].isOther;
                                 }
 
                             }
@@ -291,6 +297,11 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             list.Add("History of UTI");
             list.Add("Other");
             limitLayout = checkbox.createCheckboxGroupLimitationThree(list, checkBoxLimitations, new Entry(), checkBoxclicked, "Limitations1");
+            if (!string.IsNullOrWhiteSpace(strOther))
+            {
+                ((Entry)limitLayout.Children[1]).Text = strOther;
+                limitLayout.Children[1].IsVisible = true;
+            }
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
