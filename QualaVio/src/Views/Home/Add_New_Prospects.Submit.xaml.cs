@@ -36,7 +36,8 @@ namespace QualaVio.Views.Home
         /// <summary>
         /// Submits the prospect. Every input is locked first so nothing changes while StoreData
         /// copies the fields into PModel and the request is sent. On success the prospect cache is
-        /// cleared and the app returns to the main page; an exception restores the inputs.
+        /// cleared and the app returns to the main page; a false result or an exception restores
+        /// the inputs.
         /// </summary>
         async void SubmitPost()
         {
@@ -109,14 +110,49 @@ namespace QualaVio.Views.Home
                     }
                     else
                     {
-                        // A false result keeps every input disabled, because only the catch block
-                        // below re-enables them.
+                        // A false result re-enables the inputs, as the catch block below does, so
+                        // the user can correct them and submit again.
                         overlay.IsVisible = false;
 
                         string Message = QualaVio.Resources.Languages.Resource.post_error_occurred;
                         Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                         {
                             Services.Notify.ToastNotify(Message, Notify.ToastNotifyColor.Danger);
+                            entry_last_name.IsEnabled = true;
+                            entry_first_name.IsEnabled = true;
+                            entry_county_name.IsVisible = true;
+                            entry_dob.IsEnabled = true;
+                            entry_home_phone.IsEnabled = true;
+                            entry_email.IsEnabled = true;
+                            entry_address_line1.IsEnabled = true;
+                            entry_address_line2.IsEnabled = true;
+                            entry_city.IsEnabled = true;
+                            entry_state.IsEnabled = true;
+                            entry_zip_code.IsEnabled = true;
+                            entry_county_name.IsEnabled = true;
+                            entry_ssn.IsEnabled = true;
+                            entry_medicaid_hash.IsEnabled = true;
+                            entry_diagnosis.IsEnabled = true;
+                            entry_monthly_income.IsEnabled = true;
+                            entry_physician_name.IsEnabled = true;
+                            entry_physician_hash.IsEnabled = true;
+                            entry_last_visit.IsEnabled = true;
+                            entry_referrar.IsEnabled = true;
+                            entry_hours_week.IsEnabled = true;
+                            entry_dollar_value.IsEnabled = true;
+                            btn_alone.IsEnabled = true;
+                            btn_personal_care.IsEnabled = true;
+                            btn_hospital.IsEnabled = true;
+                            btn_yes.IsEnabled = true;
+                            btn_no.IsEnabled = true;
+                            btn_other.IsEnabled = true;
+                            btn_relatives.IsEnabled = true;
+                            btn_nursing_home.IsEnabled = true;
+                            btn_rfr_source.IsEnabled = true;
+                            btn_rfr_caregiver.IsEnabled = true;
+                            btn_rfr_client.IsEnabled = true;
+                            btn_back.IsEnabled = true;
+                            btn_next.IsEnabled = true;
                         });
                     }
                 }
@@ -208,20 +244,19 @@ namespace QualaVio.Views.Home
             PModel.contacted_date = date_first_contact.NullableDate.GetValueOrDefault().ToString("yyyy-MM-dd");
             PModel.system_id = "0";
             // The last visit must parse exactly as MM-dd-yyyy, otherwise ParseExact throws. For
-            // example "12-12-2012" becomes "2012-12-12". ToUniversalTime can move the date a day
-            // when the local offset is positive, because the parsed value is local midnight.
-            PModel.created_date = entry_last_visit.Text == null || entry_last_visit.Text == "" ? "" : DateTime.ParseExact(entry_last_visit.Text, "MM-dd-yyyy", null).ToUniversalTime().ToString("yyyy-MM-dd");
+            // example "12-12-2012" becomes "2012-12-12"; the calendar date is sent as typed.
+            PModel.created_date = entry_last_visit.Text == null || entry_last_visit.Text == "" ? "" : DateTime.ParseExact(entry_last_visit.Text, "MM-dd-yyyy", null).ToString("yyyy-MM-dd");
             PModel.diagnosis = entry_diagnosis.Text;
             PModel.gender = "";
             PModel.health_insurance_num = "";
             // The Yes/No Medicaid-phone choice is stored in housing_arrangement,
-            // medicaid_bene_overview and medicaid_phone_available. The last two take the inverted
-            // NoActive flag.
+            // medicaid_bene_overview and medicaid_phone_available. medicaid_phone_available is "Yes"
+            // when the client has the phone; medicaid_bene_overview takes the NoActive flag.
             PModel.housing_arrangement = YesActive == "Y" ? "Yes" : "No";
             PModel.medicaid_bene_overview = NoActive == "Y" ? "Yes" : "No";
             PModel.medicaid_case_cd = entry_medicaid_hash.Text;
             PModel.medicaid_id = entry_medicaid_hash.Text;
-            PModel.medicaid_phone_available = NoActive == "Y" ? "Yes" : "No";
+            PModel.medicaid_phone_available = YesActive == "Y" ? "Yes" : "No";
             PModel.monthly_income = entry_monthly_income.Text;
             PModel.physcian_id_cd = entry_physician_hash.Text;
             PModel.physician_name = entry_physician_name.Text;
@@ -706,11 +741,10 @@ namespace QualaVio.Views.Home
                     {
                         clientList1.IsVisible = false;
 
-                        // FirstOrDefault returns null when no cached client has this id, and the
-                        // next line reads external_id from it, so the id is expected to exist in
-                        // StaticCache.CachedClientData.
+                        // FirstOrDefault returns null when no cached client has this id; such an id
+                        // clears the form for a fresh entry, as the else branch below does.
                         var results = StaticCache.CachedClientData.Where(m => m.agency_client_id == RId).FirstOrDefault();
-                        if (results.external_id == "Mc_Prospect" || results.external_id == "CM_Prospect")
+                        if (results?.external_id == "Mc_Prospect" || results?.external_id == "CM_Prospect")
                         {
                             // A height of 1 in proportional bounds makes the client list cover the
                             // whole page. The reset branch below collapses it to a height of 0
@@ -1386,14 +1420,13 @@ namespace QualaVio.Views.Home
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
                 {
                     var responsed = await Services.Prospects.ProspectsFromMC.GetRequestedIntervenionType(RId);
-                    // The newest entries come first. Slots 1 to 3 read indexes 0, 1 and 2, so the
-                    // response needs at least three entries.
-                    var response = responsed.OrderByDescending(m => m.created_time).ToList();
-                    // This null check comes after OrderByDescending has already used responsed.
-                    if (responsed != null)
+                    // The newest entries come first. Slots 1 to 3 read indexes 0, 1 and 2; a slot
+                    // with no entry is left as it is.
+                    var response = responsed?.OrderByDescending(m => m.created_time).ToList();
+                    if (response != null)
                     {
                         /** Standarized Requesting Intervenion Type **/
-                        var benefit1 = ComboBoxHandler.FindByItemId(rqi_select_role1, response[0].member_role_cd);
+                        var benefit1 = response.Count > 0 ? ComboBoxHandler.FindByItemId(rqi_select_role1, response[0].member_role_cd) : null;
 
                         if (benefit1 != null)
                         {
@@ -1404,7 +1437,7 @@ namespace QualaVio.Views.Home
                             rqi_notes1.Text = response[0].member_comm_desc;
                         }
 
-                        var benefit2 = ComboBoxHandler.FindByItemId(rqi_select_role2, response[1].member_role_cd);
+                        var benefit2 = response.Count > 1 ? ComboBoxHandler.FindByItemId(rqi_select_role2, response[1].member_role_cd) : null;
 
                         if (benefit2 != null)
                         {
@@ -1415,7 +1448,7 @@ namespace QualaVio.Views.Home
                             rqi_notes2.Text = response[1].member_comm_desc;
                         }
 
-                        var benefit3 = ComboBoxHandler.FindByItemId(rqi_select_role3, response[2].member_role_cd);
+                        var benefit3 = response.Count > 2 ? ComboBoxHandler.FindByItemId(rqi_select_role3, response[2].member_role_cd) : null;
 
                         if (benefit3 != null)
                         {
