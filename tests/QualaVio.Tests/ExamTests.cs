@@ -264,6 +264,35 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void GenitourinarySurgeriesAreKeptWhenTheirListFailsAndDroppedByNoCorrespondingSurgery()
+        {
+            using (var phone = AtExamination(data))
+            {
+                var surgeries = new Newtonsoft.Json.Linq.JObject { ["surgeryList"] = Newtonsoft.Json.Linq.JArray.Parse("[{surgery:'Appendectomy'},{surgery:'Hernia repair'}]") };
+                phone.Server.Records("careclientmedicalhistoryws/careclientmedicalsurgeries").Add(surgeries);
+                string[] reopen = { "back", "tap Digestion", "wait 1", "tab Genitourinary", "wait 1" };
+                phone.Run("tap Digestion", "wait 1", "tab Genitourinary", "wait 1", "pick surgeryPicker1 Appendectomy", "pick surgeryPicker2 \"Hernia repair\"", "tap Save", "answer Ok");
+
+                // the surgery list cannot be read: the save keeps the saved surgeries
+                var list = surgeries["surgeryList"];
+                surgeries["surgeryList"] = "broken";
+                phone.Run(reopen);
+                phone.Run("tap Save", "answer Ok");
+                surgeries["surgeryList"] = list;
+                phone.Run(reopen);
+                phone.Expect("[Picker surgeryPicker1] \"Appendectomy\"");
+                phone.Expect("[Picker surgeryPicker2] \"Hernia repair\"");
+
+                // the ticked box is saved, not the surgeries it hides
+                phone.Run("tap No corresponding surgery", "tap Save", "answer Ok");
+                phone.Run(reopen);
+                var screen = phone.Screen().Replace("\r", "");
+                Assert.Contains("NU_check_box_Checked.png (tap)\n[Label] No corresponding surgery (tap)", screen);
+                Assert.DoesNotContain("Appendectomy", screen);
+            }
+        }
+
+        [Fact]
         public void MouthDenturesCanBeTickedWhenOtherLimitationsWereSaved()
         {
             using (var phone = AtExamination(data))

@@ -30,7 +30,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             HorizontalOptions = LayoutOptions.Center,
             VerticalOptions = LayoutOptions.Center
         };
-        StackLayout limitLayout, limitationLayout2, bladderSub;
+        StackLayout limitLayout, limitationLayout2, bladderSub, surgeryLayout;
         AddElements addElements = new AddElements();
         bool noLimitationExist;
         StackLayout noLimitations;
@@ -522,7 +522,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
 
             // Must stay directly before surgeryLayout1 in root, because ticking "noSurgery" hides
             // the next row. This call also replaces otherLimitation.
-            StackLayout surgeryLayout = createCheckboxGroup(list, checkBoxclicked, "noSurgery");
+            surgeryLayout = createCheckboxGroup(list, checkBoxclicked, "noSurgery");
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             root.Children.Add(surgeryLayout, 0, index);
             index++;
@@ -708,12 +708,12 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
 
 
                     // A null SelectedItem on the first picker makes ToString throw, which jumps to
-                    // the catch below. That path, not the "No corresponding surgery" checkbox, is
-                    // what sends noCorrespondingSurgery = "yes".
-                    dataJson.firstCorrespondingSurgery = surgeryPicker1.SelectedItem.ToString();
+                    // the catch below, and that path sends noCorrespondingSurgery = "yes". Pickers
+                    // the surgery list never filled (its fetch failed) send the saved surgeries.
+                    dataJson.firstCorrespondingSurgery = (surgeryPicker1.ItemsSource == null ? strPickerSurgery1 : surgeryPicker1.SelectedItem).ToString();
                     try
                     {
-                        dataJson.secondCorrespondingSurgery = surgeryPicker2.SelectedItem.ToString();
+                        dataJson.secondCorrespondingSurgery = (surgeryPicker2.ItemsSource == null ? strPickerSurgery2 : surgeryPicker2.SelectedItem).ToString();
                     }
                     catch (Exception ex)
                     {
@@ -728,6 +728,14 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                     // schedule are still kept.
                     dataJson.notes = otherNotes.Text;
                     dataJson.careSchedule = careSchedule.Text;
+                    dataJson.noCorrespondingSurgery = "yes";
+                    dataJson.secondCorrespondingSurgery = "";
+                    dataJson.firstCorrespondingSurgery = "";
+                }
+                // A ticked "No corresponding surgery" box sends "yes" and no surgery, whatever the
+                // pickers it hides still hold.
+                if ((await checkbox.GetSelectedValue(surgeryLayout)).Count > 0)
+                {
                     dataJson.noCorrespondingSurgery = "yes";
                     dataJson.secondCorrespondingSurgery = "";
                     dataJson.firstCorrespondingSurgery = "";
