@@ -239,6 +239,8 @@ namespace QualaVio.Tests
             {
                 phone.Server.Stop();
                 phone.Run("tap Digestion", "wait 1");
+                phone.Expect("ALERT Message: Data not loaded");
+                phone.Run("answer Ok");
                 phone.Expect("[Label] No Medical Problems with Mouth (tap)");
                 phone.Expect("[Button] Save");
                 phone.Run("tab Genitourinary", "wait 1");

@@ -69,7 +69,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
         public Mouth_Condition(int clientIndex)
         {
             // The load is not awaited, so the constructor returns while the request is in flight.
-            // Its failures are caught inside ServiceCallGetData, which then builds the form blank.
+            // Its failures are caught inside ServiceCallGetData, which then builds the form blank
+            // and says the data was not loaded.
             this.clientIndex = clientIndex;
             InitializeComponent();
             subCheckBoxclicked.Tapped += SubCheckBoxclicked_Tapped;
@@ -88,7 +89,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
             try
             {
                 // The spinner replaces the page until the response arrives. A non-success status
-                // throws into the catch, which logs and builds the form blank.
+                // throws into the catch, which logs, builds the form blank and says "Data not loaded".
                 Content = indicator;
                 indicator.IsVisible = true;
                 indicator.IsRunning = true;
@@ -205,6 +206,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 indicator.IsRunning = false;
                 createUI(new List<string>(), new List<string>());
                 await SetPickersData();
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
 
