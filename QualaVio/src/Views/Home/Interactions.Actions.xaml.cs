@@ -99,26 +99,35 @@ namespace QualaVio.Views.Home
 
  
                 // A fresh SelectedIntraction carries only the contact id and Type "Interactions"
-                // for the page opened next; any earlier selection is dropped. The response is not
-                // checked here, so navigation happens whatever the server returned.
-                App.SelectedIntraction = new Models_restructure.IntractionModel.Intraction();
-                if(SelectedCaregiverorProspect.FirstOrDefault() == "client")
+                // for the page opened next; any earlier selection is dropped. As for the call,
+                // only an OK status moves on; any other status shows the error alert and hides
+                // the loading cover.
+                if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
-                    App.SelectedIntraction.clientId = passingclientid;
-                    App.SelectedIntraction.Type = "Interactions";
-                    Application.Current.MainPage = new ClientIntraction();
-                }
-                else if(SelectedCaregiverorProspect.FirstOrDefault() == "prospect")
-                {
-                    App.SelectedIntraction.prospectId = passingprospectsid;
-                    App.SelectedIntraction.Type = "Interactions";
-                    Application.Current.MainPage = new ClientIntraction();
+                    App.SelectedIntraction = new Models_restructure.IntractionModel.Intraction();
+                    if(SelectedCaregiverorProspect.FirstOrDefault() == "client")
+                    {
+                        App.SelectedIntraction.clientId = passingclientid;
+                        App.SelectedIntraction.Type = "Interactions";
+                        Application.Current.MainPage = new ClientIntraction();
+                    }
+                    else if(SelectedCaregiverorProspect.FirstOrDefault() == "prospect")
+                    {
+                        App.SelectedIntraction.prospectId = passingprospectsid;
+                        App.SelectedIntraction.Type = "Interactions";
+                        Application.Current.MainPage = new ClientIntraction();
+                    }
+                    else
+                    {
+                        App.SelectedIntraction.caregiverId = passingcaregiverid;
+                        App.SelectedIntraction.Type = "Interactions";
+                        Application.Current.MainPage = new CGIntractionList();
+                    }
                 }
                 else
                 {
-                    App.SelectedIntraction.caregiverId = passingcaregiverid;
-                    App.SelectedIntraction.Type = "Interactions";
-                    Application.Current.MainPage = new CGIntractionList();
+                    await DisplayAlert("Oops", "Something unexpected happened. Please try again later!", "OK");
+                    loading.IsVisible = false;
                 }
 
             }
