@@ -243,7 +243,13 @@ namespace QualaVio.Tests
                 phone.Run("answer Ok");
                 phone.Expect("[Label] No Medical Problems with Mouth (tap)");
                 phone.Expect("[Button] Save");
-                phone.Run("tab Genitourinary", "wait 1");
+                // each tab says so when it is shown
+                foreach (var tab in new[] { "Gastrointestinal", "Genitourinary" })
+                {
+                    phone.Run("tab " + tab, "wait 1");
+                    phone.Expect("ALERT Message: Data not loaded");
+                    phone.Run("answer Ok");
+                }
                 phone.Expect("[Label] No Medical Genitourinary Problems (tap)");
                 phone.Expect("[Button] Save");
             }

@@ -450,6 +450,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 indicator.IsRunning = false;
                 createUI(new List<string>(), new List<string>());
                 await SetPickersData();
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
         }
         private async void createUI(List<string>checkBoxLimitations,List<string>checkBoxIncontience)

@@ -122,7 +122,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 // KeyNotFoundException.
                 jObject.Add("nurseUuid", Xamarin.Forms.Application.Current.Properties["nurseId"].ToString());
                 var res = await cl.PostAsync("https://api.example/WebServices-0.0.1-SNAPSHOT/api/DigestionWS/getCareClientDigestionGenitourinaryInformation", new StringContent(jObject.ToString(), Encoding.UTF8, contentType));
-                // A non-2xx status throws HttpRequestException here; the catch below then builds the form blank.
+                // A non-2xx status throws HttpRequestException here; the catch below then builds the form blank and says "Data not loaded".
                 res.EnsureSuccessStatusCode();
                 var data = await res.Content.ReadAsStringAsync();
 
@@ -226,6 +226,7 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Examination.Digestion
                 indicator.IsRunning = false;
                 createUI(new List<string>(), new List<string>());
                 await SetPickersData();
+                await DisplayAlert("Message", "Data not loaded", "Ok");
             }
 
         }
