@@ -261,6 +261,22 @@ namespace QualaVio.Tests
         }
 
         [Fact]
+        public void ADiscontinueReasonIsNotCarriedToANewMedication()
+        {
+            AtHub().Run("tap Medication", "wait 1", "tab List", "wait 1", "tap View Medication", "wait 1",
+                        "type medicationName Warfarin", "pick amountUnitPicker Tablet", "tap Oral", "tap Discontinued",
+                        "pick disc_reasonsPicker Other", "type entryOthers Bleeding risk", "tap buttonAddNewMed", "wait 1");
+            phone.Expect("[Entry entryOthers] \"\"");
+            // a reason typed, then the status changed to New, is not kept either
+            phone.Run("type medicationName Metformin", "pick amountUnitPicker Tablet", "tap Oral", "tap Discontinued",
+                      "pick disc_reasonsPicker Other", "type entryOthers Rash", "tap New", "tap buttonAddNewMed", "wait 1",
+                      "sign signaturePadView", "tap buttonSave");
+            phone.Expect("ALERT Message: Data saved successfully");
+            var saved = phone.Server.Records("medications").OfType<Newtonsoft.Json.Linq.JObject>().Last();
+            Assert.Equal(new[] { "Bleeding risk", "" }, saved["medicationList"].Select(m => (string)m["discontinuedReason"]).ToArray());
+        }
+
+        [Fact]
         public void PharmacyRemovedAfterTheTabIsShownAgainIsNotSaved()
         {
             AtHub().Run("tap Medication", "wait 2", "pick pickPharmacy 1", "tap Medical", "tap Save");

@@ -935,8 +935,8 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                     addList.instructions = emergencyInstruction.Text;
                 }
                 // An "Other" free-text reason replaces the picker choice, but only when text was
-                // typed.
-                if (!string.IsNullOrWhiteSpace(entryOthers.Text))
+                // typed and the entry is shown under a shown reason picker.
+                if (stackReasons.IsVisible && stackROthers.IsVisible && !string.IsNullOrWhiteSpace(entryOthers.Text))
                 {
                     strReason = entryOthers.Text;
                 }
@@ -1192,6 +1192,9 @@ namespace QualaVio.Views.Assessments.Recurring_Assessments.Medication
                 await radioGroup.UnsetAllValues(medicStatus);
 
                 entryDateP.Text = "";
+                disc_reasonsPicker.SelectedIndex = -1;
+                entryOthers.Text = "";
+                strReason = "";
 
                 buttonAddNewMed.Text = "Add Another";
                 buttonAddNewMed.ClassId = null;
